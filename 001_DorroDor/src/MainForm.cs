@@ -123,7 +123,7 @@ namespace DorroDor
         public static string getswversion(bool flag)
         {
             byte[] bin = new byte[2048];
-            FileStream sr = new FileStream(Assembly.GetExecutingAssembly().GetName().CodeBase, FileMode.Open, FileAccess.Read);
+            FileStream sr = new FileStream(Assembly.GetExecutingAssembly().Location, FileMode.Open, FileAccess.Read);
             sr.Read(bin, 0, 2048);
             sr.Close();
             int sehead = BitConverter.ToInt32(bin, 60); // Get the Header

@@ -83,7 +83,7 @@ public class MainForm : Form
 					
 			// Directory of the running executable plus a backslash; every source name is appended
 			// to it.
-			AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)+"\\";
+			AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\";
 			make_filename = AppPath+"make";
 			// On this path nothing has been deleted yet, so the restart launches the application
 			// already on flash.
@@ -172,16 +172,16 @@ public class MainForm : Form
 			    }
 			}
 			// Spaces and tabs are stripped from every line, blank lines are dropped, and the rest
-			// are joined with commas, so "A, B" on one line gives two entries. Uppercasing makes
-			// every match case-insensitive, the device name included, and the listed paths keep
-			// the uppercase form.
-			makelines=makes.ToString().ToUpper().Split(',');
+			// are joined with commas, so "A, B" on one line gives two entries. Section names and the
+			// device name match in any letter case; the listed paths keep their own case, since
+			// the file system may tell case apart.
+			makelines=makes.ToString().Split(',');
 			
 			for(i=0;i<makelines.Length;i++)
 			{
 				// Only the first [DEVICE] header counts, and its first non-empty entry must equal
 				// Device; otherwise nothing is deleted or copied.
-				if(makelines[i]=="[DEVICE]")
+				if(makelines[i].ToUpper()=="[DEVICE]")
 				{
 					do
 					{
@@ -199,7 +199,7 @@ public class MainForm : Form
 				}
 			}
 			
-			if(!get_device || curr_device!=Device)
+			if(!get_device || curr_device.ToUpper()!=Device)
 			{
 				return false;
 			}
@@ -240,7 +240,7 @@ public class MainForm : Form
 			int i;
 			for(i=0;i<makelines.Length;i++)
 			{
-				if(makelines[i]==sectionstr)
+				if(makelines[i].ToUpper()==sectionstr)
 				{
 					do
 					{

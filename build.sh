@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Builds both programs, the native stand-ins and the tests; "./build.sh test" also runs the tests.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build 002_Upgrade/Upgrade.csproj -nologo -v q
+dotnet build tests/Tests.csproj -nologo -v q
+[ "${1:-}" = test ] || exit 0
+# The device's folders on this machine (see README): the flash disk, also under its lower-case name.
+mkdir -p /FlashDisk/CalData
+[ -e /flashdisk ] || ln -s /FlashDisk /flashdisk
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+export MONO_IOMAP=all
+xvfb-run -a -s "-screen 0 800x480x24" mono "$runner" build/tests/Tests.dll -noshadow | tee build/tests.log
+# The summary as a plain line: "N passed, N failed".
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' build/tests.log |
+    awk '{print "tests: " $1-$2-$3-$4 " passed, " $2+$3 " failed, " $4 " skipped"; exit ($2+$3 > 0)}'
