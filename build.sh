@@ -2,6 +2,8 @@
 # Builds both programs, the native stand-ins and the tests; "./build.sh test" also runs the tests.
 set -euo pipefail
 cd "$(dirname "$0")"
+dotnet build 001_DorroDor/DorroDor.csproj -nologo -v q
+make -s -C stubs OUT=../build/DorroDor
 dotnet build 002_Upgrade/Upgrade.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
 [ "${1:-}" = test ] || exit 0

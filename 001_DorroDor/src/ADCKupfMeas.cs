@@ -159,15 +159,15 @@ internal class ADCKupfMeas : FaultMeasForm
                 resMax = 6;
                 BridgeCmd.meas = 1;
                 BridgeCmd.vgain = 0;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 2:
                 BridgeCmd.meas = 2;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 3:
                 BridgeCmd.meas = 3;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 4:
                 CommandL2Label.Text = txt.GetText(txt.LOOPCONTROLSTR);
@@ -177,11 +177,11 @@ internal class ADCKupfMeas : FaultMeasForm
                 BridgeCmd.meas = 19;
                 BridgeCmd.vgain = 0;
                 BridgeCmd.volt = 10;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 5:
                 BridgeCmd.volt = 2;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 6:
                 // The loop resistance from steps 4 and 5 is checked before the bridge step. Below
@@ -202,13 +202,13 @@ internal class ADCKupfMeas : FaultMeasForm
                 BridgeCmd.meas = 22;
                 BridgeCmd.volt = 10;
                 BridgeCmd.vgain = 0;
-                HWStart(runInit: true);
+                HWStart(disch: true);
                 return;
             case 7:
                 BridgeCmd.volt = 2;
                 // This settle delay applies from step 7 on and is cleared again at step 9.
                 Delay.Interval = 6000;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 // k is cleared here, so a normal pass through step 8 performs the ML check.
                 k = 0;
                 return;
@@ -293,11 +293,11 @@ internal class ADCKupfMeas : FaultMeasForm
                 BridgeCmd.meas = 19;
                 BridgeCmd.vgain = 1;
                 BridgeCmd.volt = 10;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 10:
                 BridgeCmd.volt = 2;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 11:
                 // If the loop resistance is above 10000 after the loop is closed, the sequence
@@ -320,11 +320,11 @@ internal class ADCKupfMeas : FaultMeasForm
                 resMax = 10;
                 BridgeCmd.meas = 22;
                 BridgeCmd.volt = 10;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 12:
                 BridgeCmd.volt = 2;
-                HWStart(runInit: false);
+                HWStart(disch: false);
                 return;
             case 13:
                 StopMeas();

@@ -108,7 +108,7 @@ namespace DorroDor
 
             // A new setup gets system identifiers that match the chosen variant, followed by a
             // full reset of every limit to the unset value -32768.
-            if (EditMode == ParEdit.EditMode.New)
+            if (EditMode == ParEdit.EditMode.Create)
             {
                 if (ParEdit.EditSystem == ParEdit.EditType.Adsl)
                 {
@@ -426,8 +426,8 @@ namespace DorroDor
         private void Feldolg_Syspar()
         {
             // Same nibble split as the cable page. Row 0 is upstream, any other row is downstream.
-            var w1 = ParEdit.ClickedItem & 240;
-            var w2 = ParEdit.ClickedItem & 15;
+            int w1 = ParEdit.ClickedItem & 240;
+            int w2 = ParEdit.ClickedItem & 15;
 
             switch (w1)
             {
@@ -471,7 +471,7 @@ namespace DorroDor
         private void Feldolg_More1()
         {
             // The ESEL panel accepts only group 0x70.
-            var w1 = ParEdit.ClickedItem & 240;
+            int w1 = ParEdit.ClickedItem & 240;
 
             if (w1 == 0x70)
             {
@@ -637,7 +637,7 @@ namespace DorroDor
             // Returns false if any required system limit is still -32768. It also forces the
             // unused noise-margin slots back to unset and copies the current margins into their
             // default fields.
-            var allgood = true;
+            bool allgood = true;
 
             if (AutoTestData.AutomaticSetup.RateUpVal == -32768)
             {
@@ -962,7 +962,7 @@ namespace DorroDor
                     // The tone index is turned into kHz at 4.3125 kHz per tone, rounded to
                     // nearest. For example, N = 6 gives 25.875 + 0.5, which truncates to 26, and N
                     // = 511 gives 2204.
-                    var adr = (int)((AutoTestData.t.freqresplim[0, n] * 4.3125) + 0.5);
+                    int adr = (int)((AutoTestData.t.freqresplim[0, n] * 4.3125) + 0.5);
                     thestr = adr.ToString();
                     WriteTxtToBmp(null, ref ParEdit.bitmap, thestr,
                        96, 81 + (n * 23), 1, Const.KISZEL_COLORWHITE);
@@ -1118,7 +1118,7 @@ namespace DorroDor
                     ParEdit.Fr_XPos = 108;
                     WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.uptxpsd[0, i].ToString(),
                        ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                    var adr = (int)((AutoTestData.t.uptxpsd[0, i] * 4.3125) + 0.5);
+                    int adr = (int)((AutoTestData.t.uptxpsd[0, i] * 4.3125) + 0.5);
                     tmpstr = adr.ToString();
                     WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr, ParEdit.Fr_XPos,
                        ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
@@ -1167,7 +1167,7 @@ namespace DorroDor
                     ParEdit.Fr_XPos = 108;
                     WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.downtxpsd[0, i].ToString(),
                        ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                    var adr = (int)((AutoTestData.t.downtxpsd[0, i] * 4.3125) + 0.5);
+                    int adr = (int)((AutoTestData.t.downtxpsd[0, i] * 4.3125) + 0.5);
                     tmpstr = adr.ToString();
                     WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr, ParEdit.Fr_XPos,
                        ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
@@ -1219,7 +1219,7 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.freqresplim[0, index].ToString(),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-                var adr = (int)((AutoTestData.t.freqresplim[0, index] * 4.3125) + 0.5);
+                int adr = (int)((AutoTestData.t.freqresplim[0, index] * 4.3125) + 0.5);
                 tmpstr = adr.ToString();
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                    ParEdit.Fr_XPos, ParEdit.YPos, 1, Const.BGCOLOR);
@@ -1273,7 +1273,7 @@ namespace DorroDor
 
             SimpleInput frm = new SimpleInput(txt.GetText(txt.FREQENCYSTR), txt.GetText(txt.NSTR),
                null, true, false, mini, maxi, 0, -32768);
-            var SIres = frm.ShowDialog();
+            DialogResult SIres = frm.ShowDialog();
             frm = null;
 
             if (SIres == DialogResult.OK)
@@ -1289,7 +1289,7 @@ namespace DorroDor
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
                 // Unlike the other kHz displays, the value here is scaled by the spacing
                 // multiplier as well. With the default multiplier 1, both give the same number.
-                var adr = (int)((AutoTestData.t.freqresplim[0, index] * 4.3125 * AutoTestData.t.subchannelspacing) + 0.5);
+                int adr = (int)((AutoTestData.t.freqresplim[0, index] * 4.3125 * AutoTestData.t.subchannelspacing) + 0.5);
                 tmpstr = adr.ToString();
 
 
@@ -1929,7 +1929,7 @@ namespace DorroDor
         {
             // Maximum bit load upstream is 10 for ADSL and 12 for ADSL2 and ADSL2+, with 2 as the
             // lower limit.
-            var thamax = 15;
+            int thamax = 15;
             if (ParEdit.EditSystem == ParEdit.EditType.Adsl)
             {
                 thamax = 10;
@@ -1974,7 +1974,7 @@ namespace DorroDor
         private void BITLOAD_Down_Edit()
         {
             // Downstream allows more bits: 12 for ADSL and 15 for the others.
-            var thamax = 15;
+            int thamax = 15;
             if (ParEdit.EditSystem == ParEdit.EditType.Adsl)
             {
                 thamax = 12;
@@ -2475,7 +2475,7 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.uptxpsd[0, index].ToString(),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-                var adr = (int)((AutoTestData.t.uptxpsd[0, index] * 4.3125) + 0.5);
+                int adr = (int)((AutoTestData.t.uptxpsd[0, index] * 4.3125) + 0.5);
                 tmpstr = adr.ToString();
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                    ParEdit.Fr_XPos, ParEdit.YPos, 1, Const.BGCOLOR);
@@ -2527,7 +2527,7 @@ namespace DorroDor
 
             SimpleInput frm = new SimpleInput(txt.GetText(txt.UPSTREAMTXPSDSTR), txt.GetText(txt.NSTR), null,
                 true, false, mini, maxi, 0, -32768);
-            var SIres = frm.ShowDialog();
+            DialogResult SIres = frm.ShowDialog();
             frm = null;
 
             if (SIres == DialogResult.OK)
@@ -2539,7 +2539,7 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.uptxpsd[0, index].ToString(),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                var adr = (int)((AutoTestData.t.uptxpsd[0, index] * 4.3125) + 0.5);
+                int adr = (int)((AutoTestData.t.uptxpsd[0, index] * 4.3125) + 0.5);
                 tmpstr = adr.ToString();
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                    ParEdit.Fr_XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
@@ -2602,7 +2602,7 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.downtxpsd[0, index].ToString(),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-                var adr = (int)((AutoTestData.t.downtxpsd[0, index] * 4.3125) + 0.5);
+                int adr = (int)((AutoTestData.t.downtxpsd[0, index] * 4.3125) + 0.5);
                 tmpstr = adr.ToString();
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                    ParEdit.Fr_XPos, ParEdit.YPos, 1, Const.BGCOLOR);
@@ -2649,7 +2649,7 @@ namespace DorroDor
 
             SimpleInput frm = new SimpleInput(txt.GetText(txt.DOWNSTREAMTXPSDSTR), txt.GetText(txt.NSTR),
                 null, true, false, mini, maxi, 0, -32768);
-            var SIres = frm.ShowDialog();
+            DialogResult SIres = frm.ShowDialog();
             frm = null;
 
             if (SIres == DialogResult.OK)
@@ -2661,7 +2661,7 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.downtxpsd[0, index].ToString(),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                var adr = (int)((AutoTestData.t.downtxpsd[0, index] * 4.3125) + 0.5);
+                int adr = (int)((AutoTestData.t.downtxpsd[0, index] * 4.3125) + 0.5);
                 tmpstr = adr.ToString();
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                    ParEdit.Fr_XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);

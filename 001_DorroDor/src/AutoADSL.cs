@@ -91,21 +91,21 @@ namespace DorroDor
 			marg = CreateLabel1("margin", 14, txt.GetText(txt.MARGINSTR), 2, 660, 174);
 			mu0 = CreateLabel1("margus0", 14, " ", 2, 650, 194);
 			md1 = CreateLabel1("margud1", 14, " ", 2, 650, 214);
-			psd = CreateLabel("psd", 14, txt.PSDSTR, HAlignment.Left, 377, 100);
+			psd = CreateLabel("psd", 14, txt.PSDSTR, Const.TEXTL, 377, 100);
 			psd.Visible = true;
-			fr = CreateLabel("fr", 14, txt.FRSTR, HAlignment.Left, 640, 150);
+			fr = CreateLabel("fr", 14, txt.FRSTR, Const.TEXTL, 640, 150);
 			fr.Visible = true;
-			fddec = CreateLabel("msf", 16, txt.AUTOSTR, HAlignment.Center, 70, 416);
+			fddec = CreateLabel("msf", 16, txt.AUTOSTR, Const.TEXTC, 70, 416);
 			fddec.Visible = true;
-			adlu = CreateLabel("msu", 16, txt.OFF_STR, HAlignment.Center, 202, 416);
+			adlu = CreateLabel("msu", 16, txt.OFF_STR, Const.TEXTC, 202, 416);
 			adlu.Visible = false;
-			rd = CreateLabel("msr", 16, txt.AUTOSTR, HAlignment.Center, 334, 416);
+			rd = CreateLabel("msr", 16, txt.AUTOSTR, Const.TEXTC, 334, 416);
 			rd.Visible = true;
-			dpbo = CreateLabel("msd", 16, txt.OFF_STR, HAlignment.Center, 466, 416);
+			dpbo = CreateLabel("msd", 16, txt.OFF_STR, Const.TEXTC, 466, 416);
 			dpbo.Visible = true;
-			esel = CreateLabel("mse", 16, txt.AUTOSTR, HAlignment.Center, 598, 416);
+			esel = CreateLabel("mse", 16, txt.AUTOSTR, Const.TEXTC, 598, 416);
 			esel.Visible = false;
-			mus = CreateLabel("msm", 16, txt.AUTOSTR, HAlignment.Center, 730, 416);
+			mus = CreateLabel("msm", 16, txt.AUTOSTR, Const.TEXTC, 730, 416);
 			mus.Visible = false;
 
 			automaticsetupstruct autostruct = new automaticsetupstruct();
@@ -530,11 +530,11 @@ namespace DorroDor
 				case 104:
 					Name = txt.GetText(txt.ADSL_MENUSTR);
 					HeadMenu.Text = txt.GetText(txt.ADSL_MENUSTR);
-					Label al2 = CreateLabel("al2", 16, txt.ADSL_ITUSTR, HAlignment.Left, 194, 120);
+					Label al2 = CreateLabel("al2", 16, txt.ADSL_ITUSTR, Const.TEXTL, 194, 120);
 					al2.Visible = true;
-					Label al3 = CreateLabel("al2", 16, txt.ADSLGLIGHT_ITUSTR, HAlignment.Left, 194, 288);
+					Label al3 = CreateLabel("al2", 16, txt.ADSLGLIGHT_ITUSTR, Const.TEXTL, 194, 288);
 					al3.Visible = true;
-					Label al4 = CreateLabel("al2", 16, txt.READSL_ITUSTR, HAlignment.Left, 194, 204);
+					Label al4 = CreateLabel("al2", 16, txt.READSL_ITUSTR, Const.TEXTL, 194, 204);
 					al4.Visible = true;
 					CreateColorYLine(184, 104, 66, Const.KISZEL_COLORWHITE);
 					CreateColorYLine(184, 188, 66, Const.KISZEL_COLORWHITE);

@@ -355,7 +355,7 @@ namespace DorroDor
             StoP(true);
             startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
             setmstat(true, true, false);
-            if (@var.BridgeSlaveType != BridgePP.SLAVETYPE.NoSlave) fb2.Enabled = true;
+            if (@var.BridgeSlaveType != @var.BrSlaveType.None) fb2.Enabled = true;
             prnscrButton.Enabled = true;
         }
 
@@ -367,7 +367,7 @@ namespace DorroDor
         {
             Delay.Enabled = false;
             MeasRunning = false;
-            MeasCmd.cmd = (int)MC.BREAK;
+            MeasCmd.cmd = (int)Const.MEASCMD.STOP;
             SendMeasCmd(MeasCmd);
             startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
             setmstat(false, false, true);

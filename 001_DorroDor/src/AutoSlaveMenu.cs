@@ -1,17 +1,10 @@
-using OpenNETCF.Windows.Forms;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using TMProt;
 
 
-using System;
-using System.Runtime.InteropServices;
-using System.Windows.Forms;
-using TMProt;
 using System.Runtime.CompilerServices;
 
-using OpenNETCF.Windows.Forms;
 
 namespace DorroDor
 {

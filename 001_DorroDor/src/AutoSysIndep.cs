@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using HW;
 
 namespace DorroDor
 {
@@ -520,7 +519,7 @@ namespace DorroDor
             BVar.OffDisable = 1;
             if (SaveCommon(dir, filenev, false) != 0)
             {
-                num = HW.FileIO.WriteStructToFile<automaticsetupstruct>(AutoTestData.AutomaticSetup, dir, filenev, 1);
+                num = FileIO.WriteStructToFile<automaticsetupstruct>(AutoTestData.AutomaticSetup, dir, filenev, 1);
             }
             BVar.OffDisable = 0;
             return num != 0;

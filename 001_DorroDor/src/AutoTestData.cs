@@ -250,6 +250,11 @@ namespace DorroDor
 		public static partabsh[] stockhdslparstruct;
 		public static partabvf[] stockvfparstruct;
 		public static partab[] stockvdslparstruct;
+		// The stock tables and the arrays of t are built once, before any setup screen uses them.
+		static AutoTestData()
+		{
+			AutomaticTest.stockinit();
+		}
 		/// <summary>
 		/// Every field here is static but is reset in this instance constructor, so creating a new
 		/// AutoTestData clears the shared results of any earlier run. Anything set before

@@ -46,7 +46,7 @@ namespace DorroDor
         {
             // The measurement id has to be set first, because GetShortName below builds the setup
             // file name from it.
-            BVar.measid = 111;
+            var.measid = 111;
 
             AutoTestData A = new AutoTestData();
 
@@ -165,7 +165,7 @@ namespace DorroDor
             // defaults are used. The three default tables must be kept identical.
             automaticsetupstruct d;
             d = new automaticsetupstruct();
-            string filenev = FFiles.GetShortName(BVar.measid);
+            string filenev = FFiles.GetShortName(var.measid);
             // A return of 0 from LoadCommon means no stored setup exists for this measurement.
             int flen = LoadCommon("\\Stp", filenev + ".stp", false);
             if (flen == 0)
@@ -457,8 +457,8 @@ namespace DorroDor
 
             // Operator and short name are always refreshed from the current session, even when a
             // setup was loaded.
-            AutoTestData.AutomaticSetup.operatorname = BVar.OperatorName;
-            AutoTestData.AutomaticSetup.MeasShortName = FFiles.GetShortName(BVar.measid);
+            AutoTestData.AutomaticSetup.operatorname = var.OperatorName;
+            AutoTestData.AutomaticSetup.MeasShortName = FFiles.GetShortName(var.measid);
 
             switch (AutoTestData.AutomaticSetup.vmmode)
             {
@@ -587,7 +587,7 @@ namespace DorroDor
 
             // The vectoring profile is hidden unless the vectoring option is licensed. This also
             // applies to buttons 19 and 32 below.
-            if (!BVar.options.Vectoring)
+            if (!var.options.Vectoring)
             {
                 vdslsetb[7].Visible = false;
             }
@@ -622,7 +622,7 @@ namespace DorroDor
                 }
             }
 
-            if (!BVar.options.Vectoring)
+            if (!var.options.Vectoring)
             {
                 vdslsetb[19].Visible = false;
             }
@@ -684,7 +684,7 @@ namespace DorroDor
                 }
             }
 
-            if (!BVar.options.Vectoring)
+            if (!var.options.Vectoring)
             {
                 vdslsetb[32].Visible = false;
             }
@@ -1037,17 +1037,17 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// ESEL input is limited to 0-120 dB. BVar.SimpleInputInt is both the dialog's input and
+        /// ESEL input is limited to 0-120 dB. var.SimpleInputInt is both the dialog's input and
         /// its output, so it is preset before the dialog is shown.
         /// </summary>
         private void fb5_Click(object sender, EventArgs e)
         {
-            BVar.SimpleInputInt = AutoTestData.AutomaticSetup.eselvar;
+            var.SimpleInputInt = AutoTestData.AutomaticSetup.eselvar;
             SimpleInput Si = new SimpleInput(txt.GetText(txt.ESELSTR) + " " + txt.GetText(txt.SETTINGSSTR), txt.GetText(txt.ESELSTR), txt.GetText(txt.DBSTR), true, true, 0, 120, 0);
             Si.ShowDialog();
             if (Si.DialogResult == DialogResult.OK)
             {
-                AutoTestData.AutomaticSetup.eselvar = BVar.SimpleInputInt;
+                AutoTestData.AutomaticSetup.eselvar = var.SimpleInputInt;
             }
 
             esel.Text = AutoTestData.AutomaticSetup.eselvar.ToString("0") + txt.GetText(txt.DBSTR);
@@ -1066,14 +1066,14 @@ namespace DorroDor
 
         private void fb6_Click(object sender, EventArgs e)
         {
-            BVar.SimpleInputInt = AutoTestData.AutomaticSetup.musvar;
+            var.SimpleInputInt = AutoTestData.AutomaticSetup.musvar;
             // MUS input is limited to -130 to -30 dBm/Hz. A cancelled dialog keeps the old value,
             // but the label is still shown.
             SimpleInput Si = new SimpleInput(txt.GetText(txt.MUSSTR) + " " + txt.GetText(txt.SETTINGSSTR), txt.GetText(txt.MUSSTR), txt.GetText(txt.DBMPERHZSTR), true, true, -130, -30, 0);
             Si.ShowDialog();
             if (Si.DialogResult == DialogResult.OK)
             {
-                AutoTestData.AutomaticSetup.musvar = BVar.SimpleInputInt;
+                AutoTestData.AutomaticSetup.musvar = var.SimpleInputInt;
             }
             mus.Text = AutoTestData.AutomaticSetup.musvar.ToString("00") + txt.GetText(txt.DBMPERHZSTR);
             SetLabelSize(mus);
@@ -2182,14 +2182,14 @@ namespace DorroDor
                 {
                     // lsl is set to 100 only for the duration of the edit or test, and cleared
                     // after an edit.
-                    BVar.dir_type = 1;
+                    var.dir_type = 1;
                     AutoTestData.lsl = 100;
                     ParEdit.paredit(ParEdit.EditMode.Modify, ParEdit.EditType.Vdsl);
                     AutoTestData.lsl = 0;
                 }
                 else
                 {
-                    BVar.dir_type = 1;
+                    var.dir_type = 1;
                     AutoTestData.lsl = 100;
                     AutomaticTest B = new AutomaticTest();
                     B.ShowDialog();

@@ -384,7 +384,7 @@ namespace DorroDor
                 szam = szam * BSetup.cableLength / 1000;
             string st;
             if (passivebridge)
-                st = displayMohmP(szam);
+                st = displayMohmP(szam, false);
             else
                 st = displayMohm(szam);
             if (BSetup.cableLength != 0)

@@ -934,7 +934,7 @@ namespace DorroDor
         {
             if (tip > 8) return;
             abridge[tip&3] = CreatePicFromFile("q1", "bridge\\bridge.bmp", p1x, py);
-            var bmp = (Bitmap)abridge[tip&3].Image;
+            Bitmap bmp = (Bitmap)abridge[tip&3].Image;
             WriteTxtToBmp(null, ref bmp, txt.GetText(txt.BRIDGESTR), 80, 116, 1, Const.BLACKCOLOR);
             switch (tip)
             {
@@ -970,7 +970,7 @@ namespace DorroDor
             {
                 if (pbridge != null) return;
                 pbridge = CreatePicFromFile("q1", "bridge\\bridge.bmp", p1x, py);
-                var bmp = (Bitmap)pbridge.Image;
+                Bitmap bmp = (Bitmap)pbridge.Image;
                 WriteTxtToBmp(null, ref bmp, txt.GetText(txt.PASSIVESTR), 80, 116, 1, Const.BLACKCOLOR);
                 WriteTxtToBmp(null, ref bmp, txt.GetText(txt.BRIDGESTR), 80, 140, 1, Const.BLACKCOLOR);
                 bmp = null;
@@ -991,7 +991,7 @@ namespace DorroDor
 
         protected void writeBAE(PictureBox kepp)
         {
-            var bmp = (Bitmap)kepp.Image;
+            Bitmap bmp = (Bitmap)kepp.Image;
             WriteTxtToBmp(null, ref bmp, "B", 12, 30, 0, Const.PICTURETEXTCOLOR);
             WriteTxtToBmp(null, ref bmp, "A", 12, 84, 0, Const.PICTURETEXTCOLOR);
             WriteTxtToBmp(null, ref bmp, "E", 12, my, 0, Const.PICTURETEXTCOLOR);
@@ -1026,7 +1026,7 @@ namespace DorroDor
         {
 
             MesBox mb = new MesBox(txt.GetText(txt.WARNINGSTR), txt.GetText(txt.SELECTSLAVESTR), Const.BGCOLOR, txt.GetText(txt.ELC30STR), txt.GetText(txt.ECFL30SSTR), txt.GetText(txt.ESCSTR));
-            var mr = mb.ShowDialog();
+            DialogResult mr = mb.ShowDialog();
             mb = null;
             if (mr == DialogResult.OK) @var.BridgeSlaveType = var.BrSlaveType.Elc30;
             if (mr == DialogResult.Cancel) @var.BridgeSlaveType = var.BrSlaveType.Ecfl30S;
@@ -1303,7 +1303,7 @@ namespace DorroDor
 
             if (BSetup.manloop == false)
             {
-                @var.slavestatusstr.slavetype = (BSetup.elc == true) ? 1 : 2; //EL or ECFL
+                @var.slavestatusstr.slavetype = (short)((BSetup.elc == true) ? 1 : 2); //EL or ECFL
             }
 
             BVar.OffDisable = 1; //Not Switch OFF after Save

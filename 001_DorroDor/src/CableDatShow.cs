@@ -39,7 +39,7 @@ namespace DorroDor
 			cbs = icbs;
 
 			this.Name = "cable data";
-			HeadMenu.Text = TextResources.GetText(TextResources.CABLEDATASTR);
+			HeadMenu.Text = txt.GetText(txt.CABLEDATASTR);
 			saveButton.Visible = false;
 			prnscrButton.Visible = true;
 			helpButton.Visible = false;
@@ -59,14 +59,14 @@ namespace DorroDor
 			else
 			{
 				fb6.Enabled = true;
-				fb6.Text = TextResources.GetText(TextResources.SAVESTR);
+				fb6.Text = txt.GetText(txt.SAVESTR);
 				fb6.Click += new System.EventHandler(this.fb6_Click);
 			}
 
 			if (cablebutton)
 			{
 				fb4.Enabled = true;
-				fb4.Text = TextResources.GetText(TextResources.CABLESSTR);
+				fb4.Text = txt.GetText(txt.CABLESSTR);
 				fb4.Click += new System.EventHandler(this.fb4_Click);
 			}
 			else
@@ -77,25 +77,25 @@ namespace DorroDor
 
 
 
-			TemperatureButton = CreateTxtButton("b1", TextResources.CABLETEMPERATURESTR, 173, 68, 226, 30, new System.EventHandler(this.TemperatureButton_Click));
-			NameButton = CreateTxtButton("b2", TextResources.CABLENAMESTR, 173, 134, 226, 30, new System.EventHandler(this.NameButton_Click));
-			TypeButton = CreateTxtButton("b3", TextResources.CABLETYPESTR, 173, 167, 226, 30, new System.EventHandler(this.TypeButton_Click));
-			// The velocity button text follows the selected unit, AppVars.pvunit.
-			switch (AppVars.pvunit)
+			TemperatureButton = CreateTxtButton("b1", txt.CABLETEMPERATURESTR, 173, 68, 226, 30, new System.EventHandler(this.TemperatureButton_Click));
+			NameButton = CreateTxtButton("b2", txt.CABLENAMESTR, 173, 134, 226, 30, new System.EventHandler(this.NameButton_Click));
+			TypeButton = CreateTxtButton("b3", txt.CABLETYPESTR, 173, 167, 226, 30, new System.EventHandler(this.TypeButton_Click));
+			// The velocity button text follows the selected unit, var.pvunit.
+			switch (var.pvunit)
 			{
-				case AppVars.PvType.Vper2:
-					PvButton = CreateTxtButton("b4", TextResources.VPER2STR, 173, 200, 226, 30, new System.EventHandler(this.PvButton_Click));
+				case var.PvType.Vper2:
+					PvButton = CreateTxtButton("b4", txt.VPER2STR, 173, 200, 226, 30, new System.EventHandler(this.PvButton_Click));
 					break;
-				case AppVars.PvType.VOP:
-					PvButton = CreateTxtButton("b4", TextResources.VOPSTR, 173, 200, 226, 30, new System.EventHandler(this.PvButton_Click));
+				case var.PvType.VOP:
+					PvButton = CreateTxtButton("b4", txt.VOPSTR, 173, 200, 226, 30, new System.EventHandler(this.PvButton_Click));
 					break;
 			}
 
-			WireMaterialButton = CreateTxtButton("b5", TextResources.WIREMATERIALSTR, 173, 233, 226, 30, new System.EventHandler(this.WireMaterialButton_Click));
-			WireDiameterButton = CreateTxtButton("b6", TextResources.WIREDIAMETERSTR, 173, 266, 226, 30, new System.EventHandler(this.WireDiameterButton_Click));
-			WireResistanceButton = CreateTxtButton("b7", TextResources.WIRERESISTANCESTR, 173, 299, 226, 30, new System.EventHandler(this.WireResistanceButton_Click));
-			MutualCapacitanceButton = CreateTxtButton("b8", TextResources.MUTUALCAPACSTR, 173, 332, 226, 30, new System.EventHandler(this.MutualCapacitanceButton_Click));
-			WireToGroundCapacitanceButton = CreateTxtButton("b8", TextResources.WIRETOGNDCAPACSTR, 173, 365, 226, 30, new System.EventHandler(this.WireToGroundCapacitanceButton_Click));
+			WireMaterialButton = CreateTxtButton("b5", txt.WIREMATERIALSTR, 173, 233, 226, 30, new System.EventHandler(this.WireMaterialButton_Click));
+			WireDiameterButton = CreateTxtButton("b6", txt.WIREDIAMETERSTR, 173, 266, 226, 30, new System.EventHandler(this.WireDiameterButton_Click));
+			WireResistanceButton = CreateTxtButton("b7", txt.WIRERESISTANCESTR, 173, 299, 226, 30, new System.EventHandler(this.WireResistanceButton_Click));
+			MutualCapacitanceButton = CreateTxtButton("b8", txt.MUTUALCAPACSTR, 173, 332, 226, 30, new System.EventHandler(this.MutualCapacitanceButton_Click));
+			WireToGroundCapacitanceButton = CreateTxtButton("b8", txt.WIRETOGNDCAPACSTR, 173, 365, 226, 30, new System.EventHandler(this.WireToGroundCapacitanceButton_Click));
 
 			if (!editable)
 			{
@@ -155,7 +155,7 @@ namespace DorroDor
 		private void DisplayCableParams()
 		{
 
-			TemperatureLabel.Text = ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + TextResources.GetText(TextResources.CELSIUS_STR);
+			TemperatureLabel.Text = ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + txt.GetText(txt.CELSIUS_STR);
 			SetLabelSize(TemperatureLabel);
 
 			NameLabel.Text = resizeText(cbs.name, NameLabel.Font, 250);
@@ -164,16 +164,16 @@ namespace DorroDor
 			TypeLabel.Text = cbs.ctype;
 			SetLabelSize(TypeLabel);
 
-			switch (AppVars.pvunit)
+			switch (var.pvunit)
 			{
 
-				case AppVars.PvType.Vper2:
-					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + TextResources.GetText(TextResources.mPERusSTR);
+				case var.PvType.Vper2:
+					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + txt.GetText(txt.mPERusSTR);
 					break;
-				case AppVars.PvType.VOP:
+				case var.PvType.VOP:
 					// Stored vper2 is divided by 1.5 to show a percentage: vper2 1005 gives 100.5
 					// / 1.5 = 67.0 %.
-					PvLabel.Text = ((float)cbs.vper2 / 10.0F / 1.5f).ToString("F1") + " " + TextResources.GetText(TextResources.PERCENTSTR);
+					PvLabel.Text = ((float)cbs.vper2 / 10.0F / 1.5f).ToString("F1") + " " + txt.GetText(txt.PERCENTSTR);
 					break;
 			}
 
@@ -183,10 +183,10 @@ namespace DorroDor
 			switch (cbs.material)
 			{
 				case Cable.MaterialType.Cu:
-					s = TextResources.GetText(TextResources.CU_STR);
+					s = txt.GetText(txt.CU_STR);
 					break;
 				case Cable.MaterialType.Al:
-					s = TextResources.GetText(TextResources.AL_STR);
+					s = txt.GetText(txt.AL_STR);
 					break;
 			}
 			MaterialLabel.Text = s;
@@ -194,21 +194,21 @@ namespace DorroDor
 
 
 			// Hundredths of a millimetre: dia 50 shows "0.50".
-			DiameterLabel.Text = ((float)cbs.dia / 100).ToString("F2") + " " + TextResources.GetText(TextResources.MMSTR);
+			DiameterLabel.Text = ((float)cbs.dia / 100).ToString("F2") + " " + txt.GetText(txt.MMSTR);
 			SetLabelSize(DiameterLabel);
 
 			// wres is always rebuilt from wresref20 at the current temperature, overwriting
 			// whatever wres held before.
 			cbs.wres = Cable.CalculateResvsTemp(cbs.wresref20, Cable.MeasuredCable.ActTemp, cbs.material);
 
-			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + TextResources.GetText(TextResources.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
+			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + txt.GetText(txt.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
 			SetLabelSize(ResistanceLabel);
 
 			// Capacitances are in tenths of nF: mcap 520 shows "52.0".
-			MutualCapacitanceLabel.Text = ((float)cbs.mcap/10).ToString("F1") + " " + TextResources.GetText(TextResources.NFSTR);
+			MutualCapacitanceLabel.Text = ((float)cbs.mcap/10).ToString("F1") + " " + txt.GetText(txt.NFSTR);
 			SetLabelSize(MutualCapacitanceLabel);
 
-			WireToGroundCapacitanceLabel.Text = ((float)cbs.wcap/10).ToString("F1") + " " + TextResources.GetText(TextResources.NFSTR);
+			WireToGroundCapacitanceLabel.Text = ((float)cbs.wcap/10).ToString("F1") + " " + txt.GetText(txt.NFSTR);
 			SetLabelSize(WireToGroundCapacitanceLabel);
 
 			DisableInfo();
@@ -218,9 +218,9 @@ namespace DorroDor
 		private void TemperatureButton_Click(object sender, System.EventArgs e)
 		{
 
-			AppVars.SimpleInputInt = (int)Cable.MeasuredCable.ActTemp;
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.CABLEDATASTR),
-											 TextResources.GetText(TextResources.CABLETEMPERATURESTR), TextResources.GetText(TextResources.CELSIUS_STR),
+			var.SimpleInputInt = (int)Cable.MeasuredCable.ActTemp;
+			SimpleInput si = new SimpleInput(txt.GetText(txt.CABLEDATASTR),
+											 txt.GetText(txt.CABLETEMPERATURESTR), txt.GetText(txt.CELSIUS_STR),
 											 true, true, -400, 999, 1);
 			DialogResult ret;
 
@@ -232,16 +232,16 @@ namespace DorroDor
 				// Sets the global temperature and re-derives the resistance from the reference, so
 				// the resistance follows the new temperature. The labels below are refreshed even
 				// on cancel and then show unchanged values.
-				Cable.MeasuredCable.ActTemp = AppVars.SimpleInputInt;
+				Cable.MeasuredCable.ActTemp = var.SimpleInputInt;
 				cbs.wres = Cable.CalculateResvsTemp(cbs.wresref20, Cable.MeasuredCable.ActTemp, cbs.material);
 			}
 
 			string s;
-			s =((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + TextResources.GetText(TextResources.CELSIUS_STR);
+			s =((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + txt.GetText(txt.CELSIUS_STR);
 			TemperatureLabel.Text=s;
 			SetLabelSize(TemperatureLabel);
 
-			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + TextResources.GetText(TextResources.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
+			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + txt.GetText(txt.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
 			SetLabelSize(ResistanceLabel);
 		}
 
@@ -249,7 +249,7 @@ namespace DorroDor
 		{
 			// The name is limited to 16 characters and the input is trimmed. All-blank input keeps
 			// the old name.
-			Keyboard frmk = new Keyboard(cbs.name, false, 16, null, TextResources.CABLENAMESTR, false);
+			Keyboard frmk = new Keyboard(cbs.name, false, 16, null, txt.CABLENAMESTR, false);
 			if (frmk.ShowDialog() == DialogResult.OK)
 			{
 				string s = frmk.OutputString;
@@ -270,7 +270,7 @@ namespace DorroDor
 		private void TypeButton_Click(object sender, System.EventArgs e)
 		{
 			// The type is limited to 24 characters; all-blank input keeps the old type.
-			Keyboard frmk = new Keyboard(cbs.ctype, false, 24, null, TextResources.CABLETYPESTR, false);
+			Keyboard frmk = new Keyboard(cbs.ctype, false, 24, null, txt.CABLETYPESTR, false);
 
 			if (frmk.ShowDialog() == DialogResult.OK)
 			{
@@ -290,44 +290,44 @@ namespace DorroDor
 		}
 
 		/// <summary>
-		/// AppVars.SimpleInputInt carries the value into SimpleInput and back out.
+		/// var.SimpleInputInt carries the value into SimpleInput and back out.
 		/// </summary>
 		private void PvButton_Click(object sender, System.EventArgs e)
 		{
-			AppVars.SimpleInputInt = (int)cbs.vper2;
+			var.SimpleInputInt = (int)cbs.vper2;
 
 			SimpleInput si;
 
-			switch (AppVars.pvunit)
+			switch (var.pvunit)
 			{
 				default:
 					return;
-				case AppVars.PvType.Vper2:
+				case var.PvType.Vper2:
 
 					// 450..1490 in tenths of m/µs, i.e. 45.0 to 149.0.
-					si = new SimpleInput(TextResources.GetText(TextResources.HALFPRVELSTR), TextResources.GetText(TextResources.VPER2STR),
-						TextResources.GetText(TextResources.mPERusSTR), true, true, 450, 1490, 1);
+					si = new SimpleInput(txt.GetText(txt.HALFPRVELSTR), txt.GetText(txt.VPER2STR),
+						txt.GetText(txt.mPERusSTR), true, true, 450, 1490, 1);
 					si.ShowDialog();
 					si = null;
-					cbs.vper2 = AppVars.SimpleInputInt;
-					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + TextResources.GetText(TextResources.mPERusSTR);
+					cbs.vper2 = var.SimpleInputInt;
+					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + txt.GetText(txt.mPERusSTR);
 
 					SetLabelSize(PvLabel);
 					break;
 
 
-				case AppVars.PvType.VOP:
+				case var.PvType.VOP:
 
 					// The percentage is entered in tenths: 300..999 is 30.0 to 99.9 %.
-					si = new SimpleInput(TextResources.GetText(TextResources.VELOFPROPSTR), TextResources.GetText(TextResources.VOPSTR),
-					TextResources.GetText(TextResources.PERCENTSTR), true, true, 300, 999, 1);
+					si = new SimpleInput(txt.GetText(txt.VELOFPROPSTR), txt.GetText(txt.VOPSTR),
+					txt.GetText(txt.PERCENTSTR), true, true, 300, 999, 1);
 					si.ShowDialog();
 					si = null;
 
 					// The label shows the entered percentage before scaling. vper2 then stores it
 					// ×1.5 so DisplayCableParams can divide it back: 670 (67.0 %) becomes 1005.
-					cbs.vper2 = AppVars.SimpleInputInt;
-					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + TextResources.GetText(TextResources.PERCENTSTR);
+					cbs.vper2 = var.SimpleInputInt;
+					PvLabel.Text = ((float)cbs.vper2 / 10).ToString("F1") + " " + txt.GetText(txt.PERCENTSTR);
 					SetLabelSize(PvLabel);
 					cbs.vper2 = cbs.vper2 * 1.5f;
 					break;
@@ -344,11 +344,11 @@ namespace DorroDor
 				cbs.material = Cable.MaterialInput;
 				if (cbs.material == Cable.MaterialType.Cu)
 				{
-					MaterialLabel.Text = TextResources.GetText(TextResources.CU_STR);
+					MaterialLabel.Text = txt.GetText(txt.CU_STR);
 				}
 				else
 				{
-					MaterialLabel.Text = TextResources.GetText(TextResources.AL_STR);
+					MaterialLabel.Text = txt.GetText(txt.AL_STR);
 				}
 				SetLabelSize(MaterialLabel);
 			}
@@ -357,16 +357,16 @@ namespace DorroDor
 
 		private void WireDiameterButton_Click(object sender, System.EventArgs e)
 		{
-			AppVars.SimpleInputInt = (int)cbs.dia;
+			var.SimpleInputInt = (int)cbs.dia;
 			// 10..999 in hundredths of a millimetre, i.e. 0.10 to 9.99 mm.
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.WIREDIAMETERSTR),
-											TextResources.GetText(TextResources.DIAMETR1STR), TextResources.GetText(TextResources.MMSTR),
+			SimpleInput si = new SimpleInput(txt.GetText(txt.WIREDIAMETERSTR),
+											txt.GetText(txt.DIAMETR1STR), txt.GetText(txt.MMSTR),
 											 true, true, 10, 999, 2);
 
 			si.ShowDialog();
 			si = null;
-			cbs.dia = AppVars.SimpleInputInt;
-			DiameterLabel.Text = ((float)cbs.dia / 100).ToString("F2") + " " + TextResources.GetText(TextResources.MMSTR);
+			cbs.dia = var.SimpleInputInt;
+			DiameterLabel.Text = ((float)cbs.dia / 100).ToString("F2") + " " + txt.GetText(txt.MMSTR);
 			SetLabelSize(DiameterLabel);
 		}
 
@@ -376,46 +376,46 @@ namespace DorroDor
 		/// </summary>
 		private void WireResistanceButton_Click(object sender, System.EventArgs e)
 		{
-			AppVars.SimpleInputInt = (int)cbs.wres;
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.WIRERESISTANCESTR),
-											 "R/2", TextResources.GetText(TextResources.OHMPERKMSTR) + " @ "+TemperatureLabel.Text,
+			var.SimpleInputInt = (int)cbs.wres;
+			SimpleInput si = new SimpleInput(txt.GetText(txt.WIRERESISTANCESTR),
+											 "R/2", txt.GetText(txt.OHMPERKMSTR) + " @ "+TemperatureLabel.Text,
 											 true, true, 100, 99999, 2);
 
 			si.ShowDialog();
 			si = null;
-			cbs.wres = AppVars.SimpleInputInt;
-			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + TextResources.GetText(TextResources.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
+			cbs.wres = var.SimpleInputInt;
+			ResistanceLabel.Text = ((float)cbs.wres / 100).ToString("F2") + " " + txt.GetText(txt.OHMPERKMSTR) + " @ " + TemperatureLabel.Text;
 			SetLabelSize(ResistanceLabel);
 		}
 
 		private void MutualCapacitanceButton_Click(object sender, System.EventArgs e)
 		{
-			AppVars.SimpleInputInt = (int)cbs.mcap;
+			var.SimpleInputInt = (int)cbs.mcap;
 			// 10..999 in tenths of nF, i.e. 1.0 to 99.9 nF.
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.MUTUALCAPACSTR),
-											TextResources.GetText(TextResources.Cm_STR), TextResources.GetText(TextResources.NFSTR),
+			SimpleInput si = new SimpleInput(txt.GetText(txt.MUTUALCAPACSTR),
+											txt.GetText(txt.Cm_STR), txt.GetText(txt.NFSTR),
 											 true, true, 10, 999, 1);
 
 
 			si.ShowDialog();
 			si = null;
-			cbs.mcap = AppVars.SimpleInputInt;
-			MutualCapacitanceLabel.Text = ((float)cbs.mcap/10).ToString("F1") + " " + TextResources.GetText(TextResources.NFSTR);
+			cbs.mcap = var.SimpleInputInt;
+			MutualCapacitanceLabel.Text = ((float)cbs.mcap/10).ToString("F1") + " " + txt.GetText(txt.NFSTR);
 			SetLabelSize(MutualCapacitanceLabel);
 		}
 
 		private void WireToGroundCapacitanceButton_Click(object sender, System.EventArgs e)
 		{
-			AppVars.SimpleInputInt = (int)cbs.wcap;
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.WIRETOGNDCAPACSTR),
-											 TextResources.GetText(TextResources.C_STR), TextResources.GetText(TextResources.NFSTR), 
+			var.SimpleInputInt = (int)cbs.wcap;
+			SimpleInput si = new SimpleInput(txt.GetText(txt.WIRETOGNDCAPACSTR),
+											 txt.GetText(txt.C_STR), txt.GetText(txt.NFSTR), 
 											 true, true, 10, 999, 1);
 
 
 			si.ShowDialog();
 			si = null;
-			cbs.wcap = AppVars.SimpleInputInt;
-			WireToGroundCapacitanceLabel.Text = ((float)cbs.wcap/10).ToString("F1") + " " + TextResources.GetText(TextResources.NFSTR);
+			cbs.wcap = var.SimpleInputInt;
+			WireToGroundCapacitanceLabel.Text = ((float)cbs.wcap/10).ToString("F1") + " " + txt.GetText(txt.NFSTR);
 			SetLabelSize(WireToGroundCapacitanceLabel);
 		}
 

@@ -21,7 +21,7 @@ namespace DorroDor
 		public CableLibrary(int NoSpecCable) : base()
 		{
 			this.Name = "cable lib";
-			HeadMenu.Text = TextResources.GetText(TextResources.CABLELIBRARYSTR);
+			HeadMenu.Text = txt.GetText(txt.CABLELIBRARYSTR);
 			saveButton.Visible = false;
 			prnscrButton.Visible = true;
 			helpButton.Visible = false;
@@ -35,38 +35,38 @@ namespace DorroDor
 			fb5.Enabled = false;
 			fb6.Enabled = false;
 	
-			fb3.Text = TextResources.GetText(TextResources.TEMPERATURESTR);
+			fb3.Text = txt.GetText(txt.TEMPERATURESTR);
 			fb3.Click += new System.EventHandler(this.fb3_Click);
 
-			AppliedCablesButton = CreateTxtButton("b1", TextResources.APPLIEDCABLESTR, 257, 96, 270, 30, new System.EventHandler(this.AppliedCablesButton_Click));
-			StandardCablesButton = CreateTxtButton("b2", TextResources.STANDARDSTR, 257, 258, 270, 30, new System.EventHandler(this.StandardCablesButton_Click));
-			UserDefinedCablesButton = CreateTxtButton("b3", TextResources.USERDEFINEDSTR, 257, 291, 270, 30, new System.EventHandler(this.UserDefinedCablesButton_Click));
-			MultiSectionCablesButton = CreateTxtButton("b4", TextResources.MULTISECTIONSTR, 257, 324, 270, 30, new System.EventHandler(this.MultiSectionCablesButton_Click));
-			LoadedCablesButton = CreateTxtButton("b5", TextResources.LOADEDSTR, 257, 357, 270, 30, new System.EventHandler(this.LoadedCablesButton_Click));
+			AppliedCablesButton = CreateTxtButton("b1", txt.APPLIEDCABLESTR, 257, 96, 270, 30, new System.EventHandler(this.AppliedCablesButton_Click));
+			StandardCablesButton = CreateTxtButton("b2", txt.STANDARDSTR, 257, 258, 270, 30, new System.EventHandler(this.StandardCablesButton_Click));
+			UserDefinedCablesButton = CreateTxtButton("b3", txt.USERDEFINEDSTR, 257, 291, 270, 30, new System.EventHandler(this.UserDefinedCablesButton_Click));
+			MultiSectionCablesButton = CreateTxtButton("b4", txt.MULTISECTIONSTR, 257, 324, 270, 30, new System.EventHandler(this.MultiSectionCablesButton_Click));
+			LoadedCablesButton = CreateTxtButton("b5", txt.LOADEDSTR, 257, 357, 270, 30, new System.EventHandler(this.LoadedCablesButton_Click));
 			DisableInfo();
 
-			if (!AppVars.options.MSCables)
+			if (!var.options.MSCables)
 			{
 				MultiSectionCablesButton.ForeColor = Const.DARKGRAYCOLOR;
 				MultiSectionCablesButton.Enabled = false;
 			}
-			if (!AppVars.options.LoadedCables)
+			if (!var.options.LoadedCables)
 			{
 				LoadedCablesButton.ForeColor = Const.DARKGRAYCOLOR;
 				LoadedCablesButton.Enabled = false;
 			}
 			// GFast hides the loaded cable button, whatever the option check above decided.
-			if (AppVars.options.GFast)
+			if (var.options.GFast)
 			{
 				LoadedCablesButton.Visible = false;
 			}
 
-			if (AppVars.options.MSCables && NoSpecCable != 0)
+			if (var.options.MSCables && NoSpecCable != 0)
 			{
 				MultiSectionCablesButton.ForeColor = Const.DARKGRAYCOLOR;
 				MultiSectionCablesButton.Enabled = false;
 			}
-			if (AppVars.options.LoadedCables && NoSpecCable != 0)
+			if (var.options.LoadedCables && NoSpecCable != 0)
 			{
 				LoadedCablesButton.ForeColor = Const.DARKGRAYCOLOR;
 				LoadedCablesButton.Enabled = false;
@@ -77,13 +77,13 @@ namespace DorroDor
 			TemperatureLabel = CreateLabel1("l4", 14, " ", 1, 392, 177);
 			CableTypeLabel = CreateLabel1("l1", 14, " ", 1, 392, 152);
 			CableDescriptionLabel = CreateLabel1("l2", 14, " ", 1, 392, 127);
-			CableTypesLabel = CreateLabel("l3", 14, TextResources.CABLETYPESSTR, 1, 392, 230);
+			CableTypesLabel = CreateLabel("l3", 14, txt.CABLETYPESSTR, 1, 392, 230);
 
 
 			// measid is switched to 6 while this screen is open; esc_Click puts the saved value
 			// back.
-			save_meas_id = AppVars.measid;
-			AppVars.measid = 6;
+			save_meas_id = var.measid;
+			var.measid = 6;
 			ShowSelectedCable();
 		}
 
@@ -105,13 +105,13 @@ namespace DorroDor
 					{
 						case 0: // standard
 
-							s20 = Cable.ActCable.name + "   " + DiameterSign + " " + ((float)Cable.ActCable.dia / 100.0F).ToString("F2") + " " + TextResources.GetText(TextResources.MMSTR);
-							s = TextResources.GetText(TextResources.STANDARDCABLESSTR);
+							s20 = Cable.ActCable.name + "   " + DiameterSign + " " + ((float)Cable.ActCable.dia / 100.0F).ToString("F2") + " " + txt.GetText(txt.MMSTR);
+							s = txt.GetText(txt.STANDARDCABLESSTR);
 							break;
 
 						case 1: //User defined
-							s20 = Cable.ActCable.name + "   " + DiameterSign + " " + ((float)Cable.ActCable.dia / 100.0F).ToString("F2") + " " + TextResources.GetText(TextResources.MMSTR);
-							s = TextResources.GetText(TextResources.USERDEFINEDSTR);
+							s20 = Cable.ActCable.name + "   " + DiameterSign + " " + ((float)Cable.ActCable.dia / 100.0F).ToString("F2") + " " + txt.GetText(txt.MMSTR);
+							s = txt.GetText(txt.USERDEFINEDSTR);
 							break;
 
 						default:
@@ -125,14 +125,14 @@ namespace DorroDor
 
 				case Cable.MeasuredCableType.MultiSectionCable:
 					s20 = "";
-					s = TextResources.GetText(TextResources.MULTISECTIONCABLESTR);
+					s = txt.GetText(txt.MULTISECTIONCABLESTR);
 					AppliedCablesButton.Enabled = false;
 					break;
 
 
 				case Cable.MeasuredCableType.LoadedCable:
 					s20 = "";
-					s = TextResources.GetText(TextResources.LOADEDCABLESTR);
+					s = txt.GetText(txt.LOADEDCABLESTR);
 					AppliedCablesButton.Enabled = false;
 					break;
 
@@ -148,7 +148,7 @@ namespace DorroDor
 			SetLabelSize(CableTypeLabel);
 			CableDescriptionLabel.Text = s;
 			SetLabelSize(CableDescriptionLabel);
-			TemperatureLabel.Text = TextResources.GetText(TextResources.CABLETEMPERATURESTR) + ":" + ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + TextResources.GetText(TextResources.CELSIUS_STR);
+			TemperatureLabel.Text = txt.GetText(txt.CABLETEMPERATURESTR) + ":" + ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + txt.GetText(txt.CELSIUS_STR);
 			SetLabelSize(TemperatureLabel);
 
 		}
@@ -158,9 +158,9 @@ namespace DorroDor
 		{
 
 			// The range -400..999 is in tenths, i.e. -40.0 to 99.9 °C.
-			AppVars.SimpleInputInt = (int)Cable.MeasuredCable.ActTemp;
-			SimpleInput si = new SimpleInput(TextResources.GetText(TextResources.CABLEDATASTR),
-											 TextResources.GetText(TextResources.CABLETEMPERATURESTR), TextResources.GetText(TextResources.CELSIUS_STR),
+			var.SimpleInputInt = (int)Cable.MeasuredCable.ActTemp;
+			SimpleInput si = new SimpleInput(txt.GetText(txt.CABLEDATASTR),
+											 txt.GetText(txt.CABLETEMPERATURESTR), txt.GetText(txt.CELSIUS_STR),
 											 true, true, -400, 999, 1);
 			DialogResult ret;
 
@@ -169,8 +169,8 @@ namespace DorroDor
 
 			if (ret == DialogResult.OK)
 			{
-				Cable.SetActCableTemp(AppVars.SimpleInputInt);
-				TemperatureLabel.Text = TextResources.GetText(TextResources.CABLETEMPERATURESTR) + ":" + ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + TextResources.GetText(TextResources.CELSIUS_STR);
+				Cable.SetActCableTemp(var.SimpleInputInt);
+				TemperatureLabel.Text = txt.GetText(txt.CABLETEMPERATURESTR) + ":" + ((float)Cable.MeasuredCable.ActTemp / 10).ToString("F1") + " " + txt.GetText(txt.CELSIUS_STR);
 				SetLabelSize(TemperatureLabel);
 
 			}
@@ -245,7 +245,7 @@ namespace DorroDor
 		protected override void esc_Click(object sender, System.EventArgs e)
 		{
 			Cable.WriteActCableData();
-			AppVars.measid = this.save_meas_id;
+			var.measid = this.save_meas_id;
 			timer1.Dispose();
 			this.DialogResult = DialogResult.Cancel;
 

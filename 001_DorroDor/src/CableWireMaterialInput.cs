@@ -25,23 +25,23 @@ namespace DorroDor
 			: base()
 		{
 			this.Name = "SimpleInput";
-			HeadMenu.Text = TextResources.GetText(TextResources.WIREMATERIALSTR);
+			HeadMenu.Text = txt.GetText(txt.WIREMATERIALSTR);
 
 
-			fb1.Text = TextResources.GetText(TextResources.ESCSTR);
+			fb1.Text = txt.GetText(txt.ESCSTR);
 			fb1.Click += new System.EventHandler(this.esc_Click);
 			fb1.Visible = true;
 			fb1.Enabled = true;
 			
 			
-			fb6.Text = TextResources.GetText(TextResources.ENTERSTR);
+			fb6.Text = txt.GetText(txt.ENTERSTR);
 			fb6.Click += new System.EventHandler(this.ok_Click);
 			fb6.Visible = true;
 			fb6.Enabled = true;
 
 
-			CopperButton = CreateTxtButton("b1", TextResources.CU_STR, 334, 200, 131, 30, new System.EventHandler(this.CopperButton_Click));
-			AluminumButton = CreateTxtButton("b2", TextResources.AL_STR, 334, 266, 131, 30, new System.EventHandler(this.AluminumButton_Click));
+			CopperButton = CreateTxtButton("b1", txt.CU_STR, 334, 200, 131, 30, new System.EventHandler(this.CopperButton_Click));
+			AluminumButton = CreateTxtButton("b2", txt.AL_STR, 334, 266, 131, 30, new System.EventHandler(this.AluminumButton_Click));
 			setColor();
 		}
 

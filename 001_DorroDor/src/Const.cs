@@ -429,6 +429,31 @@ namespace DorroDor
         public const int SingleSHDSL32TI = 238;
         public const int SingleHDSLTI = 239;
 
+        /// <summary>
+        /// BCMeas modes: the measids of 2-wire, 2-wire to ground and balance capacitance.
+        /// </summary>
+        public const int MAKE2POLE = 128;
+        public const int SHORT = 129;
+        public const int PHYSIC = 130;
+
+        /// <summary>
+        /// StoreMenu flags. Only NO_SPECIAL opens the recalled result itself; the others hand the
+        /// chosen file back to the caller. ID_STOREIMAGE is the store menu's measid.
+        /// </summary>
+        public const int NO_SPECIAL = 0;
+        public const int SR_STRRES = 1;
+        public const int SR_SETUP = 2;
+        public const int SR_RECALL = 31;
+        public const int SR_CARCALL = 32;
+        public const int ID_STOREIMAGE = 3;
+
+        public enum MEASCMD { STOP = 1 }
+        public enum TIMERESULTID { IMPULSE_NOISE = 121 }
+        /// <summary>
+        /// Level results answer with res 8, the level command's id.
+        /// </summary>
+        public enum LEVELRESPTYPE { IMPULSIVE_NOISE = 8 }
+
     }
 
     /// <summary>

@@ -1,13 +1,7 @@
-using OpenNETCF.Windows.Forms;
 using System;
 using System.Windows.Forms;
-using TMProt;
 
 
-using System;
-using System.Windows.Forms;
-using OpenNETCF.Windows.Forms;
-using TMProt;
 
 using System.Runtime.CompilerServices;
 

@@ -18,11 +18,11 @@ namespace DorroDor
             startstopButton.Visible = false;
 
             string actstr = txt.GetText(txt.ACTVALUESTR) + ":";
-            l1a = CreateLabel1("l1a", 14, actstr, LSIZE.S, 203 + 200, 120);
-            l1b = CreateLabel1("l1b", 14, " ", LSIZE.M, 205 + 200, 120);
+            l1a = CreateLabel1("l1a", 14, actstr, Const.TEXTR, 203 + 200, 120);
+            l1b = CreateLabel1("l1b", 14, " ", Const.TEXTL, 205 + 200, 120);
             string accetstr = txt.GetText(txt.ACCEPTABLESTR) + ":";
-            l2a = CreateLabel1("l2a", 14, accetstr, LSIZE.S, 172 + 200, 120 + 37);
-            l2b = CreateLabel1("l2b", 14, " ", LSIZE.M, 174 + 200, 120 + 37);
+            l2a = CreateLabel1("l2a", 14, accetstr, Const.TEXTR, 172 + 200, 120 + 37);
+            l2b = CreateLabel1("l2b", 14, " ", Const.TEXTL, 174 + 200, 120 + 37);
             DispPv();
 
             // off the normal function buttons fb1, fb3
@@ -38,7 +38,7 @@ namespace DorroDor
             fb6.Click += new EventHandler(fb6_Click);
 
             helpButton.Visible = false;
-            l3 = CreateLabel("l3", 14, txt.CALCBYSTR, LSIZE.L, 666, 388);
+            l3 = CreateLabel("l3", 14, txt.CALCBYSTR, Const.TEXTC, 666, 388);
         }
         /// <summary>
         /// Shows the velocity for the current unit and cable type, dividing the stored
@@ -438,13 +438,13 @@ namespace DorroDor
             lineGraphics = Graphics.FromImage(gcurbmp);
             lineGraphics.FillRectangle(solidBrushWeiss, new Rectangle(0, 0, 642, 262));
 
-            dispminLabel = CreateLabel1("dminl", 14, "|˂ ", LSIZE.M, 3, 326);
-            dispmaxLabel = CreateLabel1("dmaxl", 14, " m ˃|", LSIZE.S, 651, 326); 
+            dispminLabel = CreateLabel1("dminl", 14, "|˂ ", Const.TEXTL, 3, 326);
+            dispmaxLabel = CreateLabel1("dmaxl", 14, " m ˃|", Const.TEXTR, 651, 326); 
             WriteMinMax();
 
             DrawCursor();
 
-            Label1 = CreateLabel1("label1", 14, txt.GetText(txt.ENTERDISTSTR), LSIZE.L, 330, 354);
+            Label1 = CreateLabel1("label1", 14, txt.GetText(txt.ENTERDISTSTR), Const.TEXTC, 330, 354);
 
             //try to hav the dispstr(measured cable) within a readable range
             //min and max dist for acceptable propagation velocity.
@@ -473,7 +473,7 @@ namespace DorroDor
             }
             
             string str3 = txt.GetText(txt.ACCEPTABLESTR) + ": " + minstr + " " + txt.GetText(txt.TOSTR) + " " + maxstr + " " + txt.GetText(txt.MSTR);
-            Label3 = CreateLabel1("label3", 14, str3, LSIZE.L, 330, 410);
+            Label3 = CreateLabel1("label3", 14, str3, Const.TEXTC, 330, 410);
             if (Flag == 0)
             {
                 str3 = txt.GetText(txt.DISTTOCURSORSTR) + ": ";
@@ -484,7 +484,7 @@ namespace DorroDor
             }
 
             str3 += minstr + " " + txt.GetText(txt.MSTR);
-            Label2 = CreateLabel1("label2", 14, str3, LSIZE.L, 330, 382);
+            Label2 = CreateLabel1("label2", 14, str3, Const.TEXTC, 330, 382);
             // Start from the minimum so an Apply without editing still gives a velocity within
             // range.
             TdrValue.NewDist = mindist;

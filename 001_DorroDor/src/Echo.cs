@@ -144,9 +144,9 @@ namespace DorroDor
 
         private void fb2_Click(object sender, EventArgs e)
         {
-            var alist = new string[501];
-            var rlist = new string[501];
-            var head = new string[2];
+            string[] alist = new string[501];
+            string[] rlist = new string[501];
+            string[] head = new string[2];
             // -----
             MeasCmd.cmd = 1;
             SendMeasCmd(MeasCmd);
@@ -162,7 +162,7 @@ namespace DorroDor
                 alist[i] = (5 * i).ToString("0");
                 rlist[i] = resultarray[i].ToString("0.0");
             }
-            var nr = new NumRes(txt.GetText(txt.LISTSTR), ref head, ref alist, ref rlist);
+            NumRes nr = new NumRes(txt.GetText(txt.LISTSTR), ref head, ref alist, ref rlist);
             nr.ShowDialog();
             nr = null;
         }
@@ -217,7 +217,7 @@ namespace DorroDor
             ResultNotSaved = true;
             saveButton.Enabled = false;
             fb2.Enabled = false;
-            var values = new short[600];
+            short[] values = new short[600];
             for (int i = 0; i < 501; i++) values[i] = -1000;
             DrawGraph(values, Const.GRAPHRESULTPEN, true, 0, 500);
             DL1A.Text = txt.GetText(txt.MAXSTR) + "   :    " + txt.GetText(txt.MSECSTR);
@@ -232,7 +232,7 @@ namespace DorroDor
             double db;
             double d2;
             short i2;
-            var values = new short[600];
+            short[] values = new short[600];
             for (short i = 0; i < 501; i++)
             {
                 // Only a fresh measurement reads the device data, which arrives in hundredths of a

@@ -10,6 +10,12 @@ namespace DorroDor
   /// </summary>
   public static class FileIO
   {
+    public enum Flags { NoAppend = 0, Append = 1 }
+
+    public static int ReadStructFromFile<T>(out T qq, string dir, string filename) => FileIO.ReadStructFromFile<T>(out qq, dir, filename, 0, false);
+
+    public static int WriteStructToFile<T>(T q, string dir, string filename) => FileIO.WriteStructToFile<T>(q, dir, filename, (int) Flags.NoAppend, false);
+
     public static int ReadStructFromFile<T>(out T qq, string dir, string filename, int pos) => FileIO.ReadStructFromFile<T>(out qq, dir, filename, pos, false);
 
     /// <summary>

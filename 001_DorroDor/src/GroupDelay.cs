@@ -467,7 +467,7 @@ namespace DorroDor
                         break;
                 }
             }
-            var tm = new NumRes(txt.GetText(txt.LISTSTR), ref tabstring4, ref tabstring1, ref tabstring2, ref tabstring3);
+            NumRes tm = new NumRes(txt.GetText(txt.LISTSTR), ref tabstring4, ref tabstring1, ref tabstring2, ref tabstring3);
             tm.ShowDialog();
             tm = null;
         }

@@ -1,10 +1,6 @@
 using System;
 using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
-using RaLib32;
-using ELQ;
-using var = ELQ.Variables;
-using TXT = ELQ.Text;
 
 namespace DorroDor
 {
@@ -27,9 +23,9 @@ public class HelpMenu4 : CommonForm
 		this.fb4.Enabled = false;
 		this.fb5.Enabled = false;
 		this.fb6.Enabled = false;
-		this.fb1.Text = txt.GetText(TXT.ESCSTR);
+		this.fb1.Text = txt.GetText(txt.ESCSTR);
 		this.fb1.Click += new EventHandler(fb1_Click);
-		this.HeadMenu.Text = txt.GetText(TXT.HELP_TDRSTR);
+		this.HeadMenu.Text = txt.GetText(txt.HELP_TDRSTR);
 		// Picture buttons sit in four columns at x 56, 251, 446 and 641, which are 195 pixels
 		// apart. The rows are at y 72 and 164, which are 92 apart. Each label is placed 51 pixels
 		// right of its button, e.g. 56 + 51 = 107.
@@ -50,26 +46,26 @@ public class HelpMenu4 : CommonForm
 		this.CreateBmButton(641, 164, var.bmbimglist.Images[067]
 			, new System.EventHandler(this.bmbutton7_Click));
 		// подпись кнопки 'phase velocity factor'
-		this.CreateTxtButton("b0", TXT.VPER2_PVFSTR, 251, 348, 103, 60
+		this.CreateTxtButton("b0", txt.VPER2_PVFSTR, 251, 348, 103, 60
 			, new EventHandler(this.b0_Click));
 		// подпись кнопки 'типовые'
-		this.CreateTxtButton("b1", TXT.TYPICALSTR, 446, 348, 103, 60
+		this.CreateTxtButton("b1", txt.TYPICALSTR, 446, 348, 103, 60
 			, new EventHandler(this.b1_Click));
 		// Column headings sit at y 40. The captions under the two button rows sit at y 135 and
 		// 227, i.e. 63 pixels below each row (72 + 63 = 135).
-		this.CreateLabel("l1", 14.0f, TXT.SINGLEPAIRSTR, 1, 107, 040);
-		this.CreateLabel("l2", 14.0f, TXT.DOUBLEPAIRSTR, 1, 302, 040);
-		this.CreateLabel("l3", 14.0f, TXT.MEMORYSTR, 1, 497, 040);
-		this.CreateLabel("l4", 14.0f, TXT.AUTOMATICSTR, 1, 692, 040);
-		this.CreateLabel("l4", 14.0f, TXT.TDRL1_L2STR, 1, 107, 135);
-		this.CreateLabel("l5", 14.0f, TXT.TDRL1_L2STR, 1, 302, 135);
-		this.CreateLabel("l6", 14.0f, TXT.L1ANDMSTR, 1, 497, 135);
-		this.CreateLabel("l7", 14.0f, TXT.TDRL1AUTOSTR, 1, 692, 135);
-		this.CreateLabel("l8", 14.0f, TXT.TDRLONGTIMESTR, 1, 107, 227);
-		this.CreateLabel("l9", 14.0f, TXT.TDRXTALKSTR, 1, 302, 227);
-		this.CreateLabel("l11", 14.0f, TXT.L1MINUSMSTR, 1, 497, 227);
-		this.CreateLabel("l12", 14.0f, TXT.TDRXTALKAUTOSTR, 1, 692, 227);
-		this.CreateLabel("l13", 14.0f, TXT.OTHERSSTR, 1, 400, 309);
+		this.CreateLabel("l1", 14.0f, txt.SINGLEPAIRSTR, 1, 107, 040);
+		this.CreateLabel("l2", 14.0f, txt.DOUBLEPAIRSTR, 1, 302, 040);
+		this.CreateLabel("l3", 14.0f, txt.MEMORYSTR, 1, 497, 040);
+		this.CreateLabel("l4", 14.0f, txt.AUTOMATICSTR, 1, 692, 040);
+		this.CreateLabel("l4", 14.0f, txt.TDRL1_L2STR, 1, 107, 135);
+		this.CreateLabel("l5", 14.0f, txt.TDRL1_L2STR, 1, 302, 135);
+		this.CreateLabel("l6", 14.0f, txt.L1ANDMSTR, 1, 497, 135);
+		this.CreateLabel("l7", 14.0f, txt.TDRL1AUTOSTR, 1, 692, 135);
+		this.CreateLabel("l8", 14.0f, txt.TDRLONGTIMESTR, 1, 107, 227);
+		this.CreateLabel("l9", 14.0f, txt.TDRXTALKSTR, 1, 302, 227);
+		this.CreateLabel("l11", 14.0f, txt.L1MINUSMSTR, 1, 497, 227);
+		this.CreateLabel("l12", 14.0f, txt.TDRXTALKAUTOSTR, 1, 692, 227);
+		this.CreateLabel("l13", 14.0f, txt.OTHERSSTR, 1, 400, 309);
 		// красные линии
 		this.CreateRedLine(056, 65, 103);
 		this.CreateRedLine(251, 65, 103);

@@ -1,10 +1,6 @@
 using System;
 using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
-using RaLib32;
-using ELQ;
-using var = ELQ.Variables;
-using TXT = ELQ.Text;
 
 namespace DorroDor
 {
@@ -26,9 +22,9 @@ public class HelpMenu5 : CommonForm
 		this.fb4.Enabled = false;
 		this.fb5.Enabled = false;
 		this.fb6.Enabled = false;
-		this.fb1.Text = txt.GetText(TXT.ESCSTR);
+		this.fb1.Text = txt.GetText(txt.ESCSTR);
 		this.fb1.Click += new EventHandler(fb1_Click);
-		this.HeadMenu.Text = txt.GetText(TXT.HELP_ABRSTR);
+		this.HeadMenu.Text = txt.GetText(txt.HELP_ABRSTR);
 		this.CreateBmButton(56, 072, var.bmbimglist.Images[031]
 			, new System.EventHandler(this.bmbutton0_Click));
 		this.CreateBmButton(251, 072, var.bmbimglist.Images[019]
@@ -62,25 +58,25 @@ public class HelpMenu5 : CommonForm
 			, new System.EventHandler(this.bmbutton13_Click));
 		// Headings sit at y 40. Captions sit 58 pixels below each button row, e.g. 164 + 58 = 222
 		// and 348 + 58 = 406.
-		this.CreateLabel("l1", 14.0f, TXT.RESISTANCESTR, 1, 107, 40);
-		this.CreateLabel("l2", 14.0f, TXT.CAPACITANCESTR, 1, 302, 40);
-		this.CreateLabel("l3", 14.0f, TXT.DCFAULTLOCSTR, 1, 497, 40);
-		this.CreateLabel("l4", 14.0f, TXT.ACFAULTLOCSTR, 1, 692, 40);
-		this.CreateLabel("l4", 14.0f, TXT.TWOWIRESTR, 1, 107, 130);
-		this.CreateLabel("l5", 14.0f, TXT.TWOWIRESTR, 1, 302, 130);
-		this.CreateLabel("l6", 14.0f, TXT.MURRAYSTR, 1, 497, 130);
-		this.CreateLabel("l7", 14.0f, TXT.INTERRUPTIONSTR, 1, 692, 130);
-		this.CreateLabel("l8", 14.0f, TXT.TWOWIREANDGNDSTR, 1, 107, 222);
-		this.CreateLabel("l9", 14.0f, TXT.TWOWIREANDGNDSTR, 1, 302, 222);
-		this.CreateLabel("l11", 14.0f, TXT.TRIPOINTSTR, 1, 497, 222);
-		this.CreateLabel("l12", 14.0f, TXT.REPEATEDKUPFMULLERSTR, 1, 692, 222);
-		this.CreateLabel("l13", 14.0f, TXT.INSULATION_STR, 1, 107, 314);
-		this.CreateLabel("l14", 14.0f, TXT.CAPACBALANCESTR, 1, 302, 314);
-		this.CreateLabel("l15", 14.0f, TXT.KUPFMULLERSTR, 1, 497, 314);
-		this.CreateLabel("l16", 14.0f, TXT.AC_DCSTR, 1, 692, 315);
-		this.CreateLabel("l16", 14.0f, TXT.RESDIFFERENCESTR, 1, 107, 406);
-		this.CreateLabel("l17", 14.0f, TXT.REPEATEDKUPFMULLERSTR, 1, 497, 406);
-		this.CreateLabel("l18", 14.0f, TXT.VOLTAGESSTR, 1, 692, 406);
+		this.CreateLabel("l1", 14.0f, txt.RESISTANCESTR, 1, 107, 40);
+		this.CreateLabel("l2", 14.0f, txt.CAPACITANCESTR, 1, 302, 40);
+		this.CreateLabel("l3", 14.0f, txt.DCFAULTLOCSTR, 1, 497, 40);
+		this.CreateLabel("l4", 14.0f, txt.ACFAULTLOCSTR, 1, 692, 40);
+		this.CreateLabel("l4", 14.0f, txt.TWOWIRESTR, 1, 107, 130);
+		this.CreateLabel("l5", 14.0f, txt.TWOWIRESTR, 1, 302, 130);
+		this.CreateLabel("l6", 14.0f, txt.MURRAYSTR, 1, 497, 130);
+		this.CreateLabel("l7", 14.0f, txt.INTERRUPTIONSTR, 1, 692, 130);
+		this.CreateLabel("l8", 14.0f, txt.TWOWIREANDGNDSTR, 1, 107, 222);
+		this.CreateLabel("l9", 14.0f, txt.TWOWIREANDGNDSTR, 1, 302, 222);
+		this.CreateLabel("l11", 14.0f, txt.TRIPOINTSTR, 1, 497, 222);
+		this.CreateLabel("l12", 14.0f, txt.REPEATEDKUPFMULLERSTR, 1, 692, 222);
+		this.CreateLabel("l13", 14.0f, txt.INSULATION_STR, 1, 107, 314);
+		this.CreateLabel("l14", 14.0f, txt.CAPACBALANCESTR, 1, 302, 314);
+		this.CreateLabel("l15", 14.0f, txt.KUPFMULLERSTR, 1, 497, 314);
+		this.CreateLabel("l16", 14.0f, txt.AC_DCSTR, 1, 692, 315);
+		this.CreateLabel("l16", 14.0f, txt.RESDIFFERENCESTR, 1, 107, 406);
+		this.CreateLabel("l17", 14.0f, txt.REPEATEDKUPFMULLERSTR, 1, 497, 406);
+		this.CreateLabel("l18", 14.0f, txt.VOLTAGESSTR, 1, 692, 406);
 		// красные линии
 		this.CreateRedLine(56, 65, 103);
 		this.CreateRedLine(251, 65, 103);

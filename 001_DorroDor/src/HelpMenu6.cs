@@ -1,10 +1,6 @@
 using System;
 using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
-using RaLib32;
-using ELQ;
-using var = ELQ.Variables;
-using TXT = ELQ.Text;
 
 namespace DorroDor
 {
@@ -26,9 +22,9 @@ public class HelpMenu6 : CommonForm
 		this.fb4.Enabled = false;
 		this.fb5.Enabled = false;
 		this.fb6.Enabled = false;
-		this.fb1.Text = txt.GetText(TXT.ESCSTR);
+		this.fb1.Text = txt.GetText(txt.ESCSTR);
 		this.fb1.Click += new EventHandler(fb1_Click);
-		this.HeadMenu.Text = txt.GetText(TXT.HELP_PBRSTR);
+		this.HeadMenu.Text = txt.GetText(txt.HELP_PBRSTR);
 		// This whole grid is shifted 35 pixels lower than in the other help menus. The rows are at
 		// y 107, 199 and 291, and the headings are at y 73.
 		this.CreateBmButton(056, 107, var.bmbimglist.Images[031]
@@ -55,20 +51,20 @@ public class HelpMenu6 : CommonForm
 		this.CreateBmButton(446, 291, var.bmbimglist.Images[026]
 			, new System.EventHandler(this.bmbutton9_Click));
 		// Each caption sits 56 pixels below its button row, e.g. 107 + 56 = 163.
-		this.CreateLabel("l1", 14.0f, TXT.RESISTANCESTR, 1, 107, 073);
-		this.CreateLabel("l2", 14.0f, TXT.GRAAFMETHODSTR, 1, 302, 073);
-		this.CreateLabel("l3", 14.0f, TXT.DCFAULTLOCSTR, 1, 497, 073);
-		this.CreateLabel("l4", 14.0f, TXT.ACFAULTLOCSTR, 1, 692, 073);
-		this.CreateLabel("l4", 14.0f, TXT.LOOPRESISTANCESTR, 1, 107, 163);
-		this.CreateLabel("l5", 14.0f, TXT.MASTERSTR, 1, 302, 163);
-		this.CreateLabel("l6", 14.0f, TXT.MURRAYSTR, 1, 497, 163);
-		this.CreateLabel("l7", 14.0f, TXT.CAPACBALANCESTR, 1, 692, 163);
-		this.CreateLabel("l8", 14.0f, TXT.INSULATION_STR, 1, 107, 255);
-		this.CreateLabel("l9", 14.0f, TXT.SLAVESTR, 1, 302, 255);
-		this.CreateLabel("l11", 14.0f, TXT.TRIPOINTSTR, 1, 497, 255);
-		this.CreateLabel("l12", 14.0f, TXT.KUPFMULLERSTR, 1, 692, 255);
-		this.CreateLabel("l13", 14.0f, TXT.RESDIFFERENCESTR, 1, 107, 347);
-		this.CreateLabel("l14", 14.0f, TXT.KUPFMULLERSTR, 1, 497, 347);
+		this.CreateLabel("l1", 14.0f, txt.RESISTANCESTR, 1, 107, 073);
+		this.CreateLabel("l2", 14.0f, txt.GRAAFMETHODSTR, 1, 302, 073);
+		this.CreateLabel("l3", 14.0f, txt.DCFAULTLOCSTR, 1, 497, 073);
+		this.CreateLabel("l4", 14.0f, txt.ACFAULTLOCSTR, 1, 692, 073);
+		this.CreateLabel("l4", 14.0f, txt.LOOPRESISTANCESTR, 1, 107, 163);
+		this.CreateLabel("l5", 14.0f, txt.MASTERSTR, 1, 302, 163);
+		this.CreateLabel("l6", 14.0f, txt.MURRAYSTR, 1, 497, 163);
+		this.CreateLabel("l7", 14.0f, txt.CAPACBALANCESTR, 1, 692, 163);
+		this.CreateLabel("l8", 14.0f, txt.INSULATION_STR, 1, 107, 255);
+		this.CreateLabel("l9", 14.0f, txt.SLAVESTR, 1, 302, 255);
+		this.CreateLabel("l11", 14.0f, txt.TRIPOINTSTR, 1, 497, 255);
+		this.CreateLabel("l12", 14.0f, txt.KUPFMULLERSTR, 1, 692, 255);
+		this.CreateLabel("l13", 14.0f, txt.RESDIFFERENCESTR, 1, 107, 347);
+		this.CreateLabel("l14", 14.0f, txt.KUPFMULLERSTR, 1, 497, 347);
 		// красные линии
 		this.CreateRedLine(56, 100, 103);
 		this.CreateRedLine(251, 100, 103);

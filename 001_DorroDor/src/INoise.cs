@@ -89,33 +89,33 @@ namespace DorroDor
             Resultready = false;
             InitCursor(0);
 
-            DL1A = CreateLabel1("dl1a", 18, txt.GetText(txt.IMPULSECOUNTSTR) + " : ", (int)Const.ALIGN.RIGHT, 373, 114);
-            DL1B = CreateLabel1("dl1b", 18, " ", (int)Const.ALIGN.LEFT, 375, 114);
-            DL2A = CreateLabel1("dl2a", 14, txt.GetText(txt.INPUTSTR) + " : ", (int)Const.ALIGN.RIGHT, 334, 194);
-            DL2B = CreateLabel1("dl2b", 14, " ", (int)Const.ALIGN.LEFT, 336, 194);
-            DL3A = CreateLabel1("dl3a", 14, txt.GetText(txt.IMPEDANCESTR) + " : ", (int)Const.ALIGN.RIGHT, 334, 214);
-            DL3B = CreateLabel1("dl3b", 14, " ", (int)Const.ALIGN.LEFT, 336, 214);
-            DL4A = CreateLabel1("dl4a", 14, txt.GetText(txt.THRESHOLDSTR) + " : ", (int)Const.ALIGN.RIGHT, 334, 234);
-            DL4B = CreateLabel1("dl4b", 14, " ", (int)Const.ALIGN.LEFT, 336, 234);
-            DL5A = CreateLabel1("dl5a", 14, txt.GetText(txt.DURATIONSTR) + " : ", (int)Const.ALIGN.RIGHT, 334, 254);
-            DL5B = CreateLabel1("dl5b", 14, " ", (int)Const.ALIGN.LEFT, 336, 254);
-            DL6A = CreateLabel1("dl6a", 14, txt.GetText(txt.ELAPSEDTIMESTR) + " : ", (int)Const.ALIGN.RIGHT, 334, 274);
-            DL6B = CreateLabel1("dl6b", 14, " ", (int)Const.ALIGN.LEFT, 336, 274);
-            ML1A = CreateLabel1("ml1a", 14, txt.GetText(txt.INPUTSTR) + " : ", (int)Const.ALIGN.RIGHT, 184, 354);
-            ML1B = CreateLabel1("ml1b", 14, " ", (int)Const.ALIGN.LEFT, 186, 354);
-            ML2A = CreateLabel1("ml2a", 14, txt.GetText(txt.IMPEDANCESTR) + " : ", (int)Const.ALIGN.RIGHT, 184, 374);
-            ML2B = CreateLabel1("ml2b", 14, " ", (int)Const.ALIGN.LEFT, 186, 374);
-            ML3A = CreateLabel1("ml3a", 14, txt.GetText(txt.THRESHOLDSTR) + " : ", (int)Const.ALIGN.RIGHT, 184, 394);
-            ML3B = CreateLabel1("ml3b", 14, " ", (int)Const.ALIGN.LEFT, 186, 394);
-            ML4A = CreateLabel1("ml4a", 14, txt.GetText(txt.SUMSTR) + " : ", (int)Const.ALIGN.RIGHT, 414, 354);
-            ML4B = CreateLabel1("ml4b", 14, " ", (int)Const.ALIGN.LEFT, 414, 354);
-            ML5A = CreateLabel1("ml5a", 14, txt.GetText(txt.MINSTR) + " : ", (int)Const.ALIGN.RIGHT, 414, 374);
-            ML5B = CreateLabel1("ml5b", 14, " ", (int)Const.ALIGN.LEFT, 414, 374);
-            ML6A = CreateLabel1("ml6a", 14, txt.GetText(txt.MAXSTR) + " : ", (int)Const.ALIGN.RIGHT, 414, 394);
-            ML6B = CreateLabel1("ml6b", 14, " ", (int)Const.ALIGN.LEFT, 414, 394);
+            DL1A = CreateLabel1("dl1a", 18, txt.GetText(txt.IMPULSECOUNTSTR) + " : ", Const.TEXTR, 373, 114);
+            DL1B = CreateLabel1("dl1b", 18, " ", Const.TEXTL, 375, 114);
+            DL2A = CreateLabel1("dl2a", 14, txt.GetText(txt.INPUTSTR) + " : ", Const.TEXTR, 334, 194);
+            DL2B = CreateLabel1("dl2b", 14, " ", Const.TEXTL, 336, 194);
+            DL3A = CreateLabel1("dl3a", 14, txt.GetText(txt.IMPEDANCESTR) + " : ", Const.TEXTR, 334, 214);
+            DL3B = CreateLabel1("dl3b", 14, " ", Const.TEXTL, 336, 214);
+            DL4A = CreateLabel1("dl4a", 14, txt.GetText(txt.THRESHOLDSTR) + " : ", Const.TEXTR, 334, 234);
+            DL4B = CreateLabel1("dl4b", 14, " ", Const.TEXTL, 336, 234);
+            DL5A = CreateLabel1("dl5a", 14, txt.GetText(txt.DURATIONSTR) + " : ", Const.TEXTR, 334, 254);
+            DL5B = CreateLabel1("dl5b", 14, " ", Const.TEXTL, 336, 254);
+            DL6A = CreateLabel1("dl6a", 14, txt.GetText(txt.ELAPSEDTIMESTR) + " : ", Const.TEXTR, 334, 274);
+            DL6B = CreateLabel1("dl6b", 14, " ", Const.TEXTL, 336, 274);
+            ML1A = CreateLabel1("ml1a", 14, txt.GetText(txt.INPUTSTR) + " : ", Const.TEXTR, 184, 354);
+            ML1B = CreateLabel1("ml1b", 14, " ", Const.TEXTL, 186, 354);
+            ML2A = CreateLabel1("ml2a", 14, txt.GetText(txt.IMPEDANCESTR) + " : ", Const.TEXTR, 184, 374);
+            ML2B = CreateLabel1("ml2b", 14, " ", Const.TEXTL, 186, 374);
+            ML3A = CreateLabel1("ml3a", 14, txt.GetText(txt.THRESHOLDSTR) + " : ", Const.TEXTR, 184, 394);
+            ML3B = CreateLabel1("ml3b", 14, " ", Const.TEXTL, 186, 394);
+            ML4A = CreateLabel1("ml4a", 14, txt.GetText(txt.SUMSTR) + " : ", Const.TEXTR, 414, 354);
+            ML4B = CreateLabel1("ml4b", 14, " ", Const.TEXTL, 414, 354);
+            ML5A = CreateLabel1("ml5a", 14, txt.GetText(txt.MINSTR) + " : ", Const.TEXTR, 414, 374);
+            ML5B = CreateLabel1("ml5b", 14, " ", Const.TEXTL, 414, 374);
+            ML6A = CreateLabel1("ml6a", 14, txt.GetText(txt.MAXSTR) + " : ", Const.TEXTR, 414, 394);
+            ML6B = CreateLabel1("ml6b", 14, " ", Const.TEXTL, 414, 394);
 
-            measstatt = CreateLabel("msa", 14, txt.START_WITHSTSPSTR, (int)Const.ALIGN.CENTER, 334, 354);
-            measstatb = CreateLabel("msa", 14, txt.START_WITHSTSPSTR, (int)Const.ALIGN.CENTER, 334, 414);
+            measstatt = CreateLabel("msa", 14, txt.START_WITHSTSPSTR, Const.TEXTC, 334, 354);
+            measstatb = CreateLabel("msa", 14, txt.START_WITHSTSPSTR, Const.TEXTC, 334, 414);
 
 
             fb2.Click += new System.EventHandler(fb2_Click);
@@ -770,7 +770,7 @@ namespace DorroDor
         {
             if (MeasRunning)
             {
-                MeasCmd.cmd = (ushort)Const.MEASCMD.STOP;
+                MeasCmd.cmd = (short)Const.MEASCMD.STOP;
                 SendMeasCmd(MeasCmd);
 
                 startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
@@ -881,7 +881,7 @@ namespace DorroDor
                 // never sends a command.
                 if (b >= SzVar.g_duration && SzVar.g_duration != 0 && MRD == 0)
                 {
-                    MeasCmd.cmd = (ushort)Const.MEASCMD.STOP;
+                    MeasCmd.cmd = (short)Const.MEASCMD.STOP;
                     SendMeasCmd(MeasCmd);
                     startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
                     MeasRunning = false;
@@ -971,7 +971,7 @@ namespace DorroDor
                 // been drawn.
                 if (b >= SzVar.g_duration && SzVar.g_duration != 0 && MRD == 0)
                 {
-                    MeasCmd.cmd = (ushort)Const.MEASCMD.STOP;
+                    MeasCmd.cmd = (short)Const.MEASCMD.STOP;
                     SendMeasCmd(MeasCmd);
                     startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
                     MeasRunning = false;
@@ -1022,7 +1022,7 @@ namespace DorroDor
         /// </summary>
         protected override Boolean SaveResultBin(String filenev)
         {
-            MeasCmd.cmd = (ushort)Const.MEASCMD.STOP;
+            MeasCmd.cmd = (short)Const.MEASCMD.STOP;
             SendMeasCmd(MeasCmd);
             startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
             MeasRunning = false;

@@ -776,7 +776,7 @@ namespace DorroDor
                 k = IRes.Res3.data[j];
                 // Bit 31 of an entry is a state flag and the low 31 bits are a time stamp in
                 // device ticks. k1 is the stamp with the flag masked off.
-                var k1 = k & (int)(0x7fffffff);
+                int k1 = k & (int)(0x7fffffff);
 
                 // TimeStamp only moves forward. Elapsed seconds are ticks/5000, so 17500 ticks
                 // give 3 s.
@@ -824,7 +824,7 @@ namespace DorroDor
                             // class, 15-149 in 3-30 ms, and 150-1499 in 30-300 ms. Losses of 1500
                             // ticks or more are only counted while they are still running, so they
                             // get no count here.
-                            var ki = (k & 0x7fffffff) - (pd & 0x7fffffff);
+                            int ki = (k & 0x7fffffff) - (pd & 0x7fffffff);
                             if (ki < 15)
                             {
                                 rcat1++;

@@ -417,12 +417,12 @@ namespace DorroDor
 			return (int)(600 / C_num / 2 + CPos * (600 / C_num));
 		}
 
-		private string CursorText(double value, string format, int unit)
+		private string CursorText(double value, string format, string[] unit)
 		{
 			return txt.GetText(txt.CURSORSTR) + " : " + value.ToString(format) + txt.GetText(unit);
 		}
 
-		private void SetValueText(bool valid, string format, int unit)
+		private void SetValueText(bool valid, string format, string[] unit)
 		{
 			if (valid)
 			{

@@ -53,7 +53,7 @@ namespace DorroDor
 
 			if (MeasRunning)
 			{
-				MeasCmd.cmd=(short)MeasCmds.STOPMEAS;
+				MeasCmd.cmd=(short)Const.MEASCMD.STOP;
 				SendMeasCmd(MeasCmd);
 				startstopButton.BackColor=Const.LGREENBUTTONCOLOR;
 				MeasRunning=false;										

@@ -76,7 +76,7 @@ namespace DorroDor
             var.Start_AutoPowerOff = DateTime.Now;//Reset auto power-off timer
 
             //Opening screen down 
-            string path = var.AppPath + "\\pic\\";
+            string path = (var.AppPath + "\\pic\\").Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(path + "optstart.bmp"))
             {
                 OptStartForm screenLight = new OptStartForm(path + "optstart.bmp");
@@ -234,7 +234,7 @@ namespace DorroDor
         /// </summary>
         public static void LoadBMBImages()
         {
-            String path = var.AppPath + "\\pic\\bmb\\";
+            String path = (var.AppPath + "\\pic\\bmb\\").Replace('\\', Path.DirectorySeparatorChar);
             var.bmbimglist = new ImageList();
             var.bmbimglist.ImageSize = new System.Drawing.Size(103, 59);
             var.bmbimglist.Images.Clear();
@@ -322,7 +322,7 @@ namespace DorroDor
         public static string ReadDecimalSeparatorFromRegistry()
         {
             Object value = null;
-            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("\\Control Panel\\International", false); // open sub key for read only
+            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\International", false); // open sub key for read only
             if (subkey != null)
             {
                 value = subkey.GetValue("sDecimal");
@@ -335,7 +335,7 @@ namespace DorroDor
 
         public static void WriteDecimalSeparatorToRegistry(string value)
         {
-            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("\\Control Panel\\International", true); // open sub key for read and write
+            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\International", true); // open sub key for read and write
             if (subkey != null)
             {
                 subkey.SetValue("sDecimal", value);

@@ -84,16 +84,16 @@ namespace DorroDor
 				cb[i].Text="S "+(i+1);
 				cb[i].Visible=false;
 
-				cleng[i]=CreateLabel1("ctl", 14, "", (int)DrawTextFormatFlags.DT_RIGHT, 190, 114+i*33);
-				cname[i]=CreateLabel1("ctl", 14, "", (int)DrawTextFormatFlags.DT_CENTER, 280, 114+i*33);
-				cdiam[i]=CreateLabel1("cdl", 14, "", (int)DrawTextFormatFlags.DT_CENTER, 400, 114+i*33);
-				cmater[i]=CreateLabel1("ctl", 14, "", (int)DrawTextFormatFlags.DT_CENTER, 480, 114+i*33);
-				cresi[i]=CreateLabel1("ctl", 14, "", (int)DrawTextFormatFlags.DT_CENTER, 560, 114+i*33);
+				cleng[i]=CreateLabel1("ctl", 14, "", Const.TEXTR, 190, 114+i*33);
+				cname[i]=CreateLabel1("ctl", 14, "", Const.TEXTC, 280, 114+i*33);
+				cdiam[i]=CreateLabel1("cdl", 14, "", Const.TEXTC, 400, 114+i*33);
+				cmater[i]=CreateLabel1("ctl", 14, "", Const.TEXTC, 480, 114+i*33);
+				cresi[i]=CreateLabel1("ctl", 14, "", Const.TEXTC, 560, 114+i*33);
 			}
 
-			l1=CreateLabel("cn",14, txt.SECTIONSTR,(int)DrawTextFormatFlags.DT_CENTER, 65, 85);
-			l2=CreateLabel("dia",14, txt.CABLETYPESTR,(int)DrawTextFormatFlags.DT_CENTER, 400, 85);
-			l3=CreateLabel("ct",14, txt.LENGTHSTR,(int)DrawTextFormatFlags.DT_CENTER, 160, 85);
+			l1=CreateLabel("cn",14, txt.SECTIONSTR,Const.TEXTC, 65, 85);
+			l2=CreateLabel("dia",14, txt.CABLETYPESTR,Const.TEXTC, 400, 85);
+			l3=CreateLabel("ct",14, txt.LENGTHSTR,Const.TEXTC, 160, 85);
 
 			CreatePicFromFile("p1","bridge\\multy_section.bmp",130, 45);
 
@@ -490,7 +490,7 @@ namespace DorroDor
 						float fx=(float)mscbsarr[index].Cable.dia/(float)100.0;
 						cdiam[index].Text=fx.ToString("F2")+" "+txt.GetText(txt.MMSTR);
 				
-						if(mscbsarr[index].Cable.material==Cable.MaterialType.Copper) 
+						if(mscbsarr[index].Cable.material==Cable.MaterialType.Cu) 
 							cmater[index].Text=txt.GetText(txt.CU_STR);	
 						else  this.cmater[index].Text=txt.GetText(txt.AL_STR);	
 					}

@@ -455,7 +455,7 @@ namespace DorroDor
             if (@var.dir_type == 2)
             {
                 AutoTestData.docmode = true;
-                DrawResult drsx;
+                bool drsx;
                 drsx = @var.setupdocument.Setup;
 
                 if (@var.setupdocument.Graphics == true)

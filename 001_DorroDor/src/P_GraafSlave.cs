@@ -7,6 +7,7 @@ namespace DorroDor
 {
 internal class	P_GraafSlave:FaultMeasForm
 {
+CommonForm.slavecmdstruct SlaveCmd = new CommonForm.slavecmdstruct();
 
 /// <summary>
 /// This form only answers the master. All function keys and start/stop stay disabled or hidden, and

@@ -1,15 +1,8 @@
-using OpenNETCF.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TMProt;
 
 
-using System;
-using System.Windows.Forms;
-using TMProt;
-using OpenNETCF.Windows.Forms;
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
 namespace DorroDor

@@ -513,10 +513,10 @@ namespace DorroDor
                 x = (int)w;
                 switch (Align)
                 {
-                    case (int)txt.CELLALIGN.CENTER:
+                    case Const.CENTER_ALIGNMENT:
                         x += (int)((CellWidth - tmpTextWidth) / 2.0F); 
                         break;
-                    case (int)txt.CELLALIGN.RIGHT:
+                    case Const.RIGHT_ALIGNMENT:
                         x += (int)(CellWidth - tmpTextWidth);
                         break;
                 }

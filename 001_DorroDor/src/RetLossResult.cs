@@ -477,7 +477,7 @@ namespace DorroDor
 			// ************************
 			// * Direct output mode BEGIN *
 			// ************************
-			if (@var.dir_type == (int)direct_file_type.grafikon_HTML)
+			if (@var.dir_type == Const.DOC)
 			{
 				AutoTestData.docmode = true;
 				if (@var.setupdocument.Graphics)

@@ -4,7 +4,6 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.WindowsCE.Forms;
-using Pturbo;
 
 namespace DorroDor
 {

@@ -3,7 +3,6 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.WindowsCE.Forms;
-using Pturbo;
 
 namespace DorroDor
 {
@@ -122,14 +121,14 @@ internal class SELoss : LevelMeasForm
 		// 1 for headers, so at most 598 points fit.
 		@var.document.SetupStr = new string[20,5];
 
-		@var.document.SetupAlign=(int)Docprint.Align.LEFT;
+		@var.document.SetupAlign=Const.LEFT_ALIGNMENT;
 		@var.document.SetupBorderVisible=false;
 		@var.document.SetupPageNew=false;	
 
 		@var.document.CsvResultStr = new string[600,5];
 
 		@var.document.ResultStr = new string[600,5];
-		@var.document.ResultAlign=(int)Docprint.Align.LEFT;
+		@var.document.ResultAlign=Const.LEFT_ALIGNMENT;
 		@var.document.ResultPageNew=false;
 		@var.document.ResultBorderVisible=false;
 		@var.document.PrintCable=false;
@@ -379,7 +378,7 @@ internal class SELoss : LevelMeasForm
 	{
 		if(MeasRunning==true)
 		{
-			MeasCmd.cmd=(short)McuCmd.abort;
+			MeasCmd.cmd=(short)Const.MEASCMD.STOP;
 			SendMeasCmd(MeasCmd);
 			startstopButton.BackColor=Const.LGREENBUTTONCOLOR;
 			MeasRunning=false;

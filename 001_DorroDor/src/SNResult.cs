@@ -1,4 +1,3 @@
-using Brush;
 using System;
 using System.Drawing;
 using System.Threading;
@@ -269,10 +268,10 @@ namespace DorroDor
                         // without waiting for the user. fb1_Click is called twice so that the
                         // remote end and then the central end are captured. Two toggles leave
                         // SNSide back at false.
-                        if (CInfo.dir_type == 2)
+                        if (var.dir_type == 2)
                         {
                             AutoTestData.docmode = true;
-                            if (CInfo.setupdocument.Graphics)
+                            if (var.setupdocument.Graphics)
                             {
                                 fb1_Click(null, null);
                                 Show();
@@ -350,12 +349,12 @@ namespace DorroDor
                         // report rows. The master column comes before the slave column, and the
                         // bit-rate row puts slave-to-master (bitratedown) before master-to-slave
                         // (bitrateup).
-                        if (CInfo.dir_type == 2)
+                        if (var.dir_type == 2)
                         {
                             string r;
                             string p;
                             AutoTestData.docmode = true;
-                            if (CInfo.setupdocument.Graphics)
+                            if (var.setupdocument.Graphics)
                             {
                                 Show();
                                 Application.DoEvents();
@@ -411,10 +410,10 @@ namespace DorroDor
             // freqdiv, so it shows the tone number rather than the array index.
             curvarl.Text = (curfreq / 2000000.0f).ToString("0.000") + txt.GetText(txt.MHZSTR) + " (" + onum.ToString() + ") ";
             SetLabelSize(curvarl);
-            var arsr = AutoTestData.AutoResults.ARSN_atR[anum];
-            var arsc = AutoTestData.AutoResults.ARSN_atC[anum];
-            var arbr = AutoTestData.AutoResults.ARSNb_atR[anum];
-            var arbc = AutoTestData.AutoResults.ARSNb_atC[anum];
+            short arsr = AutoTestData.AutoResults.ARSN_atR[anum];
+            short arsc = AutoTestData.AutoResults.ARSN_atC[anum];
+            short arbr = AutoTestData.AutoResults.ARSNb_atR[anum];
+            short arbc = AutoTestData.AutoResults.ARSNb_atC[anum];
             if (AutoTestData.SNSide)
             {
                 curvarl1.Text = txt.GetText(txt.SPERNSTR) + ": " + ((float)(AutoTestData.AutoResults.ARSN_atR[anum] / 100.0f)).ToString("0.0") + txt.GetText(txt.DBSTR);

@@ -54,7 +54,7 @@ namespace DorroDor
                 saveButton.Enabled = true;
                 }
             //új mérésnél alapértékek
-            if ((EditMode == ParEdit.EditMode.New))
+            if ((EditMode == ParEdit.EditMode.Create))
                 {
                 AutoTestData.AutomaticSetup.SystemnameNr= 1;
                 AutoTestData.AutomaticSetup.AutoMeasType = 1;

@@ -54,6 +54,17 @@ namespace DorroDor
                               init, lolimit, hilimit, decpnum);
         }
 
+        public enum SizeEnum { Small }
+
+        /// <summary>
+        /// Whole-number entry: no decimal places.
+        /// </summary>
+        public SimpleInput(string headtxt, string paramtxt, string dimtxt, bool limittxt,
+                              bool init, int lolimit, int hilimit, SizeEnum size)
+            : this(headtxt, paramtxt, dimtxt, limittxt, init, lolimit, hilimit, 0)
+        {
+        }
+
         /// <summary>
         /// Shared setup for both constructors. EmptyFlag must be set before this runs, because the
         /// limits text reads it.

@@ -212,11 +212,11 @@ namespace DorroDor
 				parameter_kiir();
 				DrawXYGraphBoxdispose();
 				drawboxrange(1);
-				this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+				MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 			
 				DrawResultCursor();
 			}
-			this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+			MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 		
 			ShowCursor();
 			parameter_kiir();
@@ -654,7 +654,7 @@ namespace DorroDor
 					Resultready = false;
 					DrawXYGraphBoxdispose();	
 					drawboxrange(0);
-					this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+					MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 					ViewResult();
 					parameter_kiir();
 					DrawResultCursor();
@@ -684,7 +684,7 @@ namespace DorroDor
 					
 				drawboxrange(0);
 					
-				this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+				MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 					
 				ViewResult();
 					
@@ -859,7 +859,7 @@ namespace DorroDor
 				this.fb2.Enabled = false;
 				DrawXYGraphBoxdispose();	
 				drawboxrange(1);
-				this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+				MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 				DrawResultCursor();
 				this.ML3B.Text = " ";SetLabelSize(this.ML3B);
 				this.ML3C.Text = " ";SetLabelSize(this.ML3C);
@@ -898,7 +898,7 @@ namespace DorroDor
 				this.fb2.Enabled = false;
 				DrawXYGraphBoxdispose();	
 				drawboxrange(1);
-				this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+				MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
 				DrawResultCursor();
 				this.ML3B.Text = " ";SetLabelSize(this.ML3B);
 				this.ML3C.Text = " ";SetLabelSize(this.ML3C);
@@ -959,7 +959,7 @@ namespace DorroDor
                 parameter_kiir();
                 DrawXYGraphBoxdispose();
                 drawboxrange(1);
-                this.gresb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+                MeasForm.gresb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
                 StartMeas();
                 DrawResultCursor();
             }
@@ -986,7 +986,7 @@ namespace DorroDor
                 this.fb2.Enabled = false;
                 DrawXYGraphBoxdispose();	
                 drawboxrange(0);
-                this.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+                MeasForm.gresb.MouseDown +=new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
                 DrawResultCursor();
                 parameter_kiir();
                 this.ML3B.Text = " ";SetLabelSize(this.ML3B);
@@ -1004,7 +1004,7 @@ namespace DorroDor
             if (SzVar.g_scale == 0) SzVar.g_scale = 1; else SzVar.g_scale = 0;
             DrawXYGraphBoxdispose();
             drawboxrange(1);
-            this.gresb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
+            MeasForm.gresb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
             ViewResult();
             this.DrawResultCursor();
 

@@ -604,7 +604,7 @@ namespace DorroDor
                     // Only a message with res 8 that carries the serial number of the last command
                     // sent is taken. A reply to an older start, left over after a restart, is
                     // therefore ignored.
-                    if ((this.LRes.Res.res == 8) && (CommonForm.LevelCmd.sn == this.LRes.Res.sn))
+                    if ((this.LRes.Res.res == 8) && (this.LevelCmd.sn == this.LRes.Res.sn))
                     {
                         this.ViewResult();
                         this.ValidRes = true;
@@ -621,8 +621,8 @@ namespace DorroDor
         /// </summary>
         protected override bool SaveResultBin(string filenev)
         {
-            CommonForm.MeasCmd.cmd = 1;
-            this.SendMeasCmd(CommonForm.MeasCmd);
+            this.MeasCmd.cmd = 1;
+            this.SendMeasCmd(this.MeasCmd);
             this.startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
             this.MeasRunning = false;
             this.measstat.Text = txt.GetText(txt.START_WITHSTSPSTR);
@@ -635,8 +635,8 @@ namespace DorroDor
         {
             if (this.MeasRunning)
             {
-                CommonForm.MeasCmd.cmd = 1;
-                this.SendMeasCmd(CommonForm.MeasCmd);
+                this.MeasCmd.cmd = 1;
+                this.SendMeasCmd(this.MeasCmd);
                 this.startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
                 this.MeasRunning = false;
                 this.measstat.Text = txt.GetText(txt.START_WITHSTSPSTR);
@@ -660,19 +660,19 @@ namespace DorroDor
         /// </summary>
         public override void StartMeas()
         {
-            CommonForm.LevelCmd.sn = (short)(CommonForm.LevelCmd.sn + 1);
-            CommonForm.LevelCmd.meas = 15;
-            CommonForm.LevelCmd.imped = 600;
-            CommonForm.LevelCmd.level = 0;
-            CommonForm.LevelCmd.freq = 0;
-            CommonForm.LevelCmd.step = 0;
-            CommonForm.LevelCmd.num = 1;
-            CommonForm.LevelCmd.smode = 1;
-            CommonForm.LevelCmd.rep = 300;
-            CommonForm.LevelCmd.rxgain = -1;
-            CommonForm.LevelCmd.txfreq = 0;
-            CommonForm.LevelCmd.tximped = 0;
-            this.SendMeasCmd(CommonForm.LevelCmd);
+            this.LevelCmd.sn = (short)(this.LevelCmd.sn + 1);
+            this.LevelCmd.meas = 15;
+            this.LevelCmd.imped = 600;
+            this.LevelCmd.level = 0;
+            this.LevelCmd.freq = 0;
+            this.LevelCmd.step = 0;
+            this.LevelCmd.num = 1;
+            this.LevelCmd.smode = 1;
+            this.LevelCmd.rep = 300;
+            this.LevelCmd.rxgain = -1;
+            this.LevelCmd.txfreq = 0;
+            this.LevelCmd.tximped = 0;
+            this.SendMeasCmd(this.LevelCmd);
         }
 
         /// <summary>

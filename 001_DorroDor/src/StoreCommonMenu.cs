@@ -42,27 +42,27 @@ namespace DorroDor
         public void StoreCommonMenuInit()
         {
             MenuInit(StoreMenu.filetype);
-            FileIODevice = Const.FROM_STORED;
+            FileIODevice = FILEIODEVICE;
             // The directory and extension have to be set before Directory_to_Display. getDirectory
             // filters on both.
             switch (StoreMenu.filetype)
             {
-                case (Const.DIRRESULT):  // recall store res
+                case (Const.RESULT):  // recall store res
                     this.HeadMenu.Text = txt.GetText(txt.STOREDRESULTSSTR);
                     soudirectory = var.AppPath + "\\Result";
                     extension = ".res";
                     break;
-                case (Const.DIRRESULTUSB):  // recall store res from USB
+                case (Const.USBRESULT):  // recall store res from USB
                     this.HeadMenu.Text = txt.GetText(txt.STOREDRESULTSSTR);
                     soudirectory = @"\USB HD" + var.ProgDir + @"\Result";
                     extension = ".res";
                     break;
-                case (Const.DIRSETUP):
+                case (Const.SETUP):
                     this.HeadMenu.Text = txt.GetText(txt.STOREDSETUPSSTR);
                     soudirectory = var.AppPath + "\\Setup";
                     extension = ".stp";
                     break;
-                case (Const.DIRIMAGE):
+                case (Const.PRINTSCREEN):
                     this.HeadMenu.Text = txt.GetText(txt.STOREDPRINTSCR_STR);
                     soudirectory = var.AppPath + "\\Images";
                     extension = FFiles.GetImageExtension();
@@ -85,12 +85,12 @@ namespace DorroDor
                 tempEntry = new ONE_ENTRY[Entry.Length];
             }
             base.PrintSzkrin(FFiles.GetShortName(Const.ID_STOREIMAGE));
-            if (StoreMenu.filetype == Const.DIRIMAGE)
+            if (StoreMenu.filetype == Const.PRINTSCREEN)
             {
                 tempEntry = Entry;
                 Entry = null;
                 getDirectory();
-                setEntry(Const.DIRIMAGE);
+                setEntry(Const.PRINTSCREEN);
                 if (tempEntry != null)
                 {
                     for (i = 0; i < Entry.Length; i++)
@@ -176,7 +176,7 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// A page holds Const.MAXDEVICES entries and FilesPage starts at 1. Next is offered only
+        /// A page holds Const.DIR_FILES_PER_PAGE entries and FilesPage starts at 1. Next is offered only
         /// while later pages exist. Example: with 5 per page and 12 files, page 3 covers 11 to 15,
         /// so Next is off.
         /// </summary>
@@ -188,7 +188,7 @@ namespace DorroDor
             }
             else
             {
-                if (FilesPage * Const.MAXDEVICES >= Files.Length)
+                if (FilesPage * Const.DIR_FILES_PER_PAGE >= Files.Length)
                 {
                     fb6.Enabled = false;
                 }
@@ -252,14 +252,14 @@ namespace DorroDor
             int i, j;
             int matrixid = 0;
             int index;
-            for (; matrixid < Const.MAXDEVICES; matrixid++)
+            for (; matrixid < Const.DIR_FILES_PER_PAGE; matrixid++)
             {
                 if ((Button)sender == dirButton[matrixid])
                 {
                     break;
                 }
             }
-            index = (FilesPage - 1) * Const.MAXDEVICES + matrixid;
+            index = (FilesPage - 1) * Const.DIR_FILES_PER_PAGE + matrixid;
             for (j = 0; j < Files.Length; j++)
             {
                 if (j == index)
@@ -297,9 +297,9 @@ namespace DorroDor
 
             // Recolours only the buttons on the current page. It stops at the end of Entry when
             // the last page is only partly filled.
-            for (j = 0; j < Const.MAXDEVICES; j++)
+            for (j = 0; j < Const.DIR_FILES_PER_PAGE; j++)
             {
-                index = (FilesPage - 1) * Const.MAXDEVICES + j;
+                index = (FilesPage - 1) * Const.DIR_FILES_PER_PAGE + j;
                 if (index >= Entry.Length)
                 {
                     break;
@@ -401,15 +401,15 @@ namespace DorroDor
             }
             switch (StoreMenu.filetype)
             {
-                case (Const.DIRIMAGE):
+                case (Const.PRINTSCREEN):
                     ViewImage V = new ViewImage();
                     V.ViewImageInit();
                     V.ShowDialog();
                     V = null;
                     break;
-                case (Const.DIRRESULT):
-                case (Const.DIRRESULTUSB):
-                    var.dir_type = Const.DIRRESULT;
+                case (Const.RESULT):
+                case (Const.USBRESULT):
+                    var.dir_type = Const.RESULT;
                     var.dir_filename = StoreMenu.filename;
                     FFiles.GetId(StoreMenu.measmode);
                     if (Flag == Const.NO_SPECIAL)
@@ -423,7 +423,7 @@ namespace DorroDor
                     break;
                 // Setup returns straight away and skips the deselect-and-cleanup below, leaving
                 // the caller to load StoreMenu.filename.
-                case (Const.DIRSETUP):
+                case (Const.SETUP):
                     timer1.Dispose();
                     this.DialogResult = DialogResult.OK;
                     return;
@@ -434,7 +434,7 @@ namespace DorroDor
                 deleterandomfile(i, StoreMenu.filetype);
             }
             // The button slot is the absolute index modulo the page size.
-            dirButton[(i % Const.MAXDEVICES)].BackColor = Const.FBUTTONCOLOR;
+            dirButton[(i % Const.DIR_FILES_PER_PAGE)].BackColor = Const.FBUTTONCOLOR;
             fb3.Enabled = false;
         }
     }

@@ -93,10 +93,10 @@ namespace DorroDor
         /// </summary>
         private void dirButton_Click(object sender, EventArgs e)
         {
-            if ((Button)sender == dirButton[0]) { filetype = Const.DIRRESULT; }
-            if ((Button)sender == dirButton[1]) { filetype = Const.DIRSETUP; }
-            if ((Button)sender == dirButton[2]) { filetype = Const.DIRIMAGE; }
-            if ((Button)sender == dirButton[3]) { filetype = Const.DIRRESULTUSB; }
+            if ((Button)sender == dirButton[0]) { filetype = Const.RESULT; }
+            if ((Button)sender == dirButton[1]) { filetype = Const.SETUP; }
+            if ((Button)sender == dirButton[2]) { filetype = Const.PRINTSCREEN; }
+            if ((Button)sender == dirButton[3]) { filetype = Const.USBRESULT; }
 
             StoreCommonMenu S = new StoreCommonMenu(Flag);
             S.StoreCommonMenuInit();

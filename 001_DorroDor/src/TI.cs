@@ -357,7 +357,7 @@ namespace DorroDor
 
 		protected void displaySystem()
 		{
-			this.next0.Text = CommonForm.txt.GetText(txt.NEXTSTR);
+			this.next0.Text = txt.GetText(txt.NEXTSTR);
 			SetLabelSize(next0);
 			this.system0.Visible = true;
 			this.system.Text = "= " + SetSystem(BRMres.system) + " " + SetSpeed(BRMres.system);
@@ -433,12 +433,12 @@ namespace DorroDor
 		{
 			if (TI.BRMres.qualif)
 			{
-				this.qualif.Text = CommonForm.txt.GetText(txt.PASSSTR);
+				this.qualif.Text = txt.GetText(txt.PASSSTR);
 				this.qualif.ForeColor = Const.WHITETXTCOLOR;
 			}
 			else
 			{
-				this.qualif.Text = CommonForm.txt.GetText(txt.FAILSTR);
+				this.qualif.Text = txt.GetText(txt.FAILSTR);
 				this.qualif.ForeColor = Const.REDTXTCOLOR;
 			}
 			SetLabelSize(qualif);
@@ -458,11 +458,11 @@ namespace DorroDor
 
 		protected void MakeResistName()
 		{
-			this.resName[0].Text = CommonForm.txt.GetText(txt.RLSTR);
-			this.resName[1].Text = CommonForm.txt.GetText(txt.Ra_STR);
-			this.resName[2].Text = CommonForm.txt.GetText(txt.Rb_STR);
-			this.resName[3].Text = CommonForm.txt.GetText(txt.DELTARSTR);
-			this.resName[4].Text = CommonForm.txt.GetText(txt.DELTARSTR);
+			this.resName[0].Text = txt.GetText(txt.RLSTR);
+			this.resName[1].Text = txt.GetText(txt.Ra_STR);
+			this.resName[2].Text = txt.GetText(txt.Rb_STR);
+			this.resName[3].Text = txt.GetText(txt.DELTARSTR);
+			this.resName[4].Text = txt.GetText(txt.DELTARSTR);
 			for (int i = 0; i < 5; i++)
 			{
 				SetLabelSize(resName[i]);
@@ -471,9 +471,9 @@ namespace DorroDor
 
 		protected void MakeIsoName()
 		{
-			this.resName[5].Text = CommonForm.txt.GetText(txt.RisoSTR);
-			this.resName[6].Text = CommonForm.txt.GetText(txt.RaESTR);
-			this.resName[7].Text = CommonForm.txt.GetText(txt.RbESTR);
+			this.resName[5].Text = txt.GetText(txt.RisoSTR);
+			this.resName[6].Text = txt.GetText(txt.RaESTR);
+			this.resName[7].Text = txt.GetText(txt.RbESTR);
 			for (int i = 5; i < 8; i++)
 			{
 				SetLabelSize(resName[i]);
@@ -482,9 +482,9 @@ namespace DorroDor
 
 		protected void MakeIso2Name()
 		{
-			this.resName[8].Text = CommonForm.txt.GetText(txt.RisoSTR);
-			this.resName[9].Text = CommonForm.txt.GetText(txt.RaESTR);
-			this.resName[10].Text = CommonForm.txt.GetText(txt.RbESTR);
+			this.resName[8].Text = txt.GetText(txt.RisoSTR);
+			this.resName[9].Text = txt.GetText(txt.RaESTR);
+			this.resName[10].Text = txt.GetText(txt.RbESTR);
 			for (int i = 8; i < 11; i++)
 			{
 				SetLabelSize(resName[i]);
@@ -496,11 +496,11 @@ namespace DorroDor
 
 		protected void MakeCapacName()
 		{
-			this.resName[11].Text = CommonForm.txt.GetText(txt.Cm_STR);
-			this.resName[12].Text = CommonForm.txt.GetText(txt.CaE_STR);
-			this.resName[13].Text = CommonForm.txt.GetText(txt.CbE_STR);
-			this.resName[14].Text = CommonForm.txt.GetText(txt.DELTACSTR);
-			this.resName[15].Text = CommonForm.txt.GetText(txt.DELTACSTR);
+			this.resName[11].Text = txt.GetText(txt.Cm_STR);
+			this.resName[12].Text = txt.GetText(txt.CaE_STR);
+			this.resName[13].Text = txt.GetText(txt.CbE_STR);
+			this.resName[14].Text = txt.GetText(txt.DELTACSTR);
+			this.resName[15].Text = txt.GetText(txt.DELTACSTR);
 			for (int i = 11; i < 16; i++)
 			{
 				SetLabelSize(resName[i]);
@@ -509,12 +509,12 @@ namespace DorroDor
 
 		protected void MakeVoltName()
 		{
-			this.resName[16].Text = CommonForm.txt.GetText(txt.VabSTR);
-			this.resName[17].Text = CommonForm.txt.GetText(txt.VaESTR);
-			this.resName[18].Text = CommonForm.txt.GetText(txt.VbESTR);
-			this.resName[19].Text = CommonForm.txt.GetText(txt.VabSTR);
-			this.resName[20].Text = CommonForm.txt.GetText(txt.VaESTR);
-			this.resName[21].Text = CommonForm.txt.GetText(txt.VbESTR);
+			this.resName[16].Text = txt.GetText(txt.VabSTR);
+			this.resName[17].Text = txt.GetText(txt.VaESTR);
+			this.resName[18].Text = txt.GetText(txt.VbESTR);
+			this.resName[19].Text = txt.GetText(txt.VabSTR);
+			this.resName[20].Text = txt.GetText(txt.VaESTR);
+			this.resName[21].Text = txt.GetText(txt.VbESTR);
 			for (int i = 16; i < 22; i++)
 			{
 				SetLabelSize(resName[i]);
@@ -537,7 +537,7 @@ namespace DorroDor
 				case 144:
 					CreateLabel("l1", 14f, txt.QUALIFICATIONSTR, 2, 432, 57);
 					this.qualif = CreateLabel1("q1", 14f, "", 0, 434, 57);
-					this.length0 = CreateLabel1("l0", 14f, CommonForm.txt.GetText(txt.LENGTHSTR), 2, 210, 412);
+					this.length0 = CreateLabel1("l0", 14f, txt.GetText(txt.LENGTHSTR), 2, 210, 412);
 					this.length0.Visible = false;
 					this.length = CreateLabel1("l1", 14f, "", 0, 212, 412);
 					CreateLabel("l1", 14f, txt.BALANCESTR, 2, 454, 160);
@@ -557,7 +557,7 @@ namespace DorroDor
 				case 143:
 					CreateLabel("l1", 14f, txt.QUALIFICATIONSTR, 2, 145, 57);
 					this.qualif = CreateLabel1("q1", 14f, "", 0, 147, 57);
-					this.system0 = CreateLabel1("s1", 14f, CommonForm.txt.GetText(txt.SYSTEMSTR), 2, 135, 405);
+					this.system0 = CreateLabel1("s1", 14f, txt.GetText(txt.SYSTEMSTR), 2, 135, 405);
 					this.system0.Visible = false;
 					this.system = CreateLabel1("s1", 14f, "", 0, 137, 405);
 					this.next0 = CreateLabel1("n1", 14f, "", 2, 480, 57);
@@ -574,7 +574,7 @@ namespace DorroDor
 					dy = 0;
 					break;
 				case 143:
-					this.length0 = CreateLabel1("l0", 14f, CommonForm.txt.GetText(txt.LENGTHSTR), 2, 135, 382);
+					this.length0 = CreateLabel1("l0", 14f, txt.GetText(txt.LENGTHSTR), 2, 135, 382);
 					this.length0.Visible = false;
 					this.length = CreateLabel1("l1", 14f, "", 0, 137, 382);
 					CreateVRedLine(146, 88, 63);
@@ -634,55 +634,55 @@ namespace DorroDor
 			switch (sys)
 			{
 				case 1:
-					r = CommonForm.txt.GetText(txt.KBPS256STR);
+					r = txt.GetText(txt.KBPS256STR);
 					break;
 				case 2:
-					r = CommonForm.txt.GetText(txt.KBPS384STR);
+					r = txt.GetText(txt.KBPS384STR);
 					break;
 				case 3:
-					r = CommonForm.txt.GetText(txt.KBPS512STR);
+					r = txt.GetText(txt.KBPS512STR);
 					break;
 				case 4:
-					r = CommonForm.txt.GetText(txt.KBPS768STR);
+					r = txt.GetText(txt.KBPS768STR);
 					break;
 				case 5:
-					r = CommonForm.txt.GetText(txt.KBPS1024STR);
+					r = txt.GetText(txt.KBPS1024STR);
 					break;
 				case 6:
-					r = CommonForm.txt.GetText(txt.KBPS1280STR);
+					r = txt.GetText(txt.KBPS1280STR);
 					break;
 				case 7:
-					r = CommonForm.txt.GetText(txt.KBPS1536STR);
+					r = txt.GetText(txt.KBPS1536STR);
 					break;
 				case 8:
-					r = CommonForm.txt.GetText(txt.KBPS2048STR);
+					r = txt.GetText(txt.KBPS2048STR);
 					break;
 				case 9:
-					r = CommonForm.txt.GetText(txt.KBPS2304STR);
+					r = txt.GetText(txt.KBPS2304STR);
 					break;
 				case 10:
-					r = CommonForm.txt.GetText(txt.KBPS3848STR);
+					r = txt.GetText(txt.KBPS3848STR);
 					break;
 				case 11:
-					r = CommonForm.txt.GetText(txt.KBPS768STR);
+					r = txt.GetText(txt.KBPS768STR);
 					break;
 				case 12:
-					r = CommonForm.txt.GetText(txt.KBPS1344STR);
+					r = txt.GetText(txt.KBPS1344STR);
 					break;
 				case 13:
-					r = CommonForm.txt.GetText(txt.KBPS1536STR);
+					r = txt.GetText(txt.KBPS1536STR);
 					break;
 				case 14:
-					r = CommonForm.txt.GetText(txt.KBPS2688STR);
+					r = txt.GetText(txt.KBPS2688STR);
 					break;
 				case 15:
-					r = CommonForm.txt.GetText(txt.KBPS3072STR);
+					r = txt.GetText(txt.KBPS3072STR);
 					break;
 				case 16:
-					r = CommonForm.txt.GetText(txt.KBPS3848STR);
+					r = txt.GetText(txt.KBPS3848STR);
 					break;
 				case 17:
-					r = CommonForm.txt.GetText(txt.KBPS5696STR);
+					r = txt.GetText(txt.KBPS5696STR);
 					break;
 			}
 			// This also stores the system in the automatic setup, as SetSystem does, so whichever
@@ -697,25 +697,25 @@ namespace DorroDor
 			switch (sys)
 			{
 				case 267:
-					r = CommonForm.txt.GetText(txt.ITVDSL35STR);
+					r = txt.GetText(txt.ITVDSL35STR);
 					break;
 				case 266:
-					r = CommonForm.txt.GetText(txt.ITVDSL17STR);
+					r = txt.GetText(txt.ITVDSL17STR);
 					break;
 				case 264:
-					r = CommonForm.txt.GetText(txt.ITVDSL8STR);
+					r = txt.GetText(txt.ITVDSL8STR);
 					break;
 				case 268:
-					r = CommonForm.txt.GetText(txt.ADSL2PLUSSTR);
+					r = txt.GetText(txt.ADSL2PLUSSTR);
 					break;
 				case 269:
-					r = CommonForm.txt.GetText(txt.ADSLSTR);
+					r = txt.GetText(txt.ADSLSTR);
 					break;
 				case 18:
-					r = CommonForm.txt.GetText(txt.HDSL_2B1QSTR);
+					r = txt.GetText(txt.HDSL_2B1QSTR);
 					break;
 				case 19:
-					r = CommonForm.txt.GetText(txt.HDSL_CAPSTR);
+					r = txt.GetText(txt.HDSL_CAPSTR);
 					break;
 				case 265:
 					break;
@@ -723,9 +723,9 @@ namespace DorroDor
 			// Values 1 to 10 and 11 to 17 overwrite any name chosen above, so the switch only
 			// matters for the other values.
 			if (sys > 0 && sys < 11)
-				r = CommonForm.txt.GetText(txt.SHDSL_TC16STR);
+				r = txt.GetText(txt.SHDSL_TC16STR);
 			if (sys > 10 && sys < 18)
-				r = CommonForm.txt.GetText(txt.SHDSL_TC32STR);
+				r = txt.GetText(txt.SHDSL_TC32STR);
 
 			AutoTestData.AutomaticSetup.vmmode = sys;
 			return r;
@@ -772,11 +772,11 @@ namespace DorroDor
 		public void NextMeas()
 		{
 			xmode = 5;
-            this.Name = CommonForm.txt.GetText(txt.NEXTSTR) + " " + CommonForm.txt.GetText(txt.RESULTSTR);
+            this.Name = txt.GetText(txt.NEXTSTR) + " " + txt.GetText(txt.RESULTSTR);
 			this.startstopButton.Visible = false;
             this.prnscrButton.Enabled = true;
 
-            this.fb2.Text = CommonForm.txt.GetText(txt.LISTSTR);
+            this.fb2.Text = txt.GetText(txt.LISTSTR);
             this.fb2.Click += new System.EventHandler(this.fb2_Click);
 
 			// freq and step are in units where 2000 is one axis unit and 8625 is one tone index.
@@ -862,7 +862,7 @@ namespace DorroDor
 				}
 			}
 
-			this.DrawXYGraphBox(370, 89, maxnx * xmode - 1, 240, CommonForm.txt.GetText(txt.MHZSTR), CommonForm.txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 2, 0);
+			this.DrawXYGraphBox(370, 89, maxnx * xmode - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 2, 0);
 			this.DrawToler(this.toldatd, Const.GRAPHTOLERPEN, true, false, 0, MeasForm.gresb.Width);
 			this.DrawXYGraphBox(370, 89, maxnx * xmode - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 1, 0);
 			this.DrawGraph(this.dat, Const.GRAPHRESULTPEN, false, 0, maxnx * xmode - 1);
@@ -870,7 +870,7 @@ namespace DorroDor
 			this.xndimenzio = CreateLabel1("xndim", 14f, "(n)", 1, 370 + maxnx * xmode / 2, 354);
 			this.xnvalmin = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 370, 354);
 			this.xnvalmax = CreateLabel1("xnmax", 14f, ((freq + (step * (num - 1))) / 8625).ToString(), 2, 370 + (maxnx * xmode), 354);
-			this.curconstl = CreateLabel1("curconst", 14f, CommonForm.txt.GetText(txt.CURSORSTR) + ":", 2, 500, 378);
+			this.curconstl = CreateLabel1("curconst", 14f, txt.GetText(txt.CURSORSTR) + ":", 2, 500, 378);
 			curconstl.ForeColor = Const.REDTXTCOLOR;
 			this.curvarl = CreateLabel1("curvar", 14f, " ", 0, 502, 378);
 			this.curvarl1 = CreateLabel1("curvar1", 14f, " ", 0, 504, 402);
@@ -887,9 +887,9 @@ namespace DorroDor
 			// gives MHz, and 8625 gives the tone index.
 			float fcurr = (float)(freq + (step * (xcurpos / xmode)));
 			int kcsat = (int)(fcurr / 8625.0f);
-			this.curvarl.Text = (fcurr / 2e6f).ToString("0.000") + CommonForm.txt.GetText(txt.MHZSTR) + " (" + kcsat.ToString() + ") ";
+			this.curvarl.Text = (fcurr / 2e6f).ToString("0.000") + txt.GetText(txt.MHZSTR) + " (" + kcsat.ToString() + ") ";
 			SetLabelSize(this.curvarl);
-			this.curvarl1.Text = ((float)(AutoTestData.AutoResults.ARNext_atC[xcurpos / xmode] / 100f)).ToString("0.0") + CommonForm.txt.GetText(txt.DBSTR);
+			this.curvarl1.Text = ((float)(AutoTestData.AutoResults.ARNext_atC[xcurpos / xmode] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
 			SetLabelSize(this.curvarl1);
 		}
 

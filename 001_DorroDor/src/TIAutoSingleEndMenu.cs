@@ -1,16 +1,9 @@
-using OpenNETCF.Windows.Forms;
 using System;
 using System.Windows.Forms;
-using TMProt;
 
 
-using System;
-using System.Windows.Forms;
-using OpenNETCF.Windows.Forms;
-using TMProt;
 
 
-using System;
 using System.Runtime.CompilerServices;
 
 namespace DorroDor

@@ -35,7 +35,7 @@ namespace DorroDor
             CreateLabel("l3", 14, txt.ACTIVEBRIDGESTR, 0, 369, 294);
 
 			// TDR
-			@var.dir_type = (int)SX100cmd.DIR_SINGLE;
+			@var.dir_type = Const.SETUP;
         }
 
         // back 

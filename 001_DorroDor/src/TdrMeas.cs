@@ -1724,7 +1724,7 @@ namespace DorroDor
                 // auto stop
                 if (MeasRunning)
                 {
-                    MeasCmd.cmd = (short)CommonForm.cmdids.MeasStop;
+                    MeasCmd.cmd = (short)Const.MEASCMD.STOP;
                     SendMeasCmd(MeasCmd);
                     startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
                     MeasRunning = false;
@@ -1763,7 +1763,7 @@ namespace DorroDor
                 }
                 if (MeasRunning)
                 {
-                    MeasCmd.cmd = (short)CommonForm.cmdids.MeasStop;
+                    MeasCmd.cmd = (short)Const.MEASCMD.STOP;
                     SendMeasCmd(MeasCmd);
                     startstopButton.BackColor = Const.LGREENBUTTONCOLOR;
                     MeasRunning = false;

@@ -173,7 +173,7 @@ namespace DorroDor
 		public override void StopMeas()
 		{
 			MeasRunning=false;
-			MeasCmd.cmd=(short)MeasCmds.STOPMEAS;
+			MeasCmd.cmd=(short)Const.MEASCMD.STOP;
 			SendMeasCmd(MeasCmd);
 			setmstat(st.ready);
 

@@ -260,16 +260,16 @@ namespace DorroDor
 			psophonoisel.Visible = true;
 			psophonoisevall.Visible = true;
 			DrawXYGraphBox(54, 89, maxnx - 1, 240, txt.GetText(txt.KHZSTR), txt.GetText(txt.DBMSTR), minx, maxx, miny, maxy, 11, 0, 0);
-			DrawGraph(dat, Const.GRAPHRESULTPEN, statistic: false, 0, maxnx - 1);
+			DrawGraph(dat, Const.GRAPHRESULTPEN, false, 0, maxnx - 1);
 			xndimenzio = CreateLabel1("xndim", 14f, "", 1, 54 + maxnx / 2, 354);
 			xnvalmin = CreateLabel1("xnmin", 14f, "", 0, 54, 354);
 			xnvalmax = CreateLabel1("xnmax", 14f, "", 2, 54 + maxnx, 354);
 			curconstl = CreateLabel1("curconst", 14f, txt.GetText(txt.CURSORSTR) + ":", 2, 237, 353);
-			curconstl.ForeColor = Const.OBLERIO_COLORRED;
+			curconstl.ForeColor = Const.KISZEL_COLORRED;
 			curvarl = CreateLabel1("curvar", 14f, " ", 0, 239, 353);
 			curvarl1 = CreateLabel1("curvar1", 14f, " ", 0, 420, 353);
-			curvarl.ForeColor = Const.OBLERIO_COLORRED;
-			curvarl1.ForeColor = Const.OBLERIO_COLORRED;
+			curvarl.ForeColor = Const.KISZEL_COLORRED;
+			curvarl1.ForeColor = Const.KISZEL_COLORRED;
 			// Fills the cursor labels for the starting cursor position before any user input.
 			setxcurpos();
 			gresb.MouseDown += gresb_MouseDown;
@@ -401,7 +401,7 @@ namespace DorroDor
 					resatr.Visible = false;
 					resatc1.Visible = true;
 					resatr1.Visible = false;
-					DrawGraph(dat, Const.GRAPHRESULTPEN, statistic: true, 0, maxnx - 1);
+					DrawGraph(dat, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 				}
 				else
 				{
@@ -411,7 +411,7 @@ namespace DorroDor
 					resatr.Visible = true;
 					resatc1.Visible = false;
 					resatr1.Visible = true;
-					DrawGraph(dat2, Const.GRAPHRESULTPEN, statistic: true, 0, maxnx - 1);
+					DrawGraph(dat2, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 				}
 				// Rewrites the noise, tone and distortion values for the new side and moves the
 				// cursor readout onto the other data set.

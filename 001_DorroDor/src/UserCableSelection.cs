@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using System.IO;
-using Fsmd;
 
 namespace DorroDor
 {
@@ -241,23 +240,23 @@ namespace DorroDor
 			bool fm5ok = false;
 			CableDatShow FM5 = new CableDatShow(ucbsarr[selecteducablenum], true, true, true);
 			while (FM5.ShowDialog() == DialogResult.OK) {
-				if (FM5.CBS.name == "") {
+				if (FM5.CableStruct.name == "") {
 					MesBox MB = new MesBox(txt.GetText(txt.ERRORSTR), txt.GetText(txt.CABLENAMEEMPTYSTR), Const.BGCOLOR,
 					                       txt.GetText(txt.OKSTR));
 					MB.ShowDialog();
 					MB = null;
 				} else {
-					ucbsarr[selecteducablenum].name = FM5.CBS.name;
-					ucbsarr[selecteducablenum].ctype = FM5.CBS.ctype;
-					ucbsarr[selecteducablenum].vper2 = FM5.CBS.vper2;
-					ucbsarr[selecteducablenum].material = FM5.CBS.material;
-					ucbsarr[selecteducablenum].dia = FM5.CBS.dia;
-					ucbsarr[selecteducablenum].wresref20 = FM5.CBS.wresref20;
+					ucbsarr[selecteducablenum].name = FM5.CableStruct.name;
+					ucbsarr[selecteducablenum].ctype = FM5.CableStruct.ctype;
+					ucbsarr[selecteducablenum].vper2 = FM5.CableStruct.vper2;
+					ucbsarr[selecteducablenum].material = FM5.CableStruct.material;
+					ucbsarr[selecteducablenum].dia = FM5.CableStruct.dia;
+					ucbsarr[selecteducablenum].wresref20 = FM5.CableStruct.wresref20;
 					
 					ucbsarr[selecteducablenum].wres = ucbsarr[selecteducablenum].wresref20;
 					
-					ucbsarr[selecteducablenum].mcap = FM5.CBS.mcap;
-					ucbsarr[selecteducablenum].wcap = FM5.CBS.wcap;
+					ucbsarr[selecteducablenum].mcap = FM5.CableStruct.mcap;
+					ucbsarr[selecteducablenum].wcap = FM5.CableStruct.wcap;
 					
 					// A refused overwrite returns false and reopens the editor, so the user can
 					// pick another name.

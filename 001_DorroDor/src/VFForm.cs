@@ -83,7 +83,7 @@ namespace DorroDor
                 saveButton.Enabled = true;  // akkor mindig bekapcsoljuk a mentes gombot
             }
 
-            if (EditMode == ParEdit.EditMode.New) // Ha uj parameter file lesz
+            if (EditMode == ParEdit.EditMode.Create) // Ha uj parameter file lesz
             {
                 AutoTestData.AutomaticSetup.Systemname = txt.GetText(txt.VOICEFRSTR);
                 // These are the default values for a new setup. vsetbuttonnum 1 selects the
@@ -135,7 +135,7 @@ namespace DorroDor
             }
 
 
-            if (EditMode == ParEdit.EditMode.New)
+            if (EditMode == ParEdit.EditMode.Create)
             {
                 morepar();
             }

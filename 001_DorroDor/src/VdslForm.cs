@@ -81,7 +81,7 @@ namespace DorroDor
             }
             // Only a new setup is reset. In Modify mode the loaded values in t and AutomaticSetup
             // are kept as they are.
-            if (EditMode == ParEdit.EditMode.New)
+            if (EditMode == ParEdit.EditMode.Create)
             {
                 AutoTestData.AutomaticSetup.SystemnameNr = 14;
                 AutoTestData.AutomaticSetup.AutoMeasType = 3;

@@ -64,7 +64,7 @@ namespace DorroDor
 			{
 				saveButton.Enabled = true;
 			}
-			if (EditMode == ParEdit.EditMode.New)
+			if (EditMode == ParEdit.EditMode.Create)
 			{
 				AutoTestData.AutomaticSetup.Systemname = txt.GetText(txt.HDSLSTR);
 				AutoTestData.AutomaticSetup.vmmode = 8;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DorroDor
@@ -88,6 +89,10 @@ namespace DorroDor
 
         public static void ReadStrings()
         {
+            foreach (FieldInfo f in typeof(txt).GetFields(BindingFlags.Public | BindingFlags.Static))
+                if (f.FieldType == typeof(string[]))
+                    f.SetValue(null, new string[] { "", "", "", "", "", "" });
+
             OpenStrFile("DorroDor_Str.txt");
 
             LoadAllStr();

@@ -15,15 +15,15 @@ namespace DorroDor {
         static private bool cont = false;
 
         /// <summary>
-        /// lastread stays null until some code assigns it.
+        /// A block header that LoadId has read ahead, or "" when there is none.
         /// </summary>
-        static private string lastread;
+        static private string lastread = "";
 
         /// <summary>
-        /// Each array holds the language variants of one on-screen message. Every array here starts
-        /// as null, so reading an element before the array is assigned throws a
-        /// NullReferenceException. The fields are public and not readonly, so any code can replace
-        /// a whole array or one of its entries.
+        /// Each array holds the language variants of one on-screen message. ReadStrings gives every
+        /// array six empty entries before it reads the file, so a variant the file lacks reads "".
+        /// The fields are public and not readonly, so any code can replace a whole array or one of
+        /// its entries.
         /// </summary>
         static public string[] A_3POINTSTR;
         static public string[] A_ACKUPFM_STR;
