@@ -6,6 +6,7 @@ dotnet build 001_DorroDor/DorroDor.csproj -nologo -v q
 make -s -C stubs OUT=../build/DorroDor
 dotnet build 002_Upgrade/Upgrade.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
+make -s -C stubs OUT=../build/tests
 [ "${1:-}" = test ] || exit 0
 # The device's folders on this machine (see README): the flash disk, also under its lower-case name.
 mkdir -p /FlashDisk/CalData

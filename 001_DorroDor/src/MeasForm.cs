@@ -235,7 +235,7 @@ namespace DorroDor
             RestTimer.Enabled = false;
             RestTimeLabel = CreateLabel1("rtl2", 14F, " ", 1, 336, 334);
             RestTimeLabel.Visible = false;
-            Delay = new System.Windows.Forms.Timer();
+            Delay = new DelayTimer();
             Delay.Interval = 0;
             Delay.Tick += new System.EventHandler(Delay_Tick);
             Delay.Enabled = false;
@@ -789,7 +789,15 @@ namespace DorroDor
             this.RestTimer.Enabled = true;
             this.RestTimeLabel.Visible = true;
         }
-        protected System.Windows.Forms.Timer Delay;
+        protected DelayTimer Delay;
+        /// <summary>
+        /// The delay timer of Windows CE, whose Interval may be 0, which the forms use for "no delay".
+        /// </summary>
+        protected class DelayTimer : System.Windows.Forms.Timer
+        {
+            private int interval;
+            public new int Interval { get { return interval; } set { interval = value; base.Interval = Math.Max(value, 1); } }
+        }
         protected virtual void Delay_Tick(object sender, EventArgs e)
         {
             Delay.Enabled = false;

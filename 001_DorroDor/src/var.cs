@@ -99,6 +99,7 @@ namespace DorroDor
         /// <summary>
         /// Fault-location results and settings shared by the bridge forms.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
         public struct faultresstruct
         {
             public BRmodeType Br_mode;
@@ -107,12 +108,19 @@ namespace DorroDor
             public BrSlaveType BridgeSlaveType;
             public int ShowCable;
             public int WireChange;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string FaultyWire;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 25)]
             public string CableName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string CableDiam;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string CableTemp;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string Dimension;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string Range;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
             public string ComperC;
             public int ComperCapac;
             public float rl, ra, rb, rx, ry, dr;
@@ -124,10 +132,14 @@ namespace DorroDor
             public int Sdts, Sdtf, Dfs;
             public float V_DCab, V_DCaE, V_DCbE, V_ACab, V_ACaE, V_ACbE;
             public int V_DCaE0, V_DCbE0;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 7)]
             public float[] Lx1, Lx2, Q1, Q2;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 9)]
             public int[] n1, n2;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
             public byte[] Ssernum;
             public short Sswver;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
             public short[] Scaldate;
         }
 
