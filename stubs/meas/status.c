@@ -22,7 +22,8 @@ void cmd_beep(const void* cmd, int len)
 {
 }
 
-/* cmd 9: identity and hardware bits from the line file; the licence option bytes stay 0 */
+/* cmd 9: identity and hardware bits from the line file; the licence option bytes stay 0, only
+   byte 11, the local system type (0 none, 1 DT, 2 TI), comes from the line file */
 void cmd_info(const void* cmd, int len)
 {
     struct infores r;
@@ -47,6 +48,7 @@ void cmd_info(const void* cmd, int len)
     copy_text(r.levelcard, 16, line_str("levelcard", ""));
     copy_text(r.swver, 16, line_str("swver", ""));
     read_date("caldate", "2024 1 1", r.caldate);
+    r.options[11] = line_num("localsystem", 0);
     queue_result(&r, sizeof r);
 }
 
