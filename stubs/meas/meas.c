@@ -142,8 +142,20 @@ void SendMeasCmd(const void* buf, int len)
     if (len < (int)sizeof *h) return;
     switch (h->cmd) {
     case 1:  cmd_stop(buf, len); break;
+    case 2:  cmd_tdr(buf, len); break;
+    case 3:  cmd_bridge(buf, len); break;
+    case 4:  cmd_cal(buf, len); break;
     case 5:  cmd_bridgeslave(buf, len); break;
+    case 7:  cmd_service(buf, len); break;
+    case 8:  cmd_level(buf, len); break;
     case 9:  cmd_info(buf, len); break;
+    case 10: cmd_tel(buf, len); break;
+    case 11: cmd_masterslave(buf, len); break;
+    case 12: cmd_slave(buf, len); break;
+    case 14: cmd_interruption(buf, len); break;
+    case 15: cmd_seloss(buf, len); break;
+    case 16: cmd_autotdr(buf, len); break;
+    case 19: cmd_tdrtone(buf, len); break;
     case 18: cmd_setopt(buf, len); break;
     case 20: cmd_beep(buf, len); break;
     default: break;   /* unknown commands are not answered */

@@ -35,3 +35,15 @@ void cmd_bridgeslave(const void* cmd, int len);
 void cmd_info(const void* cmd, int len);
 void cmd_setopt(const void* cmd, int len);
 void cmd_beep(const void* cmd, int len);
+void cmd_tdr(const void* cmd, int len);          /* tdr.c */
+void cmd_autotdr(const void* cmd, int len);
+void cmd_bridge(const void* cmd, int len);       /* bridge.c */
+void cmd_cal(const void* cmd, int len);
+void cmd_service(const void* cmd, int len);
+void cmd_slave(const void* cmd, int len);
+void cmd_level(const void* cmd, int len);        /* level.c */
+void cmd_tel(const void* cmd, int len);
+void cmd_interruption(const void* cmd, int len);
+void cmd_seloss(const void* cmd, int len);
+void cmd_tdrtone(const void* cmd, int len);
+void cmd_masterslave(const void* cmd, int len);  /* auto.c */
