@@ -8,11 +8,12 @@ dotnet build 002_Upgrade/Upgrade.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
 make -s -C stubs OUT=../build/tests
 [ "${1:-}" = test ] || exit 0
-# The device's folders on this machine (see README): the flash disk, also under its lower-case name.
-mkdir -p /FlashDisk/CalData
-[ -e /flashdisk ] || ln -s /FlashDisk /flashdisk
+./start.sh prepare
+# Reports empty the temporary folder before they are written: the tests get their own.
+mkdir -p build/tests/Temp
+export TMPDIR=$PWD/build/tests/Temp
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-export MONO_IOMAP=all
+export MONO_IOMAP=all LD_PRELOAD=$PWD/build/tests/libserial.so
 xvfb-run -a -s "-screen 0 800x480x24" mono "$runner" build/tests/Tests.dll -noshadow | tee build/tests.log
 # The summary as a plain line: "N passed, N failed".
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' build/tests.log |

@@ -1,11 +1,20 @@
 #!/usr/bin/env bash
 # Starts a program as on the device: "./start.sh dorrodor" (the line tester) or "./start.sh upgrade '?NAME,n'".
+# "./start.sh prepare" only lays out this machine's device folders and fonts.
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-mkdir -p /FlashDisk/CalData /Windows
+mkdir -p /FlashDisk/CalData /FlashDisk/Temp /Windows /usr/local/share/fonts/wine
 [ -e /flashdisk ] || ln -s /FlashDisk /flashdisk
 [ -e /Windows/cour.ttf ] || ln -s /usr/share/fonts/truetype/dejavu/DejaVuSansMono.ttf /Windows/cour.ttf
+# The screens are laid out for Tahoma: Wine's free Tahoma keeps the texts inside their buttons.
+if [ ! -e /usr/local/share/fonts/wine/tahoma.ttf ]; then
+    ln -s /usr/share/wine/fonts/tahoma.ttf /usr/share/wine/fonts/tahomabd.ttf /usr/local/share/fonts/wine/
+    fc-cache -f >/dev/null
+fi
+[ "${1:-}" = prepare ] && exit 0
+# Reports empty the temporary folder before they are written.
+export TMPDIR=/FlashDisk/Temp
 if [ -z "${DISPLAY:-}" ]; then
     Xvfb :9 -screen 0 800x480x24 >/dev/null 2>&1 &
     export DISPLAY=:9
@@ -15,12 +24,17 @@ case "${1:-}" in
 dorrodor)
     mkdir -p /FlashDisk/DorroDor
     cp -r build/DorroDor/. /FlashDisk/DorroDor/
-    cd /FlashDisk/DorroDor && exec mono DorroDor.exe ;;
+    cd /FlashDisk/DorroDor
+    # The WiFi (COM1) and Bluetooth (COM2) module stand-ins: pseudo-terminals linked in this folder.
+    /usr/bin/python3 wifi.py . &
+    /usr/bin/python3 bt.py . &
+    trap 'kill $(jobs -p) 2>/dev/null' EXIT
+    LD_PRELOAD=$PWD/libserial.so mono DorroDor.exe ;;
 upgrade)
     # The stick: Upgrade.exe beside the make file and the new DorroDor tree that the user put there.
     mkdir -p "/USB HD"
     cp build/Upgrade/Upgrade.exe "/USB HD/"
     cd "/USB HD" && exec mono Upgrade.exe "$2" ;;
 *)
-    echo "usage: $0 dorrodor | upgrade '?NAME,n'" >&2; exit 2 ;;
+    echo "usage: $0 dorrodor | upgrade '?NAME,n' | prepare" >&2; exit 2 ;;
 esac

@@ -592,6 +592,10 @@ namespace DorroDor
                     break;
                 case LOSS:
                     copy(d, AutoTestData.AutoResults.ARLoss);
+                    // Voice circuits: loss against the 1020 Hz loss, as LossResult draws it with its limits.
+                    if (AutoTestData.AutomaticSetup.vmmode == 12 && AutoTestData.AutoResults.loss1ref_ready)
+                        for (int i = 0; i < d.Length && i < AutoTestData.AutoResults.ARLoss.Length; i++)
+                            if (d[i] != short.MinValue) AutoTestData.AutoResults.ARLoss[i] = (short)(d[i] - AutoTestData.AutoResults.vfLossRefM);
                     AutoTestData.AutoResults.loss_ready = true;
                     AutoTestData.AutoResults.nolossresult = false;
                     if (atr) AutoTestData.AutoResults.loss_slavesideready = true;
@@ -1072,17 +1076,17 @@ namespace DorroDor
             bool vf = vm == 12;
             int o = vf ? 1 : 0;
             automaticresstruct r = AutoTestData.AutoResults;
-            r.loss_qualification = check(LOSS, r.ARLoss, null, vf ? 1 : -1, vf ? 2 : 1, vf ? r.vfLossRefM : 0);
+            r.loss_qualification = check(LOSS, r.ARLoss, null, vf ? 1 : -1, vf ? 2 : 1);
             if (vf && r.loss1ref_ready && AutoTestData.t.vfloss1020 != -32768 && r.vfLossRefM > AutoTestData.t.vfloss1020 * 10) r.loss_qualification = false;
-            r.noise_qualification = check(NOISE, r.ARNoise_atC, r.noise_slavesideready ? r.ARNoise_atR : null, -1, -1, 0)
+            r.noise_qualification = check(NOISE, r.ARNoise_atC, r.noise_slavesideready ? r.ARNoise_atR : null, -1, -1)
                 && (!haslimits() || AutoTestData.t.inputnoise == -32768 || AutoTestData.t.inputnoise == 0 || below(r.ARNoise_atC, AutoTestData.t.inputnoise));
             if (vf && AutoTestData.t.vfnoise != -32768)
                 r.noise_qualification = r.vfNoiseM <= AutoTestData.t.vfnoise * 10 && (!r.noisepsopho_slavesideready || r.vfNoiseS <= AutoTestData.t.vfnoise * 10);
-            r.imped_qualification = check(IMPED, r.ARImp_atC, r.imped_slavesideready ? r.ARImp_atR : null, 2 + o, 3 + o, 0);
-            r.balance_qualification = check(BALANCE, r.ARBalance_atC, r.balance_slavesideready ? r.ARBalance_atR : null, vf ? 6 : 4, -1, 0);
-            r.retloss_qualification = check(RETLOSS, r.ARRetLoss_atC, r.retloss_slavesideready ? r.ARRetLoss_atR : null, 5, -1, 0);
-            r.next_qualification = check(NEXT, r.ARNext_atC, r.next_slavesideready ? r.ARNext_atR : null, 6 + o, -1, 0);
-            r.fext_qualification = check(FEXT, r.ARFext_atC, r.fext_slavesideready ? r.ARFext_atR : null, 7 + o, -1, 0);
+            r.imped_qualification = check(IMPED, r.ARImp_atC, r.imped_slavesideready ? r.ARImp_atR : null, 2 + o, 3 + o);
+            r.balance_qualification = check(BALANCE, r.ARBalance_atC, r.balance_slavesideready ? r.ARBalance_atR : null, vf ? 6 : 4, -1);
+            r.retloss_qualification = check(RETLOSS, r.ARRetLoss_atC, r.retloss_slavesideready ? r.ARRetLoss_atR : null, 5, -1);
+            r.next_qualification = check(NEXT, r.ARNext_atC, r.next_slavesideready ? r.ARNext_atR : null, 6 + o, -1);
+            r.fext_qualification = check(FEXT, r.ARFext_atC, r.fext_slavesideready ? r.ARFext_atR : null, 7 + o, -1);
             if (vf)
             {
                 r.totaldistorsion_qualification = AutoTestData.t.vftdist == -32768 || r.vfTDCondiToneM - r.vfTDPsophNoiseM >= AutoTestData.t.vftdist * 10;
@@ -1133,9 +1137,9 @@ namespace DorroDor
 
         /// <summary>
         /// Every point of the step's grid against the limit rows (min, max; -1 none) of the
-        /// limit table; ofs is subtracted first (voice loss is judged relative to 1020 Hz).
+        /// limit table (voice loss is stored relative to 1020 Hz).
         /// </summary>
-        protected static bool check(int s, short[] c, short[] r, int rowmin, int rowmax, int ofs)
+        protected static bool check(int s, short[] c, short[] r, int rowmin, int rowmax)
         {
             int f, st, num;
             grid(s, out f, out st, out num);
@@ -1150,7 +1154,7 @@ namespace DorroDor
                 for (int i = 0; i < num && i < d.Length; i++)
                 {
                     if (d[i] == short.MinValue) continue;
-                    int v = d[i] - ofs;
+                    int v = d[i];
                     if (rowmin >= 0)
                     {
                         short lo = limit(l, rowmin, f + st * i, unit);

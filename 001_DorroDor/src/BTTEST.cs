@@ -599,7 +599,8 @@ namespace DorroDor
         private int GetData()
         {
             string chunk;
-            chunk = var.BTComPort.ReadExisting();
+            // Mono's ReadExisting blocks (ReadTimeout is infinite here) when nothing is waiting.
+            chunk = var.BTComPort.BytesToRead > 0 ? var.BTComPort.ReadExisting() : "";
             if (chunk.Length != 0)
             {     
                 BTData = BTData + chunk;

@@ -118,7 +118,10 @@ namespace DorroDor
 
     public enum Pv { Umax }
 
-    public enum Meas { R_AB, R_AE, R_BE }
+    /// <summary>
+    /// Bridge measurement codes of RisoMeas: a against b, a against E, b against E.
+    /// </summary>
+    public enum Meas { R_AB = 19, R_AE = 20, R_BE = 21 }
 
     /// <summary>
     /// Result ids: a result answers with the id of its command.
@@ -127,7 +130,10 @@ namespace DorroDor
 
     public enum Meas_res { Done = 15 }
 
-    public enum Meast { LL, LR, RL, LLP, LRP, RLP }
+    /// <summary>
+    /// Bridge measurement codes of TestLeadCal: active a-b, a-E, b-E, then passive a-b, a-E, b-E.
+    /// </summary>
+    public enum Meast { LL = 19, LR = 20, RL = 21, LLP = 13, LRP = 14, RLP = 15 }
 
     public enum NoiseMarginType { EXG_INT_BIT_CF = 1 }
 

@@ -130,9 +130,10 @@ namespace DorroDor
     /// DorroDor namespace, and a help page name. The lookups scan in order and return the first
     /// match, so an Id or short name should appear only once. Several entries share a form or help
     /// page. A null FormName means openform shows no screen for that entry. Entry 10 has no
-    /// long-name texts.
+    /// long-name texts. Built at each use: txt.ReadStrings replaces the text arrays after FFiles
+    /// is first used.
     /// </summary>
-    public static FFiles.SLF_STRUCT[] slf_struct = new FFiles.SLF_STRUCT[]
+    public static FFiles.SLF_STRUCT[] slf_struct => new FFiles.SLF_STRUCT[]
     {
       new FFiles.SLF_STRUCT(100, "aquic", txt.AUTOQUICKTESTSTR, "AutoQuick", "quick_hlp"),
       new FFiles.SLF_STRUCT(101, "r_iso", txt.INSULATIONRESSTR, (string) null, "f_iso_hlp"),

@@ -11,8 +11,8 @@ namespace DorroDor
     /// and balance indicator, turns the readings into the fault position and distances, shows the
     /// result and writes the report rows.
     /// Bridge readings M (Mk, ML, Mk2, Mk3) are in thousandths: with both near ends of the loop at
-    /// the same potential, M = 2000 * Ismall / (Ia + Ib), so a single fault at Lx on one wire of
-    /// length L gives M = 1000 * Lx / L.
+    /// the same potential, M = 2000 * Ib / (Ia + Ib) (a and b swapped with the X bridge), so a single
+    /// fault at Lx on wire a of length L gives M = 1000 * Lx / L.
     /// </summary>
     internal class FaultMeasForm : BrMeasForm
     {
@@ -872,8 +872,8 @@ namespace DorroDor
                 case 2:
                     r = var.Faultres.ML / (2000f - var.Faultres.ML);
                     var.Faultres.LxL = (r < 1) ? r : 1 / r;
-                    // Wire a on the measured side and the smaller share: Cb-E is the larger one.
-                    var.Faultres.ComperCapac = ((var.Faultres.WireChange == 0) == (r < 1)) ? 1 : 0;
+                    // r is Cb/Ca with wire a on the measured side (Ca/Cb swapped): above 1 Cb-E is the larger one.
+                    var.Faultres.ComperCapac = ((var.Faultres.WireChange == 0) == (r > 1)) ? 1 : 0;
                     var.Faultres.ComperC = (var.Faultres.ComperCapac == 1) ? "Cb-E > Ca-E" : "Cb-E < Ca-E";
                     var.Faultres.dp = (int)Math.Round((1 - var.Faultres.LxL) * 100000f);
                     break;

@@ -478,7 +478,8 @@ namespace DorroDor
             {
                 Process selfprc = Process.GetCurrentProcess();
                 string para = var.ProgDir + "," + ((int)var.ActLang);
-                Process.Start(prgpath, para);
+                // Quoted so that the leading backslash of ProgDir reaches the program as it is.
+                Process.Start(prgpath.Replace('\\', Path.DirectorySeparatorChar), "\"" + para + "\"");
                 selfprc.Kill();
                 while (true) ;                              
             }

@@ -2,6 +2,8 @@ namespace DorroDor
 {
   using System;
   using System.Drawing;
+  using System.IO;
+  using System.Text;
   using System.Windows.Forms;
 
   internal partial class HelpDisp : CommonForm
@@ -163,6 +165,53 @@ namespace DorroDor
         box[0].y = 200;
         wTexttoTb();
       }
+    }
+
+    /// <summary>
+    /// Reads page code from AppPath\help (helpg in G.fast mode), file code.txt, UTF-8; again
+    /// reads the page shown again. "&lt;title&gt;" is followed by the head line; "&lt;body&gt;" and
+    /// "&lt;img&gt;" carry a place (getPar) and are followed by the text lines, or by the picture
+    /// file beside the page, up to the next tag line. "&lt;next&gt; code" and "&lt;prev&gt; code"
+    /// name the neighbour pages. A missing page returns false and changes nothing.
+    /// </summary>
+    private bool FileText(string code, bool again)
+    {
+      string path = again ? aktPath : var.AppPath + (var.options.GFast ? FFiles.HelpGDir : FFiles.HelpDir);
+      string file = again ? aktFile : code + ".txt";
+      if (!File.Exists(path + file)) return false;
+      aktPath = path;
+      aktFile = file;
+
+      string[] lines = File.ReadAllLines(path + file, Encoding.UTF8);
+      int nb = 0, np = 0;
+      nexthelp = "";
+      prevhelp = "";
+      HeadMenu.Text = "";
+      for (int i = 0; i < boxno; i++) box[i].visible = false;
+      for (int i = 0; i < picno; i++) pic[i].visible = false;
+      for (int i = 0; i < lines.Length; i++)
+      {
+        string l = lines[i].Trim();
+        string text = "";
+        int j = i + 1;
+        for (; j < lines.Length && !lines[j].TrimStart().StartsWith("<"); j++)
+          text += (text == "" ? "" : "\n") + lines[j].TrimEnd();
+        if (l.StartsWith("<next>")) nexthelp = l.Substring(6).Trim();
+        else if (l.StartsWith("<prev>")) prevhelp = l.Substring(6).Trim();
+        else if (l.StartsWith("<title>")) HeadMenu.Text = text;
+        else if (l.StartsWith("<body>") && nb < boxno)
+        {
+          box[nb] = getPar(l);
+          help[nb++] = text;
+        }
+        else if (l.StartsWith("<img>") && np < picno)
+        {
+          pic[np] = getPar(l);
+          aktPic[np++] = (path + text.Trim()).Replace('\\', Path.DirectorySeparatorChar);
+        }
+        i = j - 1;
+      }
+      return true;
     }
 
     private void WriteLab(int i)

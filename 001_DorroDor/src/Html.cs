@@ -53,7 +53,7 @@ namespace DorroDor
       this.filename_to_html = file;
       while (true)
       {
-        int pos = this.filename_to_html.IndexOf('\\');
+        int pos = this.filename_to_html.IndexOf(Path.DirectorySeparatorChar);
         if (pos >= 0)
           this.filename_to_html = this.filename_to_html.Substring(pos + 1);
         else

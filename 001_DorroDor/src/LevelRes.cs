@@ -63,7 +63,12 @@ namespace DorroDor {
         public selossresstruct Res2;
 		
         public struct Breakresstruct {
-            public DateTime MeasStartTime;
+            /// <summary>
+            /// Marshalled as an OLE Automation date (a double), as desktop .NET marshals a DateTime;
+            /// Mono marshals no DateTime field.
+            /// </summary>
+            private double measStartTime;
+            public DateTime MeasStartTime { get { return DateTime.FromOADate(measStartTime); } set { measStartTime = value.ToOADate(); } }
             public int reflevel;
             public int starttime;
             public int meastime;

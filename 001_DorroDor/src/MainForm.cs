@@ -335,7 +335,7 @@ namespace DorroDor
 
         public static void WriteDecimalSeparatorToRegistry(string value)
         {
-            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\International", true); // open sub key for read and write
+            Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Control Panel\\International"); // open (or make) sub key for read and write
             if (subkey != null)
             {
                 subkey.SetValue("sDecimal", value);
@@ -353,7 +353,7 @@ namespace DorroDor
         public static void Restart()
         {
             measinit(0x0, null);
-            System.Diagnostics.Process.Start(var.AppPath + "\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe", null);
+            System.Diagnostics.Process.Start((var.AppPath + "\\" + Assembly.GetExecutingAssembly().GetName().Name + ".exe").Replace('\\', Path.DirectorySeparatorChar), null);
             System.Diagnostics.Process.GetCurrentProcess().Kill();
         }       
     }

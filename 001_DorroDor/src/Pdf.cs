@@ -49,7 +49,7 @@ namespace DorroDor
             int i;
             while (true)
             {
-                i = filename_to_pdf.IndexOf('\\');
+                i = filename_to_pdf.IndexOf(Path.DirectorySeparatorChar);
                 if (i < 0)
                     break;
                 filename_to_pdf = filename_to_pdf.Substring(i + 1);

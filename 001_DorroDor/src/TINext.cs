@@ -61,7 +61,7 @@ namespace DorroDor
             steptimer.Enabled = false;
             MeasRunning = false;
             AutoTestData.AutoResults.next_qualification = AutoTestData.AutomaticSetup.vmmode < 264
-                || check(NEXT, AutoTestData.AutoResults.ARNext_atC, null, 6, -1, 0);
+                || check(NEXT, AutoTestData.AutoResults.ARNext_atC, null, 6, -1);
             SendWMessage(0);
         }
     }

@@ -34,9 +34,8 @@ namespace DorroDor
         private BmButton bmb12;
 
         /// <summary>
-        /// Runs without building the menu: with dir_type 1 it only loads the saved setup and
-        /// returns when that succeeds; otherwise it falls through to create a TdrMeas, shown unless
-        /// dir_type is 2.
+        /// Runs without building the menu: with dir_type 1 it loads the saved setup and returns
+        /// when that fails; otherwise it creates a TdrMeas, shown unless dir_type is 2.
         /// </summary>
         public TdrMenu()
         {
@@ -51,8 +50,7 @@ namespace DorroDor
                     err = mf.LoadCommon("\\Stp", filename, false);
                     mf = null;
                     
-                    // When LoadCommon fails, its error code is passed to ReadStructFromFile as a
-                    // second attempt to fill var.TDRSetup.
+                    // LoadCommon returns the header length (0 on failure); the setup follows it.
                     if (err != 0)
                     {
                         res = err;
@@ -62,7 +60,7 @@ namespace DorroDor
                     {
                         return;
                     }
-                    // A failed load falls through to the default case and opens TdrMeas.
+                    // A successful load goes on to the default case and opens TdrMeas.
                     goto default;
                 case 0:
                 case 2:
@@ -325,7 +323,7 @@ namespace DorroDor
             int err;
             string Filename = FFiles.GetShortName((int)var.measid) + ".stp";
 
-            // On a successful load Init_TDR_Var rebuilds derived values from the loaded setup.
+            // When the saved setup cannot be read, Init_TDR_Var sets the defaults.
             err = mf.LoadCommon("\\Stp", Filename, false);
             if (err != 0)
             {
@@ -353,8 +351,7 @@ namespace DorroDor
             o.ShowDialog();
             o = null;
 
-            // When SaveCommon fails the setup is written directly, with OffDisable held at 1 only
-            // for the duration of the write.
+            // The setup is appended after the header, with OffDisable held at 1 during the write.
             if (mf.SaveCommon("\\Stp", Filename, false) != 0)
             {
                 BVar.OffDisable = 1;

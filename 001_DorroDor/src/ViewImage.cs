@@ -42,7 +42,7 @@ namespace DorroDor
             this.PictureBox.BringToFront();
             this.PictureBox.Click += new EventHandler(PB_Click);
             // Loads from the path StoreMenu set. The Bitmap keeps the file open while it is shown.
-            this.PictureBox.Image = new Bitmap(StoreMenu.longfilename);
+            this.PictureBox.Image = new Bitmap(StoreMenu.longfilename.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
             // The framed view is 600x360 at (100,60), and PB_Click restores this exact layout.
             // Fullscreen is 800x480.

@@ -137,7 +137,8 @@ namespace DorroDor
                     // The 100 ms sleep means the loop stops only after the line has stayed idle
                     // for a whole interval.
                     Thread.Sleep(100);
-                    x = var.WiFiComPort.ReadExisting();
+                    // Mono's ReadExisting waits ReadTimeout and throws when nothing is waiting.
+                    x = var.WiFiComPort.BytesToRead > 0 ? var.WiFiComPort.ReadExisting() : "";
                 } while (x.Length > 0);
             }
         }

@@ -250,15 +250,16 @@ namespace DorroDor
         public static short[] TDRSmooth = { 0, 1, 2, 3, 4 };
         public static short[] TDRZoom = { 1, 2, 4, 8, 16 };
 
-        public static string[][] TDRRangeTxt = { txt.M16STR, txt.M32STR, txt.M64STR, txt.M160STR, txt.M320STR, txt.M640STR,
+        // Built at each use: txt.ReadStrings replaces the text arrays after var is set up.
+        public static string[][] TDRRangeTxt => new[] { txt.M16STR, txt.M32STR, txt.M64STR, txt.M160STR, txt.M320STR, txt.M640STR,
             txt.M1600STR, txt.M3200STR, txt.M6400STR, txt.M16000STR, txt.M32000STR };
-        public static string[][] TDRPulseTxt = { txt.NS4STR, txt.NS6STR, txt.NS10STR, txt.NS30STR, txt.NS60STR, txt.NS100STR,
+        public static string[][] TDRPulseTxt => new[] { txt.NS4STR, txt.NS6STR, txt.NS10STR, txt.NS30STR, txt.NS60STR, txt.NS100STR,
             txt.NS300STR, txt.NS600STR, txt.USEC1STR, txt.USEC3STR, txt.USEC6STR, txt.USEC330STR };
-        public static string[][] TDRGainTxt = { txt.DB0STR, txt.DB6STR, txt.DB12STR, txt.DB18STR, txt.DB24STR, txt.DB30STR,
+        public static string[][] TDRGainTxt => new[] { txt.DB0STR, txt.DB6STR, txt.DB12STR, txt.DB18STR, txt.DB24STR, txt.DB30STR,
             txt.DB36STR, txt.DB42STR, txt.DB48STR, txt.DB54STR, txt.DB60STR, txt.DB66STR, txt.DB72STR, txt.DB78STR,
             txt.DB84STR, txt.DB90STR };
-        public static string[][] TDRSmoothTxt = { txt.OFF_STR, txt.NUM1STR, txt.NUM2STR, txt.NUM3STR, txt.NUM4STR };
-        public static string[][] TDRZoomTxt = { txt.OFF_STR, txt.ZOOM2XSTR, txt.ZOOM4XSTR, txt.ZOOM8XSTR, txt.ZOOM16XSTR };
+        public static string[][] TDRSmoothTxt => new[] { txt.OFF_STR, txt.NUM1STR, txt.NUM2STR, txt.NUM3STR, txt.NUM4STR };
+        public static string[][] TDRZoomTxt => new[] { txt.OFF_STR, txt.ZOOM2XSTR, txt.ZOOM4XSTR, txt.ZOOM8XSTR, txt.ZOOM16XSTR };
 
         #endregion
 

@@ -18,6 +18,8 @@ struct beepcmd { int16_t size, cmd, time; };
 struct optcmd { int16_t size, cmd; uint8_t data[256]; };
 struct optres { int16_t size, res, flag; };
 struct bridgeslavecmd { int16_t size, cmd, sn, type, scmd, stime; };
+struct graafres { int16_t size, res, sn, flag, mres[14], sres[14]; };
+struct bridgeslaveres { int16_t size, res, sn, flag; uint16_t data[73]; };
 struct ecfl30sinfores {
     int16_t size, res, sn, flag, swver, batt;
     uint8_t sernum[16];
@@ -41,7 +43,11 @@ void cmd_bridge(const void* cmd, int len);       /* bridge.c */
 void cmd_cal(const void* cmd, int len);
 void cmd_service(const void* cmd, int len);
 void cmd_slave(const void* cmd, int len);
+void bridge_stop(void);
+void bridge_farend(int scmd);
+void bridge_graaf(int16_t* mres, int16_t* sres);
 void cmd_level(const void* cmd, int len);        /* level.c */
+void level_stop(void);
 void cmd_tel(const void* cmd, int len);
 void cmd_interruption(const void* cmd, int len);
 void cmd_seloss(const void* cmd, int len);

@@ -15,6 +15,8 @@ static void read_date(const char* key, const char* def, int16_t* date)
 /* cmd 1: the program waits for no answer */
 void cmd_stop(const void* cmd, int len)
 {
+    bridge_stop();
+    level_stop();
 }
 
 /* cmd 20: the beep is silent here */
@@ -59,13 +61,30 @@ void cmd_setopt(const void* cmd, int len)
     queue_result(&r, sizeof r);
 }
 
-/* cmd 5: commands to the remote bridge unit; here the ECFL30S identity (scmd 12) and battery
-   (scmd 13). flag 1: no answer from the far end. */
+/* cmd 5: commands to the remote bridge unit: the far-end loop (scmd 1-4, set only when a unit
+   is there, no answer), the ECFL30S identity (scmd 12), battery (scmd 13) and Graaf readings
+   (scmd 10). flag 1: no answer from the far end; a tester as the far-end unit (type 3) never
+   answers. */
 void cmd_bridgeslave(const void* cmd, int len)
 {
     const struct bridgeslavecmd* c = cmd;
     struct ecfl30sinfores r;
 
+    if (c->scmd >= 1 && c->scmd <= 4) {
+        if (line_num("slave", 0) != 0) bridge_farend(c->scmd);
+        return;
+    }
+    if ((c->type & 15) == 3) {
+        struct bridgeslaveres b = { sizeof b, 5, c->sn, 1 };
+        queue_result(&b, sizeof b);
+        return;
+    }
+    if ((c->type & 15) == 2 && c->scmd == 10) {
+        struct graafres g = { sizeof g, 5, c->sn, line_num("slave", 0) == 0 };
+        if (!g.flag) bridge_graaf(g.mres, g.sres);
+        queue_result(&g, sizeof g);
+        return;
+    }
     if ((c->type & 15) != 2 || (c->scmd != 12 && c->scmd != 13)) return;
     memset(&r, 0, sizeof r);
     r.size = sizeof r;

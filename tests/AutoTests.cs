@@ -1,0 +1,445 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using DorroDor;
+using Xunit;
+
+// The automatic line tests (J22-J27, J98, J101): setup screen, AutomaticTest run against the
+// device stand-in's master/slave answers (cmd 11), result screens, save and reopen.
+public class AutoTests
+{
+    [DllImport("meas")]
+    static extern void measinit(int flag, byte[] buf);
+
+    static AutoTests()
+    {
+        var.AppPath = Path.GetDirectoryName(typeof(var).Assembly.Location);
+        txt.ReadStrings();
+    }
+
+    // The simulated line: line.txt with some "key = value" lines replaced (none: line.txt as it is).
+    static void Line(params string[] keys)
+    {
+        string path = Path.Combine(var.AppPath, "line_auto.txt");
+        if (keys.Length == 0)
+        {
+            Environment.SetEnvironmentVariable("MEAS_LINE", null);
+            File.Delete(path);
+        }
+        else
+        {
+            List<string> lines = File.ReadAllLines(Path.Combine(var.AppPath, "line.txt")).ToList();
+            foreach (string k in keys)
+            {
+                string name = k.Split('=')[0].Trim();
+                int i = lines.FindIndex(l => l.Split('=')[0].Trim() == name);
+                if (i >= 0) lines[i] = k; else lines.Add(k);
+            }
+            File.WriteAllLines(path, lines);
+            Environment.SetEnvironmentVariable("MEAS_LINE", path);
+        }
+        measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0"));
+        var.setup_statusstr();
+        new GetStatusForm().Dispose();
+    }
+
+    // Runs start (which opens modal forms) while a timer shows every new topmost form to step;
+    // step returns true when the whole run is done. Forms left open at the end are closed.
+    static List<string> Drive(Action start, Func<Form, bool> step, int seconds = 60)
+    {
+        // Messages still posted to screens closed earlier are handled first, so that none of them
+        // takes this run's answers off the device queue.
+        for (int i = 0; i < 10; i++) Application.DoEvents();
+        List<string> seen = new List<string>();
+        HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        bool done = false;
+        Timer t = new Timer();
+        t.Interval = 50;
+        t.Tick += delegate
+        {
+            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
+            if (top == null) return;
+            if (!seen.Contains(top.GetType().Name)) seen.Add(top.GetType().Name);
+            if (done || DateTime.Now > end || step(top))
+            {
+                done = true;
+                Control[] esc = top.Controls.Find("escbutton", false);
+                if (esc.Length > 0) Press(top, (Button)esc[0]);
+                else top.Close();
+            }
+        };
+        t.Start();
+        try { start(); }
+        finally
+        {
+            t.Dispose();
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList()) f.Close();
+        }
+        Assert.True(done, "run not finished in time; forms seen: " + string.Join(",", seen));
+        return seen;
+    }
+
+    static Button Key(Form f, string name)
+    {
+        return (Button)f.Controls.Find(name, true)[0];
+    }
+
+    // Presses a button after the timer tick returns (Mono runs no tick while one is running, and
+    // the button may open a modal screen).
+    static void Press(Form f, Button b)
+    {
+        f.BeginInvoke((MethodInvoker)delegate { b.PerformClick(); });
+    }
+
+    static readonly MethodInfo savestp = typeof(AutomaticTest).GetMethod("SaveSetupBin", BindingFlags.NonPublic | BindingFlags.Instance);
+    static readonly MethodInfo saveres = typeof(AutomaticTest).GetMethod("SaveResultBin", BindingFlags.NonPublic | BindingFlags.Instance);
+
+    // Runs an automatic test that start opens; when it is finished the result screen of step
+    // button stepKey is opened and closed, the run saved as Result\<save>.res, and the test closed.
+    static CommonForm.automaticresstruct Run(Action start, string stepKey, List<string> screens, string save = null, string setup = null)
+    {
+        CommonForm.automaticresstruct res = new CommonForm.automaticresstruct();
+        bool opened = false;
+        screens.AddRange(Drive(start, delegate (Form f)
+        {
+            if (f is UDefMore)
+            {
+                Press(f, Key(f, "vdslsetb0"));
+                return false;
+            }
+            if (!(f is AutomaticTest))
+            {
+                Press(f, Key(f, "escbutton"));
+                return false;
+            }
+            if (!AutoTestData.AutoResults.meas_ready) return false;
+            if (opened) return true;
+            res = AutoTestData.AutoResults;
+            opened = true;
+            if (save != null) Assert.True((bool)saveres.Invoke(f, new object[] { save + ".res" }));
+            if (setup != null) Assert.True((bool)savestp.Invoke(f, new object[] { "\\Setup", setup + ".stp" }));
+            if (stepKey == null || !Key(f, stepKey).Enabled) return true;
+            Press(f, Key(f, stepKey));
+            return false;
+        }));
+        return res;
+    }
+
+    static CommonForm.automaticresstruct RunAdsl2Plus(List<string> screens, string save = null, string stepKey = "st1", string setup = null)
+    {
+        var.Init_Variables();
+        var.measid = 0;
+        using (AutoADSL a = new AutoADSL(6))
+        {
+            a.Show();
+            return Run(delegate { Key(a, "adslsetb0").PerformClick(); }, stepKey, screens, save, setup);
+        }
+    }
+
+    static string Quals(CommonForm.automaticresstruct r)
+    {
+        return string.Format("loss {0} noise {1} imp {2} rl {3} bal {4} next {5} fext {6} sn {7} {8}/{9}", r.loss_qualification, r.noise_qualification,
+            r.imped_qualification, r.retloss_qualification, r.balance_qualification, r.next_qualification, r.fext_qualification, r.sn_qualification, r.bitratedown, r.bitrateup);
+    }
+
+    static readonly string[] ShortLine = { "length = 300", "r_a = 32.5", "r_b = 32.6", "c_ab = 15" };
+    static readonly string[] LongLine = { "length = 4000", "r_a = 434", "r_b = 435", "c_ab = 180" };
+
+    [Fact]
+    public void Adsl2PlusMasterRunsToResultScreensWithRatesFollowingTheLineSavesAndReopens()
+    {
+        List<string> screens = new List<string>();
+        string file = Path.Combine(var.AppPath, "Result", "autotest_adsl.res");
+        try
+        {
+            Line(ShortLine);
+            CommonForm.automaticresstruct shortline = RunAdsl2Plus(screens, "autotest_adsl");
+            Line(LongLine);
+            CommonForm.automaticresstruct longline = RunAdsl2Plus(screens);
+            Assert.Contains("AutomaticTest", screens);
+            Assert.Contains("LossResult", screens);
+            Assert.True(shortline.slave_is_present && shortline.loss_ready && shortline.noise_slavesideready && shortline.sn_ready);
+            Assert.True(longline.ARLoss[20] > shortline.ARLoss[20]);
+            Assert.True(longline.bitratedown < shortline.bitratedown);
+            Assert.True(shortline.meas_qualification, Quals(shortline));
+            Assert.False(longline.meas_qualification);
+            Assert.False(longline.loss_qualification);
+
+            // Store: the saved result reopens in the test screen with the saved values.
+            Assert.True(File.Exists(file));
+            var.measid = 111;
+            var.dir_type = 0;
+            var.dir_filename = "autotest_adsl";
+            CommonForm.automaticresstruct back = new CommonForm.automaticresstruct();
+            bool shown = false;
+            Drive(delegate { FFiles.openform(111); }, delegate (Form f)
+            {
+                back = AutoTestData.AutoResults;
+                shown = f is AutomaticTest && Key(f, "st1").Enabled;
+                return true;
+            });
+            Assert.True(shown);
+            Assert.Equal(shortline.bitratedown, back.bitratedown);
+            Assert.Equal(shortline.ARLoss[20], back.ARLoss[20]);
+        }
+        finally
+        {
+            Line();
+            File.Delete(file);
+            var.Init_Variables();
+        }
+    }
+
+    // Opens setup screen a, shown, runs its test with enter and returns the results.
+    static CommonForm.automaticresstruct RunSetup(Func<Form> setup, string enter, string stepKey, List<string> screens)
+    {
+        var.measid = 0;
+        using (Form a = setup())
+        {
+            a.Show();
+            return Run(delegate { Key(a, enter).PerformClick(); }, stepKey, screens);
+        }
+    }
+
+    [Fact]
+    public void VdslShdslAndSystemIndependentMasterTestsRunToTheirResultScreens()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(14), "vdslsetb0", "st2", screens);
+            Assert.True(v.slave_is_present && v.noise_ready && v.noise_slavesideready && v.fext_ready && v.sn_ready);
+            Assert.True(v.bitratedown > 0 && v.bitrateup > 0);
+            CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(7), "hdslsetb0", "st3", screens);
+            Assert.True(h.imped_ready && h.loss_ready && !h.sn_ready);
+            Assert.InRange(h.ARImp_atC[0], 800, 3000);
+            CommonForm.automaticresstruct si = RunSetup(() => new AutoSysIndep(), "sitenter", "st5", screens);
+            Assert.True(si.loss_ready && si.balance_ready && si.meas_ready);
+            Assert.Contains("NoiseResult", screens);
+            Assert.Contains("ImpResult", screens);
+            Assert.Contains("BalanceResult", screens);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void EselGivesTheLossAtOneMegahertzGrowingWithLength()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            var.Init_Variables();
+            int[] esel = new int[2];
+            string[][] lines = { ShortLine, LongLine };
+            for (int i = 0; i < 2; i++)
+            {
+                Line(lines[i]);
+                CommonForm.automaticresstruct r = Run(delegate { new AutoESEL(13).Dispose(); }, "st1", screens);
+                Assert.True(r.loss_ready && r.slave_is_present);
+                esel[i] = r.eseldb;
+                Assert.Equal(r.ARLoss[23] / 100, r.eseldb);
+            }
+            Assert.Contains("LossResult", screens);
+            Assert.InRange(esel[0], 2, 6);
+            Assert.InRange(esel[1], 35, 60);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void VoiceCircuitTestMeasuresAgainst1020HzAndOpensItsResultScreens()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            CommonForm.automaticresstruct r = RunSetup(() => new AutoVoiceFr(), "voicefrb0", "st7", screens);
+            Assert.True(r.loss1ref_ready && r.loss_ready && r.noisepsopho_ready && r.totaldistorsion_ready && r.groupdelay_ready && r.jitterfreq_ready && r.eventcounter_ready);
+            Assert.Equal(-1000 - r.vfLossRefM, r.vfJLevelM);
+            Assert.True(r.vfTDCondiToneM - r.vfTDPsophNoiseM > 5000);
+            Assert.True(r.meas_qualification, Quals(r));
+            // 1.2 km of 0.4 mm pair: about 1.8 dB at 1020 Hz, the sweep stored against it; its
+            // 260 ohm loop in series with the far end's 600 ohm is outside the circuit's impedance limits.
+            Line();
+            CommonForm.automaticresstruct l = RunSetup(() => new AutoVoiceFr(), "voicefrb0", "st2", screens);
+            Assert.InRange(l.vfLossRefM, 150, 250);
+            Assert.True(l.vfLossRefM > r.vfLossRefM);
+            Assert.InRange(l.ARLoss[4], -50, 50);
+            Assert.True(l.imped_ready && !l.imped_qualification && !l.meas_qualification);
+            // Interruptions and impulses on the line are counted; over the circuit's counts the test fails.
+            Line(ShortLine.Concat(new[] { "breaks = 5 200, 30 500", "imp_rate = 2" }).ToArray());
+            CommonForm.automaticresstruct e = RunSetup(() => new AutoVoiceFr(), "voicefrb0", "st10", screens);
+            Assert.Equal(2, e.AREvent_atC[3]);
+            Assert.Equal(30, e.AREvent_atC[4]);
+            Assert.True(!e.eventcounter_qualification && e.imped_qualification && !e.meas_qualification);
+            Assert.Contains("EventCountResult", screens);
+            Assert.Contains("TotDistResult", screens);
+            Assert.Contains("LossResult", screens);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void SingleEndedTestsStayBehindTheSeltOptionAndMeasureWithoutTheFarEnd()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            var.Init_Variables();
+            Line();
+            using (MainM m = new MainM())
+                Assert.NotEmpty(m.Controls.Find("pic12s", true));
+            var.options.Selt = true;
+            using (MainM m = new MainM())
+                Assert.Empty(m.Controls.Find("pic12s", true));
+            var.options.Selt = false;
+            // ADSL2+ single-ended (J22) and the TI SELT profiles (J98, J101): no slave check, no FEXT.
+            CommonForm.automaticresstruct a = RunSetup(() => new AutoADSL(106), "adslsetb0", "st0", screens);
+            CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(233), "vdslsetb0", "st1", screens);
+            CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(237), "hdslsetb0", "st2", screens);
+            foreach (CommonForm.automaticresstruct r in new[] { a, v, h })
+            {
+                Assert.True(r.meas_ready && r.loss_ready && r.noise_ready && r.imped_ready && r.next_ready);
+                Assert.False(r.slave_is_present || r.fext_ready || r.noise_slavesideready || r.sn_ready);
+            }
+            // With the far end open, 1.2 km of pair (19 dB there and back at 142 kHz) looks like its own 80-160 ohm.
+            Assert.InRange(a.ARImp_atC[0], 800, 1600);
+            Assert.Contains("ImpResult", screens);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    class Receiver : CommonForm
+    {
+        public int n;
+        public IntPtr Hwnd { get { return MsgWin.Hwnd; } }
+        public override void RespondToMessage2(int wparam, int lparam) { n++; }
+    }
+
+    [Fact]
+    public void TiExistingNetworkNextMeasuresTheChosenSystemAndReportsBack()
+    {
+        try
+        {
+            var.Init_Variables();
+            Line();
+            new AutoTestData().Dispose();
+            using (Receiver rec = new Receiver())
+            using (TINext t = new TINext())
+            {
+                var.measid = 141;
+                AutoTestData.AutomaticSetup.vmmode = 267;
+                t.RemStart(rec.Hwnd);
+                for (int i = 0; i < 100 && rec.n == 0; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                Assert.Equal(1, rec.n);
+                Assert.True(AutoTestData.AutoResults.next_ready && AutoTestData.AutoResults.next_qualification);
+                // NEXT loss falls with frequency.
+                Assert.True(AutoTestData.AutoResults.ARNext_atC[0] > AutoTestData.AutoResults.ARNext_atC[AutoTestData.shortnn - 1]);
+                for (int i = 0; i < 10; i++) Application.DoEvents();
+            }
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void VerdictFollowsTheFarEndTheNoiseAndTheLimits()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            // No far end (open pair): the slave does not answer, the two-ended steps are left out.
+            Line("fault = open");
+            CommonForm.automaticresstruct open = RunAdsl2Plus(screens, null, "st2");
+            Assert.False(open.slave_is_present || open.loss_ready || open.fext_ready || open.sn_ready);
+            Assert.True(open.noise_ready && open.imped_ready && open.meas_ready);
+            // Noise eats the bit rate: a short line that passes in quiet fails the rate in noise.
+            Line(ShortLine.Concat(new[] { "noise = -90" }).ToArray());
+            CommonForm.automaticresstruct noisy = RunAdsl2Plus(screens);
+            Assert.True(noisy.loss_qualification && !noisy.sn_qualification && !noisy.meas_qualification, Quals(noisy));
+            // Crosstalk below the NEXT limit fails that step only.
+            Line(ShortLine.Concat(new[] { "next = 40" }).ToArray());
+            CommonForm.automaticresstruct next = RunAdsl2Plus(screens);
+            Assert.True(!next.next_qualification && next.loss_qualification && next.sn_qualification && !next.meas_qualification, Quals(next));
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void UserParameterSetRunsFromItsStoredSetup()
+    {
+        List<string> screens = new List<string>();
+        string set = Path.Combine(var.AppPath, "Setup", "autotest_set.stp"), stp = Path.Combine(var.AppPath, "Stp", "autot.stp");
+        string keep = File.Exists(stp) ? File.ReadAllText(stp) : null;
+        try
+        {
+            Line(ShortLine);
+            CommonForm.automaticresstruct first = RunAdsl2Plus(screens, null, "st1", "autotest_set");
+            Assert.True(File.Exists(set));
+            // The store menu copies the chosen set to Stp and opens the test (J26b).
+            Directory.CreateDirectory(Path.GetDirectoryName(stp));
+            File.Copy(set, stp, true);
+            var.Init_Variables();
+            new AutoTestData().Dispose();
+            var.measid = 111;
+            var.dir_type = 1;
+            CommonForm.automaticresstruct r = Run(delegate { FFiles.openform(111); }, "st2", screens);
+            Assert.Contains("UDefMore", screens);
+            Assert.Equal(6, AutoTestData.AutomaticSetup.vmmode);
+            Assert.True(r.sn_ready && r.meas_qualification);
+            Assert.Equal(first.bitratedown, r.bitratedown);
+        }
+        finally
+        {
+            Line();
+            File.Delete(set);
+            if (keep != null) File.WriteAllText(stp, keep); else File.Delete(stp);
+            var.Init_Variables();
+        }
+    }
+
+    [Fact]
+    public void SlaveWaitsForTheMasterAndEscStopsIt()
+    {
+        var.Init_Variables();
+        Line();
+        using (AutoSlaveMenu s = new AutoSlaveMenu())
+        {
+            s.Show();
+            Key(s, "b0").PerformClick();
+            Label state = (Label)s.Controls.Find("l2", true)[0];
+            for (int i = 0; i < 20; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            Assert.Equal(txt.GetText(txt.WAITINGSTR), state.Text);
+            Assert.False(Key(s, "b1").Visible);
+            Key(s, "fb1").PerformClick();
+            Assert.Equal(DialogResult.Cancel, s.DialogResult);
+        }
+    }
+
+    [Fact]
+    public void GFastTestRunsOnlyOnTheGFastModel()
+    {
+        List<string> screens = new List<string>();
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            Assert.False(var.options.GFast);
+            // The G.fast model's menu offers it (AutoVDSL 15); run here with the option set for this test only.
+            var.options.GFast = true;
+            CommonForm.automaticresstruct g = RunSetup(() => new AutoVDSL(15), "vdslsetb0", "st1", screens);
+            Assert.True(g.slave_is_present && g.loss_ready && g.sn_ready);
+            // 300 m at 106 MHz: tens of dB, and a rate of hundreds of Mbit/s.
+            Assert.InRange(g.ARLoss[g.ARLoss.Length / 4], 1000, 8000);
+            Assert.True(g.bitratedown > 100000, Quals(g));
+        }
+        finally { var.options.GFast = false; Line(); var.Init_Variables(); }
+    }
+}

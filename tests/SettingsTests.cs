@@ -1,0 +1,674 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorroDor;
+using Xunit;
+
+// Settings, cable library, help, status and the TI menus, driven through their own screens.
+public class SettingsTests
+{
+    static SettingsTests()
+    {
+        var.AppPath = Path.GetDirectoryName(typeof(var).Assembly.Location);
+        txt.ReadStrings();
+    }
+
+    static object F(object o, string name)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo fi = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (fi != null) return fi.GetValue(o);
+        }
+        throw new MissingFieldException(o.GetType().Name, name);
+    }
+
+    static void Click(object o, string name) { ((Button)F(o, name)).PerformClick(); }
+    static void Click(object o, string name, int i) { ((Button[])F(o, name))[i].PerformClick(); }
+    static string Text(object o, string name) { return ((Control)F(o, name)).Text; }
+
+    // Answers the modal dialogs the screen opens, in order: each step waits for a shown form of its type.
+    class Dialogs : IDisposable
+    {
+        readonly Queue<KeyValuePair<Type, Action<Form>>> steps = new Queue<KeyValuePair<Type, Action<Form>>>();
+        readonly Timer t = new Timer();
+        public readonly List<Form> Seen = new List<Form>();
+        readonly HashSet<Form> active = new HashSet<Form>();
+        public Dialogs Then<T>(Action<T> a) where T : Form
+        {
+            steps.Enqueue(new KeyValuePair<Type, Action<Form>>(typeof(T), f => a((T)f)));
+            return this;
+        }
+        public Dialogs()
+        {
+            t.Interval = 30;
+            t.Tick += delegate
+            {
+                if (steps.Count == 0) return;
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType() == steps.Peek().Key && f.Visible && !active.Contains(f))
+                    {
+                        Seen.Add(f);
+                        active.Add(f);
+                        Action<Form> a = steps.Dequeue().Value;
+                        // Run after this tick: the dialog's own buttons may open further dialogs.
+                        f.BeginInvoke((MethodInvoker)delegate
+                        {
+                            try { a(f); }
+                            catch (Exception ex) { Error = ex; f.DialogResult = DialogResult.Abort; }
+                            finally { active.Remove(f); }
+                        });
+                        break;
+                    }
+                }
+            };
+            t.Start();
+        }
+        public Exception Error;
+        public int Left { get { if (Error != null) throw new Exception("in a dialog", Error); return steps.Count; } }
+        public void Dispose() { t.Dispose(); }
+    }
+
+    static void Pump(Func<bool> until, int ms = 3000)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(ms);
+        while (!until() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+    }
+
+    static string StpFile { get { return var.AppPath + "/Stp/" + FFiles.slf_struct[9].ShortName + ".stp"; } }
+
+    static void ReloadSettings()
+    {
+        var.Init_Variables();
+        object mf = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+        typeof(MainForm).GetMethod("loadSetup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mf, null);
+    }
+
+    [Fact]
+    public void GeneralSettingsAreSavedOnEnterAndInForceAfterRestart()
+    {
+        var.Init_Variables();
+        using (GenSetMenu g = new GenSetMenu())
+        using (Dialogs d = new Dialogs().Then<Keyboard>(k => { ((TextBox)F(k, "textBox1")).Text = "Rossi"; Click(k, "fb6"); }))
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            Click(g, "gensetb", 3);   // VOP
+            Click(g, "gensetb", 7);   // 30 min
+            Click(g, "gensetb", 11);  // Italian
+            Click(g, "gensetb", 12);  // ELC30
+            Click(g, "gensetb", 21);  // save warning off
+            Click(g, "gensetb", 18);  // operator
+            Assert.Equal("Rossi", ((Label[])F(g, "menulabel"))[4].Text);
+            Click(g, "fb1");
+            Assert.Equal(DialogResult.Yes, g.DialogResult);
+        }
+        ReloadSettings();
+        Assert.Equal(var.PvType.VOP, var.pvunit);
+        Assert.Equal(var.PoffTimeType.min30, var.PowerOffTime);
+        Assert.Equal(var.LangType.Italian, var.ActLang);
+        Assert.Equal(var.BrSlaveType.Elc30, var.BridgeSlaveType);
+        Assert.Equal(var.OnOffType.Off, var.SaveWarning);
+        Assert.Equal("Rossi", var.OperatorName);
+        File.Delete(StpFile);
+        var.Init_Variables();
+    }
+
+    // Types digits into SimpleInput and presses Enter.
+    static void Enter(SimpleInput si, string digits)
+    {
+        Click(si, "fb3");
+        foreach (char c in digits) Click(si, "b", c - '0');
+        Click(si, "fb6");
+    }
+
+    static void Keys(Keyboard k, string s) { ((TextBox)F(k, "textBox1")).Text = s; Click(k, "fb6"); }
+
+    static string CabDir { get { return var.AppPath + "/Cables/"; } }
+
+    // Keeps the cable globals and Cables folder of the other tests.
+    class CableState : IDisposable
+    {
+        Cable.CableDatStruct act = Cable.ActCable;
+        Cable.MeasuredCableStruct meas = Cable.MeasuredCable;
+        Cable.LoadedCableDatStruct loaded = Cable.ActLoadedCable;
+        string keep = Path.Combine(Path.GetTempPath(), "hset_cables");
+        public CableState()
+        {
+            if (Directory.Exists(keep)) Directory.Delete(keep, true);
+            if (Directory.Exists(CabDir)) Directory.Move(CabDir, keep);
+            Directory.CreateDirectory(CabDir);
+            Cable.SetDefaultActCable();
+        }
+        public void Dispose()
+        {
+            Directory.Delete(CabDir, true);
+            if (Directory.Exists(keep)) Directory.Move(keep, CabDir);
+            Cable.ActCable = act; Cable.MeasuredCable = meas; Cable.ActLoadedCable = loaded;
+        }
+    }
+
+    [Fact]
+    public void StandardCableIsAppliedAndWrittenBackOnEsc()
+    {
+        using (new CableState())
+        using (CableLibrary lib = new CableLibrary(0))
+        using (Dialogs d = new Dialogs().Then<StandardCableSelection>(s =>
+        {
+            Button[] rows = (Button[])F(s, "cb");
+            Assert.Equal("A2YFg", rows[2].Text);   // the default cable is preselected
+            Assert.Equal(Const.LGREENBUTTONCOLOR, rows[2].BackColor);
+            Click(s, "cb", 5);
+            Click(s, "startstopButton");
+        }))
+        {
+            lib.Show();
+            Assert.Equal("A2YFg   Ø 0.40 mm", Text(lib, "CableTypeLabel"));
+            Click(lib, "StandardCablesButton");
+            Assert.Equal("PE 0.9mm   Ø 0.90 mm", Text(lib, "CableTypeLabel"));
+            Click(lib, "escButton");
+            Cable.SetDefaultActCable();
+            Cable.SetCables();
+            Assert.Equal("PE 0.9mm", Cable.ActCable.name);
+            Assert.Equal(2710f, Cable.ActCable.wresref20);
+        }
+    }
+
+    [Fact]
+    public void CableTemperatureChangesTheWireResistance()
+    {
+        using (new CableState())
+        using (CableLibrary lib = new CableLibrary(0))
+        using (Dialogs d = new Dialogs().Then<SimpleInput>(si => Enter(si, "300")))
+        {
+            lib.Show();
+            Click(lib, "fb3");
+            Assert.Equal(300f, Cable.MeasuredCable.ActTemp);
+            Assert.Contains("30.0", Text(lib, "TemperatureLabel"));
+            Assert.Equal(Cable.CalculateResvsTemp(13801f, 300f, Cable.MaterialType.Cu), Cable.ActCable.wres);
+            Assert.True(Cable.ActCable.wres > 14300f && Cable.ActCable.wres < 14400f);
+        }
+    }
+
+    [Fact]
+    public void UserCableIsCreatedSelectedAndKept()
+    {
+        using (new CableState())
+        using (UserCableSelection u = new UserCableSelection())
+        using (Dialogs d = new Dialogs()
+            .Then<CableDatShow>(c => { Click(c, "NameButton"); Click(c, "WireResistanceButton"); Click(c, "WireMaterialButton"); Click(c, "fb6"); })
+            .Then<Keyboard>(k => Keys(k, "MyAl 0.5"))
+            .Then<SimpleInput>(si => Enter(si, "12000"))
+            .Then<CableWireMaterialInput>(m => { Click(m, "AluminumButton"); Click(m, "fb6"); }))
+        {
+            u.Show();
+            Assert.False(((Button[])F(u, "cb"))[0].Visible);
+            Click(u, "fb1");
+            Assert.Equal(0, d.Left);
+            Assert.True(File.Exists(CabDir + "MyAl 0.5.ucab"));
+            Button row = ((Button[])F(u, "cb"))[0];
+            Assert.Equal("MyAl 0.5", row.Text);
+            row.PerformClick();
+            Click(u, "startstopButton");
+            Assert.Equal("MyAl 0.5", Cable.ActCable.name);
+            Assert.Equal(Cable.MaterialType.Al, Cable.ActCable.material);
+            Assert.Equal(1, Cable.ActCable.type);
+            Assert.InRange(Cable.ActCable.wres, 11999f, 12001f);
+            // A bridge screen computes the length of the pair from the applied cable.
+            string line = Path.Combine(Path.GetTempPath(), "hset_line.txt");
+            File.WriteAllLines(line, new[] { "farend = ab", "r_a = 125", "r_b = 125" }.Concat(File.ReadAllLines(Path.Combine(var.AppPath, "line.txt"))));
+            Environment.SetEnvironmentVariable("MEAS_LINE", line);
+            try
+            {
+                var.Init_Variables();
+                measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0"));
+                var.measid = 118;
+                using (BRMeas b = new BRMeas())
+                {
+                    b.Show();
+                    Click(b, "startstopButton");
+                    Pump(() => !(bool)F(b, "MeasRunning"), 15000);
+                    string shown = string.Join(" | ", b.Controls.Cast<Control>().Where(c => c.Visible).Select(c => c.Text));
+                    Assert.Contains("MyAl 0.5", shown);
+                    Assert.True(shown.Contains("= 1.04 km"), shown);   // 250 Ω * 50000 / 12000 = 1041 m
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("MEAS_LINE", null); measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0")); var.Init_Variables(); }
+        }
+    }
+
+    [Fact]
+    public void UserCableWithEmptyNameIsRefusedAndNothingWritten()
+    {
+        using (new CableState())
+        using (UserCableSelection u = new UserCableSelection())
+        using (Dialogs d = new Dialogs()
+            .Then<CableDatShow>(c => Click(c, "fb6"))
+            .Then<MesBox>(m => m.DialogResult = DialogResult.OK)
+            .Then<CableDatShow>(c => Click(c, "escButton")))
+        {
+            Cable.ActCable.name = "";
+            u.Show();
+            Click(u, "fb1");
+            Assert.Equal(0, d.Left);
+            Assert.Empty(Directory.GetFiles(CabDir, "*.ucab"));
+            Assert.Contains(d.Seen, f => f is MesBox && f.Controls.Cast<Control>().Any(c => c.Text == txt.GetText(txt.CABLENAMEEMPTYSTR)));
+        }
+    }
+
+    [Fact]
+    public void MultiSectionAndLoadedCablesStayBehindTheirLicences()
+    {
+        using (new CableState())
+        {
+            using (CableLibrary lib = new CableLibrary(0))
+            {
+                Assert.False(((Button)F(lib, "MultiSectionCablesButton")).Enabled);
+                Assert.False(((Button)F(lib, "LoadedCablesButton")).Enabled);
+            }
+            var.options.LoadedCables = true;
+            try
+            {
+                using (CableLibrary lib = new CableLibrary(0))
+                using (Dialogs d = new Dialogs().Then<LoadedCable>(l => { Click(l, "fb2"); Click(l, "fb3"); Click(l, "startstopButton"); })
+                    .Then<SimpleInput>(si => Enter(si, "12")).Then<SimpleInput>(si => Enter(si, "2500")))
+                {
+                    lib.Show();
+                    Assert.True(((Button)F(lib, "LoadedCablesButton")).Enabled);
+                    Click(lib, "LoadedCablesButton");
+                    Assert.Equal(Cable.MeasuredCableType.LoadedCable, Cable.MeasuredCable.MeasuredCableType);
+                    Assert.Equal(12, Cable.ActLoadedCable.coilnum);
+                    Assert.Equal(2500f, Cable.ActLoadedCable.coilres);
+                    Assert.True(File.Exists(CabDir + "loaded.cab"));
+                    Assert.False(((Button)F(lib, "AppliedCablesButton")).Enabled);
+                }
+                using (CableLibrary lib = new CableLibrary(1))
+                    Assert.False(((Button)F(lib, "LoadedCablesButton")).Enabled);
+            }
+            finally { var.options.LoadedCables = false; }
+        }
+    }
+
+    static void Press(Control c) { typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty }); }
+
+    static BmButton BmAt(Form f, int x, int y) { return f.Controls.OfType<BmButton>().First(b => b.Location == new System.Drawing.Point(x, y)); }
+
+    static string[] Shown(HelpDisp h) { return ((Label[])F(h, "tb")).Where(l => l.Visible).Select(l => l.Text).ToArray(); }
+
+    [Fact]
+    public void HelpPageOpensFromTheHelpMenus()
+    {
+        var.Init_Variables();
+        string head = null, body = null;
+        using (MainM m = new MainM())
+        using (Dialogs d = new Dialogs()
+            .Then<HelpMenu>(h => Press(BmAt(h, 27, 142)))   // single-ended manual measurements
+            .Then<HelpMenu0>(m0 => Press(BmAt(m0, 24, 81)))
+            .Then<HelpDisp>(h => { head = Text(h, "HeadMenu"); body = Shown(h)[0]; Click(h, "fb1"); })
+            .Then<HelpMenu0>(m0 => Click(m0, "fb1"))
+            .Then<HelpMenu>(h => Click(h, "fb1")))
+        {
+            m.Show();
+            Click(m, "fb2");
+            Assert.Equal(0, d.Left);
+            Assert.Equal("Transmitter", head);
+            Assert.Equal("Sends a sine wave of the set frequency and level.", body);
+        }
+    }
+
+    [Fact]
+    public void HelpPagesTurnWithNextAndPrevAndAMissingPageSaysSo()
+    {
+        int open = var.Formopen;
+        using (HelpDisp h = new HelpDisp("f_volt_hlp"))
+        {
+            h.Show();
+            Assert.Equal("Voltage", Text(h, "HeadMenu"));
+            Assert.False(((Button)F(h, "fb6")).Enabled);
+            Click(h, "fb3");
+            Assert.Equal("Current", Text(h, "HeadMenu"));
+            Assert.Equal(new[] { "Loop current between the wires." }, Shown(h));
+            Click(h, "fb6");
+            Assert.Equal("Voltage", Text(h, "HeadMenu"));
+            Assert.Equal(2, Shown(h)[0].Split('\n').Length);
+            Click(h, "fb5");   // reads the page again
+            Assert.Equal("Voltage", Text(h, "HeadMenu"));
+            Click(h, "fb1");
+        }
+        using (HelpDisp h = new HelpDisp("no_such_hlp"))
+        {
+            h.Show();
+            Assert.Equal(new[] { "HELP YOURSELF" }, Shown(h));
+            Click(h, "fb1");
+        }
+        Assert.Equal(open, var.Formopen);
+        // The pages ship beside the program, one per name the screens open.
+        foreach (string page in new[] { "selt_hlp", "DPBO_hlp", "L1_L2_hlp", "tiEXIST", "PMTEST", "QWER" })
+            Assert.StartsWith("<title>", File.ReadAllText(var.AppPath + "/help/" + page + ".txt"));
+    }
+
+    [Fact]
+    public void BacklightIsChangedAndSaved()
+    {
+        var.Init_Variables();
+        using (GenSetMenu g = new GenSetMenu())
+        using (Dialogs d = new Dialogs().Then<Light>(l => { Click(l, "fb1"); }))
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            short before = var.Backlight;
+            d.Then<Light>(l => { Press(l.Controls.OfType<Button>().First(b => b.Text == "<<")); Click(l, "fb1"); });
+            Click(g, "gensetb", 16);   // first visit: exit only
+            Click(g, "gensetb", 16);
+            Assert.Equal(0, d.Left);
+            Assert.True(var.Backlight < before);
+            Assert.Equal(2, var.measid);
+            short set = var.Backlight;
+            ReloadSettings();
+            Assert.Equal(set, var.Backlight);
+        }
+        File.Delete(StpFile);
+        var.Init_Variables();
+    }
+
+    [Fact]
+    public void LoadDefaultsResetsTheSettingsAfterYes()
+    {
+        var.Init_Variables();
+        using (GenSetMenu g = new GenSetMenu())
+        using (Dialogs d = new Dialogs().Then<MesBox>(m => m.DialogResult = DialogResult.Cancel).Then<MesBox>(m => m.DialogResult = DialogResult.OK))
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            Click(g, "gensetb", 3);
+            Click(g, "gensetb", 15);   // No
+            Assert.Equal(var.PvType.VOP, var.pvunit);
+            Click(g, "gensetb", 15);   // Yes
+            Assert.Equal(var.PvType.Vper2, var.pvunit);
+            Assert.Equal(Const.LGREENBUTTONCOLOR, ((Button[])F(g, "gensetb"))[0].BackColor);
+            Assert.True(File.Exists(StpFile));
+        }
+        File.Delete(StpFile);
+    }
+
+    [Fact]
+    public void UpgradeWithoutStickSaysTheFileIsMissing()
+    {
+        var.Init_Variables();
+        Assert.False(File.Exists("/USB HD/upgrade.exe"));
+        using (GenSetMenu g = new GenSetMenu())
+        using (Dialogs d = new Dialogs().Then<MesBox>(m => m.DialogResult = DialogResult.OK).Then<MesBox>(m => m.DialogResult = DialogResult.OK))
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            Click(g, "gensetb", 17);
+            Assert.Equal(0, d.Left);
+            Assert.Contains(d.Seen[1].Controls.Cast<Control>(), c => c.Text == txt.GetText(txt.UPGFILEERRORSTR));
+        }
+    }
+
+    [Fact]
+    public void DateAndTimeFieldsAreEnteredAndTheDayFollowsTheMonth()
+    {
+        var.Init_Variables();
+        using (GenSetMenu g = new GenSetMenu())
+        using (Dialogs d = new Dialogs().Then<SetDateTimeMenu>(t =>
+        {
+            ((Button)F(t, "DayButton")).Text = "31";
+            Click(t, "YearButton"); Click(t, "MonthButton");
+            Assert.Equal("2025", Text(t, "YearButton"));
+            Assert.Equal("2", Text(t, "MonthButton"));
+            Assert.Equal("28", Text(t, "DayButton"));
+            Click(t, "startstopButton");
+        }).Then<SimpleInput>(si => Enter(si, "2025")).Then<SimpleInput>(si => Enter(si, "2")))
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            Click(g, "gensetb", 20);
+            Assert.Equal(0, d.Left);
+            Assert.Equal(DialogResult.OK, d.Seen[0].DialogResult);
+        }
+    }
+
+    [Fact]
+    public void DecimalSeparatorIsWrittenToTheRegistry()
+    {
+        var.Init_Variables();
+        string was = MainForm.ReadDecimalSeparatorFromRegistry();
+        try
+        {
+            using (GenSetMenu g = new GenSetMenu())
+            {
+                g.GenSetMenuInit();
+                g.Show();
+                Click(g, "gensetb", 23);
+                Assert.Equal(",", var.AktDecimalSeparator);
+                Assert.Equal(Const.LGREENBUTTONCOLOR, ((Button[])F(g, "gensetb"))[23].BackColor);
+                // Enter would write it and restart the program (MainForm.Restart ends this process).
+                MainForm.WriteDecimalSeparatorToRegistry(var.AktDecimalSeparator);
+                Assert.Equal(",", MainForm.ReadDecimalSeparatorFromRegistry());
+            }
+            var.Init_Variables();
+            Assert.Equal(",", var.AktDecimalSeparator);
+        }
+        finally { MainForm.WriteDecimalSeparatorToRegistry(was); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void SettingsPagePrintScreenIsStored()
+    {
+        var.Init_Variables();
+        string dir = var.AppPath + "/Images";
+        Directory.CreateDirectory(dir);
+        string[] before = Directory.GetFiles(dir);
+        using (GenSetMenu g = new GenSetMenu())
+        {
+            g.GenSetMenuInit();
+            g.Show();
+            Application.DoEvents();
+            Click(g, "gensetb", 6);
+        }
+        string[] made = Directory.GetFiles(dir).Except(before).ToArray();
+        Assert.Single(made);
+        Assert.StartsWith(FFiles.GetShortName(2), Path.GetFileName(made[0]));
+        File.Delete(made[0]);
+    }
+
+    [System.Runtime.InteropServices.DllImport("meas")]
+    static extern void measinit(int flag, byte[] buf);
+
+    static void DeviceStatus()
+    {
+        var.Init_Variables();
+        measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0"));
+        new GetStatusForm().Dispose();
+    }
+
+    const string Stick = "/USB HD";
+
+    [Fact]
+    public void DeviceStatusShowsIdentityAndIsSavedToTheStick()
+    {
+        DeviceStatus();
+        bool had = Directory.Exists(Stick);
+        Directory.CreateDirectory(Stick);
+        string file = Stick + "/" + var.statusstr.sernum + ".txt";
+        try
+        {
+            using (MainM m = new MainM())
+            using (Dialogs d = new Dialogs().Then<StatusForm>(st =>
+            {
+                Assert.Contains(st.Controls.Cast<Control>(), c => c.Text.Contains(var.statusstr.sernum));
+                Assert.True(((Button)F(st, "fb5")).Enabled);
+                Click(st, "fb5");
+                Click(st, "fb1");
+            }))
+            {
+                m.Show();
+                Click(m, "fb3");
+                Assert.Equal(0, d.Left);
+            }
+            Assert.True(File.Exists(file));
+            Assert.Contains(var.statusstr.sernum, File.ReadAllText(file));
+        }
+        finally
+        {
+            File.Delete(file);
+            if (!had) Directory.Delete(Stick, true);
+        }
+    }
+
+    [Fact]
+    public void OptionFileInstallIsRefusedByTheDevice()
+    {
+        DeviceStatus();
+        bool had = Directory.Exists(Stick);
+        Directory.CreateDirectory(Stick);
+        string file = Stick + var.ProgDir.Replace('\\', '/') + ".opt";
+        List<byte> opt = new List<byte>(System.Text.Encoding.ASCII.GetBytes("Option,TALRIVIO35," + var.statusstr.sernum + "\r\n"));
+        opt.AddRange(new byte[256]);
+        File.WriteAllBytes(file, opt.ToArray());
+        try
+        {
+            using (StatusForm st = new StatusForm())
+            using (Dialogs d = new Dialogs().Then<MesBox>(m => m.DialogResult = DialogResult.OK)
+                .Then<MesBox>(m => m.DialogResult = DialogResult.OK).Then<MesBox>(m => m.DialogResult = DialogResult.OK))
+            {
+                st.StatusFormInit();
+                st.Show();
+                Click(st, "fb4");
+                Assert.Equal(0, d.Left);
+                Assert.Contains(d.Seen[1].Controls.Cast<Control>(), c => c.Text == txt.GetText(txt.OPTFILEERROR2STR));
+                Assert.False(var.options.LoadedCables || var.options.MSCables || var.options.Selt);
+            }
+        }
+        finally
+        {
+            File.Delete(file);
+            if (!had) Directory.Delete(Stick, true);
+        }
+    }
+
+    [Fact]
+    public void HardwareTestOpensOnlyWithItsPassword()
+    {
+        var.Init_Variables();
+        foreach (string pw in new[] { "guess", "test1234" })
+        using (Calibration c = new Calibration())
+        using (Dialogs d = new Dialogs().Then<Keyboard>(k => Keys(k, pw)))
+        {
+            if (pw == "test1234") d.Then<HWTEST1>(h => Click(h, "fb1"));
+            c.Show();
+            Click(c, "fb5");
+            Assert.Equal(0, d.Left);
+            Assert.Equal(pw == "test1234", d.Seen.Any(f => f is HWTEST1));
+            Assert.Equal(DialogResult.Cancel, c.DialogResult);
+        }
+    }
+
+    [Fact]
+    public void MainMenuExitsOnTheFifthEscAndHasNoGFastToggle()
+    {
+        var.Init_Variables();
+        using (MainM m = new MainM())
+        {
+            m.Show();
+            Assert.Equal(0, var.GEPKONYV);
+            Assert.False(((Button)F(m, "fb6")).Enabled);
+            for (int i = 0; i < 4; i++) Click(m, "fb1");
+            Assert.Equal(DialogResult.None, m.DialogResult);
+            Click(m, "fb1");
+            Assert.Equal(DialogResult.Cancel, m.DialogResult);
+        }
+    }
+
+    static Button Named(Form f, string name) { return f.Controls.OfType<Button>().First(b => b.Name == name); }
+
+    [Fact]
+    public void AttenuationCalculatorAddsTheSectionLosses()
+    {
+        var.Init_Variables();
+        MainForm.LoadBMBImages();
+        string length = null, loss = null;
+        using (TIAllinOneMenu m = new TIAllinOneMenu())
+        using (Dialogs d = new Dialogs()
+            .Then<TI_Test1>(t => { Click(t, "fb5"); Press(Named(t, "b16")); Press(Named(t, "b12")); Assert.Equal("7.00", Text(t, "loss0")); Click(t, "startstopButton"); Click(t, "escButton"); })
+            .Then<SimpleInput>(si => Enter(si, "250")).Then<SimpleInput>(si => Enter(si, "100"))
+            .Then<TI_Motore>(r => { length = Text(r, "totallength"); loss = Text(r, "totalloss"); Click(r, "escButton"); }))
+        {
+            m.Show();
+            Click(m, "fb3");   // Result: asymmetric set-up
+            Assert.Equal(0, d.Left);
+            Assert.Equal("350", length);   // 250 m + 100 m at 1024 kHz
+            Assert.Equal("9.00", loss);    // 2800 and 2000 hundredths of dB per km
+        }
+    }
+
+    [Fact]
+    public void AttenuationCalculatorFromTheSeltViewAndItsLossLimit()
+    {
+        var.Init_Variables();
+        MainForm.LoadBMBImages();
+        bool warned = false;
+        using (TIAllinOneMenu m = new TIAllinOneMenu())
+        using (Dialogs d = new Dialogs()
+            .Then<TI_Test0>(t => { Click(t, "fb6"); Click(t, "fb1"); Assert.Equal("579.94", Text(t, "loss0")); Click(t, "escButton"); })
+            .Then<TI_Motore>(r => { Press(Named(r, "b16")); warned = ((Control)F(r, "warning2")).Visible; Click(r, "escButton"); })
+            .Then<SimpleInput>(si => Enter(si, "9999")))
+        {
+            m.Show();
+            Click(m, "fb2");   // Edit: SELT data view
+            Assert.Equal(0, d.Left);
+            Assert.True(warned);   // 579.94 dB is over the 120 dB limit
+        }
+    }
+
+    [Fact]
+    public void TiMaintenanceMenusOpenTheirScreens()
+    {
+        var.Init_Variables();
+        MainForm.LoadBMBImages();
+        using (TIAllinOneMenu m = new TIAllinOneMenu())
+        using (Dialogs d = new Dialogs()
+            .Then<TIExtraordinaryMenu>(x => { Press(BmAt(x, 241, 336)); Click(x, "fb1"); })
+            .Then<TISeltMenu>(x => Click(x, "fb1"))
+            .Then<TICorrectiveMenu>(x => { Press(BmAt(x, 241, 194)); Click(x, "fb1"); })
+            .Then<TdrMenu>(x => Click(x, "fb1")))
+        {
+            m.Show();
+            Press(Named(m, "b3"));
+            Press(Named(m, "b4"));
+            Assert.Equal(0, d.Left);
+        }
+    }
+
+    [Fact]
+    public void TiMainMenuReachesNewInstallationAndTheSettings()
+    {
+        var.Init_Variables();
+        MainForm.LoadBMBImages();
+        string len = null;
+        using (TI_MainMenu m = new TI_MainMenu())
+        using (Dialogs d = new Dialogs()
+            .Then<TIAllinOneMenu>(a => { Press(Named(a, "b1")); Click(a, "fb1"); })
+            .Then<TINewInstallStart>(n => { Press(BmAt(n, 198, 80));   // insulation needs a length
+                Click(n, "fb1"); len = Text(n, "length"); Click(n, "escButton"); })
+            .Then<SimpleInput>(si => Enter(si, "500"))
+            .Then<MenuOthersTI>(o => { Press(BmAt(o, 241, 114)); Click(o, "fb1"); })
+            .Then<GenSetMenu>(g => { Click(g, "gensetb", 0); Click(g, "fb1"); }))
+        {
+            m.Show();
+            Press(Named(m, "b2"));
+            Press(Named(m, "b4"));
+            Assert.Equal(0, d.Left);
+            Assert.Equal("500  m", len.Trim());
+            Assert.Equal(var.PvType.Vper2, var.pvunit);
+        }
+        File.Delete(StpFile);
+        var.Init_Variables();
+    }
+}
