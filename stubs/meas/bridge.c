@@ -3,7 +3,8 @@
    command): a worker thread queues one bridgeresstruct every SAMPLE_MS for the running command,
    computed by nodal analysis of the line file's pair (wires a, b in NSEG sections with their
    leakages and capacitances, the fault, the far end) with the bridge's source on the terminals
-   that the meas code names. */
+   that the meas code names. The passive bridge's null indicator and dial (meas 6) follow the
+   line file's "dial"; the far-end unit's Graaf readings come from here too (bridge_graaf). */
 
 #include <complex.h>
 #include <math.h>
