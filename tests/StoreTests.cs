@@ -20,6 +20,7 @@ public class StoreTests : IDisposable
     static readonly string[] Kept = { "Result", "Setup", "Images", "Stp" };
     readonly bool calMade;
     readonly string progDir;
+    readonly var.tlcalstruct tlCal;
 
     static StoreTests()
     {
@@ -33,6 +34,9 @@ public class StoreTests : IDisposable
         // The report builder empties the temp folder: the tests need a private one (TMPDIR).
         Assert.NotEqual("/tmp", Path.GetTempPath().TrimEnd('/'));
         var.Init_Variables();
+        // The values below are read without test-lead correction, whatever an earlier start-up loaded.
+        tlCal = var.TlCal;
+        var.TlCal = new var.tlcalstruct();
         progDir = var.ProgDir;
         var.ProgDir = "\\TALRIVIO35";
         // The bridge screens ask for the bridge calibration first while bcal.dat is missing.
@@ -52,6 +56,7 @@ public class StoreTests : IDisposable
         }
         if (calMade) File.Delete(Cal);
         var.ProgDir = progDir;
+        var.TlCal = tlCal;
         var.dir_type = 1;
         var.Init_Variables();
         DataTransferMenu.ResType = DataTransferMenu.PdfType = DataTransferMenu.HtmlType = DataTransferMenu.CsvType = false;

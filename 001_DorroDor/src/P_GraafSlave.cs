@@ -31,6 +31,7 @@ public P_GraafSlave () : base()
 	SlaveCmd.mode = 3;
 	SlaveCmd.comp = 0;
 
+	SlaveCmd.swver = new byte [2];
 	SlaveCmd.swver [0] = 57;
 	SlaveCmd.swver [1] = 51;
 
