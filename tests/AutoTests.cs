@@ -196,13 +196,13 @@ public class AutoTests
     }
 
     // Opens setup screen a, shown, runs its test with enter and returns the results.
-    static CommonForm.automaticresstruct RunSetup(Func<Form> setup, string enter, string stepKey, List<string> screens)
+    static CommonForm.automaticresstruct RunSetup(Func<Form> setup, string enter, string stepKey, List<string> screens, string save = null)
     {
         var.measid = 0;
         using (Form a = setup())
         {
             a.Show();
-            return Run(delegate { Key(a, enter).PerformClick(); }, stepKey, screens);
+            return Run(delegate { Key(a, enter).PerformClick(); }, stepKey, screens, save);
         }
     }
 
@@ -441,5 +441,398 @@ public class AutoTests
             Assert.True(g.bitratedown > 100000, Quals(g));
         }
         finally { var.options.GFast = false; Line(); var.Init_Variables(); }
+    }
+
+    // Presses the key the table names for each screen type once a screen of that type is on top
+    // (each entry once); the automatic test is left once its results are in.
+    static List<string> Menu(Action start, params object[] keys)
+    {
+        int next = 0;
+        List<string> seen = Drive(start, delegate (Form f)
+        {
+            if (f is AutomaticTest)
+            {
+                if (!AutoTestData.AutoResults.meas_ready) return false;
+                Results.Add(AutoTestData.AutoResults);
+                Systems.Add(AutoTestData.AutomaticSetup.vmmode);
+                Press(f, Key(f, "escbutton"));
+                return false;
+            }
+            if (f is MesBox)
+            {
+                // The save warning on leaving the test: no.
+                Press(f, f.Controls.OfType<Button>().First(b => b.Text == txt.GetText(txt.NOSTR)));
+                return false;
+            }
+            if (next < keys.Length && f.GetType() == (Type)keys[next])
+            {
+                // The last screen named is where the run ends.
+                if (next == keys.Length - 1) return true;
+                Press(f, Key(f, (string)keys[next + 1]));
+                next += 2;
+            }
+            return false;
+        }, 20);
+        return seen;
+    }
+
+    static List<CommonForm.automaticresstruct> Results = new List<CommonForm.automaticresstruct>();
+    static List<int> Systems = new List<int>();
+
+    [Fact]
+    public void DtSystemsRunFromTheDtMenuToTheirResults()
+    {
+        try
+        {
+            var.Init_Variables();
+            // The DT button is there only on a device whose local system is DT.
+            Line(ShortLine);
+            using (AutoMasterMenu m = new AutoMasterMenu())
+                Assert.Empty(m.Controls.Find("b3", true));
+            Line(ShortLine.Concat(new[] { "localsystem = 1" }).ToArray());
+            Assert.Equal(var.LocalSystemsType.DT, var.options.LocalSystems);
+            Results.Clear();
+            Systems.Clear();
+            List<string> screens;
+            using (AutoMasterMenu m = new AutoMasterMenu())
+            {
+                m.Show();
+                screens = Menu(delegate { Key(m, "b3").PerformClick(); }, typeof(DTSystems), "b1", typeof(AutoVDSL), "vdslsetb0",
+                    typeof(DTSystems), "b0", typeof(AutoADSL), "adslsetb0", typeof(DTSystems));
+            }
+            // VDSL2 (33) and DT system 3 (ADSL2+ over ISDN, 25) on 300 m reach their DT rates.
+            Assert.Equal(new[] { "DTSystems", "AutoVDSL", "AutomaticTest" }, screens.Take(3));
+            Assert.Equal(new[] { 33, 25 }, Systems);
+            foreach (CommonForm.automaticresstruct r in Results)
+                Assert.True(r.slave_is_present && r.sn_ready && r.sn_qualification && r.loss_qualification, Quals(r));
+            Assert.True(Results[0].bitratedown >= 50000 && Results[0].bitrateup >= 10000, Quals(Results[0]));
+            Assert.True(Results[1].bitratedown < Results[0].bitratedown);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    static void Call(Form f, string handler)
+    {
+        MethodInfo m = f.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+        f.BeginInvoke((MethodInvoker)delegate { m.Invoke(f, new object[] { null, EventArgs.Empty }); });
+    }
+
+    // The insulation steps wait 6 s for the line to charge before each reading; the test lets that
+    // wait end at once.
+    static void FastCharge(object bridge)
+    {
+        if (bridge == null) return;
+        Timer delay = (Timer)typeof(MeasForm).GetField("Delay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bridge);
+        if (delay.Enabled && delay.Interval > 1) delay.Interval = 1;
+    }
+
+    [Fact]
+    public void TiExistingNetworkAutomaticTestRunsAllItsStepsToTheVerdict()
+    {
+        if (var.bmbimglist == null) MainForm.LoadBMBImages();
+        string file = Path.Combine(var.AppPath, "Result", "autotest_ti.res");
+        string shown = null, back = null;
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            List<string> screens;
+            using (TIAllinOneMenu m = new TIAllinOneMenu())
+            {
+                m.Show();
+                int stage = 0;
+                // Automatic (resistance, insulation, NEXT) for ADSL2+, the far end closed by the ELC30.
+                screens = Drive(delegate { Key(m, "b0").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is TIExistingStart && stage == 0) { Call(f, "bmbutton3_Click"); Press(f, Key(f, "fb3")); stage = 1; }
+                    else if (f is TINextMenu) Press(f, Key(f, "b3"));
+                    else if (f is TIExistingStart && stage == 1) { Press(f, Key(f, "startstopbutton")); stage = 2; }
+                    else if (f is TIExistingMeas && !Key(f, "savebutton").Visible)
+                    {
+                        foreach (string q in new[] { "qka", "qka2" })
+                            FastCharge(typeof(TI).GetField(q, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                    }
+                    else if (f is TIExistingMeas && stage == 2)
+                    {
+                        shown = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text));
+                        Assert.True((bool)typeof(TI).GetMethod("SaveResultBin", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { "autotest_ti.res" }));
+                        Press(f, Key(f, "fb6"));
+                        stage = 3;
+                    }
+                    else if (f is TIExistingParam) Press(f, Key(f, "escbutton"));
+                    else if (f is TIExistingMeas && stage == 3) return true;
+                    else if (f is MesBox) Press(f, f.Controls.OfType<Button>().First(b => b.Text == txt.GetText(txt.NOSTR)));
+                    return false;
+                }, 20);
+            }
+            Assert.Contains("TIExistingParam", screens);
+            Assert.True(shown != null, string.Join(",", screens));
+            Assert.Contains("|= 65.1 Ω|RL|", shown);
+            Assert.Contains("|= ADSL2+ |NEXT|", shown);
+            Assert.Contains("|Qualification|" + txt.GetText(txt.PASSSTR) + "|", shown);
+            Assert.True(TI.BRMres.qualif && AutoTestData.AutoResults.next_ready && AutoTestData.AutoResults.next_qualification);
+            // Store: the result reopens in the TI result view.
+            var.measid = 142;
+            var.dir_type = 0;
+            var.dir_filename = "autotest_ti";
+            Drive(delegate { FFiles.openform(142); }, delegate (Form f)
+            {
+                back = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text));
+                return true;
+            });
+            Assert.Contains("|= 65.1 Ω|RL|", back);
+            Assert.Contains("|= ADSL2+ |NEXT|", back);
+        }
+        finally { Line(); File.Delete(file); var.Init_Variables(); }
+    }
+
+    // The report builder writes a stored result through the test screen opened with dir_type 2:
+    // every ready result screen adds its rows (and, with graphics, its picture), then the report is built.
+    [Fact]
+    public void StoredAutomaticResultGoesIntoCsvAndHtmlReports()
+    {
+        Assert.True(Path.GetTempPath().TrimEnd('/') != "/tmp", "set TMPDIR to a private folder: the program empties its temp folder");
+        List<string> screens = new List<string>();
+        string file = Path.Combine(var.AppPath, "Result", "autotest_rep.res");
+        try
+        {
+            Line(ShortLine);
+            CommonForm.automaticresstruct r = RunAdsl2Plus(screens, "autotest_rep");
+            Dictionary<string, string> rep = new Dictionary<string, string>();
+            foreach (string ext in new[] { ".csv", ".html" })
+            {
+                var.setupdocument_load();
+                var.setupdocument.Graphics = ext == ".html";
+                // The formats chosen on the result transfer menu.
+                var.doctype.PdfType = var.doctype.HtmlType = var.doctype.CsvType = true;
+                new TransferCommonMenu(false).CreateFile("autotest_rep" + ext);
+                string f = Path.Combine(Path.GetTempPath(), "autotest_rep" + ext);
+                Assert.True(File.Exists(f), f);
+                rep[ext] = File.ReadAllText(f, ext == ".csv" ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8);
+                Assert.Empty(Application.OpenForms.OfType<AutomaticTest>());
+            }
+            // Every step's list, each point with its frequency and tone, the rates and the verdict.
+            string csv = rep[".csv"];
+            foreach (string step in new[] { "Loss", "Noise", "Impedance", "Return loss", "Balance", "NEXT", "FEXT", "Signal/noise ratio" })
+                Assert.Contains("\n" + step + "\t", csv);
+            Assert.Contains(string.Format("0.142\t( 33 )\t \t{0:0.0}\t \t \r\n", r.ARLoss[0] / 100f), csv);
+            Assert.Contains(string.Format("0.142\t( 33 )\t \t{0:0.0}\t \t{1:0.0}\r\n", r.ARNoise_atR[0] / 100f, r.ARNoise_atC[0] / 100f), csv);
+            Assert.Contains("\t" + r.bitratedown + "\t", csv);
+            Assert.Contains("Qualification\tPass", csv);
+            // The HTML report carries a picture of each result screen.
+            Assert.True(System.Text.RegularExpressions.Regex.Matches(rep[".html"], "<img src=\"data:image/png").Count >= 8);
+            Assert.Contains(string.Format(">{0:0.0}<", r.ARLoss[0] / 100f), rep[".html"]);
+        }
+        finally
+        {
+            Line();
+            File.Delete(file);
+            var.doctype = new var.DocType();
+            var.dir_type = 1;
+            var.Init_Variables();
+        }
+    }
+
+    [Fact]
+    public void VdslShdslVoiceAndSystemIndependentResultsSaveAndReopen()
+    {
+        List<string> screens = new List<string>();
+        string[] names = { "autotest_v", "autotest_h", "autotest_vf", "autotest_si" };
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            CommonForm.automaticresstruct[] runs = {
+                RunSetup(() => new AutoVDSL(14), "vdslsetb0", null, screens, names[0]),
+                RunSetup(() => new AutoHDSL(7), "hdslsetb0", null, screens, names[1]),
+                RunSetup(() => new AutoVoiceFr(), "voicefrb0", null, screens, names[2]),
+                RunSetup(() => new AutoSysIndep(), "sitenter", null, screens, names[3]) };
+            // Store, results: each is chosen in the list and opened in the test screen, which
+            // shows the saved verdicts and opens the saved curves.
+            Dictionary<string, string> shown = new Dictionary<string, string>();
+            Dictionary<string, CommonForm.automaticresstruct> back = new Dictionary<string, CommonForm.automaticresstruct>();
+            int next = 0;
+            List<string> seen;
+            using (StoreMenu m = new StoreMenu(Const.NO_SPECIAL))
+            {
+                m.StoreMenuInit();
+                m.Show();
+                seen = Drive(delegate { Key(m, "dirbutton0").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is StoreCommonMenu)
+                    {
+                        if (next == names.Length) return true;
+                        StoreCommonMenu c = (StoreCommonMenu)f;
+                        int i = Array.FindIndex(c.Entry, e => e.Name == names[next]);
+                        Assert.InRange(i, 0, 9);
+                        Press(f, Key(f, "dirbutton" + i));
+                        Press(f, Key(f, "startstopbutton"));
+                    }
+                    else if (f is AutomaticTest && !shown.ContainsKey(names[next]))
+                    {
+                        shown[names[next]] = string.Join("|", f.Controls.OfType<Control>().Where(c => c.Enabled && c.Name.StartsWith("s")).Select(c => c.Text));
+                        back[names[next]] = AutoTestData.AutoResults;
+                        Press(f, Key(f, "st2"));
+                    }
+                    else if (f is AutomaticTest)
+                    {
+                        Press(f, Key(f, "escbutton"));
+                        next++;
+                    }
+                    else Press(f, Key(f, "escbutton"));
+                    return false;
+                }, 20);
+            }
+            Assert.Equal(names.Length, shown.Count);
+            for (int i = 0; i < names.Length; i++)
+            {
+                CommonForm.automaticresstruct b = back[names[i]];
+                Assert.True(b.meas_ready && b.meas_qualification == runs[i].meas_qualification);
+                Assert.Equal(runs[i].ARLoss.Take(100), b.ARLoss.Take(100));
+                Assert.Equal(runs[i].ARImp_atC.Take(100), b.ARImp_atC.Take(100));
+                Assert.Equal(runs[i].bitratedown, b.bitratedown);
+            }
+            Assert.Contains("Loss|Pass|Noise|Pass", shown[names[0]]);
+            Assert.Contains("Ref. 1020 Hz|Pass|Loss|Pass|Psophometric noise|Pass", shown[names[2]]);
+            Assert.Contains("LossResult", seen);
+        }
+        finally
+        {
+            Line();
+            foreach (string n in names) File.Delete(Path.Combine(var.AppPath, "Result", n + ".res"));
+            var.dir_type = 1;
+            var.Init_Variables();
+        }
+    }
+
+    // Device info of a run: the identity the device gave at start-up (cmd 9), from the line file.
+    [Fact]
+    public void DeviceInfoShowsTheInstrumentsIdentity()
+    {
+        string shown = null;
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine.Concat(new[] { "serial = 10777777", "cpucard = CPU9" }).ToArray());
+            var.measid = 0;
+            using (AutoADSL a = new AutoADSL(6))
+            {
+                a.Show();
+                Drive(delegate { Key(a, "adslsetb0").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is DevInfo)
+                    {
+                        shown = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text.TrimEnd('\0')));
+                        return true;
+                    }
+                    if (f is AutomaticTest && AutoTestData.AutoResults.meas_ready) Press(f, Key(f, "fb2"));
+                    if (f is MesBox) Press(f, f.Controls.OfType<Button>().First(b => b.Text == txt.GetText(txt.NOSTR)));
+                    return false;
+                }, 10);
+            }
+            Assert.Contains("|Name : TALRIVIO35|", shown);
+            Assert.Contains("|sernum : 10777777|", shown);
+            Assert.Contains("|cpucard : CPU9|", shown);
+            Assert.Contains("|bridgecard : BR2P|", shown);
+        }
+        finally { Line(); var.Init_Variables(); }
+    }
+
+    static void Digits(Form f, string digits)
+    {
+        foreach (char c in digits) Press(f, Key(f, c.ToString()));
+    }
+
+    // The parameter editor (J26c): a new set cannot be saved before its system values are set;
+    // a stock set opened for modifying takes a new minimum downstream rate (the entry refuses a rate
+    // outside 1..999999 kbit/s), is saved under a name, and the stored set then judges the line by it.
+    [Fact]
+    public void EditedParameterSetIsSavedAndJudgesTheLineByItsNewRate()
+    {
+        List<string> screens = new List<string>();
+        string set = Path.Combine(var.AppPath, "Setup", "autotest_ed.stp"), stp = Path.Combine(var.AppPath, "Stp", "autot.stp");
+        string keep = File.Exists(stp) ? File.ReadAllText(stp) : null;
+        string setupFile = var.SetupFile;
+        try
+        {
+            var.Init_Variables();
+            Line(ShortLine);
+            bool createSavable = true;
+            string refused = null;
+            using (AutoMasterMenu m = new AutoMasterMenu())
+            {
+                m.Show();
+                // Create ADSL2+: Save stays off while the system values are unset.
+                int stage = 0;
+                Drive(delegate { Key(m, "fb3").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is ParEdmenu && stage == 0) { Press(f, Key(f, "b4")); Press(f, Key(f, "b1a2p")); stage = 1; }
+                    else if (f is AdslForm) { createSavable = Key(f, "savebutton").Enabled; Press(f, Key(f, "escbutton")); }
+                    else if (f is ParEdmenu) return true;
+                    return false;
+                }, 10);
+                // Modify: the menu becomes the chooser; ADSL2+ and its Enter open the set in the editor.
+                stage = 0;
+                Drive(delegate { Key(m, "fb3").PerformClick(); Key(m, "b1").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is ParEdmenu) Press(f, Key(f, "b2"));
+                    else if (f is AutoADSL) Press(f, Key(f, "adslsetb0"));
+                    else if (f is AdslForm && stage == 0)
+                    {
+                        // A tap on the downstream minimum rate of the system page.
+                        ParEdit.picture_MouseDown(ParEdit.picturebox, new MouseEventArgs(MouseButtons.Left, 1, 320, 30, 0));
+                        stage = 1;
+                    }
+                    else if (f is SimpleInput && stage == 1)
+                    {
+                        Press(f, Key(f, "fb3"));
+                        Digits(f, "0");
+                        Press(f, Key(f, "fb6"));
+                        stage = 2;
+                    }
+                    else if (f is SimpleInput && stage == 2)
+                    {
+                        refused = ((Label)f.Controls.Find("l2", true)[0]).Text;
+                        Digits(f, "30000");
+                        Press(f, Key(f, "fb6"));
+                        stage = 3;
+                    }
+                    else if (f is AdslForm && stage == 3)
+                    {
+                        var.SetupFile = "autotest_ed";
+                        Press(f, Key(f, "savebutton"));
+                        stage = 4;
+                    }
+                    else if (f is Keyboard) Press(f, Key(f, "fb6"));
+                    else if (f is MesBox) Press(f, f.Controls.OfType<Button>().First(b => b.Text == txt.GetText(txt.OKSTR)));
+                    else if (f is AdslForm && stage == 4) return true;
+                    return false;
+                }, 10);
+            }
+            Assert.False(createSavable);
+            // 0 kbit/s was cleared from the entry, which stayed open for the next try.
+            Assert.Equal("", refused);
+            Assert.True(File.Exists(set));
+            // The stored set, run from the user sets, asks for 30 Mbit/s, more than 300 m carries.
+            File.Copy(set, stp, true);
+            var.Init_Variables();
+            new AutoTestData().Dispose();
+            var.measid = 111;
+            var.dir_type = 1;
+            CommonForm.automaticresstruct r = Run(delegate { FFiles.openform(111); }, null, screens);
+            Assert.Equal(30000, AutoTestData.AutomaticSetup.RateDownVal);
+            Assert.Equal("autotest_ed", AutoTestData.AutomaticSetup.Systemname);
+            Assert.True(r.sn_ready && r.loss_qualification && !r.sn_qualification && !r.meas_qualification, Quals(r));
+            Assert.InRange(r.bitratedown, 24000, 29999);
+        }
+        finally
+        {
+            Line();
+            File.Delete(set);
+            if (keep != null) File.WriteAllText(stp, keep); else File.Delete(stp);
+            var.SetupFile = setupFile;
+            AutoTestData.pareditmode = 0;
+            var.Init_Variables();
+        }
     }
 }

@@ -54,6 +54,7 @@ public class BridgeTests : IDisposable
     {
         closer.Dispose();
         Environment.SetEnvironmentVariable("MEAS_LINE", null);
+        measinit(0, null);   // ends a measurement a screen left running
         measinit(1, CalDir);
         var.Init_Variables();
     }
@@ -707,6 +708,102 @@ public class BridgeTests : IDisposable
             Pump(() => false, 500);
             Assert.Empty(boxes);
             Assert.True(f.Visible);
+        }
+    }
+
+    /// <summary>Runs a calibration screen once per "calport" and returns the message box each shows.</summary>
+    List<string> Calibrate<T>(params string[] ports) where T : Form, new()
+    {
+        foreach (string port in ports)
+        {
+            Line("calport = " + port);
+            using (T f = new T())
+            {
+                f.Show();
+                Start(f);
+                Assert.True(Pump(() => boxes.Count > Array.IndexOf(ports, port), 3000), port + ": " + AllText(f));
+            }
+        }
+        return boxes;
+    }
+
+    [Fact]
+    public void LossCalibrationPassesWithL1JoinedToL2()
+    {
+        File.Delete(Bcal);
+        try
+        {
+            List<string> shown = Calibrate<LossCal>("l1l2", "line");
+            Assert.Contains(txt.GetText(txt.SELFCALOKSTR), shown[0]);
+            Assert.Contains(txt.GetText(txt.SELFCALFAILSTR), shown[1]);
+            Assert.False(File.Exists(Bcal));   // not taken for the bridge self-calibration
+        }
+        finally { File.WriteAllText(Bcal, "test"); }
+    }
+
+    [Fact]
+    public void BalanceCalibrationPassesWithTheLclCalibrator()
+    {
+        List<string> shown = Calibrate<LCL>("lclcal", "l1l2");
+        Assert.Contains(txt.GetText(txt.SELFCALOKSTR), shown[0]);
+        Assert.Contains(txt.GetText(txt.SELFCALFAILSTR), shown[1]);
+    }
+
+    [Fact]
+    public void ServiceDialogueShowsTheInstrumentsPageAndEndsWithExit()
+    {
+        Line("serial = 10999999");
+        using (ServiceMeas f = new ServiceMeas())
+        {
+            f.Show();
+            TextBox text = (TextBox)Get(f, "textBox1");
+            Assert.True(Pump(() => text.Text.Contains("Serial number: 10999999"), 3000), AllText(f));
+            Assert.Contains("Today: " + DateTime.Now.Year, text.Text);
+            Button exit = ((Button[])Get(f, "sb"))[0];
+            Assert.StartsWith("Exit", exit.Text);
+            exit.PerformClick();
+            Assert.True(Pump(() => f.DialogResult == DialogResult.Cancel, 3000));
+        }
+    }
+
+    [Fact]
+    public void TelephoneOnHookShowsTheLinesVoltages()
+    {
+        Line("dcv_ab = -48", "acv_ab = 75", "acv_freq = 25");
+        using (Telephone f = new Telephone())
+        {
+            f.Show();
+            Func<string, string> label = n => ((Label)Get(f, n)).Text;
+            Assert.True(Pump(() => label("dclabelval").StartsWith("-48.0") && label("aclabelval").StartsWith("75.0"), 3000), AllText(f));
+            Assert.StartsWith("25.0", label("hzlabelval"));
+            Line("dcv_ab = 0", "acv_ab = 0");   // the ringing stops; AC follows after 21 readings
+            Assert.True(Pump(() => label("dclabelval").StartsWith("0.0") && label("aclabelval").StartsWith("0.0"), 3000), AllText(f));
+            Assert.StartsWith("0.0", label("hzlabelval"));
+        }
+    }
+
+    [Fact]
+    public void ForeignDcVoltageDrivesTheActiveCurrentsAndCancelsInTheDifferences()
+    {
+        // single test voltage: the insulation screen reads (100 V) / (100 V - 30 V) x 5 MOhm
+        Line("dcv_ae = 30", "riso_ae = 5");
+        var.measid = 101;
+        using (RisoMeas f = new RisoMeas())
+        {
+            f.Show();
+            ((Button)Get(f, "fb3")).PerformClick();
+            Start(f);
+            Assert.True(Pump(() => AllText(f).Contains("= 7.1"), 5000), AllText(f));
+        }
+        // two test voltages: the loop resistance is that of the line without it (a battery in the loop)
+        Line("farend = ab", "r_a = 125", "r_b = 125", "dcv_ab = 8");
+        var.measid = 118;
+        using (BRMeas f = new BRMeas())
+        {
+            f.Show();
+            Start(f);
+            Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 15000));
+            Assert.Matches(@"= 250(\.0)? ", AllText(f));
         }
     }
 }

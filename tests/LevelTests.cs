@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -443,7 +444,7 @@ public class LevelTests : IDisposable
     [Fact]
     public void EventCounterCountsTheLinesEvents()
     {
-        Line("events = 1800 0 0 0");   // two amplitude hits a second
+        Line("events = 1800 0 0", "hit_size = 3 0");   // two amplitude hits of 3 dB a second
         var.options.VFPackage = true;
         using (EventC f = new EventC())
         {
@@ -454,6 +455,266 @@ public class LevelTests : IDisposable
             Stop(f);
             double hits = Num(f, "L2B");
             SaveAndReopen(f, g => Assert.Equal(hits, Num(g, "L2B")));
+        }
+    }
+
+    [Theory]
+    [InlineData(3, -20, 2, 2)]    // 3 dB hits reach a 3 dB threshold; 150 mV impulses (-17.3 dBm) reach -20 dBm
+    [InlineData(6, -10, 0, 0)]    // neither reaches the higher thresholds
+    public void EventCounterCountsOnlyEventsReachingTheThresholds(int thra, int thrn, int hits, int impulses)
+    {
+        Line("events = 1800 0 0", "hit_size = 3 0", "imp_rate = 120", "imp_peak = 150");
+        var.options.VFPackage = true;
+        using (EventC f = new EventC())
+        {
+            SzVar.g_thra = thra; SzVar.g_thrn = thrn;
+            Measure(f);
+            Assert.True(Pump(() => Num(f, "L12B") >= 1, 3000), Text(f, "L12B"));
+            Assert.True(Num(f, "L2B") >= hits && Num(f, "L2B") <= 2 * hits, Text(f, "L2B"));
+            Assert.True(Num(f, "L5B") >= impulses && Num(f, "L5B") <= 2 * impulses, Text(f, "L5B"));
+            Stop(f);
+        }
+    }
+
+    /// <summary>Runs act on the form of type T once it is shown (also inside a modal loop).</summary>
+    static void When<T>(Action<T> act) where T : Form
+    {
+        Timer t = new Timer { Interval = 30 };
+        t.Tick += delegate
+        {
+            T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            if (f == null) return;
+            t.Dispose();
+            try { act(f); }
+            catch (Exception e) { dialogError = dialogError ?? e; f.DialogResult = DialogResult.Abort; }
+        };
+        t.Start();
+    }
+
+    static Exception dialogError;
+
+    static void Check()
+    {
+        Exception e = dialogError;
+        dialogError = null;
+        if (e != null) throw new Exception("in a dialog", e);
+    }
+
+    static BmButton BmAt(Form f, int x, int y) { return f.Controls.OfType<BmButton>().First(b => b.Location == new System.Drawing.Point(x, y)); }
+
+    static Button Named(Form f, string name) { return (Button)f.Controls.Find(name, true).First(); }
+
+    /// <summary>Keeps the setup folder as it was: the screens store their setups when left with Esc.</summary>
+    class StpGuard : IDisposable
+    {
+        readonly string dir = Path.Combine(var.AppPath, "Stp");
+        readonly Dictionary<string, byte[]> old = new Dictionary<string, byte[]>();
+        readonly bool existed;
+        public StpGuard()
+        {
+            existed = Directory.Exists(dir);
+            if (existed) foreach (string f in Directory.GetFiles(dir)) old[f] = File.ReadAllBytes(f);
+        }
+        public void Dispose()
+        {
+            if (!Directory.Exists(dir)) return;
+            foreach (string f in Directory.GetFiles(dir)) if (!old.ContainsKey(f)) File.Delete(f);
+            foreach (KeyValuePair<string, byte[]> kv in old) File.WriteAllBytes(kv.Key, kv.Value);
+            if (!existed) Directory.Delete(dir, true);
+        }
+    }
+
+    /// <summary>Starts the job of the shown screen, waits for its result, stops it and leaves with Esc.</summary>
+    static void MeasureAndLeave(Form f, List<string> done)
+    {
+        Press(f, "startstopButton");
+        bool ok = f is TransmitMeas ? Running(f) : Pump(() => (bool)Get(f, "ValidRes"), 3000);
+        if (Running(f)) Press(f, "startstopButton");
+        if (ok) done.Add(f.GetType().Name + (f is NBR ? Get(f, "MM").ToString() : ""));
+        Press(f, "escButton");
+    }
+
+    [Fact]
+    public void TiRealTimeMenusOpenAndMeasureTheirLevelJobs()
+    {
+        List<string> done = new List<string>();
+        using (new StpGuard())
+        using (TIRealTimeMenu m = new TIRealTimeMenu())
+        {
+            m.Show();
+            // return loss, balance, single-ended loss, NEXT
+            foreach (int[] p in new[] { new[] { 62, 212 }, new[] { 312, 212 }, new[] { 62, 343 }, new[] { 312, 343 } })
+            {
+                When<MeasForm>(f => MeasureAndLeave(f, done));
+                Click(BmAt(m, p[0], p[1]));
+            }
+            // the second page: transmitter, impedance, selective receiver, echo, wideband receiver
+            When<TIRealTimeMenu2>(m2 =>
+            {
+                foreach (int[] p in new[] { new[] { 219, 81 }, new[] { 477, 81 }, new[] { 219, 212 }, new[] { 477, 212 }, new[] { 219, 343 } })
+                {
+                    When<MeasForm>(f => MeasureAndLeave(f, done));
+                    Click(BmAt(m2, p[0], p[1]));
+                }
+                Press(m2, "fb1");
+            });
+            Press(m, "fb6");
+            Check();
+        }
+        Assert.Equal(new[] { "NBR3", "NBR2", "SELoss", "NBR1", "TransmitMeas", "Impedance", "Rec", "Echo", "WbRec" }, done);
+    }
+
+    [Fact]
+    public void SpectrumReferenceIsTheSystemsMaskOrAStoredResult()
+    {
+        Line("tone = 0");   // -140 dBm/Hz: -100 dBm in the 10 kHz bins of the ADSL2+ range
+        using (new StpGuard())
+        using (Spekt f = new Spekt())
+        {
+            f.Show();
+            When<AutoSingleEndMenu>(m =>
+            {
+                When<AutoADSL>(a => Named(a, "adslsetb0").PerformClick());   // Enter
+                m.Controls.OfType<Button>().First(b => b.Text == txt.GetText(txt.ADSL2PLUSSTR)).PerformClick();
+            });
+            Press(f, "fb1");
+            Check();
+            Assert.Equal(1, SzVar.g_spekttplmode);
+            Assert.False(((Button)Get(f, "fb5")).Enabled);   // the range stays the reference's
+            Measure(f);
+            Stop(f);
+            int inband = Array.FindIndex(LevelMeasForm.sprefdata, d => d != 10000);
+            Assert.True(inband > 0);
+            Assert.Equal(100.0, f.resultarraytpl[0]);                          // out of the band: no limit
+            Assert.Equal(LevelMeasForm.sprefdata[inband] / 100.0, f.resultarraytpl[inband]);
+            Assert.InRange(f.resultarray[inband], -100.5, -99.5);
+
+            // this result saved and chosen as the reference: its levels become the reference trace
+            Line("tone = 0", "noise = -130");
+            var.ResFile = "hlev_ref";
+            typeof(Spekt).GetMethod("SaveResultBin", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { "hlev_ref.res" });
+            try
+            {
+                When<AutoSingleEndMenu>(m =>
+                {
+                    When<StoreCommonMenu>(c =>
+                    {
+                        DirForm d = c;
+                        ((Button[])Get(d, "dirButton"))[Array.FindIndex(d.Entry, e => e.Name == "hlev_ref")].PerformClick();
+                        Press(c, "startstopButton");
+                    });
+                    Named(m, "b20").PerformClick();   // reference result from memory
+                });
+                Press(f, "fb1");
+                Check();
+                Assert.Equal(2, SzVar.g_spekttplmode);
+                Assert.InRange(LevelMeasForm.sprefdata[inband], -10001, -9999);   // the stored -100 dBm, in 0.01 dB
+                Measure(f);
+                Stop(f);
+                Assert.InRange(f.resultarray[inband], -90.5, -89.5);   // 10 dB above the stored one
+                Assert.Equal(-100.0, f.resultarraytpl[inband], 1);
+                SaveAndReopen(f, g => { Assert.Equal(2, SzVar.g_spekttplmode); Assert.Equal(-100.0, g.resultarraytpl[inband], 1); });
+            }
+            finally
+            {
+                File.Delete(Path.Combine(var.AppPath, "Result", "hlev_ref.res"));
+                AutoTestData.spectrcalc = false;
+            }
+        }
+    }
+
+    [Fact]
+    public void GFastDialogsChooseWhatTheScreensMeasure()
+    {
+        var.options.GFast = true;   // the G.fast model (hardware bit 4 of the device)
+        Line("gfast = 1", "tone = 0");
+        using (new StpGuard())
+        {
+            using (Spekt f = new Spekt())
+            {
+                f.Show();
+                SzVar.g_impedance = 100; SzVar.g_input = 0; SzVar.g_spektmode = 0; SzVar.g_sgain = -1;
+                When<GFrangeSetup>(g => ((Button[])Get(g, "fr"))[6].PerformClick());   // 106 MHz
+                Press(f, "fb5");
+                Check();
+                Assert.Equal(106000000, SzVar.g_range);
+                Measure(f);
+                Assert.InRange(f.resultarray[100], -140 + 10 * Math.Log10(LevelMeasForm.sstep) - 0.1, -140 + 10 * Math.Log10(LevelMeasForm.sstep) + 0.1);
+                When<GGainSetup>(g => ((Button)Get(g, "fr2")).PerformClick());   // 12 dB, while measuring
+                Press(f, "fb3");
+                When<SpektZoomSetupG>(z => ((Button)Get(z, "f16")).PerformClick());   // 100 kHz
+                Press(f, "fb5");
+                Check();
+                object cmd = Get(f, "LevelCmd");
+                Assert.Equal((short)12, Get(cmd, "rxgain"));
+                Assert.Equal(200000, Get(cmd, "step"));
+                Assert.True(Pump(() => f.resultarray[0] > -160, 3000));
+                Assert.InRange(f.resultarray[0], -90.1, -89.9);   // -140 dBm/Hz in 100 kHz
+                Stop(f);
+                When<GInputSetup>(g => ((Button)Get(g, "f2")).PerformClick());   // the probe
+                Press(f, "fb3");
+                Check();
+                Assert.Equal(2, SzVar.g_input);
+            }
+            using (WbRec f = new WbRec())
+            {
+                f.Show();
+                SzVar.g_input = 0; SzVar.g_impedance = 100;
+                When<GFilterSetup>(g => ((Button)Get(g, "f10")).PerformClick());   // G.fast 106
+                Press(f, "fb2");
+                Check();
+                Assert.Equal(10, SzVar.g_filter);
+                Measure(f);
+                Assert.Equal("-59.7", Text(f, "RL").Split(' ')[0]);   // -140 dBm/Hz over 106 MHz
+                Stop(f);
+            }
+            var.options.Selt = true;
+            using (SELoss f = new SELoss())
+            {
+                f.Show();
+                When<GRangeSetup2>(g => ((Button[])Get(g, "fr"))[8].PerformClick());   // 212 MHz
+                Press(f, "fb5");
+                Check();
+                Assert.Equal(212000000, SzVar.g_range);
+            }
+        }
+    }
+
+    [Fact]
+    public void NextSweepFollowsTheLinePointByPoint()
+    {
+        Line("next = 60");
+        using (NBR f = new NBR(1))
+        {
+            double[] r = Sweep(f);
+            for (int i = 0; i < 3; i++) Assert.Equal(60 - 15 * Math.Log10(0.15 * (i + 1)), r[i], 1);   // at 0.15, 0.30, 0.45 MHz
+        }
+    }
+
+    [Fact]
+    public void ImpedanceSweepOfALongLineIsItsCharacteristicImpedance()
+    {
+        Line(LongLine);
+        using (Impedance f = new Impedance())
+            foreach (double z in Sweep(f)) Assert.InRange(z, 105.0, 135.0);
+    }
+
+    /// <summary>Switches the shown screen to its 9 MHz sweep, measures its first three points and
+    /// checks they reopen from Store.</summary>
+    static double[] Sweep<T>(T f) where T : LevelMeasForm
+    {
+        using (new StpGuard())
+        {
+            f.Show();
+            SzVar.g_sm_mode = 0; SzVar.g_range = 9000000; SzVar.g_impedance = 100;
+            Press(f, "fb6");
+            Assert.Equal(1, SzVar.g_sm_mode);
+            Measure(f);
+            Assert.True(Pump(() => f.resultarray[2] != -1000, 3000));
+            Stop(f);
+            double[] r = f.resultarray.Take(3).ToArray();
+            SaveAndReopen(f, g => Assert.Equal(r, g.resultarray.Take(3).ToArray()));
+            return r;
         }
     }
 }

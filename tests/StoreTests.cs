@@ -371,6 +371,17 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
+    public void ReportAskedForByTheWebServerHoldsTheResult() // J73
+    {
+        SaveBridge("loopW", 123.4f);
+        var.doctype = default(var.DocType);
+        // As Server.createfile builds a report that a browser asks for.
+        var.setupdocument_load();
+        new TransferCommonMenu(false).CreateFile("loopW.csv");
+        Assert.Contains("RL\t1.234e2\tΩ", Csv(Path.GetTempPath() + "loopW.csv"));
+    }
+
+    [Fact]
     public void ResultCopiedToTheStickAndBackReopens() // J69
     {
         Directory.CreateDirectory(Stick);

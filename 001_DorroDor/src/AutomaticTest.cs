@@ -287,6 +287,8 @@ namespace DorroDor
         protected void openresult(int s)
         {
             int mode = AutoTestData.AutoResults.slave_is_present ? 2 : 1;
+            // The report lists write the value of one end or of both.
+            AutoTestData.reslistcol = mode;
             Form f = null;
             switch (s)
             {
@@ -419,6 +421,7 @@ namespace DorroDor
             new AutoTestData();
             AutoTestData.lsl = lsl;
             starttime = DateTime.Now;
+            RefreshMSetup();
             devinfo();
             marksteps();
             AutoTestData.AutoResults.nolossresult = true;

@@ -110,9 +110,10 @@ namespace DorroDor
     public enum SlaveCmd { SNORM = 1, SKUPFM = 2 }
 
     /// <summary>
-    /// calcmdstruct.flag values.
+    /// calcmdstruct.flag values, after the bridge self-calibration's 1, in the calibration menu's
+    /// order: loss, then balance.
     /// </summary>
-    public enum CalTest { Leak, Passive }
+    public enum CalTest { Passive = 2, Leak = 3 }
 
     public enum Dac { one }
 

@@ -1125,6 +1125,10 @@ namespace DorroDor
                     type = 2;
                     break;
             }
+            // The result screens fill only the tables of the formats in doctype.
+            @var.doctype.PdfType = type == 0;
+            @var.doctype.HtmlType = type == 1;
+            @var.doctype.CsvType = type == 2;
             CreateFile(type, 0, desfile);
             
         }

@@ -1,10 +1,11 @@
-/* meas stand-in: the bridge commands (cmd 3 measurements, cmd 4 calibration, cmd 7 service,
-   cmd 12 slave modes). A bridge measurement runs until it is stopped (cmd 1, a discharge or a new
-   command): a worker thread queues one bridgeresstruct every SAMPLE_MS for the running command,
-   computed by nodal analysis of the line file's pair (wires a, b in NSEG sections with their
-   leakages and capacitances, the fault, the far end) with the bridge's source on the terminals
-   that the meas code names. The passive bridge's null indicator and dial (meas 6) follow the
-   line file's "dial"; the far-end unit's Graaf readings come from here too (bridge_graaf). */
+/* meas stand-in: the bridge commands (cmd 3 measurements, cmd 4 calibration, cmd 7 service and
+   its replies, cmd 6, cmd 12 slave modes). A bridge measurement runs until it is stopped (cmd 1, a
+   discharge or a new command): a worker thread queues one bridgeresstruct every SAMPLE_MS for the
+   running command, computed by nodal analysis of the line file's pair (wires a, b in NSEG sections
+   with their leakages and capacitances, the fault, the far end) with the bridge's source on the
+   terminals that the meas code names, against the line's foreign DC voltages. The passive
+   bridge's null indicator and dial (meas 6) follow the line file's "dial"; the far-end unit's
+   Graaf readings come from here too (bridge_graaf). */
 
 #include <complex.h>
 #include <math.h>
@@ -24,6 +25,7 @@
 #define VWARN 10.0      /* ... that gives a warning (status 2) */
 #define ACAMP 10.0      /* amplitude and frequency of the capacitance measurement */
 #define ACFREQ 25.0
+#define LCLCAL 40.0    /* balance of the LCL calibrator, dB */
 
 struct bridgecmd { int16_t size, cmd, sn, meas, volt, vgain; int32_t cgain; int16_t beep, port; };
 struct bridgeres {
@@ -206,6 +208,9 @@ static void measure(const struct bridgecmd* c, struct bridgeres* r)
     double complex ia = 0, ib = 0;
     int ac = c->volt == 4;
     double w = ac ? 2 * M_PI * ACFREQ : 0, v = ac ? ACAMP : u;
+    /* the line's foreign DC voltages (its open-circuit voltages) drive currents of their own
+       into the DC measurements; the screens take two test voltages and their differences */
+    double fab = ac ? 0 : line_num("dcv_ab", 0), fa = ac ? 0 : line_num("dcv_ae", 0), fb = ac ? 0 : line_num("dcv_be", 0);
 
     memset(r, 0, sizeof *r);
     r->size = sizeof *r;
@@ -220,31 +225,36 @@ static void measure(const struct bridgecmd* c, struct bridgeres* r)
         if (foreign(dc[c->meas - 1], acv[c->meas - 1]) > VOVER) r->status = 4;
         return;
     }
+    case 28:                    /* telephone port on hook: a-b DC and AC rms volts, AC Hz */
+        r->a1 = line_num("dcv_ab", 0);
+        r->a2 = line_num("acv_ab", 0);
+        r->a3 = r->a2 ? line_num("acv_freq", 50) : 0;
+        return;
     case 4:                     /* DC loop current a-b, A */
         r->a1 = line_num("dci_ab", 0) / 1000;
         return;
     case 19: case 29:           /* a against b, E left open */
-        network(w, v, 0, 1, &ia, &ib);
+        network(w, v - fab, 0, 1, &ia, &ib);
         break;
     case 20:                    /* a against E, b open */
-        network(w, v, nan, 0, &ia, &ib);
+        network(w, v - fa, nan, 0, &ia, &ib);
         break;
     case 21:                    /* b against E, a open */
-        network(w, nan, v, 0, &ia, &ib);
+        network(w, nan, v - fb, 0, &ia, &ib);
         break;
     case 22:                    /* a and b together against E */
-        network(w, v, v, 0, &ia, &ib);
+        network(w, v - fa, v - fb, 0, &ia, &ib);
         break;
     case 25:                    /* the same with the fault seen from the far end (3-point) */
         mirror = 1;
-        network(w, v, v, 0, &ia, &ib);
+        network(w, v - fa, v - fb, 0, &ia, &ib);
         mirror = 0;
         break;
     case 23:                    /* a against b and E */
-        network(w, v, 0, 0, &ia, &ib);
+        network(w, v - fa, -fb, 0, &ia, &ib);
         break;
     case 24:                    /* b against a and E */
-        network(w, 0, v, 0, &ia, &ib);
+        network(w, -fa, v - fb, 0, &ia, &ib);
         break;
     /* passive bridge: a1 is the resistance (ohm) the bridge reads */
     case 13:                    /* loop a-b */
@@ -375,12 +385,17 @@ void cmd_bridge(const void* cmd, int len)
     pthread_mutex_unlock(&blk);
 }
 
-/* cmd 4: every calibration passes (flag 0); the bridge self-calibration (flag 1) also writes
-   bcal.dat into the calibration folder, which the bridge screens look for */
+/* cmd 4: flag 1 is the bridge self-calibration, which passes and writes bcal.dat into the
+   calibration folder (the bridge screens look for it). The level port calibrations pass (flag 0)
+   only with what they need on the ports (line file "calport"), else fail (flag 1): the loss
+   calibration (flag 2) sends on L1 and must get its level back on L2, within 1 dB, through the
+   lead joining them (on the line, L2 gets only L1's crosstalk); the balance calibration (flag 3)
+   must read the LCL calibrator's nominal balance. */
 void cmd_cal(const void* cmd, int len)
 {
     const struct calcmd* c = cmd;
     struct calres r = { sizeof r, 4, 0 };
+    const char* port = line_str("calport", "line");
     char path[600];
     FILE* f;
     time_t now = time(NULL);
@@ -393,12 +408,49 @@ void cmd_cal(const void* cmd, int len)
         }
         else r.flag = 1;
     }
+    else if (c->flag == 2) {
+        double loss = strcasecmp(port, "l1l2") ? line_num("next", 65) : 0;
+        r.flag = fabs(loss) > 1;
+    }
+    else if (c->flag == 3) {
+        double bal = strcasecmp(port, "lclcal") ? line_num("lcl", 52) : LCLCAL;
+        r.flag = fabs(bal - LCLCAL) > 1;
+    }
     queue_result(&r, sizeof r);
 }
 
-/* cmd 7: the service dialogue is not simulated */
+/* cmd 7 opens the service dialogue with the date of the day; the dialogue page the instrument
+   shows (res 6: title, text, button captions) lists the device and the line file's calibration.
+   The screen answers each page with cmd 6 (the pressed button): button 0, Exit, ends the
+   dialogue (res 7); any other gets the page again. */
 void cmd_service(const void* cmd, int len)
 {
+    static struct { int16_t size, cmd, year, month, day; } day;
+    const struct { int16_t size, cmd, bnum; uint8_t input[16]; }* d = cmd;
+    struct {
+        int16_t size, res, flag;
+        uint8_t input[16], title[48], btxt[8][16], mtext[1024];
+    } r;
+    char text[1024];
+
+    if (d->cmd == 7) memcpy(&day, cmd, len < (int)sizeof day ? len : (int)sizeof day);
+    else if (d->bnum == 0) {
+        struct cmdhead end = { sizeof end, 7 };
+        queue_result(&end, sizeof end);
+        return;
+    }
+    memset(&r, 0, sizeof r);
+    r.size = sizeof r;
+    r.res = 6;
+    copy_text(r.title, sizeof r.title, "Service");
+    copy_text(r.btxt[0], 16, "Exit");
+    snprintf(text, sizeof text, "%s %s\nSerial number: %s\nCards: %s %s%s %s\nFirmware: v%.2f\n"
+        "Calibrated: %s\nToday: %d %d %d\n", line_str("name", line_num("gfast", 0) ? "ELQ200" : "TALRIVIO35"),
+        line_str("subver", ""), line_str("serial", ""), line_str("cpucard", ""), line_str("bridgecard", ""),
+        strcasecmp(line_str("bridge", "none"), "passive") ? "" : "P", line_str("levelcard", ""),
+        line_num("version", 1), line_str("caldate", ""), day.year, day.month, day.day);
+    copy_text(r.mtext, sizeof r.mtext, text);
+    queue_result(&r, sizeof r);
 }
 
 /* cmd 12: slave modes 1 (leased) and 2 (switched) answer "waiting" (flag 1); mode 3 (Graaf

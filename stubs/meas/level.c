@@ -137,7 +137,7 @@ static double tone(double* rx)
 static double band(double lo, double hi)
 {
     double rx, ft = tone(&rx), p = noise(hi - lo);
-    return ft >= lo && ft <= hi ? psum(p, rx) : p;
+    return ft && ft >= lo && ft <= hi ? psum(p, rx) : p;
 }
 
 /* dBm to the value the program gets for input impedance code z */
@@ -229,10 +229,17 @@ static void levelanswer(const struct levelcmd* c, double t, struct levelres* r)
             r->data[3] = val(100 * psophnoise());
         }
         break;
-    case 17: {                  /* events: the line file's counts of 15 minutes, pro rata; the tone level */
-        double e[4] = { 0, 0, 0, 0 };
-        sscanf(line_str("events", "0 0 0 0"), "%lf %lf %lf %lf", &e[0], &e[1], &e[2], &e[3]);
-        for (i = 0; i < 4; i++) r->data[1 + i] = val(floor(e[i] * t / 900));
+    case 17: {                  /* events: the line's counts of 15 minutes, pro rata, hits only when their size
+                                   reaches the threshold (amplitude dB x 100 in step, phase deg in num), impulses
+                                   when their peak as the dBm of a sine reaches it (dBm x 100 in smode); the tone */
+        double e[3] = { 0, 0, 0 }, h[2] = { 0, 0 }, peak = line_num("imp_peak", 0);
+        sscanf(line_str("events", "0 0 0"), "%lf %lf %lf", &e[0], &e[1], &e[2]);
+        sscanf(line_str("hit_size", "0 0"), "%lf %lf", &h[0], &h[1]);
+        if (100 * h[0] < c->step) e[0] = 0;
+        if (h[1] < c->num) e[1] = 0;
+        for (i = 0; i < 3; i++) r->data[1 + i] = val(floor(e[i] * t / 900));
+        if (peak > 0 && 100 * 20 * log10(peak / (1000 * 0.7746 * M_SQRT2)) >= c->smode)
+            r->data[4] = val(floor(line_num("imp_rate", 0) * t / 60));
         r->data[6] = val(100 * (ft ? rx : psophnoise()));
         break;
     }

@@ -121,7 +121,8 @@ static void clear_queue(void)
 
 /* ---- entry points ---- */
 
-/* flag 1: start, caldir is the calibration folder (a CE path); flag 0: stop */
+/* flag 1: start, caldir is the calibration folder (a CE path); flag 0: stop, ending any running
+   measurement */
 void measinit(int flag, const char* dir)
 {
     char* p;
@@ -131,6 +132,8 @@ void measinit(int flag, const char* dir)
         load_line();
     }
     else {
+        bridge_stop();
+        level_stop();
         notifyhwnd = NULL;
         clear_queue();
     }
@@ -146,6 +149,7 @@ void SendMeasCmd(const void* buf, int len)
     case 3:  cmd_bridge(buf, len); break;
     case 4:  cmd_cal(buf, len); break;
     case 5:  cmd_bridgeslave(buf, len); break;
+    case 6:  cmd_service(buf, len); break;   /* the service dialogue's replies */
     case 7:  cmd_service(buf, len); break;
     case 8:  cmd_level(buf, len); break;
     case 9:  cmd_info(buf, len); break;
