@@ -31,10 +31,11 @@ dorrodor)
     trap 'kill $(jobs -p) 2>/dev/null' EXIT
     LD_PRELOAD=$PWD/libserial.so mono DorroDor.exe ;;
 upgrade)
-    # The stick: Upgrade.exe beside the make file and the new DorroDor tree that the user put there.
+    # The stick: upgrade.exe (lower case: the settings' Upgrade key starts that name) beside the make
+    # file and the new DorroDor tree that the user put there.
     mkdir -p "/USB HD"
-    cp build/Upgrade/Upgrade.exe "/USB HD/"
-    cd "/USB HD" && exec mono Upgrade.exe "$2" ;;
+    cp build/Upgrade/Upgrade.exe "/USB HD/upgrade.exe"
+    cd "/USB HD" && exec mono upgrade.exe "$2" ;;
 *)
     echo "usage: $0 dorrodor | upgrade '?NAME,n' | prepare" >&2; exit 2 ;;
 esac

@@ -532,9 +532,11 @@ public class AutoTests
         if (var.bmbimglist == null) MainForm.LoadBMBImages();
         string file = Path.Combine(var.AppPath, "Result", "autotest_ti.res");
         string shown = null, back = null;
+        var.tlcalstruct tlCal = var.TlCal;
         try
         {
             var.Init_Variables();
+            var.TlCal = new var.tlcalstruct();   // read without test-lead correction
             Line(ShortLine);
             List<string> screens;
             using (TIAllinOneMenu m = new TIAllinOneMenu())
@@ -583,7 +585,7 @@ public class AutoTests
             Assert.Contains("|= 65.1 Ω|RL|", back);
             Assert.Contains("|= ADSL2+ |NEXT|", back);
         }
-        finally { Line(); File.Delete(file); var.Init_Variables(); }
+        finally { Line(); File.Delete(file); var.Init_Variables(); var.TlCal = tlCal; }
     }
 
     // The report builder writes a stored result through the test screen opened with dir_type 2:

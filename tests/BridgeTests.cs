@@ -312,6 +312,52 @@ public class BridgeTests : IDisposable
         Assert.True(File.Exists(Bcal));
     }
 
+    [Fact]
+    public void TestLeadCalibrationWritesLeadcal()
+    {
+        const string Leadcal = "/FlashDisk/CalData/leadcal.dat";
+        byte[] saved = File.Exists(Leadcal) ? File.ReadAllBytes(Leadcal) : null;
+        var.tlcalstruct tlCal = var.TlCal;
+        bool passiveOpt = var.options.PassiveBridge;
+        try
+        {
+            Func<bool, string[]> run = passive =>
+            {
+                var.options.PassiveBridge = passive;
+                var.dir_type = 1;
+                var.measid = 1000;
+                using (TestLeadCal f = new TestLeadCal())
+                {
+                    f.Show();
+                    Start(f);   // init -> basic (join the leads)
+                    Start(f);   // basic -> meas
+                    Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 8000), AllText(f));
+                    return ((Label[])Get(f, "resVal")).Take(passive ? 6 : 3).Select(l => l.Text.Trim()).ToArray();
+                }
+            };
+            File.Delete(Leadcal);
+            Line("terminals = leads", "lead_a = 0.1", "lead_b = 0.2", "lead_e = 0.3");
+            Assert.Equal(new[] { 100, 200, 300, 100, 200, 300 }.Select(x => "= " + x + " m" + txt.GetText(txt.OHMSTR)), run(true));
+            using (BinaryReader r = new BinaryReader(File.OpenRead(Leadcal)))
+                foreach (float x in new[] { 0.1f, 0.2f, 0.3f, 0.1f, 0.2f, 0.3f })
+                    Assert.InRange(r.ReadSingle(), x - 1e-4f, x + 1e-4f);
+            Assert.InRange(var.TlCal.re, 0.2999f, 0.3001f);
+
+            // The line connected instead: every pair is hundreds of ohm, over MAXLEADR.
+            File.Delete(Leadcal);
+            Line("terminals = line");
+            Assert.Equal(new[] { "???", "???", "???" }, run(false));
+            Assert.False(File.Exists(Leadcal));
+        }
+        finally
+        {
+            var.TlCal = tlCal;
+            var.options.PassiveBridge = passiveOpt;
+            if (saved != null) File.WriteAllBytes(Leadcal, saved);
+            else File.Delete(Leadcal);
+        }
+    }
+
     /// <summary>Runs a passive fault screen: start, Enter at each balance, until mstate reaches end.</summary>
     static void RunPassive(Form f, int end, int ms)
     {

@@ -671,4 +671,332 @@ public class SettingsTests
         File.Delete(StpFile);
         var.Init_Variables();
     }
+
+    static string All(Control c) { return c.Text + " | " + string.Join(" | ", c.Controls.Cast<Control>().Where(x => x.Visible).Select(All)); }
+
+    static void LineFile(params string[] keys)
+    {
+        string line = Path.Combine(Path.GetTempPath(), "hset_line.txt");
+        File.WriteAllLines(line, keys.Concat(File.ReadAllLines(Path.Combine(var.AppPath, "line.txt"))));
+        Environment.SetEnvironmentVariable("MEAS_LINE", line);
+        measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0"));
+    }
+
+    static void DefaultLine() { Environment.SetEnvironmentVariable("MEAS_LINE", null); DeviceStatus(); }
+
+    [Fact]
+    public void TiQualityVoltageTestRunsFromItsMenuToItsVerdict()
+    {
+        DeviceStatus();
+        MainForm.LoadBMBImages();
+        LineFile("dcv_ae = 2.5", "acv_ab = 1.2");
+        var.dir_type = 1;
+        string shown = null, param = null;
+        System.Drawing.Color red = System.Drawing.Color.Empty;
+        try
+        {
+            void Run()
+            {
+            using (TIAllinOneMenu m = new TIAllinOneMenu())
+            using (Dialogs d = new Dialogs()
+                .Then<TIExtraordinaryMenu>(x => { Press(BmAt(x, 241, 78)); Click(x, "fb1"); })
+                .Then<TIQualityStart>(q =>
+                {
+                    Click(q, "startstopButton");   // no mode chosen yet
+                    Assert.Equal(txt.GetText(txt.NOFUNCTIONSTR), Text(q, "info"));
+                    Press(BmAt(q, 397, 85));       // voltages
+                    Assert.Equal(txt.GetText(txt.JOIN_SLAVESTR), Text(q, "termin"));
+                    Click(q, "startstopButton");
+                    Click(q, "escButton");
+                })
+                .Then<TIQualityMeas>(q =>
+                {
+                    Pump(() => Text(q, "qualif") != "", 5000);
+                    shown = All(q);
+                    red = ((Label[])F(q, "resVal"))[17].ForeColor;
+                    Click(q, "fb6");
+                    Click(q, "escButton");
+                })
+                .Then<TIQualityParam>(p => { param = All(p); Click(p, "escButton"); })
+                .Then<MesBox>(b => b.DialogResult = DialogResult.Cancel))   // save the result? No
+            {
+                m.Show();
+                Press(Named(m, "b3"));
+                Assert.Equal(0, d.Left);
+            }
+            }
+            Run();
+            Assert.Contains("| Fail |", shown);
+            Assert.Contains("= 2.5 V |  | VaE", shown);
+            Assert.Contains("= 1.2 V |  | Vab", shown);
+            Assert.Equal(Const.REDTXTCOLOR, red);
+            Assert.InRange(TI.BRMres.result[17], 2.49f, 2.51f);   // a-E DC over the 1 V limit
+            Assert.InRange(TI.BRMres.result[19], 1.19f, 1.21f);   // a-b AC
+            Assert.False(TI.BRMres.qualif);
+            Assert.Contains("Max. DC = 1 V", param);
+            // A new run on a clean line is judged afresh.
+            DefaultLine();
+            Run();
+            Assert.Contains("| Pass |", shown);
+        }
+        finally { DefaultLine(); var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void TiCorrectivePairConditionAsksForTheSlaveAndItsKeysWork()
+    {
+        DeviceStatus();
+        MainForm.LoadBMBImages();
+        var.dir_type = 1;
+        string loop = null, rest = null;
+        List<string> modes = new List<string>();
+        try
+        {
+            using (TIAllinOneMenu m = new TIAllinOneMenu())
+            using (Dialogs d = new Dialogs()
+                .Then<TICorrectiveMenu>(x => { Press(BmAt(x, 241, 108)); Press(BmAt(x, 241, 108)); Click(x, "fb1"); })
+                .Then<MesBox>(b => b.DialogResult = DialogResult.Abort)    // Esc: no slave, no test
+                .Then<MesBox>(b => b.DialogResult = DialogResult.Cancel)   // ECFL30S
+                .Then<PairCondi>(p =>
+                {
+                    loop = Text(p, "LoopLabel");
+                    Button fb1 = (Button)F(p, "fb1"), start = (Button)F(p, "startstopButton");
+                    Label[] val = (Label[])F(p, "resVal");
+                    PictureBox[] br = (PictureBox[])F(p, "abridge");
+                    for (int i = 0; i < 3; i++)
+                    {
+                        fb1.PerformClick();   // mode 1, 2, 0
+                        modes.Add(F(F(p, "BSetup"), "bridgemode") + ":" + Array.FindIndex(br, b => b != null && b.Visible));
+                    }
+                    Assert.Equal(txt.GetText(txt.MODESTR), fb1.Text);
+                    Assert.False(val[0].Visible);
+                    start.PerformClick();   // starts the sequence
+                    Assert.True((bool)F(p, "MeasRunning"));
+                    Assert.False(fb1.Enabled);
+                    Assert.True(val[17].Visible);
+                    Assert.Equal(Const.REDBUTTONCOLOR, start.BackColor);
+                    rest = Text(p, "RestTimeLabel");
+                    start.PerformClick();   // stops it
+                    Assert.False((bool)F(p, "MeasRunning"));
+                    Assert.Equal(Const.LGREENBUTTONCOLOR, start.BackColor);
+                    start.PerformClick();   // back to the start state
+                    Assert.False(val[17].Visible);
+                    Assert.True(fb1.Enabled);
+                    Click(p, "escButton");
+                }))
+            {
+                m.Show();
+                Press(Named(m, "b4"));
+                Assert.Equal(0, d.Left);
+            }
+            Assert.Equal(117, var.measid);
+            Assert.Equal(var.BrSlaveType.Ecfl30S, var.BridgeSlaveType);
+            Assert.Equal(var.LCmodeType.Automatic, var.LCmode);
+            Assert.Equal(txt.GetText(txt.ECFL30SSTR), loop);
+            Assert.Equal(new[] { "1:1", "2:2", "0:0" }, modes);
+            Assert.EndsWith(" 65 s", rest);   // the whole sequence runs 65 s (BridgeTests runs it)
+        }
+        finally { var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void StatusSlaveKeyReadsTheRemoteUnitAndSaveAndPrintWriteBothFiles()
+    {
+        DeviceStatus();
+        bool had = Directory.Exists(Stick);
+        Directory.CreateDirectory(Stick);
+        string ser = var.statusstr.sernum;
+        string[] files = { ser + ".txt", ser + ".png", "20076543.txt", "20076543.png" };
+        try
+        {
+            using (StatusForm st = new StatusForm())
+            {
+                st.StatusFormInit();
+                st.Show();
+                Assert.False(((Button)F(st, "fb3")).Enabled);   // no ECFL30S chosen
+            }
+            var.BridgeSlaveType = var.BrSlaveType.Ecfl30S;
+            using (StatusForm st = new StatusForm())
+            {
+                st.StatusFormInit();
+                st.Show();
+                Click(st, "fb3");
+                string shown = All(st);
+                Assert.Contains("| 20076543 |", shown);
+                Assert.Contains("| 6.20 V |", shown);
+                Assert.Contains("| 3/1/2024 |", shown);
+                Pump(() => ((Button)F(st, "fb5")).Enabled, 2000);
+                Click(st, "fb5");
+                Click(st, "fb6");
+                Click(st, "fb1");
+            }
+            foreach (string f in files) Assert.True(File.Exists(Stick + "/" + f), f);
+            LineFile("slave = 0");   // no remote unit answers
+            using (StatusForm st = new StatusForm())
+            {
+                st.StatusFormInit();
+                st.Show();
+                Click(st, "fb3");
+                Assert.Contains("| " + txt.GetText(txt.SLAVENOTRESPSTR) + " |", All(st));
+                Assert.DoesNotContain("| 20076543 |", All(st));
+                Click(st, "fb1");
+            }
+            Assert.Contains("20076543", File.ReadAllText(Stick + "/" + ser + ".txt"));
+            Assert.Equal(File.ReadAllBytes(Stick + "/" + ser + ".png"), File.ReadAllBytes(Stick + "/20076543.png"));
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), ser + ".*"));
+        }
+        finally
+        {
+            foreach (string f in files) File.Delete(Stick + "/" + f);
+            if (!had) Directory.Delete(Stick, true);
+            DefaultLine();
+            var.Init_Variables();
+        }
+    }
+
+    [Fact]
+    public void MultiSectionCableIsBuiltSavedAndUsedForTheLength()
+    {
+        using (new CableState())
+        {
+            DeviceStatus();
+            var.options.MSCables = true;
+            var.tlcalstruct tlCal = var.TlCal;
+            string[] rows = null;
+            try
+            {
+                using (MainM m = new MainM())
+                using (Dialogs d = new Dialogs()
+                    .Then<CableLibrary>(l => { Click(l, "MultiSectionCablesButton"); rows = new[] { Text(l, "CableTypeLabel"), Text(l, "CableDescriptionLabel") }; Click(l, "escButton"); })
+                    .Then<MultiSectionCable>(ms => { Click(ms, "fb1"); Click(ms, "fb1"); Click(ms, "fb4"); Click(ms, "startstopButton"); })
+                    .Then<SimpleInput>(si => Enter(si, "500"))
+                    .Then<SimpleInput>(si => Enter(si, "1000"))
+                    .Then<CableLibrary>(l => { Click(l, "StandardCablesButton"); Click(l, "escButton"); })
+                    .Then<StandardCableSelection>(s => { Click(s, "cb", 5); Click(s, "startstopButton"); }))
+                {
+                    m.Show();
+                    Press(BmAt(m, 590, 354));   // cables
+                    Assert.Equal(0, d.Left);
+                }
+                Assert.Equal(txt.GetText(txt.MULTISECTIONCABLESTR), rows[1]);
+                Assert.Equal(Cable.MeasuredCableType.MultiSectionCable, Cable.MeasuredCable.MeasuredCableType);
+                Assert.True(File.Exists(CabDir + "multi.cab"));
+                Array.Clear(Cable.ActMultiSectionCable, 0, Cable.ActMultiSectionCable.Length);
+                Assert.Equal(2, Cable.ReadMultiSectionCableData());
+                Assert.Equal("A2YFg", Cable.ActMultiSectionCable[0].Cable.name);
+                Assert.Equal(500, Cable.ActMultiSectionCable[0].length);
+                Assert.Equal("PE 0.9mm", Cable.ActMultiSectionCable[1].Cable.name);
+                Assert.Equal(1000, Cable.ActMultiSectionCable[1].length);
+                // 500 m of A2YFg (138.0 Ω loop) and 500 m of PE 0.9mm (27.1 Ω loop)
+                LineFile("farend = ab", "r_a = 82.56", "r_b = 82.55");
+                var.TlCal = new var.tlcalstruct();   // no test-lead resistance taken off
+                var.measid = 118;
+                var.dir_type = 1;
+                using (BRMeas b = new BRMeas())
+                {
+                    b.Show();
+                    Click(b, "startstopButton");
+                    Pump(() => !(bool)F(b, "MeasRunning"), 15000);
+                    string shown = All(b);
+                    Assert.Contains("| " + txt.GetText(txt.MULTISECTIONCABLESTR) + " |", shown);
+                    Assert.Contains("= 165.1 Ω", shown);
+                    Assert.Contains("= 1000 m |  | DTS", shown);   // a single A2YFg cable would give 598 m
+                }
+            }
+            finally { var.options.MSCables = false; var.TlCal = tlCal; DefaultLine(); var.Init_Variables(); }
+        }
+    }
+
+    [Fact]
+    public void HardwareTestTogglesServiceModeAndTheDisplayTestReadsBackTheColour()
+    {
+        var.Init_Variables();
+        bool service = var.SERVICE;
+        string[] got = null;
+        string before = null, after = null;
+        try
+        {
+            using (Calibration c = new Calibration())
+            using (Dialogs d = new Dialogs().Then<Keyboard>(k => Keys(k, "test1234"))
+                .Then<HWTEST1>(h =>
+                {
+                    before = Text(h, "servicemodelabel");
+                    Click(h, "servicemodebutton");
+                    after = Text(h, "servicemodelabel");
+                    Click(h, "fb3");
+                    Click(h, "fb1");
+                })
+                .Then<DISPTEST>(t =>
+                {
+                    Click(t, "Gbutton");
+                    Pump(() => Text(t, "getGlabel") == "0", 2000);
+                    got = new[] { Text(t, "setGlabel"), Text(t, "binsetGlabel"), Text(t, "getRlabel"), Text(t, "getGlabel"), Text(t, "bingetGlabel") };
+                    Click(t, "escButton");
+                })
+                .Then<SimpleInput>(si => Enter(si, "0")))
+            {
+                c.Show();
+                Click(c, "fb5");
+                Assert.Equal(0, d.Left);
+            }
+            Assert.Equal(service ? "true" : "false", before);
+            Assert.Equal(service ? "false" : "true", after);
+            Assert.Equal(!service, var.SERVICE);
+            Assert.Equal(162, var.measid);
+            // green set to 0: the rectangle is drawn magenta and the screen reads it back so
+            Assert.Equal(new[] { "0", "0000 0000", "255", "0", "0000 0000" }, got);
+        }
+        finally { var.SERVICE = service; var.Init_Variables(); }
+    }
+
+    [Fact]
+    public void GFastHelpPagesComeFromTheHelpgFolder()
+    {
+        var.options.GFast = true;
+        try
+        {
+            using (HelpDisp h = new HelpDisp("selt_hlp"))
+            {
+                h.Show();
+                Assert.NotEqual(new[] { "HELP YOURSELF" }, Shown(h));
+                Assert.EndsWith("/helpg/", ((string)F(h, "aktPath")).Replace('\\', '/'));
+                Click(h, "fb1");
+            }
+        }
+        finally { var.options.GFast = false; }
+        // Every page a screen opens is there for G.fast devices as well.
+        foreach (string page in Directory.GetFiles(var.AppPath + "/help", "*.txt"))
+            Assert.StartsWith("<title>", File.ReadAllText(var.AppPath + "/helpg/" + Path.GetFileName(page)));
+    }
+
+    [Fact]
+    public void CalibrationMenuOffersBridgeAndLeadsOnlyWithAnActiveBridge()
+    {
+        DeviceStatus();
+        bool active = var.options.ActiveBridge;
+        try
+        {
+            var.options.ActiveBridge = false;
+            using (Calibration c = new Calibration())
+            {
+                c.Show();
+                Assert.False(((Button)F(c, "b1")).Visible);
+                Assert.False(((Button)F(c, "b2")).Visible);
+                Assert.True(((Button)F(c, "b3")).Visible);
+            }
+            var.options.ActiveBridge = true;
+            string shown = null;
+            using (Calibration c = new Calibration())
+            using (Dialogs d = new Dialogs().Then<TestLeadCal>(t => { Click(t, "startstopButton"); shown = All(t); Click(t, "escButton"); }))
+            {
+                c.Show();
+                Click(c, "b2");   // test leads
+                Assert.Equal(0, d.Left);
+                Assert.Equal(1000, var.measid);
+                Assert.Equal(DialogResult.None, c.DialogResult);   // the menu stays open after the lead calibration
+            }
+            Assert.Contains("| " + FFiles.GetLongName(1000) + " |", shown);
+        }
+        finally { var.options.ActiveBridge = active; var.Init_Variables(); }
+    }
 }

@@ -149,12 +149,13 @@ namespace DorroDor
 
 		/// <summary>
 		/// A start of 0 means no sequence is requested. Otherwise steps start..stop run one at a
-		/// time, each started from the completion message of the one before.
+		/// time, each started from the completion message of the one before; each sequence is judged afresh.
 		/// </summary>
 		protected void MeasStarter(short start, short stop)
 		{
 			if (0 == start)
 				return;
+			BRMres.qualif = true;
 			this.RefreshMSetup();
 			TI.stopStatus = stop;
 			startStatus = start;

@@ -202,9 +202,24 @@ static double dial(double share)
     return strcasecmp(s, "balance") ? line_num("dial", 1000) : fmin(fmax(2000 * share, 0), 2000);
 }
 
+/* The test leads' tips joined instead of the line (line file "terminals = leads"): the
+   resistance (ohm) of the two leads that a lead calibration code drives (active 19-21, passive
+   13-15); NAN for the line or any other code. */
+static double leadpair(int meas)
+{
+    double ra = line_num("lead_a", 0.1), rb = line_num("lead_b", 0.1), re = line_num("lead_e", 0.1);
+    if (strcasecmp(line_str("terminals", "line"), "leads")) return NAN;
+    switch (meas) {
+    case 13: case 19: return ra + rb;
+    case 14: case 20: return ra + re;
+    case 15: case 21: return rb + re;
+    }
+    return NAN;
+}
+
 static void measure(const struct bridgecmd* c, struct bridgeres* r)
 {
-    double u = testvolt(c->volt), fv, nan = NAN;
+    double u = testvolt(c->volt), fv, nan = NAN, lead = leadpair(c->meas);
     double complex ia = 0, ib = 0;
     int ac = c->volt == 4;
     double w = ac ? 2 * M_PI * ACFREQ : 0, v = ac ? ACAMP : u;
@@ -216,8 +231,12 @@ static void measure(const struct bridgecmd* c, struct bridgeres* r)
     r->size = sizeof *r;
     r->res = 3;
     r->sn = c->sn;
-    fv = fmax(foreign("dcv_ab", "acv_ab"), fmax(foreign("dcv_ae", "acv_ae"), foreign("dcv_be", "acv_be")));
-    switch (c->meas) {
+    fv = isnan(lead) ? fmax(foreign("dcv_ab", "acv_ab"), fmax(foreign("dcv_ae", "acv_ae"), foreign("dcv_be", "acv_be"))) : 0;
+    if (!isnan(lead)) {         /* joined leads: passive a1 in ohm, active the current through the pair */
+        if (c->meas <= 15) r->a1 = lead;
+        else { ia = c->meas == 21 ? 0 : v / lead; ib = c->meas == 20 ? 0 : v / lead; }
+    }
+    else switch (c->meas) {
     case 1: case 2: case 3: {   /* voltmeter: a1 DC, a2 AC rms */
         static const char* dc[] = { "dcv_ab", "dcv_ae", "dcv_be" }, *acv[] = { "acv_ab", "acv_ae", "acv_be" };
         r->a1 = line_num(dc[c->meas - 1], 0);
