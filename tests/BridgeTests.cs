@@ -30,9 +30,14 @@ public class BridgeTests : IDisposable
         if (var.bmbimglist == null) MainForm.LoadBMBImages();
     }
 
+    readonly var.tlcalstruct tlCal;
+
     public BridgeTests()
     {
         var.Init_Variables();
+        // The values below are read without test-lead correction, whatever an earlier start-up loaded.
+        tlCal = var.TlCal;
+        var.TlCal = new var.tlcalstruct();
         var.dir_type = 1;
         measinit(1, CalDir);
         if (!File.Exists(Bcal)) File.WriteAllText(Bcal, "test");
@@ -57,6 +62,7 @@ public class BridgeTests : IDisposable
         measinit(0, null);   // ends a measurement a screen left running
         measinit(1, CalDir);
         var.Init_Variables();
+        var.TlCal = tlCal;
     }
 
     /// <summary>Default line with the given "key = value" lines in force (the first key wins).</summary>

@@ -137,12 +137,11 @@ namespace DorroDor
             StreamWriter wfile = new StreamWriter(BatFilename, false);
             wfile.WriteLine(cmd);
             wfile.Close();
-            // Waits until the batch file's size equals the command plus CR LF (2 bytes) from
-            // WriteLine. With a 40-character command that is 42 bytes. This loop spins with no
-            // timeout.
+            // Waits until the batch file's size equals the command plus the line end WriteLine
+            // writes (CR LF, 2 bytes, on CE; 1 byte on Linux). This loop spins with no timeout.
             while (true)
             {
-                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + 2) break;
+                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + Environment.NewLine.Length) break;
             }
 
             ProcessStartInfo procStartInfo = new ProcessStartInfo();
@@ -170,7 +169,7 @@ namespace DorroDor
             wfile.Close();
             while (true)
             {
-                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + 2) break;
+                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + Environment.NewLine.Length) break;
             }
 
             ProcessStartInfo procStartInfo = new ProcessStartInfo();
@@ -261,7 +260,7 @@ namespace DorroDor
             wfile.Close();
             while(true)
             {
-                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + 2) break;
+                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + Environment.NewLine.Length) break;
             }
 
             ProcessStartInfo procStartInfo = new ProcessStartInfo();
@@ -278,7 +277,7 @@ namespace DorroDor
             wfile.Close();
             while (true)
             {
-                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + 2) break;
+                if (new System.IO.FileInfo(BatFilename).Length == cmd.Length + Environment.NewLine.Length) break;
             }
 
             procStartInfo = new ProcessStartInfo();
