@@ -482,7 +482,7 @@ public class LevelTests : IDisposable
         Timer t = new Timer { Interval = 30 };
         t.Tick += delegate
         {
-            T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);   // the newest: an earlier test may leave one open
             if (f == null) return;
             t.Dispose();
             try { act(f); }

@@ -99,7 +99,7 @@ public class TdrTests : IDisposable
         t.Interval = 50;
         t.Tick += delegate
         {
-            T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);   // the newest: an earlier test may leave one open
             if (f == null) return;
             t.Stop();
             t.Dispose();
