@@ -56,15 +56,7 @@ static double now(void)
     return t.tv_sec + t.tv_nsec / 1e9;
 }
 
-static int16_t val(double v)
-{
-    v = floor(v + 0.5);
-    return (int16_t)(v > 32767 ? 32767 : (v < -32767 ? -32767 : v));
-}
-
 /* ---- the line ---- */
-
-static double km(void) { double l = line_num("length", 1200) / 1000; return l < 0.001 ? 0.001 : l; }
 
 static const char* fault(void) { return line_str("fault", "none"); }
 
@@ -75,20 +67,6 @@ static double endkm(void)
 {
     double f = line_num("fault_pos", 800) / 1000;
     return cut() && f > 0.001 && f < km() ? f : km();
-}
-
-/* propagation constant per km at f Hz */
-static double complex gamma_km(double f, double complex* z0)
-{
-    double r0 = (line_num("r_a", 130) + line_num("r_b", 130)) / km(), c = line_num("c_ab", 54) * 1e-9 / km();
-    double l = line_num("ind", 0.6) * 1e-3, w = 2 * M_PI * (f < 1 ? 1 : f);
-    double r1 = line_num("atten", 12) / 8.686 * 2 * sqrt(l / c), r = r0;
-    double complex zs, yp;
-    if (r1 > r0 && f > 1e6 * (r0 / r1) * (r0 / r1)) r = r1 * sqrt(f / 1e6);
-    zs = r + I * w * l;
-    yp = I * w * c;
-    if (z0) *z0 = csqrt(zs / yp);
-    return csqrt(zs * yp);
 }
 
 static double lossdb(double f, double len) { return 8.686 * creal(gamma_km(f, NULL)) * len; }

@@ -7,6 +7,7 @@
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <locale.h>
+#include <math.h>
 #include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -83,6 +84,29 @@ double line_num(const char* key, double def)
     if (!cloc) cloc = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0);
     v = strtod_l(s, &end, cloc);
     return end == s ? def : v;
+}
+
+/* length of the line, km (at least a metre) */
+double km(void) { double l = line_num("length", 1200) / 1000; return l < 0.001 ? 0.001 : l; }
+
+int16_t val(double v)
+{
+    v = floor(v + 0.5);
+    return (int16_t)(v > 32767 ? 32767 : (v < -32767 ? -32767 : v));
+}
+
+/* propagation constant per km at f Hz */
+double complex gamma_km(double f, double complex* z0)
+{
+    double r0 = (line_num("r_a", 130) + line_num("r_b", 130)) / km(), c = line_num("c_ab", 54) * 1e-9 / km();
+    double l = line_num("ind", 0.6) * 1e-3, w = 2 * M_PI * (f < 1 ? 1 : f);
+    double r1 = line_num("atten", 12) / 8.686 * 2 * sqrt(l / c), r = r0;
+    double complex zs, yp;
+    if (r1 > r0 && f > 1e6 * (r0 / r1) * (r0 / r1)) r = r1 * sqrt(f / 1e6);
+    zs = r + I * w * l;
+    yp = I * w * c;
+    if (z0) *z0 = csqrt(zs / yp);
+    return csqrt(zs * yp);
 }
 
 void copy_text(unsigned char* dst, int size, const char* s)

@@ -2,6 +2,7 @@
    result structs, laid out as the program's CommonForm structs are marshalled (sequential,
    natural alignment). */
 
+#include <complex.h>
 #include <stdint.h>
 
 const char* line_str(const char* key, const char* def);
@@ -9,6 +10,9 @@ double line_num(const char* key, double def);
 void copy_text(unsigned char* dst, int size, const char* s);
 const char* cal_dir(void);
 void queue_result(const void* res, int len);
+double km(void);
+int16_t val(double v);              /* rounded and held within int16 */
+double complex gamma_km(double f, double complex* z0);   /* per km, with the line's z0 */
 
 /* every command starts with its size and its id; every result with its size and the id of the
    command it answers */
