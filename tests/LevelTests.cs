@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DorroDor;
 using Xunit;
+using static Robot;
 
 // The level, noise, spectrum, telephone and end-to-end jobs run through their own screens against
 // the device stand-in, with the simulated line changed per test (a line file that overrides keys
@@ -33,6 +34,7 @@ public class LevelTests : IDisposable
     {
         var.Init_Variables();
         var.dir_type = 1;
+        Robot.Error = null;
         var.SaveWarning = var.OnOffType.Off;
     }
 
@@ -476,27 +478,10 @@ public class LevelTests : IDisposable
         }
     }
 
-    /// <summary>Runs act on the form of type T once it is shown (also inside a modal loop).</summary>
-    static void When<T>(Action<T> act) where T : Form
-    {
-        Timer t = new Timer { Interval = 30 };
-        t.Tick += delegate
-        {
-            T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);   // the newest: an earlier test may leave one open
-            if (f == null) return;
-            t.Dispose();
-            try { act(f); }
-            catch (Exception e) { dialogError = dialogError ?? e; f.DialogResult = DialogResult.Abort; }
-        };
-        t.Start();
-    }
-
-    static Exception dialogError;
-
     static void Check()
     {
-        Exception e = dialogError;
-        dialogError = null;
+        Exception e = Robot.Error;
+        Robot.Error = null;
         if (e != null) throw new Exception("in a dialog", e);
     }
 

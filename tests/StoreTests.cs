@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DorroDor;
 using Xunit;
+using static Robot;
 
 // Store (J65-J67a) and data transfer (J68-J71): stored results, setups and print-screens, copies
 // to and from the stick ("\USB HD" is /USB HD) and the PDF/HTML/CSV reports. The results are
@@ -44,7 +45,7 @@ public class StoreTests : IDisposable
         if (calMade) File.WriteAllBytes(Cal, new byte[0]);
         foreach (string d in Kept.Select(App).Concat(new[] { Stick }))
             if (Directory.Exists(d)) Directory.Move(d, d + ".kept");
-        robotError = null;
+        Robot.Error = null;
     }
 
     public void Dispose()
@@ -103,29 +104,9 @@ public class StoreTests : IDisposable
         Press(d, "dirButton", i);
     }
 
-    static Exception robotError;
-
-    // Runs act on the form of type T once it is shown, also from inside a modal loop. A failure
-    // closes that form and is reported by Check.
-    static void When<T>(Action<T> act) where T : Form
-    {
-        System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-        t.Interval = 50;
-        t.Tick += delegate
-        {
-            T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);   // the newest: an earlier test may leave one open
-            if (f == null) return;
-            t.Stop();
-            t.Dispose();
-            try { act(f); }
-            catch (Exception e) { robotError = robotError ?? e; f.DialogResult = DialogResult.Abort; }
-        };
-        t.Start();
-    }
-
     static void Check()
     {
-        if (robotError != null) throw new Exception("in a dialog", robotError);
+        if (Robot.Error != null) throw new Exception("in a dialog", Robot.Error);
     }
 
     static void Pump(int ms)

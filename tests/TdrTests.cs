@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DorroDor;
 using Xunit;
+using static Robot;
 
 // TDR (J36-J40a), each job started from the TDR menu against the device stand-in, whose traces
 // come from a line file written here (MEAS_LINE). Velocity 0.67 on the screen and on the line.
@@ -31,7 +32,7 @@ public class TdrTests : IDisposable
     {
         var.Init_Variables();
         var.SaveWarning = var.OnOffType.Off;
-        robotError = null;
+        Robot.Error = null;
     }
 
     public void Dispose()
@@ -90,25 +91,6 @@ public class TdrTests : IDisposable
             .Invoke(Ctl(f, "gres"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0) });
     }
 
-    static Exception robotError;
-
-    // Runs act on the form of type T as soon as it is shown (also inside a modal loop).
-    static void When<T>(Action<T> act) where T : Form
-    {
-        System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-        t.Interval = 50;
-        t.Tick += delegate
-        {
-            T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);   // the newest: an earlier test may leave one open
-            if (f == null) return;
-            t.Stop();
-            t.Dispose();
-            try { act(f); }
-            catch (Exception e) { robotError = robotError ?? e; f.DialogResult = DialogResult.Abort; }
-        };
-        t.Start();
-    }
-
     static void Pump(Func<bool> done, int ms = 5000)
     {
         Stopwatch w = Stopwatch.StartNew();
@@ -125,7 +107,7 @@ public class TdrTests : IDisposable
             When<TdrMeas>(f => { act(f); Press(f, "escButton"); });
             Press(m, button);
         }
-        if (robotError != null) ExceptionDispatchInfo.Capture(robotError).Throw();
+        if (Robot.Error != null) ExceptionDispatchInfo.Capture(Robot.Error).Throw();
     }
 
     static bool Valid(TdrMeas f) { return (bool)Get(f, "ValidRes"); }
@@ -261,7 +243,7 @@ public class TdrTests : IDisposable
             Press(f, "escButton");
         });
         new TdrMenu().Dispose();
-        if (robotError != null) ExceptionDispatchInfo.Capture(robotError).Throw();
+        if (Robot.Error != null) ExceptionDispatchInfo.Capture(Robot.Error).Throw();
 
         // L1 & memory: the stored trace (red) against a new one on a line with a new wet joint.
         Line("length = 850", "farend = open", "tdr_faults = 420 wet");
