@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DorroDor;
 using Xunit;
+using static Robot;
 
 // The DC/AC bridge jobs run through their own screens against the device stand-in, with the
 // simulated line changed per test (a line file that overrides keys of the default one).
@@ -63,25 +64,6 @@ public class BridgeTests : IDisposable
         measinit(1, CalDir);
         var.Init_Variables();
         var.TlCal = tlCal;
-    }
-
-    /// <summary>Default line with the given "key = value" lines in force (the first key wins).</summary>
-    static void Line(params string[] keys)
-    {
-        string f = Path.Combine(Path.GetTempPath(), "hbr_line.txt");
-        File.WriteAllLines(f, keys.Concat(File.ReadAllLines(Path.Combine(var.AppPath, "line.txt"))));
-        Environment.SetEnvironmentVariable("MEAS_LINE", f);
-        measinit(1, CalDir);
-    }
-
-    static object Get(object o, string name)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) return f.GetValue(o);
-        }
-        throw new MissingFieldException(name);
     }
 
     static string AllText(Control c)

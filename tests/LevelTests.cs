@@ -49,25 +49,6 @@ public class LevelTests : IDisposable
     /// <summary>A pair of 10 km with the default's constants per km.</summary>
     static readonly string[] LongLine = { "length = 10000", "r_a = 1083", "r_b = 1083", "c_ab = 450", "c_ae = 750", "c_be = 750" };
 
-    /// <summary>Default line with the given "key = value" lines in force (the first key wins).</summary>
-    static void Line(params string[] keys)
-    {
-        string f = Path.Combine(Path.GetTempPath(), "hlev_line.txt");
-        File.WriteAllLines(f, keys.Concat(File.ReadAllLines(Path.Combine(var.AppPath, "line.txt"))));
-        Environment.SetEnvironmentVariable("MEAS_LINE", f);
-        measinit(1, CalDir);
-    }
-
-    static object Get(object o, string name)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) return f.GetValue(o);
-        }
-        throw new MissingFieldException(name);
-    }
-
     static string Text(Form f, string label) { return ((Control)Get(f, label)).Text; }
 
     /// <summary>The number a label starts with.</summary>
