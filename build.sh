@@ -14,7 +14,12 @@ mkdir -p build/tests/Temp
 export TMPDIR=$PWD/build/tests/Temp
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export MONO_IOMAP=all LD_PRELOAD=$PWD/build/tests/libserial.so
-xvfb-run -a -s "-screen 0 800x480x24" mono "$runner" build/tests/Tests.dll -noshadow | tee build/tests.log
+# No application domain: unloading one finalizes the program's fonts after libgdiplus has shut down (a
+# double free in fontconfig, on which Mono's crash report may hang). A run that hangs is cut off, and the
+# result is read from the summary, which a crash at exit no longer precedes.
+timeout -k 10 2400 xvfb-run -a -s "-screen 0 800x480x24" \
+    mono "$runner" build/tests/Tests.dll -noshadow -noappdomain | tee build/tests.log || true
 # The summary as a plain line: "N passed, N failed".
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' build/tests.log |
-    awk '{print "tests: " $1-$2-$3-$4 " passed, " $2+$3 " failed, " $4 " skipped"; exit ($2+$3 > 0)}'
+    awk '{print "tests: " $1-$2-$3-$4 " passed, " $2+$3 " failed, " $4 " skipped"; f = 1; bad = $2+$3 > 0; exit}
+        END {if (!f) print "tests: the run ended without its summary"; exit (f ? bad : 1)}'
