@@ -496,7 +496,7 @@ public class LevelTests : IDisposable
         Press(f, "startstopButton");
         bool ok = f is TransmitMeas ? Running(f) : Pump(() => (bool)Get(f, "ValidRes"), 3000);
         if (Running(f)) Press(f, "startstopButton");
-        if (ok) done.Add(f.GetType().Name + (f is NBR ? Get(f, "MM").ToString() : ""));
+        if (ok) done.Add(f.GetType().Name + (f.GetType() == typeof(NBR) ? Get(f, "MM").ToString() : ""));
         Press(f, "escButton");
     }
 

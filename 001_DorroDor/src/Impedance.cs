@@ -2,45 +2,16 @@ namespace DorroDor
 {
 	using System;
 	using System.Drawing;
-	using System.Windows.Forms;
 
 	/// <summary>
 	/// Line impedance screen (measid 116), the ohm counterpart of the NBR return loss screen: one
 	/// frequency (g_sm_mode 0) or a sweep over g_range (g_sm_mode 1). The device answers level
 	/// command meas 5 with the impedance in tenths of an ohm per point, as in the automatic test.
+	/// NBR builds the screen and runs its keys; this class gives the ohm readout, scale, graph,
+	/// list, report and command.
 	/// </summary>
-	internal class Impedance : LevelMeasForm
+	internal class Impedance : NBR
 	{
-		private Label DL1A;
-
-		private Label DL1B;
-
-		private Label DL2A;
-
-		private Label DL2B;
-
-		private Label DL3A;
-
-		private Label DL3B;
-
-		private Label ML1A;
-
-		private Label ML1B;
-
-		private Label measstats;
-
-		private Label measstatm;
-
-		private Label RL;
-
-		private PictureBox scale;
-
-		private PictureBox scindi;
-
-		protected LevelRes LRes = new LevelRes();
-
-		private short[] disparray = new short[600];
-
 		// Top of the ohm axis of the scale and the sweep graph.
 		private const double ZMAX = 2000.0;
 
@@ -48,44 +19,15 @@ namespace DorroDor
 		/// MRD 0 is a live measurement, 1 a loaded result shown for viewing and 2 a loaded result
 		/// turned into the report and then closed, as in NBR.
 		/// </summary>
-		public Impedance()
+		public Impedance() : base(true)
 		{
-			this.Name = "impedance";
 			@var.measid = FFiles.ID_IMPEDANCE;
-			SzVar.g_impedance = 100;
-			SzVar.g_frequency = 1000000;
-			SzVar.g_sm_mode = 0;
-			SzVar.g_range = 9000000;
-			this.LoadSetup(FFiles.ID_IMPEDANCE);
-			this.ValidRes = false;
-			this.ResultNotSaved = true;
-			this.MRD = 0;
-			switch (@var.dir_type)
-			{
-				case 1:
-					this.MRD = 0;
-					break;
-				case 0:
-					if (this.loadResBin(@var.dir_filename + ".res"))
-					{
-						this.MRD = 1;
-					}
-					break;
-				case 2:
-					if (this.loadResBin(@var.dir_filename + ".res"))
-					{
-						this.MRD = 2;
-					}
-					break;
-			}
-			this.saveButton.Enabled = false;
-			this.saveButton.Visible = this.MRD == 0;
-			this.startstopButton.Enabled = this.MRD == 0;
-			this.startstopButton.Visible = this.MRD == 0;
-			this.Resultready = false;
-			this.InitCursor(0);
-			this.DL3B = this.CreateLabel1("dl3b", 14f, " ", 0, 336, 294);
-			this.DL3A = this.CreateLabel1("dl3a", 14f, txt.GetText(txt.FREQENCYSTR) + " : ", 2, 334, 294);
+			this.NBR_1(0);
+			this.Name = "impedance";
+		}
+
+		protected override void CreateReadout()
+		{
 			this.DL1A = this.CreateLabel1("dl1a", 14f, txt.GetText(txt.LINESTR) + " : ", 2, 334, 254);
 			this.DL1B = this.CreateLabel1("dl1b", 14f, txt.GetText(txt.L1STR), 0, 336, 254);
 			this.DL2A = this.CreateLabel1("dl2a", 14f, txt.GetText(txt.IMPEDANCESTR) + " : ", 2, 334, 274);
@@ -94,84 +36,15 @@ namespace DorroDor
 			// 0..2000 ohm over 600 px, a label every 200 ohm.
 			this.scale = this.CreateScale(32, 160, 601, 12, 5, 0, 0, 200);
 			this.scindi = this.CreatePicFromFile("sc1indi", "mutato.bmp", 24, 160);
-			this.ML1A = this.CreateLabel1("ml1a", 14f, txt.GetText(txt.IMPEDANCESTR) + " : ", 2, 214, 364);
-			this.ML1B = this.CreateLabel1("ml1b", 14f, " ", 0, 214, 364);
-			this.measstats = this.CreateLabel("msa", 14f, txt.START_WITHSTSPSTR, 1, 334, 354);
-			this.measstatm = this.CreateLabel("msa", 14f, txt.START_WITHSTSPSTR, 1, 334, 394);
-			this.fb2.Click += new EventHandler(this.fb2_Click);
-			this.fb4.Click += new EventHandler(this.fb4_Click);
-			this.fb5.Click += new EventHandler(this.fb5_Click);
-			this.fb6.Click += new EventHandler(this.fb6_Click);
-			this.SetLayout();
-			this.fb5.Enabled = this.MRD == 0;
-			this.fb5.Visible = true;
-			this.fb6.Enabled = this.MRD == 0;
-			this.fb6.Visible = true;
-			this.measstats.Visible = SzVar.g_sm_mode == 0 && this.MRD == 0;
-			this.measstatm.Visible = SzVar.g_sm_mode == 1 && this.MRD == 0;
-			if (SzVar.g_sm_mode == 1)
-			{
-				this.fb2.Enabled = this.MRD != 0;
-				this.drawboxrange();
-				MeasForm.gresb.MouseDown += new MouseEventHandler(this.Cgresb_MouseDown);
-				this.ShowCursor();
-			}
-			this.parameter_kiir();
-			this.InitLevelCmd(this.MsgWin.Hwnd);
-			if (this.MRD == 1 || this.MRD == 2)
-			{
-				this.ViewResult();
-			}
-			if (this.MRD == 2)
-			{
-				this.MakeDoc();
-			}
 		}
 
 		/// <summary>
-		/// Title, function keys and the labels of the current mode; the single-frequency labels
-		/// and scale are hidden in sweep mode and the sweep labels in single-frequency mode.
+		/// The title follows the mode; NBR_1 and the mode key show it through here.
 		/// </summary>
-		private void SetLayout()
+		protected override void parameter_kiir()
 		{
-			bool single = SzVar.g_sm_mode == 0;
-			if (single)
-			{
-				this.HeadMenu.Text = txt.GetText(txt.IMPED_1FREQUENCYSTR);
-				this.fb2.Text = "";
-				this.fb5.Text = txt.GetText(txt.FREQENCYSTR);
-				this.fb6.Text = txt.GetText(txt.SWEEPSTR);
-			}
-			else
-			{
-				this.HeadMenu.Text = txt.GetText(txt.IMPED_SWEEPSTR);
-				this.fb2.Text = txt.GetText(txt.LISTSTR);
-				this.fb5.Text = txt.GetText(txt.RANGESTR);
-				this.fb6.Text = txt.GetText(txt.EGY_FREQUSTR);
-			}
-			this.fb2.Enabled = false;
-			// With the GFast option the impedance key is blanked, as in NBR.
-			if (!@var.options.GFast)
-			{
-				this.fb4.Text = txt.GetText(txt.IMPEDANCESTR);
-				this.fb4.Enabled = this.MRD == 0;
-			}
-			else
-			{
-				this.fb4.Text = "";
-				this.fb4.Enabled = false;
-			}
-			this.DL1A.Visible = single;
-			this.DL1B.Visible = single;
-			this.DL2A.Visible = single;
-			this.DL2B.Visible = single;
-			this.DL3A.Visible = single;
-			this.DL3B.Visible = single;
-			this.RL.Visible = single;
-			this.scale.Visible = single;
-			this.scindi.Visible = false;
-			this.ML1A.Visible = !single;
-			this.ML1B.Visible = !single;
+			base.parameter_kiir();
+			this.HeadMenu.Text = txt.GetText(SzVar.g_sm_mode == 0 ? txt.IMPED_1FREQUENCYSTR : txt.IMPED_SWEEPSTR);
 		}
 
 		/// <summary>
@@ -241,7 +114,7 @@ namespace DorroDor
 		/// data from row 2; CsvResultStr has the headings in row 0. Unmeasured points (-1000) keep
 		/// an empty impedance cell.
 		/// </summary>
-		private void MakeDoc()
+		protected override void MakeDoc()
 		{
 			@var.document.SetupStr = new string[20, 5];
 			@var.document.SetupAlign = 0;
@@ -303,7 +176,7 @@ namespace DorroDor
 		/// resultarray is only cleared in live mode, so a loaded result survives the redraw. The
 		/// cursor modes Cl 7..10 and C_mode 3 are the ohm ones of LevelMeasForm.
 		/// </summary>
-		private void drawboxrange()
+		protected override void drawboxrange()
 		{
 			short[] dataArray = new short[600];
 			for (int i = 0; i < 600; i++)
@@ -408,7 +281,7 @@ namespace DorroDor
 		/// <summary>
 		/// Shows the sweep values as a list; a running measurement is stopped first.
 		/// </summary>
-		private void fb2_Click(object sender, EventArgs e)
+		protected override void fb2_Click(object sender, EventArgs e)
 		{
 			double freq, df;
 			int num;
@@ -433,120 +306,8 @@ namespace DorroDor
 			numRes = null;
 		}
 
-		/// <summary>
-		/// Impedance dialog: type 2 (600 ohm only) below 10 kHz or for the kHz sweep ranges, type
-		/// 1 otherwise, the same split as par_freq_korrekcio and par_range_korrekcio.
-		/// </summary>
-		private void fb4_Click(object sender, EventArgs e)
-		{
-			int type;
-			if (SzVar.g_sm_mode == 0)
-			{
-				type = SzVar.g_frequency < 10000 ? 2 : 1;
-			}
-			else
-			{
-				type = SzVar.g_range > 20000 ? 1 : 2;
-			}
-			ImpSetup impSetup = new ImpSetup(type);
-			impSetup.ShowDialog();
-			impSetup = null;
-			this.parameter_kiir();
-			if (this.MeasRunning)
-			{
-				this.StartMeas();
-			}
-			this.ClearResult();
-		}
-
-		private void fb5_Click(object sender, EventArgs e)
-		{
-			if (SzVar.g_sm_mode == 0)
-			{
-				FrequencySetup frequencySetup = new FrequencySetup();
-				frequencySetup.szulo = this;
-				frequencySetup.meresfut = this.MeasRunning;
-				frequencySetup.ShowDialog();
-				frequencySetup = null;
-				this.par_freq_korrekcio();
-				this.parameter_kiir();
-				if (this.MeasRunning)
-				{
-					this.StartMeas();
-				}
-			}
-			else
-			{
-				if (!@var.options.GFast)
-				{
-					FrangeSetup frangeSetup = new FrangeSetup(0);
-					frangeSetup.ShowDialog();
-					frangeSetup = null;
-				}
-				else
-				{
-					GFrangeSetup gFrangeSetup = new GFrangeSetup();
-					gFrangeSetup.ShowDialog();
-					gFrangeSetup = null;
-				}
-				this.par_range_korrekcio();
-				this.parameter_kiir();
-				this.Resultready = false;
-				if (this.MeasRunning)
-				{
-					this.StartMeas();
-				}
-			}
-			this.ClearResult();
-		}
-
-		/// <summary>
-		/// Toggles between single-frequency and sweep mode and rebuilds the layout.
-		/// </summary>
-		private void fb6_Click(object sender, EventArgs e)
-		{
-			if (SzVar.g_sm_mode == 0)
-			{
-				SzVar.g_sm_mode = 1;
-				this.SetLayout();
-				this.measstats.Visible = false;
-				this.measstatm.Visible = true;
-				this.Resultready = false;
-				this.drawboxrange();
-				MeasForm.gresb.MouseDown += new MouseEventHandler(this.Cgresb_MouseDown);
-				this.ShowCursor();
-				this.par_range_korrekcio();
-			}
-			else
-			{
-				SzVar.g_sm_mode = 0;
-				this.SetLayout();
-				this.measstatm.Visible = false;
-				this.measstats.Visible = true;
-				this.DrawXYGraphBoxdispose();
-				this.DelCursor();
-				this.par_freq_korrekcio();
-			}
-			this.parameter_kiir();
-			this.ClearResult();
-		}
-
-		/// <summary>
-		/// Below 10 kHz only 600 ohm; above it 600 is replaced by 100 (as NBR).
-		/// </summary>
-		public override void par_freq_korrekcio()
-		{
-			if (SzVar.g_frequency < 10000)
-			{
-				SzVar.g_impedance = 600;
-			}
-			else if (SzVar.g_impedance == 600)
-			{
-				SzVar.g_impedance = 100;
-			}
-		}
-
-		private void par_range_korrekcio()
+		// Every range up to 20 kHz (the 300 Hz one too) takes 600 ohm, the split fb4 uses.
+		protected override void par_range_korrekcio()
 		{
 			if (SzVar.g_range <= 20000)
 			{
@@ -556,16 +317,6 @@ namespace DorroDor
 			{
 				SzVar.g_impedance = 100;
 			}
-		}
-
-		private void parameter_kiir()
-		{
-			this.DL2B.Text = SzVar.g_impedance.ToString("0 ") + txt.GetText(txt.OHMSTR);
-			this.SetLabelSize(this.DL2B);
-			this.ML1B.Text = SzVar.g_impedance.ToString("0 ") + txt.GetText(txt.OHMSTR);
-			this.SetLabelSize(this.ML1B);
-			this.DL3B.Text = (SzVar.g_frequency / 1000.0).ToString("0.000 ") + txt.GetText(txt.KHZSTR);
-			this.SetLabelSize(this.DL3B);
 		}
 
 		/// <summary>
@@ -603,47 +354,14 @@ namespace DorroDor
 			this.SendMeasCmd(this.LevelCmd);
 		}
 
-		protected override void startstop_Click(object sender, EventArgs e)
+		protected override void ClearResult()
 		{
-			if (this.MeasRunning)
-			{
-				this.StopMeas();
-				return;
-			}
-			this.ClearResult();
-			this.startstopButton.BackColor = Const.REDBUTTONCOLOR;
-			this.MeasRunning = true;
-			this.StartMeas();
-			this.measstats.Text = txt.GetText(txt.MEASPROGRESSSTR);
-			this.SetLabelSize(this.measstats);
-			this.measstatm.Text = txt.GetText(txt.MEASPROGRESSSTR);
-			this.SetLabelSize(this.measstatm);
-			this.fb6.Enabled = false;
-		}
-
-		/// <summary>
-		/// Discards the shown result; in sweep mode the graph is rebuilt.
-		/// </summary>
-		private void ClearResult()
-		{
+			base.ClearResult();
 			if (SzVar.g_sm_mode == 0)
 			{
 				this.RL.Text = txt.GetText(txt.OHMSTR);
 				this.SetLabelSize(this.RL);
-				this.scindi.Visible = false;
 			}
-			else
-			{
-				this.DrawXYGraphBoxdispose();
-				this.drawboxrange();
-				MeasForm.gresb.MouseDown += new MouseEventHandler(this.Cgresb_MouseDown);
-				this.Resultready = false;
-				this.DrawResultCursor();
-				this.fb2.Enabled = false;
-			}
-			this.ValidRes = false;
-			this.ResultNotSaved = true;
-			this.saveButton.Enabled = false;
 		}
 
 		private static double Clamp(double z)
@@ -655,7 +373,7 @@ namespace DorroDor
 		/// Shows the result. Live values arrive in tenths of an ohm (1234 is 123.4 ohm); loaded
 		/// ones come from resultarray.
 		/// </summary>
-		private void ViewResult()
+		protected override void ViewResult()
 		{
 			if (SzVar.g_sm_mode == 0)
 			{
@@ -713,39 +431,6 @@ namespace DorroDor
 			this.Resultready = true;
 			this.CPos = (double)this.LRes.Res.index;
 			this.DrawResultCursor();
-		}
-
-		/// <summary>
-		/// Drains the result queue; only result code 8 with the serial number of the latest
-		/// command is taken while measuring.
-		/// </summary>
-		public override void RespondToMessage(int x, int y)
-		{
-			while (this.GetMeasRes(ref this.measresbuf) != 0)
-			{
-				if (this.MeasRunning)
-				{
-					this.LRes.Res = this.ReadStruct<LevelRes.levelresstruct>(this.measresbuf);
-					if (this.LRes.Res.res == 8 && this.LevelCmd.sn == this.LRes.Res.sn)
-					{
-						this.ViewResult();
-						this.ValidRes = true;
-						this.ResultNotSaved = true;
-						this.saveButton.Enabled = true;
-						if (SzVar.g_sm_mode == 1)
-						{
-							this.fb2.Enabled = true;
-						}
-					}
-				}
-			}
-		}
-
-		protected override bool SaveResultBin(string filenev)
-		{
-			this.StopMeas();
-			this.SRB(filenev);
-			return true;
 		}
 	}
 }

@@ -13,13 +13,13 @@ namespace DorroDor
 	{
 		private int MM;
 		
-		private Label DL1A;
+		protected Label DL1A;
 		
-		private Label DL1B;
+		protected Label DL1B;
 		
-		private Label DL2A;
+		protected Label DL2A;
 		
-		private Label DL2B;
+		protected Label DL2B;
 		
 		private Label DL3A;
 		
@@ -29,19 +29,19 @@ namespace DorroDor
 		
 		private Label ML1B;
 		
-		private Label measstats;
+		protected Label measstats;
 		
-		private Label measstatm;
+		protected Label measstatm;
 		
-		private Label RL;
+		protected Label RL;
 		
-		private PictureBox scale;
+		protected PictureBox scale;
 		
-		private PictureBox scindi;
+		protected PictureBox scindi;
 		
 		protected LevelRes LRes = new LevelRes();
 		
-		private short[] disparray = new short[600];
+		protected short[] disparray = new short[600];
 		
 		/// <summary>
 		/// This constructor is used when opening a stored result. It reads the setup block at the
@@ -70,6 +70,20 @@ namespace DorroDor
 		public NBR(int mm)
 		{
 			this.NBR_1(mm);
+		}
+		
+		/// <summary>
+		/// For a subclass that sets @var.measid and then builds the screen with NBR_1(0).
+		/// </summary>
+		protected NBR(bool own)
+		{
+		}
+		
+		/// <summary>
+		/// Line, impedance and result labels, scale and marker of a subclass (NBR_1 with mm 0).
+		/// </summary>
+		protected virtual void CreateReadout()
+		{
 		}
 		
 		/// <summary>
@@ -110,6 +124,9 @@ namespace DorroDor
 					break;
 				case 3:
 					this.LoadSetup(115);
+					break;
+				default:
+					this.LoadSetup(@var.measid);
 					break;
 			}
 			// Start every screen with no valid result. Save stays disabled until RespondToMessage
@@ -218,6 +235,9 @@ namespace DorroDor
 					this.RL = this.CreateLabel1("rl", 18f, txt.GetText(txt.DBSTR), 1, 334, 194);
 					this.scale = this.CreateScale(32, 160, 601, 24, 5, 0, 50, -10);
 					this.scindi = this.CreatePicFromFile("sc1indi", "mutato.bmp", 24, 160);
+					break;
+				default:
+					this.CreateReadout();
 					break;
 			}
 			this.ML1A = this.CreateLabel1("ml1a", 14f, txt.GetText(txt.IMPEDANCESTR) + " : ", 2, 214, 364);
@@ -366,7 +386,7 @@ namespace DorroDor
 		/// CsvResultStr has the headings in row 0 and the data from row 1, one row earlier. Points
 		/// still at -1000 keep an empty level cell.
 		/// </summary>
-		private void MakeDoc()
+		protected virtual void MakeDoc()
 		{
 			@var.document.SetupStr = new string[20, 5];
 			@var.document.SetupAlign = 0;
@@ -635,7 +655,7 @@ namespace DorroDor
 		/// pointCount*pointWidth in ViewResult: 35*17=595, 90*6=540, 100*6=600, 60*10=600, 70*8=560
 		/// and 106*5=530.
 		/// </summary>
-		private void drawboxrange()
+		protected virtual void drawboxrange()
 		{
 			short[] dataArray = new short[600];
 			for (int i = 0; i < 600; i++)
@@ -829,7 +849,7 @@ namespace DorroDor
 		/// resultarray does not change under the dialog. Points still at -1000 show as empty
 		/// strings. The list is empty for any range not listed below.
 		/// </summary>
-		private void fb2_Click(object sender, EventArgs e)
+		protected virtual void fb2_Click(object sender, EventArgs e)
 		{
 			string[] xstr = new string[35];
 			string[] y = new string[35];
@@ -1265,7 +1285,7 @@ namespace DorroDor
 		/// Sweep counterpart of par_freq_korrekcio: the three kHz ranges force 600 ohm, and the MHz
 		/// ranges turn 600 into 100.
 		/// </summary>
-		private void par_range_korrekcio()
+		protected virtual void par_range_korrekcio()
 		{
 			if (SzVar.g_range == 4000 || SzVar.g_range == 9000 || SzVar.g_range == 20000)
 			{
@@ -1281,7 +1301,7 @@ namespace DorroDor
 		/// Refreshes the impedance and frequency labels of both layouts, including the hidden ones,
 		/// so a mode switch shows current values.
 		/// </summary>
-		private void parameter_kiir()
+		protected virtual void parameter_kiir()
 		{
 			this.DL2B.Text = SzVar.g_impedance.ToString("0 ") + txt.GetText(txt.OHMSTR);
 			this.SetLabelSize(this.DL2B);
@@ -1418,7 +1438,7 @@ namespace DorroDor
 		/// Discards the shown result. In sweep mode this rebuilds the graph, which resets
 		/// resultarray to -1000 in live mode. Save stays disabled until a new result arrives.
 		/// </summary>
-		private void ClearResult()
+		protected virtual void ClearResult()
 		{
 			if (SzVar.g_sm_mode == 0)
 			{
@@ -1447,7 +1467,7 @@ namespace DorroDor
 		/// Shows the result. Live data arrives in hundredths of dB in data[0]: 1234 becomes 12.34
 		/// dB. Loaded data comes from resultarray.
 		/// </summary>
-		private void ViewResult()
+		protected virtual void ViewResult()
 		{
 			if (SzVar.g_sm_mode == 0)
 			{
