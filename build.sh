@@ -16,6 +16,9 @@ mkdir -p build/tests/Temp
 export TMPDIR=$PWD/build/tests/Temp
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export MONO_IOMAP=all LD_PRELOAD=$PWD/build/tests/libserial.so
+# A large nursery makes collections rare: the finalizer thread deletes the fonts that the screens leave, and
+# libgdiplus may double free in fontconfig when that runs while the screens draw text.
+export MONO_GC_PARAMS=nursery-size=256m
 # No application domain: unloading one finalizes the program's fonts after libgdiplus has shut down (a
 # double free in fontconfig, on which Mono's crash report may hang). A run that hangs is cut off, and the
 # result is read from the summary, which a crash at exit no longer precedes.

@@ -20,22 +20,29 @@ if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:9
     sleep 1
 fi
+# The device's WiFi (COM1) and Bluetooth (COM2) module stand-ins, pseudo-terminals linked in the program's
+# folder, and the serial preload: they stay for every program that runs there, also one that a restart or
+# an upgrade starts, and end when no such program is left.
+app=/FlashDisk/DorroDor
+export LD_PRELOAD=$PWD/build/DorroDor/libserial.so
+mkdir -p $app
+/usr/bin/python3 build/DorroDor/wifi.py $app &
+/usr/bin/python3 build/DorroDor/bt.py $app &
+trap 'kill $(jobs -p) 2>/dev/null' EXIT
 case "${1:-}" in
 dorrodor)
-    mkdir -p /FlashDisk/DorroDor
-    cp -r build/DorroDor/. /FlashDisk/DorroDor/
-    cd /FlashDisk/DorroDor
-    # The WiFi (COM1) and Bluetooth (COM2) module stand-ins: pseudo-terminals linked in this folder.
-    /usr/bin/python3 wifi.py . &
-    /usr/bin/python3 bt.py . &
-    trap 'kill $(jobs -p) 2>/dev/null' EXIT
-    LD_PRELOAD=$PWD/libserial.so mono DorroDor.exe ;;
+    cp -r build/DorroDor/. $app/
+    cd $app
+    mono DorroDor.exe || true ;;
 upgrade)
     # The stick: upgrade.exe (lower case: the settings' Upgrade key starts that name) beside the make
-    # file and the new DorroDor tree that the user put there.
+    # file and the new DorroDor tree that the user put there. It runs, as from that key, in the
+    # program's folder, which the program it starts keeps.
     mkdir -p "/USB HD"
     cp build/Upgrade/Upgrade.exe "/USB HD/upgrade.exe"
-    cd "/USB HD" && exec mono upgrade.exe "$2" ;;
+    cd $app
+    mono "/USB HD/upgrade.exe" "$2" || true ;;
 *)
     echo "usage: $0 dorrodor | upgrade '?NAME,n' | prepare" >&2; exit 2 ;;
 esac
+while pgrep -f DorroDor.exe >/dev/null; do sleep 1; done

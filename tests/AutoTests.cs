@@ -10,10 +10,24 @@ using Xunit;
 
 // The automatic line tests (J22-J27, J98, J101): setup screen, AutomaticTest run against the
 // device stand-in's master/slave answers (cmd 11), result screens, save and reopen.
-public class AutoTests
+public class AutoTests : IDisposable
 {
     [DllImport("meas")]
     static extern void measinit(int flag, byte[] buf);
+
+    // The TI tests' bridge screens ask for the bridge calibration first while bcal.dat is missing.
+    const string Bcal = "/FlashDisk/CalData/bcal.dat";
+    readonly bool calMade = !File.Exists(Bcal);
+
+    public AutoTests()
+    {
+        if (calMade) File.WriteAllText(Bcal, "test");
+    }
+
+    public void Dispose()
+    {
+        if (calMade) File.Delete(Bcal);
+    }
 
     static AutoTests()
     {
@@ -58,6 +72,7 @@ public class AutoTests
         HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
         DateTime end = DateTime.Now.AddSeconds(seconds);
         bool done = false;
+        Exception error = null;
         Timer t = new Timer();
         t.Interval = 50;
         t.Tick += delegate
@@ -65,7 +80,11 @@ public class AutoTests
             Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
             if (top == null) return;
             if (!seen.Contains(top.GetType().Name)) seen.Add(top.GetType().Name);
-            if (done || DateTime.Now > end || step(top))
+            // A step that fails (a box it does not expect) ends the run and fails the test.
+            bool last = done || DateTime.Now > end;
+            try { last = last || step(top); }
+            catch (Exception e) { error = error ?? e; last = true; }
+            if (last)
             {
                 done = true;
                 Control[] esc = top.Controls.Find("escbutton", false);
@@ -80,6 +99,7 @@ public class AutoTests
             t.Dispose();
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList()) f.Close();
         }
+        if (error != null) throw new Exception("forms seen: " + string.Join(",", seen), error);
         Assert.True(done, "run not finished in time; forms seen: " + string.Join(",", seen));
         return seen;
     }

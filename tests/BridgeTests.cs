@@ -32,6 +32,7 @@ public class BridgeTests : IDisposable
     }
 
     readonly var.tlcalstruct tlCal;
+    readonly bool calMade = !File.Exists(Bcal);
 
     public BridgeTests()
     {
@@ -41,7 +42,7 @@ public class BridgeTests : IDisposable
         var.TlCal = new var.tlcalstruct();
         var.dir_type = 1;
         measinit(1, CalDir);
-        if (!File.Exists(Bcal)) File.WriteAllText(Bcal, "test");
+        if (calMade) File.WriteAllText(Bcal, "test");
         // Message boxes a screen opens modally are read and answered with their first button.
         closer.Interval = 50;
         closer.Tick += delegate
@@ -64,6 +65,7 @@ public class BridgeTests : IDisposable
         measinit(1, CalDir);
         var.Init_Variables();
         var.TlCal = tlCal;
+        if (calMade) File.Delete(Bcal);
     }
 
     static string AllText(Control c)

@@ -454,6 +454,8 @@ public class CommTests
         try
         {
             string head = null;
+            // With no stick in, nobody is asked to copy the viewer to it.
+            using (Robot.NoStick())
             using (Driver d = new Driver())
             using (ManSingleEndMenu m = new ManSingleEndMenu())
             {

@@ -37,6 +37,20 @@ static class Robot
         throw new MissingFieldException(name);
     }
 
+    /// <summary>The stick taken out ("/USB HD" moved aside) until the result is disposed.</summary>
+    public static IDisposable NoStick()
+    {
+        bool had = Directory.Exists("/USB HD");
+        if (had) Directory.Move("/USB HD", "/USB HD.out");
+        return new Undo { Act = delegate { if (had) Directory.Move("/USB HD.out", "/USB HD"); } };
+    }
+
+    sealed class Undo : IDisposable
+    {
+        public Action Act;
+        public void Dispose() { Act(); }
+    }
+
     public static void When<T>(Action<T> act) where T : Form
     {
         Timer t = new Timer { Interval = 30 };

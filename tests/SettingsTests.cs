@@ -227,6 +227,7 @@ public class SettingsTests
                 var.Init_Variables();
                 measinit(1, System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0"));
                 var.measid = 118;
+                var.dir_type = 1;   // a new measurement, whatever an earlier test opened
                 using (BRMeas b = new BRMeas())
                 {
                     b.Show();
@@ -399,7 +400,7 @@ public class SettingsTests
     public void UpgradeWithoutStickSaysTheFileIsMissing()
     {
         var.Init_Variables();
-        Assert.False(File.Exists("/USB HD/upgrade.exe"));
+        using (Robot.NoStick())
         using (GenSetMenu g = new GenSetMenu())
         using (Dialogs d = new Dialogs().Then<MesBox>(m => m.DialogResult = DialogResult.OK).Then<MesBox>(m => m.DialogResult = DialogResult.OK))
         {

@@ -6,7 +6,7 @@ using Xunit;
 
 // Runs Upgrade.exe as a user does: from a folder standing for the stick, with a make file beside it.
 // Its boxes are answered by pressing Enter on their OK button (xdotool), and the program it starts at the end
-// is a small stand-in DorroDor.exe that only leaves a mark.
+// is a small stand-in DorroDor.exe that only leaves a mark: the folder it believes it runs from.
 public class UpgradeTests : IDisposable
 {
     static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(UpgradeTests).Assembly.Location), "..", ".."));
@@ -44,7 +44,7 @@ public class UpgradeTests : IDisposable
     {
         string dir = Path.Combine(Path.GetTempPath(), "upgtest_marker");
         Directory.CreateDirectory(dir);
-        File.WriteAllText(dir + "/m.cs", "class M{static void Main(){System.IO.File.WriteAllText(\"" + Mark + "\",\"x\");}}");
+        File.WriteAllText(dir + "/m.cs", "class M{static void Main(){System.IO.File.WriteAllText(\"" + Mark + "\",System.IO.Path.GetDirectoryName(typeof(M).Assembly.Location));}}");
         Run("mcs", "-out:" + dir + "/m.exe " + dir + "/m.cs", null, 60);
         return dir + "/m.exe";
     }
@@ -67,6 +67,7 @@ public class UpgradeTests : IDisposable
         Run("mono", "Upgrade.exe \"" + arg + "\"", stick, 60, true);
         for (int i = 0; i < 50 && !File.Exists(Mark); i++) Thread.Sleep(200);
         Assert.True(File.Exists(Mark), "the program on flash was not started");
+        Assert.Equal(Flash + "DorroDor", File.ReadAllText(Mark), true);
     }
 
     [Fact]

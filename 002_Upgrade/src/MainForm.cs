@@ -446,7 +446,7 @@ public class MainForm : Form
         private void start_program()
         {
             Process Current = Process.GetCurrentProcess();
-			Process.Start("\\flashdisk\\DorroDor\\DorroDor.exe",null);
+			Process.Start("\\flashdisk\\DorroDor\\DorroDor.exe".Replace('\\', Path.DirectorySeparatorChar),null);
 			// Kill ends this process at once, and the endless loop after it means this method
 			// never returns to its caller.
 			Current.Kill();
