@@ -296,6 +296,13 @@ public class BridgeTests : IDisposable
             c.Show();
             Assert.True(Pump(() => boxes.Count > 0, 3000), AllText(c));
             Assert.Contains(txt.GetText(txt.SELFCALOKSTR), boxes[0]);
+            // Bridge again: the closed screen stays registered until the new one registers after its command
+            using (Cal again = new Cal())
+            {
+                again.Show();
+                Assert.True(Pump(() => again.DialogResult == DialogResult.Cancel, 3000), AllText(again));
+                Assert.DoesNotContain(txt.GetText(txt.CALNOTCOMLETEDSTR), AllText(again));
+            }
         }
         Assert.True(File.Exists(Bcal));
     }

@@ -1,8 +1,9 @@
 /* Stand-in for meas.dll, the library of the tester's measuring hardware. Every command struct
    sent by SendMeasCmd is answered at once by the result struct the program reads for it,
    computed from a simulated line described in a text file (line.txt beside this library, or
-   the file named by MEAS_LINE). Results wait in a queue; each queued result posts message
-   0x8000 to the window named by SendMeasNotify. */
+   the file named by MEAS_LINE). Results wait in a queue; each is due DUE_MS after it is queued,
+   as the device answers after its measuring time, and then posts message 0x8000 to the window
+   that SendMeasNotify names at that time. */
 
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -13,18 +14,21 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 #include "meas.h"
 
 int PostMessage(void* hwnd, int msg, int wparam, int lparam);   /* libcoredll */
 
 #define WM_MEASRES 0x8000
 #define MAXKEYS 128
+#define DUE_MS 20
 
 struct result { struct result* next; int len; unsigned char data[]; };
 
 static pthread_mutex_t qlock = PTHREAD_MUTEX_INITIALIZER;
 static struct result *qhead, *qtail;
 static void* notifyhwnd;
+static int undue;       /* results queued but not yet due */
 static char caldir[512];
 static char keys[MAXKEYS][40], vals[MAXKEYS][160];
 static int nkeys = -1;
@@ -119,19 +123,33 @@ const char* cal_dir(void) { return caldir; }
 
 /* ---- result queue ---- */
 
+/* one result is due: it is announced to the window registered now */
+static void* deliver(void* arg)
+{
+    struct timespec t = { 0, DUE_MS * 1000000L };
+    void* hwnd;
+    nanosleep(&t, NULL);
+    pthread_mutex_lock(&qlock);
+    undue--;
+    hwnd = notifyhwnd;
+    pthread_mutex_unlock(&qlock);
+    if (hwnd) PostMessage(hwnd, WM_MEASRES, 0, 0);
+    return NULL;
+}
+
 void queue_result(const void* res, int len)
 {
     struct result* r = malloc(sizeof *r + len);
-    void* hwnd;
+    pthread_t t;
     r->next = NULL;
     r->len = len;
     memcpy(r->data, res, len);
     pthread_mutex_lock(&qlock);
     if (qtail) qtail->next = r; else qhead = r;
     qtail = r;
-    hwnd = notifyhwnd;
+    undue++;
     pthread_mutex_unlock(&qlock);
-    if (hwnd) PostMessage(hwnd, WM_MEASRES, 0, 0);
+    if (pthread_create(&t, NULL, deliver, NULL) == 0) pthread_detach(t);
 }
 
 static void clear_queue(void)
@@ -204,7 +222,8 @@ int GetMeasRes(void* buf, int maxlen)
     return len;
 }
 
-/* hwnd 0 stops the notifications; otherwise every result still queued is announced now */
+/* hwnd 0 stops the notifications; otherwise every result still queued that is already due is
+   announced now (the others when they are due) */
 void SendMeasNotify(void* hwnd)
 {
     struct result* r;
@@ -212,6 +231,7 @@ void SendMeasNotify(void* hwnd)
     pthread_mutex_lock(&qlock);
     notifyhwnd = hwnd;
     for (r = qhead; r; r = r->next) n++;
+    n -= undue;
     pthread_mutex_unlock(&qlock);
-    if (hwnd) while (n--) PostMessage(hwnd, WM_MEASRES, 0, 0);
+    if (hwnd) while (n-- > 0) PostMessage(hwnd, WM_MEASRES, 0, 0);
 }
