@@ -421,6 +421,37 @@ public class AutoTests
             Key(s, "fb1").PerformClick();
             Assert.Equal(DialogResult.Cancel, s.DialogResult);
         }
+        // A master at the far end measuring 0.8 s: each state of its course shows, its talk request
+        // opens the telephone, and after the talk it ends with the slave waiting again.
+        Line("master = 0.8");
+        using (AutoSlaveMenu s = new AutoSlaveMenu())
+        {
+            s.Show();
+            List<string> seen = new List<string>();
+            Timer talk = new Timer { Interval = 30 };
+            talk.Tick += delegate
+            {
+                MSTelephone t = Application.OpenForms.OfType<MSTelephone>().FirstOrDefault(f => f.Visible);
+                if (t != null) { seen.Add("talk"); t.DialogResult = DialogResult.Cancel; }
+            };
+            talk.Start();
+            Key(s, "b0").PerformClick();
+            Label state = (Label)s.Controls.Find("l2", true)[0], hook = (Label)s.Controls.Find("l3", true)[0];
+            for (int i = 0; i < 300 && !(seen.Contains("talk") && state.Text == txt.GetText(txt.WAITINGSTR)); i++)
+            {
+                string now = state.Text + "|" + hook.Text.Trim();
+                if (seen.LastOrDefault() != now) seen.Add(now);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            talk.Dispose();
+            string m = txt.GetText(txt.MEASUREMENTSSTR), on = txt.GetText(txt.ONHOOK_STATESTR);
+            Assert.Equal(new[] { txt.GetText(txt.WAITINGSTR) + "|", m + "|", m + "|" + on, m + "|" + txt.GetText(txt.OFFHOOK_STATESTR), "talk" },
+                seen.Distinct().Take(5));
+            Assert.Equal(txt.GetText(txt.WAITINGSTR) + "|" + on, state.Text + "|" + hook.Text);
+            Key(s, "fb1").PerformClick();
+        }
+        Line();
     }
 
     [Fact]

@@ -5,7 +5,8 @@
    with their leakages and capacitances, the fault, the far end) with the bridge's source on the
    terminals that the meas code names, against the line's foreign DC voltages. The passive
    bridge's null indicator and dial (meas 6) follow the line file's "dial"; the far-end unit's
-   Graaf readings come from here too (bridge_graaf). */
+   Graaf readings come from here too (bridge_graaf), and a slave mode plays the course of a master
+   at the far end (line file "master"). */
 
 #include <complex.h>
 #include <math.h>
@@ -45,6 +46,10 @@ static struct bridgecmd cur;
 static int loopstate = -1;    /* far end set by the slave: 1 a-b joined, 2 a-b-E joined, -1 none */
 static int mirror;            /* 1: the fault is seen from the far end (3-point over the far end) */
 static int lastbal = 7, lastac; /* the last balance the bridge was set to, for the dial reading */
+static int course, talked;    /* number of the far-end master's course (cmd 12; a new one or cmd 1
+                                 ends it), and 1 once its talk request is made */
+static double coursestep;
+static char courseflags[8];
 
 /* ---- the line as a network ---- */
 
@@ -345,11 +350,13 @@ static void* stream(void* arg)
     return NULL;
 }
 
-/* cmd 1 and a discharge end the running measurement */
+/* cmd 1 and a discharge end the running measurement; cmd 1 also the far-end master's course */
 void bridge_stop(void)
 {
     pthread_mutex_lock(&blk);
     running = 0;
+    course++;
+    talked = 0;
     pthread_mutex_unlock(&blk);
 }
 
@@ -472,11 +479,44 @@ void cmd_service(const void* cmd, int len)
     queue_result(&r, sizeof r);
 }
 
+/* the master's course: the next flag every coursestep s while arg is still the course */
+static void* master(void* arg)
+{
+    struct slaveres r = { sizeof r, 12, 0, 0 };
+    struct timespec t = { (time_t)coursestep, (long)((coursestep - (time_t)coursestep) * 1e9) };
+    int i;
+    for (i = 0; ; i++) {
+        nanosleep(&t, NULL);
+        pthread_mutex_lock(&blk);
+        if (course != (intptr_t)arg || !courseflags[i]) break;
+        r.flag = courseflags[i] - '0';
+        talked = r.flag == 5;
+        queue_result(&r, sizeof r);
+        pthread_mutex_unlock(&blk);
+    }
+    pthread_mutex_unlock(&blk);
+    return NULL;
+}
+
 /* cmd 12: slave modes 1 (leased) and 2 (switched) answer "waiting" (flag 1); mode 3 (Graaf
-   slave) waits for a Graaf master and answers nothing */
+   slave) waits for a Graaf master and answers nothing. With a master at the far end (line file
+   "master", its measuring time in s) that reaches the slave over a pair with no open wire, the
+   master's course follows, a step every quarter of that time: measuring (flag 2), on hook (3), off
+   hook (4), its talk request (5); the slave command sent after the talk resumes it: measuring,
+   on hook, and the end, waiting again. */
 void cmd_slave(const void* cmd, int len)
 {
     const struct slavecmd* c = cmd;
     struct slaveres r = { sizeof r, 12, 0, 1 };
-    if (c->mode == 1 || c->mode == 2) queue_result(&r, sizeof r);
+    pthread_t t;
+    if (c->mode != 1 && c->mode != 2) return;
+    pthread_mutex_lock(&blk);
+    if (talked) r.flag = 2;
+    queue_result(&r, sizeof r);
+    coursestep = line_num("master", 0) / 4;
+    snprintf(courseflags, sizeof courseflags, talked ? "31" : "2345");
+    talked = 0;
+    if (coursestep > 0 && strncasecmp(line_str("fault", "none"), "open", 4)
+        && pthread_create(&t, NULL, master, (void*)(intptr_t)++course) == 0) pthread_detach(t);
+    pthread_mutex_unlock(&blk);
 }
