@@ -621,6 +621,8 @@ public class BridgeTests : IDisposable
             string shown = AllText(f);
             Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
             Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
+            Label[] val = (Label[])Get(f, "resVal");
+            for (int i = 9; i <= 12; i++) Assert.Matches(@"^= -?0\.0 V$", val[i].Text);   // Va-E, Vb-E: no foreign voltage
         }
     }
 

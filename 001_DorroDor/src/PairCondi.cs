@@ -331,12 +331,12 @@ namespace DorroDor
 					resVal[18].Text = displayMohm(FbE, true);
 					rt = ResS[0].a1;
 					if ((System.Math.Abs(ResS[1].a2) > 1.0E-9f))
-						rt -= ResS[0].a2 * FaE;
+						rt -= ResS[0].a2 * FaE * 1E6f;
 					
 					resVal[9].Text = displayV(rt);
 					rt = ResS[0].a1;
 					if ((System.Math.Abs(ResS[1].a3) > 1.0E-9f))
-						rt -= ResS[0].a3 * FbE;
+						rt -= ResS[0].a3 * FbE * 1E6f;
 					resVal[10].Text = displayV(rt);
 					break;
 				
@@ -371,11 +371,11 @@ namespace DorroDor
 					resVal[20].Text = displayMohm(FbE, true);
 					rt = ResS[8].a1;
 					if (System.Math.Abs(ResS[9].a2) > 1.0E-9f)
-						rt -= ResS[8].a2 * FaE;
+						rt -= ResS[8].a2 * FaE * 1E6f;
 					resVal[11].Text = displayV(rt);
 					rt = ResS[8].a1;
 					if (System.Math.Abs(ResS[9].a3) > 1.0E-9f)
-						rt -= ResS[8].a3 * FbE;
+						rt -= ResS[8].a3 * FbE * 1E6f;
 					resVal[12].Text = displayV(rt);
 					break;
 				
