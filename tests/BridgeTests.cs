@@ -298,6 +298,13 @@ public class BridgeTests : IDisposable
             c.Show();
             Assert.True(Pump(() => boxes.Count > 0, 3000), AllText(c));
             Assert.Contains(txt.GetText(txt.SELFCALOKSTR), boxes[0]);
+            // Bridge again: the closed screen stays registered until the new one registers after its command
+            using (Cal again = new Cal())
+            {
+                again.Show();
+                Assert.True(Pump(() => again.DialogResult == DialogResult.Cancel, 3000), AllText(again));
+                Assert.DoesNotContain(txt.GetText(txt.CALNOTCOMLETEDSTR), AllText(again));
+            }
         }
         Assert.True(File.Exists(Bcal));
     }
@@ -616,6 +623,8 @@ public class BridgeTests : IDisposable
             string shown = AllText(f);
             Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
             Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
+            Label[] val = (Label[])Get(f, "resVal");
+            for (int i = 9; i <= 12; i++) Assert.Matches(@"^= -?0\.0 V$", val[i].Text);   // Va-E, Vb-E: no foreign voltage
         }
     }
 
