@@ -220,6 +220,10 @@ public class AutoTests
             CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(7), "hdslsetb0", "st3", screens);
             Assert.True(h.imped_ready && h.loss_ready && !h.sn_ready);
             Assert.InRange(h.ARImp_atC[0], 800, 3000);
+            // HDSL (580 kHz): the loss sweep reaches the system's top frequency.
+            CommonForm.automaticresstruct h8 = RunSetup(() => new AutoHDSL(8), "hdslsetb0", "st1", screens);
+            Assert.True(h8.loss_ready);
+            Assert.InRange(AutoTestData.longn0 + (AutoTestData.longnn - 1) * AutoTestData.longns, AutoTestData.t.maxfreq, AutoTestData.t.maxfreq + AutoTestData.longns - 1);
             CommonForm.automaticresstruct si = RunSetup(() => new AutoSysIndep(), "sitenter", "st5", screens);
             Assert.True(si.loss_ready && si.balance_ready && si.meas_ready);
             Assert.Contains("NoiseResult", screens);

@@ -888,9 +888,9 @@ namespace DorroDor
                 if (top <= 0) top = 1000;
             }
             int pts = p0 ? 250 : 50;
-            AutoTestData.fs = top / pts;
+            AutoTestData.fs = (top + pts - 1) / pts;
             if (AutoTestData.fs < 1) AutoTestData.fs = 1;
-            AutoTestData.fn = top / AutoTestData.fs;
+            AutoTestData.fn = (top + AutoTestData.fs - 1) / AutoTestData.fs;
             if (AutoTestData.fn > pts) AutoTestData.fn = pts;
             AutoTestData.f0 = AutoTestData.fs;
             AutoTestData.freqdiv = 2000;
