@@ -269,6 +269,9 @@ public class AutoTests
             Assert.True(r.loss1ref_ready && r.loss_ready && r.noisepsopho_ready && r.totaldistorsion_ready && r.groupdelay_ready && r.jitterfreq_ready && r.eventcounter_ready);
             Assert.Equal(-1000 - r.vfLossRefM, r.vfJLevelM);
             Assert.True(r.vfTDCondiToneM - r.vfTDPsophNoiseM > 5000);
+            // The noise step keeps the spectrum its graph draws (-140 dBm/Hz in 20 Hz bins) and the weighted sum.
+            Assert.InRange(r.ARNoise_atC[100], -12750, -12650);
+            Assert.Equal(r.vfTDPsophNoiseM, r.vfNoiseM);
             Assert.True(r.meas_qualification, Quals(r));
             // 1.2 km of 0.4 mm pair: about 1.8 dB at 1020 Hz, the sweep stored against it; its
             // 260 ohm loop in series with the far end's 600 ohm is outside the circuit's impedance limits.

@@ -21,7 +21,8 @@ namespace DorroDor
         protected const int CONNECT = 0, LOSS = 1, NOISE = 2, RETLOSS = 3, IMPED = 4, BALANCE = 5, NEXT = 6, FEXT = 7;
         protected const int LOSSREF = 8, PSOPHNOISE = 9, TOTDIST = 10, GROUPDELAY = 11, JITTER = 12, EVENTS = 13;
         protected const int MSCMD = 11;
-        // Total distortion spectrum points; the two levels follow them in the same result.
+        // Voice-band spectrum points (200-3600 Hz, 20 Hz) of the noise and total distortion steps;
+        // their levels follow them in the same result.
         const int TDPOINTS = 171;
         static readonly int[] vecttypes = new int[] { 60, 61, 62, 63, 72, 73, 74, 75, 79, 80 };
 
@@ -582,7 +583,7 @@ namespace DorroDor
 
         /// <summary>
         /// Copies one answer into AutoResults. Sweeps land point by point in the step's array;
-        /// the voice-frequency single values are the first data words.
+        /// the voice-frequency single values are the first data words, or follow the spectrum.
         /// </summary>
         protected static void storeresult(int s, MasterSlaveRes.masterslaveresstruct r)
         {
@@ -638,8 +639,9 @@ namespace DorroDor
                     else { AutoTestData.AutoResults.vfLossRefM = d[0]; AutoTestData.AutoResults.loss1ref_ready = true; }
                     break;
                 case PSOPHNOISE:
-                    if (atr) { AutoTestData.AutoResults.vfNoiseS = d[0]; AutoTestData.AutoResults.noisepsopho_slavesideready = true; }
-                    else { AutoTestData.AutoResults.vfNoiseM = d[0]; AutoTestData.AutoResults.noisepsopho_ready = true; }
+                    copy(d, atr ? AutoTestData.AutoResults.ARNoise_atR : AutoTestData.AutoResults.ARNoise_atC);
+                    if (atr) { AutoTestData.AutoResults.vfNoiseS = d[TDPOINTS]; AutoTestData.AutoResults.noisepsopho_slavesideready = true; }
+                    else { AutoTestData.AutoResults.vfNoiseM = d[TDPOINTS]; AutoTestData.AutoResults.noisepsopho_ready = true; }
                     break;
                 case TOTDIST:
                     copy(d, atr ? AutoTestData.AutoResults.ARDist_atR : AutoTestData.AutoResults.ARDist_atC);
@@ -782,8 +784,8 @@ namespace DorroDor
                 switch (s)
                 {
                     case CONNECT: return;
-                    case LOSSREF: case PSOPHNOISE: case JITTER: case EVENTS: freq = 2040; num = 1; return;
-                    case TOTDIST: freq = 2040; num = TDPOINTS; return;
+                    case LOSSREF: case JITTER: case EVENTS: freq = 2040; num = 1; return;
+                    case PSOPHNOISE: case TOTDIST: freq = 2040; num = TDPOINTS; return;
                 }
                 freq = vm == 12 ? AutoTestData.shortn0 * 2 : 400;
                 step = vm == 12 ? AutoTestData.shortns * 2 : 200;

@@ -70,7 +70,11 @@ static void measure(const struct mscmd* c, int16_t* d)
     switch (c->meas) {
     case CONNECT: d[0] = slave_there(); break;
     case LOSSREF: d[0] = val(100 * lossdb(ftone)); break;
-    case PSOPHNOISE: d[0] = val(100 * psophnoise()); break;
+    case PSOPHNOISE:
+        /* the screen's 200-3600 Hz noise spectrum in 20 Hz bins, then the weighted sum */
+        for (i = 0; i < 171; i++) d[i] = val(100 * (line_num("noise", -140) + 10 * log10(20)));
+        d[171] = val(100 * psophnoise());
+        break;
     case TOTDIST:
         /* the screen's 200-3600 Hz spectrum in 20 Hz bins: the received tone in its bin, noise elsewhere */
         for (i = 0; i < 171; i++) d[i] = val(100 * (line_num("noise", -140) + 10 * log10(20)));
