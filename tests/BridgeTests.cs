@@ -501,7 +501,9 @@ public class BridgeTests : IDisposable
     {
         Line("farend = open", "length = 3000", "c_ab = 1", "fault = open_b", "fault_pos = 1200");
         var.measid = 154;
-        var.LCmode = var.LCmodeType.Manual;
+        // The loop mode as the start leaves it, without a slave stored.
+        File.Delete(Path.Combine(var.AppPath, "Stp", FFiles.slf_struct[9].ShortName + ".stp"));
+        typeof(MainForm).GetMethod("loadSetup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm)), null);
         using (A_InterruptMeas f = new A_InterruptMeas())
         {
             RunActive(f, 60000);

@@ -248,7 +248,7 @@ namespace DorroDor
 
         /// <summary>
         /// Returns false when no settings file was read, and the defaults from Init_Variables stay
-        /// in force. The lead calibration is loaded in either case.
+        /// in force. The lead calibration is loaded and the loop mode set in either case.
         /// </summary>
         private bool loadSetup()
         {
@@ -268,9 +268,10 @@ namespace DorroDor
                 var.SlaveOnOff = genset.SlaveOnOff;
                 var.SaveToUSB = genset.SaveToUSB;
                 var.Backlight = genset.Backlight;
-                return true;
             }
-            return false;
+            // The loop mode follows the slave type, as in the settings screen.
+            var.LCmode = var.BridgeSlaveType == var.BrSlaveType.None ? var.LCmodeType.Manual : var.LCmodeType.Automatic;
+            return size != 0;
         }
 
         private void LoadTSC()
