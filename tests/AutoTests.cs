@@ -217,9 +217,15 @@ public class AutoTests
             CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(14), "vdslsetb0", "st2", screens);
             Assert.True(v.slave_is_present && v.noise_ready && v.noise_slavesideready && v.fext_ready && v.sn_ready);
             Assert.True(v.bitratedown > 0 && v.bitrateup > 0);
+            // SHDSL with no setup stored, the gauge as the program starts it.
+            File.Delete(Path.Combine(var.AppPath, "Stp", FFiles.GetShortName(111) + ".stp"));
+            AutoTestData.AutomaticSetup.GaugeX100 = 0;
             CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(7), "hdslsetb0", "st3", screens);
             Assert.True(h.imped_ready && h.loss_ready && !h.sn_ready);
             Assert.InRange(h.ARImp_atC[0], 800, 3000);
+            // It starts from the default gauge, and the short line passes its loss limits.
+            Assert.Equal(Const.DefaultGaugeX100, AutoTestData.AutomaticSetup.GaugeX100);
+            Assert.True(h.loss_qualification, Quals(h));
             // HDSL (580 kHz): the loss sweep reaches the system's top frequency.
             CommonForm.automaticresstruct h8 = RunSetup(() => new AutoHDSL(8), "hdslsetb0", "st1", screens);
             Assert.True(h8.loss_ready);

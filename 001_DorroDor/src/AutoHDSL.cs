@@ -76,6 +76,7 @@ namespace DorroDor
             {
                 AutoTestData.AutomaticSetup.vmmode = vtype;
                 AutoTestData.AutomaticSetup.RateDownNum = 0;
+                AutoTestData.AutomaticSetup.GaugeX100 = Const.DefaultGaugeX100;
 
 			    switch(AutoTestData.AutomaticSetup.vmmode)
 			    {
