@@ -237,9 +237,19 @@ public class AutoTests : IDisposable
             CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(14), "vdslsetb0", "st2", screens);
             Assert.True(v.slave_is_present && v.noise_ready && v.noise_slavesideready && v.fext_ready && v.sn_ready);
             Assert.True(v.bitratedown > 0 && v.bitrateup > 0);
+            // SHDSL with no setup stored, the gauge as the program starts it.
+            File.Delete(Path.Combine(var.AppPath, "Stp", FFiles.GetShortName(111) + ".stp"));
+            AutoTestData.AutomaticSetup.GaugeX100 = 0;
             CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(7), "hdslsetb0", "st3", screens);
             Assert.True(h.imped_ready && h.loss_ready && !h.sn_ready);
             Assert.InRange(h.ARImp_atC[0], 800, 3000);
+            // It starts from the default gauge, and the short line passes its loss limits.
+            Assert.Equal(Const.DefaultGaugeX100, AutoTestData.AutomaticSetup.GaugeX100);
+            Assert.True(h.loss_qualification, Quals(h));
+            // HDSL (580 kHz): the loss sweep reaches the system's top frequency.
+            CommonForm.automaticresstruct h8 = RunSetup(() => new AutoHDSL(8), "hdslsetb0", "st1", screens);
+            Assert.True(h8.loss_ready);
+            Assert.InRange(AutoTestData.longn0 + (AutoTestData.longnn - 1) * AutoTestData.longns, AutoTestData.t.maxfreq, AutoTestData.t.maxfreq + AutoTestData.longns - 1);
             CommonForm.automaticresstruct si = RunSetup(() => new AutoSysIndep(), "sitenter", "st5", screens);
             Assert.True(si.loss_ready && si.balance_ready && si.meas_ready);
             Assert.Contains("NoiseResult", screens);
@@ -285,6 +295,9 @@ public class AutoTests : IDisposable
             Assert.True(r.loss1ref_ready && r.loss_ready && r.noisepsopho_ready && r.totaldistorsion_ready && r.groupdelay_ready && r.jitterfreq_ready && r.eventcounter_ready);
             Assert.Equal(-1000 - r.vfLossRefM, r.vfJLevelM);
             Assert.True(r.vfTDCondiToneM - r.vfTDPsophNoiseM > 5000);
+            // The noise step keeps the spectrum its graph draws (-140 dBm/Hz in 20 Hz bins) and the weighted sum.
+            Assert.InRange(r.ARNoise_atC[100], -12750, -12650);
+            Assert.Equal(r.vfTDPsophNoiseM, r.vfNoiseM);
             Assert.True(r.meas_qualification, Quals(r));
             // 1.2 km of 0.4 mm pair: about 1.8 dB at 1020 Hz, the sweep stored against it; its
             // 260 ohm loop in series with the far end's 600 ohm is outside the circuit's impedance limits.
