@@ -234,7 +234,11 @@ public class AutoTests : IDisposable
         {
             var.Init_Variables();
             Line(ShortLine);
+            // VDSL with no setup stored, the gauge as the program starts it: its defaults start from the default gauge.
+            File.Delete(Path.Combine(var.AppPath, "Stp", FFiles.GetShortName(111) + ".stp"));
+            AutoTestData.AutomaticSetup.GaugeX100 = 0;
             CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(14), "vdslsetb0", "st2", screens);
+            Assert.Equal(Const.DefaultGaugeX100, AutoTestData.AutomaticSetup.GaugeX100);
             Assert.True(v.slave_is_present && v.noise_ready && v.noise_slavesideready && v.fext_ready && v.sn_ready);
             Assert.True(v.bitratedown > 0 && v.bitrateup > 0);
             // SHDSL with no setup stored, the gauge as the program starts it.

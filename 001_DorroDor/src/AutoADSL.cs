@@ -115,6 +115,7 @@ namespace DorroDor
 			if (n1 == 0)
 			{
 				AutoTestData.AutomaticSetup.vmmode = vtype;
+				AutoTestData.AutomaticSetup.GaugeX100 = Const.DefaultGaugeX100;
 				AutoTestData.AutomaticSetup.RateDownNum = 0;
 				AutoTestData.AutomaticSetup.adluNum = 0;
 				AutoTestData.AutomaticSetup.adluVal = 32;

@@ -62,6 +62,7 @@ namespace DorroDor
             // start on mode 3; other units start on mode 1 at 300000 Hz.
             if (num == 0)
             {
+                AutoTestData.AutomaticSetup.GaugeX100 = Const.DefaultGaugeX100;
                 if (var.options.GFast)
                 {
                     AutoTestData.AutomaticSetup.vmmode = vmmode;

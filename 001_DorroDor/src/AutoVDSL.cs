@@ -171,6 +171,7 @@ namespace DorroDor
             if (flen == 0)
             {
                 AutoTestData.AutomaticSetup.vmmode = vtype;
+                AutoTestData.AutomaticSetup.GaugeX100 = Const.DefaultGaugeX100;
                 AutoTestData.AutomaticSetup.RateDownNum = 0;
                 AutoTestData.AutomaticSetup.RateUpNum = 0;
                 AutoTestData.AutomaticSetup.masterb = true;

@@ -91,6 +91,7 @@ namespace DorroDor
 				int rtmp=LoadCommon("\\Stp",FFiles.GetShortName(var.measid)+".stp",false);
 				if (rtmp==0)	//nincs a kívánt file
 				{
+					AutoTestData.AutomaticSetup.GaugeX100 = Const.DefaultGaugeX100;
 				
 					AutoTestData.AutomaticSetup.vmmode = VMODE;
 					AutoTestData.AutomaticSetup.vsetbuttonnum = 1;
