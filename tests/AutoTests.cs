@@ -531,7 +531,7 @@ public class AutoTests
     {
         if (var.bmbimglist == null) MainForm.LoadBMBImages();
         string file = Path.Combine(var.AppPath, "Result", "autotest_ti.res");
-        string shown = null, back = null;
+        string shown = null, back = null, none = null;
         var.tlcalstruct tlCal = var.TlCal;
         try
         {
@@ -546,7 +546,14 @@ public class AutoTests
                 // Automatic (resistance, insulation, NEXT) for ADSL2+, the far end closed by the ELC30.
                 screens = Drive(delegate { Key(m, "b0").PerformClick(); }, delegate (Form f)
                 {
-                    if (f is TIExistingStart && stage == 0) { Call(f, "bmbutton3_Click"); Press(f, Key(f, "fb3")); stage = 1; }
+                    if (f is TIExistingStart && stage == 0)
+                    {
+                        // Start with no test chosen: the message shows in a label sized to it.
+                        Key(f, "startstopbutton").PerformClick();
+                        Label info = (Label)Robot.Get(f, "info");
+                        if (info.Size == (System.Drawing.Size)typeof(CommonForm).GetMethod("LabelSize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { info.Text, info.Font })) none = info.Text;
+                        Call(f, "bmbutton3_Click"); Press(f, Key(f, "fb3")); stage = 1;
+                    }
                     else if (f is TINextMenu) Press(f, Key(f, "b3"));
                     else if (f is TIExistingStart && stage == 1) { Press(f, Key(f, "startstopbutton")); stage = 2; }
                     else if (f is TIExistingMeas && !Key(f, "savebutton").Visible)
@@ -568,6 +575,7 @@ public class AutoTests
                 }, 20);
             }
             Assert.Contains("TIExistingParam", screens);
+            Assert.Equal(txt.GetText(txt.NOFUNCTIONSTR), none);
             Assert.True(shown != null, string.Join(",", screens));
             Assert.Contains("|= 65.1 Ω|RL|", shown);
             Assert.Contains("|= ADSL2+ |NEXT|", shown);

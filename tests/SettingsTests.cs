@@ -651,11 +651,14 @@ public class SettingsTests
     {
         var.Init_Variables();
         MainForm.LoadBMBImages();
-        string len = null;
+        string len = null, none = null;
         using (TI_MainMenu m = new TI_MainMenu())
         using (Dialogs d = new Dialogs()
             .Then<TIAllinOneMenu>(a => { Press(Named(a, "b1")); Click(a, "fb1"); })
-            .Then<TINewInstallStart>(n => { Press(BmAt(n, 198, 80));   // insulation needs a length
+            .Then<TINewInstallStart>(n => { Click(n, "startstopButton");   // no test chosen: the message fits its label
+                Label info = (Label)F(n, "info");
+                if (info.Size == (System.Drawing.Size)typeof(CommonForm).GetMethod("LabelSize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(n, new object[] { info.Text, info.Font })) none = info.Text;
+                Press(BmAt(n, 198, 80));   // insulation needs a length
                 Click(n, "fb1"); len = Text(n, "length"); Click(n, "escButton"); })
             .Then<SimpleInput>(si => Enter(si, "500"))
             .Then<MenuOthersTI>(o => { Press(BmAt(o, 241, 114)); Click(o, "fb1"); })
@@ -666,6 +669,7 @@ public class SettingsTests
             Press(Named(m, "b4"));
             Assert.Equal(0, d.Left);
             Assert.Equal("500  m", len.Trim());
+            Assert.Equal(txt.GetText(txt.NOFUNCTIONSTR), none);
             Assert.Equal(var.PvType.Vper2, var.pvunit);
         }
         File.Delete(StpFile);

@@ -579,7 +579,7 @@ namespace DorroDor
                 info.Text = txt.GetText(txt.NOFUNCTIONSTR);
             }
 
-            SetLabelSize(system);
+            SetLabelSize(info);
             if (newi.mode == 2)//Isolation
             {
                 if (newi.length > 0)

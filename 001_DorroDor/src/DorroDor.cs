@@ -470,7 +470,7 @@ namespace DorroDor
 			{
 				info.Text = txt.GetText (txt.NOFUNCTIONSTR);
 			}
-			SetLabelSize (system);
+			SetLabelSize (info);
 			if (exist.mode == 1 || exist.mode == 2)
 			{
 				// The struct is passed by value, so the measurement screen works on its own copy
