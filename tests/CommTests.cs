@@ -265,7 +265,29 @@ public class CommTests
             Assert.Equal("labpass1", CommonForm.wififtpentry.Wireless_Password);
             Assert.Equal("127.0.0.1", CommonForm.wififtpentry.FTP_Server_Name);
             Assert.Equal("secret", CommonForm.wififtpentry.FTP_Password);
+
+            // An OPEN network needs no password: choosing Guest with none set still allows Enter.
+            CommonForm.wififtpentry.Wireless_Password = "";
+            d.On<ScanningMenu>(s => Get<ListBox>(s, "ListBox").Items.Count > 0, s =>
+            {
+                Get<ListBox>(s, "ListBox").SelectedIndex = 2;
+                Get<Button>(s, "startstopButton").PerformClick();
+            });
+            Get<Button>(m, "fb1").PerformClick();
+            Assert.Equal("OPEN", CommonForm.wififtpentry.Wireless_Security);
+            Assert.True(enter.Enabled);
         }
+    }
+
+    // The stored network is Guest, an OPEN network without a password; on a slip the settings screen
+    // is asked for again, and answered with OK so that the test ends (and fails on Seen).
+    static void OpenNetwork(Driver d)
+    {
+        CommonForm.wififtpentry.Wireless_Name = "Guest";
+        CommonForm.wififtpentry.Wireless_Security = "OPEN";
+        CommonForm.wififtpentry.Wireless_Password = "";
+        CommonForm.wifi_ftp_save();
+        d.Ok<WiFiFtpSettingsMenu>();
     }
 
     [Theory]
@@ -311,8 +333,10 @@ public class CommTests
         var.measid = measid;
     }
 
-    [Fact]
-    public void FtpUploadSendsChosenResultsToServer()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FtpUploadSendsChosenResultsToServer(bool open)
     {
         PrivateTemp();
         int measid = var.measid;
@@ -323,6 +347,7 @@ public class CommTests
         using (new Module("wifi.py", "COM1", "--ftp-port " + ftp.Port))
         using (Driver d = new Driver())
         {
+            if (open) OpenNetwork(d);
             DataTransferMenu.DocType = 0;
             DataTransferMenu.Direction = 2;
             DataTransferMenu.ResType = true;
@@ -397,8 +422,10 @@ public class CommTests
         return t.Result;
     }
 
-    [Fact]
-    public void WebServerServesResultListAndPdf()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void WebServerServesResultListAndPdf(bool open)
     {
         PrivateTemp();
         int measid = var.measid;
@@ -407,10 +434,13 @@ public class CommTests
         using (new Settings(true))
         using (new Module("wifi.py", "COM1", "--http-port " + port))
         using (WebServer w = new WebServer())
+        using (Driver d = new Driver())
         {
+            if (open) OpenNetwork(d);
             w.ServerMenuInit();
             w.Show();
             w.StartStop.PerformClick();
+            Assert.Empty(d.Seen);
             Assert.Equal(Const.REDBUTTONCOLOR, w.StartStop.BackColor);
             Assert.Contains("http://127.0.0.1:" + port, Texts(w));
 

@@ -271,14 +271,14 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// Enter is enabled only when a network name and network password are both set. When vflag
+        /// Enter is enabled only when a network name and, but for an OPEN network, a network password are set. When vflag
         /// is true, the server, user name and upload password must also be set. The remote folder
         /// is not required. The method always ends by refreshing the displayed values.
         /// </summary>
         private void setStartStop()
         {
             if (((CommonForm.wififtpentry.Wireless_Name == "") ||
-                (CommonForm.wififtpentry.Wireless_Password == "")))
+                (CommonForm.wififtpentry.Wireless_Password == "" && CommonForm.wififtpentry.Wireless_Security != "OPEN")))
             {
                 startstopButton.Enabled = false;
             }

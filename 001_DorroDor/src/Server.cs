@@ -129,7 +129,7 @@ namespace DorroDor
 
             if (CommonForm.wifi_ftp_load())
             {
-                if ((CommonForm.wififtpentry.Wireless_Name != "") && (CommonForm.wififtpentry.Wireless_Password != ""))
+                if ((CommonForm.wififtpentry.Wireless_Name != "") && (CommonForm.wififtpentry.Wireless_Password != "" || CommonForm.wififtpentry.Wireless_Security == "OPEN"))
                 {
                     return true;
                 }

@@ -866,8 +866,8 @@ namespace DorroDor
         private bool setftp()
         {
             // Saved WiFi/FTP settings are used without asking only if they load and every field is
-            // non-empty. Otherwise the settings screen is shown, and only OK allows the transfer.
-            if (wifi_ftp_load() && CommonForm.wififtpentry.Wireless_Name != "" && CommonForm.wififtpentry.Wireless_Password != "" &&
+            // non-empty, but for an OPEN network's password. Otherwise the settings screen is shown, and only OK allows the transfer.
+            if (wifi_ftp_load() && CommonForm.wififtpentry.Wireless_Name != "" && (CommonForm.wififtpentry.Wireless_Password != "" || CommonForm.wififtpentry.Wireless_Security == "OPEN") &&
                 CommonForm.wififtpentry.FTP_Server_Name != "" && CommonForm.wififtpentry.FTP_Username != "" &&
                 CommonForm.wififtpentry.FTP_Password != "")
             {
