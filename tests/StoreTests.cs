@@ -335,13 +335,23 @@ public class StoreTests : IDisposable
         Directory.CreateDirectory(Stick);
         SaveBridge("loopA", 123.4f);
         using (Insulation i = NewInsulation()) i.Save("isoB");
-        Transfer(3, Formats("fb3", "fb4", "fb5"));
+        // isoB.pdf is on the stick already: renamed to isoC at the "File exists" prompt, it is copied under that name.
+        Directory.CreateDirectory(Usb("Result/Pdf"));
+        File.WriteAllText(Usb("Result/Pdf/isoB.pdf"), "old");
+        Transfer(3, Formats("fb3", "fb4", "fb5"), c =>
+        {
+            Press(c, "fb1");
+            When<MesBox>(b => { When<Keyboard>(k => { Ctl(k, "textBox1").Text = "isoC"; Press(k, "fb6"); }); Press(b, "fb2"); });
+            Press(c, "startstopButton");
+            Press(c, "escButton");
+        });
+        Assert.Equal("old", File.ReadAllText(Usb("Result/Pdf/isoB.pdf")));
+        Assert.Contains("AC Vab            = 44.5 V", PdfText(Usb("Result/Pdf/isoC.pdf")));
 
         string pdf = PdfText(Usb("Result/Pdf/loopA.pdf"));
         Assert.Contains("Resistance 2-wire", pdf);
         Assert.Contains("RL                  = 123.4 Ω", pdf);
         Assert.Contains("loopA.pdf", pdf);
-        Assert.Contains("AC Vab            = 44.5 V", PdfText(Usb("Result/Pdf/isoB.pdf")));
         string html = File.ReadAllText(Usb("Result/Html/loopA.html"));
         Assert.Contains(">= 123.4 Ω</TD>", html);
         Assert.Equal(new Size(800, 480), HtmlPicture(html).Size);

@@ -408,7 +408,7 @@ namespace DorroDor
             bool resultbin = false;
             bool notvalid = false;
             bool file_exists = false;
-            string destfile="";
+            string[] destfile = { "", "", "" };
             bool spgminthere = false;
             bool finished = false;
 
@@ -495,8 +495,8 @@ namespace DorroDor
                                         {
                                             if (checking(i))//check if valid entry for pdf
                                             {
-                                                destfile = CreateFile(0, i);
-                                                if (destfile != "")
+                                                destfile[0] = CreateFile(0, i);
+                                                if (destfile[0] != "")
                                                 {
                                                     file_exists = true;
                                                 }
@@ -518,8 +518,8 @@ namespace DorroDor
                                         {
                                             if (checking(i))//check if valid entry for html
                                             {
-                                                destfile = CreateFile(1, i);
-                                                if (destfile != "")
+                                                destfile[1] = CreateFile(1, i);
+                                                if (destfile[1] != "")
                                                 {
                                                     file_exists = true;
                                                 }
@@ -543,8 +543,8 @@ namespace DorroDor
                                         {
                                             if (checking(i))//check if valid entry for csv
                                             {
-                                                destfile = CreateFile(2, i);
-                                                if (destfile != "")
+                                                destfile[2] = CreateFile(2, i);
+                                                if (destfile[2] != "")
                                                 {
                                                     file_exists = true;
                                                 }
@@ -564,15 +564,14 @@ namespace DorroDor
                                             {
                                                 BVar.OffDisable = 1;
 
-                                                // destfile holds the path of the last report
-                                                // created. Only its base name is reused for each
-                                                // format, with the format's extension.
-                                                if (DataTransferMenu.PdfType && destfile!="")
-                                                    result = CopyFile(Path.GetFileNameWithoutExtension(destfile) + ".pdf");
-                                                if (DataTransferMenu.HtmlType && destfile != "")
-                                                    result = CopyFile(Path.GetFileNameWithoutExtension(destfile) + ".html");
-                                                if (DataTransferMenu.CsvType && destfile != "")
-                                                    result = CopyFile(Path.GetFileNameWithoutExtension(destfile) + ".csv");
+                                                // destfile holds each format's report, under the
+                                                // name chosen for it at the "File exists" prompt.
+                                                if (DataTransferMenu.PdfType && destfile[0]!="")
+                                                    result = CopyFile(Path.GetFileName(destfile[0]));
+                                                if (DataTransferMenu.HtmlType && destfile[1] != "")
+                                                    result = CopyFile(Path.GetFileName(destfile[1]));
+                                                if (DataTransferMenu.CsvType && destfile[2] != "")
+                                                    result = CopyFile(Path.GetFileName(destfile[2]));
 
                                                 BVar.OffDisable = 0;
                                             }
@@ -930,7 +929,7 @@ namespace DorroDor
                     desdirectory += "\\Csv";
                     break;
             }
-            FileCopy(sfile, Path.GetFileNameWithoutExtension(filename), desdirectory, ext);
+            success = FileCopy(sfile, Path.GetFileNameWithoutExtension(filename), desdirectory, ext);
             Application.DoEvents();
             desdirectory = odesdirectory;
             return success;
