@@ -152,6 +152,19 @@ public class StoreTests : IDisposable
         }
     }
 
+    // A parameter set stored under its editor's id (164-169), which the store opens in form 111.
+    class ParSet : AutomaticTest
+    {
+        public ParSet() : base(0) { }
+        public void Save(string name)
+        {
+            new AutoTestData().Dispose();
+            var.measid = FFiles.ID_ADSLPAREDIT;
+            RefreshMSetup();
+            Assert.True(SaveSetupBin("\\Setup", name + ".stp"));
+        }
+    }
+
     static void SaveBridge(string name, float ohm)
     {
         var.dir_type = 1;
@@ -272,6 +285,21 @@ public class StoreTests : IDisposable
         Check();
         Assert.True(File.Exists(App("Stp/abiso.stp")));
         Assert.True(v250);
+        // A parameter set (id 164) opens the automatic test, whose form sets measid 111.
+        using (ParSet p = new ParSet()) p.Save("adslpar");
+        using (MainM m = new MainM())
+        {
+            m.Show();
+            When<StoreCommonMenu>(c =>
+            {
+                Select(c, "adslpar");
+                Press(c, "startstopButton");
+            });
+            When<StoreMenu>(s => Press(s, "dirButton", 1));
+            typeof(MainM).GetMethod("bmbutton9_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { null, EventArgs.Empty });
+        }
+        Check();
+        Assert.Equal(FFiles.ID_AUTOMATICTEST, var.measid);
     }
 
     [Fact]

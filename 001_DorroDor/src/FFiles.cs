@@ -334,17 +334,17 @@ namespace DorroDor
     }
 
     /// <summary>
-    /// Creates the form named in the entry for var.measid by reflection. With a null FormName the
+    /// Creates the form named in the entry for id by reflection. With a null FormName the
     /// type name is just "DorroDor.", which resolves to null, so nothing opens.
     /// </summary>
     public static void openform(int id)
     {
       for (int index = 0; index < FFiles.slf_struct.Length; ++index)
       {
-        if (FFiles.slf_struct[index].Id == var.measid)
+        if (FFiles.slf_struct[index].Id == id)
         {
           // The automatic test starts with AutoTestData.lsl reset to 0 before its form is built.
-          if (var.measid == ID_AUTOMATICTEST)
+          if (id == ID_AUTOMATICTEST)
             AutoTestData.lsl = 0;
           Type type = Type.GetType("DorroDor." + FFiles.slf_struct[index].FormName);
           if (type == (Type) null)
