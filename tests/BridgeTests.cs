@@ -398,6 +398,8 @@ public class BridgeTests : IDisposable
         {
             RunPassive(f, 13, 60000);
             Assert.InRange(var.Faultres.LxL, 0.68f, 0.72f);   // 2100 m of 3000 m
+            // 0.5 and 2 Mohm are a factor of 4 apart: no "ML high" warning.
+            Assert.DoesNotContain(boxes, b => b.Contains(txt.GetText(txt.ML_HIGH_CONTSTR)));
         }
     }
 
@@ -411,6 +413,8 @@ public class BridgeTests : IDisposable
         {
             RunPassive(f, 13, 60000);
             Assert.InRange(var.Faultres.LxL, 0.18f, 0.22f);   // 600 m of 3000 m
+            // 0.5 and 2 Mohm are a factor of 4 apart: no "ML high" warning.
+            Assert.DoesNotContain(boxes, b => b.Contains(txt.GetText(txt.ML_HIGH_CONTSTR)));
         }
     }
 

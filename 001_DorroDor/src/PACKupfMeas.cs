@@ -243,7 +243,7 @@ namespace DorroDor
 
                 // Fae and Fbe are compared here. If the check hits, the operator is asked whether
                 // to continue, and declining leaves the measurement stopped.
-                case 7:  if((var.Faultres.Fbe/var.Faultres.Fae > 0.5) || (var.Faultres.Fae/var.Faultres.Fbe < 2))
+                case 7:  if((var.Faultres.Fbe/var.Faultres.Fae < 2) && (var.Faultres.Fae/var.Faultres.Fbe < 2))
                     {
                         StopMeas();
                         if(!WarningP667Cont())

@@ -281,7 +281,7 @@ namespace DorroDor
 
 				case 7:
 					//P667 sat check
-					if(((var.Faultres.Fbe/var.Faultres.Fae)>0.5) || ((var.Faultres.Fae/var.Faultres.Fbe)<2.0)){
+					if(((var.Faultres.Fbe/var.Faultres.Fae)<2.0) && ((var.Faultres.Fae/var.Faultres.Fbe)<2.0)){
                         StopMeas();
 
 						if(!this.WarningP667Cont()){return;}	// if ok
