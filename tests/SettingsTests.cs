@@ -197,18 +197,24 @@ public class SettingsTests
     [Fact]
     public void UserCableIsCreatedSelectedAndKept()
     {
+        string seeded = null;
         using (new CableState())
         using (UserCableSelection u = new UserCableSelection())
         using (Dialogs d = new Dialogs()
-            .Then<CableDatShow>(c => { Click(c, "NameButton"); Click(c, "WireResistanceButton"); Click(c, "WireMaterialButton"); Click(c, "fb6"); })
+            .Then<CableDatShow>(c => { seeded = Text(c, "ResistanceLabel"); Click(c, "NameButton"); Click(c, "WireResistanceButton"); Click(c, "WireMaterialButton"); Click(c, "fb6"); })
             .Then<Keyboard>(k => Keys(k, "MyAl 0.5"))
             .Then<SimpleInput>(si => Enter(si, "12000"))
             .Then<CableWireMaterialInput>(m => { Click(m, "AluminumButton"); Click(m, "fb6"); }))
         {
+            // At 5 degC the new cable starts with the applied cable's resistance at 5 degC.
+            Cable.MeasuredCable.ActTemp = 50f;
+            Cable.ActCable.wres = Cable.CalculateResvsTemp(Cable.ActCable.wresref20, 50f, Cable.ActCable.material);
+            string applied = (Cable.ActCable.wres / 100).ToString("F2") + " ";
             u.Show();
             Assert.False(((Button[])F(u, "cb"))[0].Visible);
             Click(u, "fb1");
             Assert.Equal(0, d.Left);
+            Assert.StartsWith(applied, seeded);
             Assert.True(File.Exists(CabDir + "MyAl 0.5.ucab"));
             Button row = ((Button[])F(u, "cb"))[0];
             Assert.Equal("MyAl 0.5", row.Text);

@@ -115,8 +115,8 @@ namespace DorroDor
 		}
 		
 		/// <summary>
-		/// Seeds a new slot from the active cable so the editor opens with its values; the measured
-		/// resistance is taken as the 20 degree reference.
+		/// Seeds a new slot from the active cable so the editor opens with its values, its 20 degree
+		/// reference resistance included.
 		/// </summary>
 		private void SetCabPar(int index)
 		{
@@ -127,7 +127,7 @@ namespace DorroDor
 			ucbsarr[index].vper2 = Cable.ActCable.vper2;
 			ucbsarr[index].material = Cable.ActCable.material;
 			ucbsarr[index].dia = Cable.ActCable.dia;
-			ucbsarr[index].wresref20 = Cable.ActCable.wres;
+			ucbsarr[index].wresref20 = Cable.ActCable.wresref20;
 			ucbsarr[index].wres = ucbsarr[index].wresref20;
 			ucbsarr[index].mcap = Cable.ActCable.mcap;
 			ucbsarr[index].wcap = Cable.ActCable.wcap;
