@@ -547,7 +547,8 @@ public class SettingsTests
                 st.StatusFormInit();
                 st.Show();
                 Click(st, "fb4");
-                Assert.Equal(0, d.Left);
+                // The refusal is the last box: no "Option file not found" after it.
+                Assert.Equal(1, d.Left);
                 Assert.Contains(d.Seen[1].Controls.Cast<Control>(), c => c.Text == txt.GetText(txt.OPTFILEERROR2STR));
                 Assert.False(var.options.LoadedCables || var.options.MSCables || var.options.Selt);
             }

@@ -408,6 +408,7 @@ namespace DorroDor
                                     txt.GetText(txt.OKSTR));    // "OK"
                                 m.ShowDialog();
                                 m = null;
+                                return;
                             }
                             else {
                                 // Options were updated
