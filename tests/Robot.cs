@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DorroDor;
+using Xunit.Sdk;
+
+[assembly: UnansweredBox]
 
 /// <summary>
 /// Drives the program from a test: Line puts a simulated line in force, Get reads a screen's field,
@@ -63,5 +67,44 @@ static class Robot
             catch (Exception e) { Error = Error ?? e; f.DialogResult = DialogResult.Abort; }
         };
         t.Start();
+    }
+}
+
+/// <summary>
+/// Around every test: a message box that nothing answers within a minute is closed and fails that test,
+/// so that the run goes on. It is watched from a thread of its own, since the box holds the test's thread.
+/// </summary>
+sealed class UnansweredBoxAttribute : BeforeAfterTestAttribute
+{
+    System.Threading.Timer watch;
+    string unanswered;
+
+    public override void Before(MethodInfo m)
+    {
+        Dictionary<Form, DateTime> shown = new Dictionary<Form, DateTime>();
+        unanswered = null;
+        watch = new System.Threading.Timer(delegate
+        {
+            try
+            {
+                foreach (MesBox f in Application.OpenForms.OfType<MesBox>().Where(x => x.Visible).ToList())
+                {
+                    if (!shown.ContainsKey(f)) shown[f] = DateTime.Now;
+                    else if (DateTime.Now - shown[f] > TimeSpan.FromMinutes(1))
+                    {
+                        unanswered = unanswered ?? string.Join(" | ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != ""));
+                        shown[f] = DateTime.MaxValue;
+                        f.BeginInvoke((MethodInvoker)delegate { f.DialogResult = DialogResult.Abort; });
+                    }
+                }
+            }
+            catch (InvalidOperationException) { }   // the forms changed while they were read
+        }, null, 1000, 1000);
+    }
+
+    public override void After(MethodInfo m)
+    {
+        watch.Dispose();
+        if (unanswered != null) throw new Exception("a message box nothing answered: " + unanswered);
     }
 }
