@@ -614,6 +614,9 @@ public class BridgeTests : IDisposable
             string shown = AllText(f);
             Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
             Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
+            // The unit is U+2126 OHM SIGN, which Tahoma has: Mono draws nothing in a label lower than its text.
+            foreach (Label l in ((Label[])Get(f, "resVal")).Where(x => x.Text != ""))
+                Assert.True(TextRenderer.MeasureText(l.Text, l.Font).Height <= l.Height, l.Text);
         }
     }
 
