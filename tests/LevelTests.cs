@@ -345,6 +345,10 @@ public class LevelTests : IDisposable
                 f.Show();
                 Click(Get(f, "phoneboffh"));
                 Assert.True(Pump(() => Text(f, "currlabelval").StartsWith("25.0"), 3000), Text(f, "currlabelval"));
+                Click(((Button[])Get(f, "phonesimb"))[1]);
+                Label pn = (Label)Get(f, "pn");
+                Assert.EndsWith("1", pn.Text);   // the dialled number fits the yellow box sized from spaces
+                Assert.True(TextRenderer.MeasureText(pn.Text, pn.Font).Width <= pn.Width, pn.Width + " px");
                 Click(Get(f, "phonebonh"));
             }
         }

@@ -376,6 +376,7 @@ namespace DorroDor
         private static bool activityfilter = false;
         private static Bitmap[] batimages;
         private static Graphics measuregraphics = Graphics.FromImage(new Bitmap(1, 1));
+        private static StringFormat measureformat = new StringFormat(StringFormatFlags.MeasureTrailingSpaces);
 
         [DllImport("meas", EntryPoint = "SendMeasCmd")]
         private static extern void MeasSendCmd(IntPtr buf, int len);
@@ -766,7 +767,7 @@ namespace DorroDor
 
         protected SizeF GetTxtSize(string text, Font font)
         {
-            return measuregraphics.MeasureString(text, font);
+            return measuregraphics.MeasureString(text, font, PointF.Empty, measureformat);
         }
 
         /// <summary>
