@@ -254,6 +254,9 @@ public class LevelTests : IDisposable
         Line("level = -10", "tone = 1020");
         using (Spekt f = new Spekt())
         {
+            SzVar.g_range = 35000000;   // the range the screen opens with: its zoom offers the 10 kHz step
+            using (SpektZoomSetup z = new SpektZoomSetup())
+                Assert.True(((Button[])Get(z, "fr"))[9].Enabled);
             SzVar.g_range = 4000; SzVar.g_impedance = 600; SzVar.g_input = 0; SzVar.g_spektmode = 0;
             typeof(Spekt).GetMethod("drawboxrange", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { 0 });
             Measure(f);

@@ -53,7 +53,8 @@ namespace DorroDor {
                 case 9000000: allowed = new int[] { 500, 1000, 2000, 5000, 10000, 15000, 30000 }; break;
                 case 12000000: allowed = new int[] { 500, 1000, 2000, 5000, 10000, 20000, 40000 }; break;
                 case 18000000: allowed = new int[] { 500, 1000, 2000, 5000, 10000, 20000, 60000 }; break;
-                case 30000000: allowed = new int[] { 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 }; break;
+                case 30000000:
+                case 35000000: allowed = new int[] { 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 }; break;
                 default: allowed = new int[0]; break;
             }
             for (int i = 0; i < fr.Length; i++) {
