@@ -612,6 +612,7 @@ public class AutoTests
                 Assert.True(File.Exists(f), f);
                 rep[ext] = File.ReadAllText(f, ext == ".csv" ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8);
                 Assert.Empty(Application.OpenForms.OfType<AutomaticTest>());
+                Assert.Empty(Application.OpenForms.OfType<AutoParameter>());   // its parameter page is closed too
             }
             // Every step's list, each point with its frequency and tone, the rates and the verdict.
             string csv = rep[".csv"];

@@ -365,7 +365,8 @@ namespace DorroDor
 
         /// <summary>
         /// Report (dir_type 2): the parameter page and every ready result screen write their own
-        /// lines through docsetline and docresline and close themselves.
+        /// lines through docsetline and docresline; the result screens close themselves, the
+        /// parameter page is closed here.
         /// </summary>
         private void document()
         {
@@ -382,7 +383,7 @@ namespace DorroDor
             @var.document.ResultBorderVisible = false;
             @var.document.PrintCable = false;
             docresline(txt.GetText(txt.SYSTEMSTR), AutoTestData.AutomaticSetup.Systemname, " ", " ", " ", " ");
-            new AutoParameter();
+            new AutoParameter().Dispose();
             for (int i = 0; i < steps.Length; i++)
             {
                 bool ready, qual;
