@@ -241,7 +241,7 @@ public class AutoTests
             for (int i = 0; i < 2; i++)
             {
                 Line(lines[i]);
-                CommonForm.automaticresstruct r = Run(delegate { new AutoESEL(13).Dispose(); }, "st1", screens);
+                CommonForm.automaticresstruct r = Run(delegate { new AutoESEL(13).Dispose(); }, "st1", screens, "autotest_esel");
                 Assert.True(r.loss_ready && r.slave_is_present);
                 esel[i] = r.eseldb;
                 Assert.Equal(r.ARLoss[23] / 100, r.eseldb);
@@ -249,8 +249,14 @@ public class AutoTests
             Assert.Contains("LossResult", screens);
             Assert.InRange(esel[0], 2, 6);
             Assert.InRange(esel[1], 35, 60);
+            // The stored result reopens with no Parameters key: AutoParameter has no ESEL page.
+            var.dir_type = 0;
+            var.dir_filename = "autotest_esel";
+            AutoTestData.lsl = 0;
+            using (AutomaticTest a = new AutomaticTest())
+                Assert.False(Key(a, "fb1").Enabled);
         }
-        finally { Line(); var.Init_Variables(); }
+        finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_esel.res")); var.dir_type = 1; var.Init_Variables(); }
     }
 
     [Fact]

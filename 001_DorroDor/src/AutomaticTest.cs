@@ -167,7 +167,7 @@ namespace DorroDor
         {
             fb1.Text = txt.GetText(txt.PARAMETERSTR);
             fb1.Click += new EventHandler(fb1_Click);
-            fb1.Enabled = true;
+            fb1.Enabled = AutoTestData.AutomaticSetup.vmmode != 13;   // AutoParameter has no page for ESEL
             fb2.Text = txt.GetText(txt.DEVICEINFOSTR);
             fb2.Click += new EventHandler(fb2_Click);
             fb2.Enabled = true;
