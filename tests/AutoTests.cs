@@ -255,8 +255,13 @@ public class AutoTests
             AutoTestData.lsl = 0;
             using (AutomaticTest a = new AutomaticTest())
                 Assert.False(Key(a, "fb1").Enabled);
+            // Its report is built without the parameter page too.
+            var.setupdocument_load();
+            var.doctype.CsvType = true;
+            new TransferCommonMenu(false).CreateFile("autotest_esel.csv");
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "autotest_esel.csv")));
         }
-        finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_esel.res")); var.dir_type = 1; var.Init_Variables(); }
+        finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_esel.res")); var.doctype = new var.DocType(); var.dir_type = 1; var.Init_Variables(); }
     }
 
     [Fact]

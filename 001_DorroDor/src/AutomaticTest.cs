@@ -383,7 +383,7 @@ namespace DorroDor
             @var.document.ResultBorderVisible = false;
             @var.document.PrintCable = false;
             docresline(txt.GetText(txt.SYSTEMSTR), AutoTestData.AutomaticSetup.Systemname, " ", " ", " ", " ");
-            new AutoParameter().Dispose();
+            if (AutoTestData.AutomaticSetup.vmmode != 13) new AutoParameter().Dispose();
             for (int i = 0; i < steps.Length; i++)
             {
                 bool ready, qual;
