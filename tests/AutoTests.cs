@@ -580,7 +580,7 @@ public class AutoTests
             }
             Assert.Contains("TIExistingParam", screens);
             Assert.True(shown != null, string.Join(",", screens));
-            Assert.Contains("|= 65.1 Ω|RL|", shown);
+            Assert.Contains("|= 65.1 Ω|RL|", shown);
             Assert.Contains("|= ADSL2+ |NEXT|", shown);
             Assert.Contains("|Qualification|" + txt.GetText(txt.PASSSTR) + "|", shown);
             Assert.True(TI.BRMres.qualif && AutoTestData.AutoResults.next_ready && AutoTestData.AutoResults.next_qualification);
@@ -593,7 +593,7 @@ public class AutoTests
                 back = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text));
                 return true;
             });
-            Assert.Contains("|= 65.1 Ω|RL|", back);
+            Assert.Contains("|= 65.1 Ω|RL|", back);
             Assert.Contains("|= ADSL2+ |NEXT|", back);
         }
         finally { Line(); File.Delete(file); var.Init_Variables(); var.TlCal = tlCal; }

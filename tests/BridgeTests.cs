@@ -175,7 +175,7 @@ public class BridgeTests : IDisposable
         {
             f.Show();
             Start(f);
-            Assert.True(Pump(() => Regex.IsMatch(AllText(f), @"250(\.\d+)? ?Ω|250(\.\d+)? ?ohm", RegexOptions.IgnoreCase), 3000), AllText(f));
+            Assert.True(Pump(() => Regex.IsMatch(AllText(f), @"250(\.\d+)? ?Ω|250(\.\d+)? ?ohm", RegexOptions.IgnoreCase), 3000), AllText(f));
             Start(f);
         }
     }
@@ -190,7 +190,7 @@ public class BridgeTests : IDisposable
             f.Show();
             ((Button)Get(f, "fb3")).PerformClick();
             Start(f);
-            Assert.True(Pump(() => Math.Abs(Shown(f, "MΩ") - 5) < 0.1, 5000), AllText(f));
+            Assert.True(Pump(() => Math.Abs(Shown(f, "MΩ") - 5) < 0.1, 5000), AllText(f));
             Start(f);
         }
     }
@@ -240,7 +240,7 @@ public class BridgeTests : IDisposable
             f.RemData(ref q);
             Assert.InRange(q[0], 1550f, 1650f);   // a-b with the path through E: 2000 || 8005 MΩ
             Assert.InRange(q[1], 4.9f, 5.1f);     // a-E
-            Assert.True(SaveAndReopen(f, "hbr_iso", g => AllText(g).Contains("4.998 MΩ")), AllText(f));
+            Assert.True(SaveAndReopen(f, "hbr_iso", g => AllText(g).Contains("4.998 MΩ")), AllText(f));
         }
     }
 
@@ -573,10 +573,10 @@ public class BridgeTests : IDisposable
             Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 60000));
             string shown = AllText(f);
             Assert.Contains("| 30.0 V |", shown);
-            Assert.Contains("| 4.998 MΩ |", shown);
+            Assert.Contains("| 4.998 MΩ |", shown);
             Assert.Contains("| 174.0 nF |", shown);   // a against b and E: CaE + Cab
             Assert.Contains("| 144.0 nF |", shown);   // b against a and E
-            Assert.True(SaveAndReopen(f, "hbr_quick", g => AllText(g).Contains("| 4.998 MΩ |")), shown);
+            Assert.True(SaveAndReopen(f, "hbr_quick", g => AllText(g).Contains("| 4.998 MΩ |")), shown);
         }
     }
 
@@ -590,12 +590,12 @@ public class BridgeTests : IDisposable
             f.Show();
             Start(f);
             Assert.True(Pump(() => (bool)Get(f, "pause"), 60000), AllText(f));
-            Assert.Contains("| 4.998 MΩ |", AllText(f));
+            Assert.Contains("| 4.998 MΩ |", AllText(f));
             Line("farend = abe", "riso_ae = 5", "r_a = 125", "r_b = 135");
             Start(f);
             Assert.True(Pump(() => (int)Get(f, "meascounter") == 11, 60000), AllText(f));
             string shown = AllText(f);
-            Assert.Contains("| 260.0 Ω |  | 125.0 Ω |  | 135.0 Ω |  | 10.0 Ω |", shown);
+            Assert.Contains("| 260.0 Ω |  | 125.0 Ω |  | 135.0 Ω |  | 10.0 Ω |", shown);
         }
     }
 
@@ -612,8 +612,8 @@ public class BridgeTests : IDisposable
             Start(f);
             Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 120000), AllText(f));
             string shown = AllText(f);
-            Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
-            Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
+            Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
+            Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
             // The unit is U+2126 OHM SIGN, which Tahoma has: Mono draws nothing in a label lower than its text.
             foreach (Label l in ((Label[])Get(f, "resVal")).Where(x => x.Text != ""))
                 Assert.True(TextRenderer.MeasureText(l.Text, l.Font).Height <= l.Height, l.Text);
@@ -709,7 +709,7 @@ public class BridgeTests : IDisposable
     public void ResistanceScreensSplitTheLoopAndPassiveInsulationFollowsTheLine()
     {
         Line("farend = abe", "r_a = 125", "r_b = 135");
-        string[] expect = { @"= 125\.0 Ω \|  \| Ra \|  \| = 135\.0 Ω \|  \| Rb", @"= 10\.0\d* Ω \|  \| ΔR", @"= 260\.0 Ω \|  \| RL" };
+        string[] expect = { @"= 125\.0 Ω \|  \| Ra \|  \| = 135\.0 Ω \|  \| Rb", @"= 10\.0\d* Ω \|  \| ΔR", @"= 260\.0 Ω \|  \| RL" };
         int n = 0;
         foreach (int id in new[] { 119, 135, 126 })   // 2-wire + E, difference, passive loop
         {

@@ -899,7 +899,7 @@ public class SettingsTests
                     Pump(() => !(bool)F(b, "MeasRunning"), 15000);
                     string shown = All(b);
                     Assert.Contains("| " + txt.GetText(txt.MULTISECTIONCABLESTR) + " |", shown);
-                    Assert.Contains("= 165.1 Ω", shown);
+                    Assert.Contains("= 165.1 Ω", shown);
                     Assert.Contains("= 1000 m |  | DTS", shown);   // a single A2YFg cable would give 598 m
                 }
             }

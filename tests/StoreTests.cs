@@ -248,8 +248,8 @@ public class StoreTests : IDisposable
             Press(s, "fb1");
         }
         Check();
-        Assert.Contains("= 123.4 Ω", shown);
-        Assert.Contains("= 61.7 Ω", shown);
+        Assert.Contains("= 123.4 Ω", shown);
+        Assert.Contains("= 61.7 Ω", shown);
     }
 
     [Fact]
@@ -339,14 +339,14 @@ public class StoreTests : IDisposable
 
         string pdf = PdfText(Usb("Result/Pdf/loopA.pdf"));
         Assert.Contains("Resistance 2-wire", pdf);
-        Assert.Contains("RL                  = 123.4 Ω", pdf);
+        Assert.Contains("RL                  = 123.4 Ω", pdf);
         Assert.Contains("loopA.pdf", pdf);
         Assert.Contains("AC Vab            = 44.5 V", PdfText(Usb("Result/Pdf/isoB.pdf")));
         string html = File.ReadAllText(Usb("Result/Html/loopA.html"));
-        Assert.Contains(">= 123.4 Ω</TD>", html);
+        Assert.Contains(">= 123.4 Ω</TD>", html);
         Assert.Equal(new Size(800, 480), HtmlPicture(html).Size);
         Assert.Contains(">= 55.5 V</TD>", File.ReadAllText(Usb("Result/Html/isoB.html")));
-        Assert.Contains("RL\t1.234e2\tΩ", Csv(Usb("Result/Csv/loopA.csv")));
+        Assert.Contains("RL\t1.234e2\tΩ", Csv(Usb("Result/Csv/loopA.csv")));
         Assert.Contains("DC Vab\t11.5\tV", Csv(Usb("Result/Csv/isoB.csv")));
         Assert.False(File.Exists(Usb("Result/loopA.res")));
     }
@@ -359,7 +359,7 @@ public class StoreTests : IDisposable
         // As Server.createfile builds a report that a browser asks for.
         var.setupdocument_load();
         new TransferCommonMenu(false).CreateFile("loopW.csv");
-        Assert.Contains("RL\t1.234e2\tΩ", Csv(Path.GetTempPath() + "loopW.csv"));
+        Assert.Contains("RL\t1.234e2\tΩ", Csv(Path.GetTempPath() + "loopW.csv"));
     }
 
     [Fact]
@@ -377,7 +377,7 @@ public class StoreTests : IDisposable
         var.dir_filename = "loopA";
         var.measid = FFiles.ID_RESIST2WIRE;
         using (BRMeas b = new BRMeas()) shown = Texts(b);
-        Assert.Contains("= 77.7 Ω", shown);
+        Assert.Contains("= 77.7 Ω", shown);
     }
 
     [Fact]
@@ -461,7 +461,7 @@ public class StoreTests : IDisposable
         string html = File.ReadAllText(Usb("Result/Html/loopA.html"));
         string csv = Csv(Usb("Result/Csv/loopA.csv"));
         Assert.DoesNotContain(txt.GetText(txt.SETUPSSTR), html + csv);
-        Assert.Contains("RL;1.234e2;Ω", csv);
+        Assert.Contains("RL;1.234e2;Ω", csv);
         Bitmap p = HtmlPicture(html);
         int blue = 0, white = 0;
         for (int y = 0; y < p.Height; y += 4)
