@@ -275,7 +275,7 @@ public class AutoTests : IDisposable
             for (int i = 0; i < 2; i++)
             {
                 Line(lines[i]);
-                CommonForm.automaticresstruct r = Run(delegate { new AutoESEL(13).Dispose(); }, "st1", screens);
+                CommonForm.automaticresstruct r = Run(delegate { new AutoESEL(13).Dispose(); }, "st1", screens, "autotest_esel");
                 Assert.True(r.loss_ready && r.slave_is_present);
                 esel[i] = r.eseldb;
                 Assert.Equal(r.ARLoss[23] / 100, r.eseldb);
@@ -283,8 +283,19 @@ public class AutoTests : IDisposable
             Assert.Contains("LossResult", screens);
             Assert.InRange(esel[0], 2, 6);
             Assert.InRange(esel[1], 35, 60);
+            // The stored result reopens with no Parameters key: AutoParameter has no ESEL page.
+            var.dir_type = 0;
+            var.dir_filename = "autotest_esel";
+            AutoTestData.lsl = 0;
+            using (AutomaticTest a = new AutomaticTest())
+                Assert.False(Key(a, "fb1").Enabled);
+            // Its report is built without the parameter page too.
+            var.setupdocument_load();
+            var.doctype.CsvType = true;
+            new TransferCommonMenu(false).CreateFile("autotest_esel.csv");
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "autotest_esel.csv")));
         }
-        finally { Line(); var.Init_Variables(); }
+        finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_esel.res")); var.doctype = new var.DocType(); var.dir_type = 1; var.Init_Variables(); }
     }
 
     [Fact]
@@ -645,7 +656,7 @@ public class AutoTests : IDisposable
             Assert.Contains("TIExistingParam", screens);
             Assert.Equal(txt.GetText(txt.NOFUNCTIONSTR), none);
             Assert.True(shown != null, string.Join(",", screens));
-            Assert.Contains("|= 65.1 Ω|RL|", shown);
+            Assert.Contains("|= 65.1 Ω|RL|", shown);
             Assert.Contains("|= ADSL2+ |NEXT|", shown);
             Assert.Contains("|Qualification|" + txt.GetText(txt.PASSSTR) + "|", shown);
             Assert.True(TI.BRMres.qualif && AutoTestData.AutoResults.next_ready && AutoTestData.AutoResults.next_qualification);
@@ -658,7 +669,7 @@ public class AutoTests : IDisposable
                 back = string.Join("|", f.Controls.OfType<Label>().Select(l => l.Text));
                 return true;
             });
-            Assert.Contains("|= 65.1 Ω|RL|", back);
+            Assert.Contains("|= 65.1 Ω|RL|", back);
             Assert.Contains("|= ADSL2+ |NEXT|", back);
         }
         finally { Line(); File.Delete(file); var.Init_Variables(); var.TlCal = tlCal; }
@@ -688,6 +699,7 @@ public class AutoTests : IDisposable
                 Assert.True(File.Exists(f), f);
                 rep[ext] = File.ReadAllText(f, ext == ".csv" ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF8);
                 Assert.Empty(Application.OpenForms.OfType<AutomaticTest>());
+                Assert.Empty(Application.OpenForms.OfType<AutoParameter>());   // its parameter page is closed too
             }
             // Every step's list, each point with its frequency and tone, the rates and the verdict.
             string csv = rep[".csv"];

@@ -254,6 +254,9 @@ public class LevelTests : IDisposable
         Line("level = -10", "tone = 1020");
         using (Spekt f = new Spekt())
         {
+            SzVar.g_range = 35000000;   // the range the screen opens with: its zoom offers the 10 kHz step
+            using (SpektZoomSetup z = new SpektZoomSetup())
+                Assert.True(((Button[])Get(z, "fr"))[9].Enabled);
             SzVar.g_range = 4000; SzVar.g_impedance = 600; SzVar.g_input = 0; SzVar.g_spektmode = 0;
             typeof(Spekt).GetMethod("drawboxrange", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { 0 });
             Measure(f);
@@ -345,6 +348,10 @@ public class LevelTests : IDisposable
                 f.Show();
                 Click(Get(f, "phoneboffh"));
                 Assert.True(Pump(() => Text(f, "currlabelval").StartsWith("25.0"), 3000), Text(f, "currlabelval"));
+                Click(((Button[])Get(f, "phonesimb"))[1]);
+                Label pn = (Label)Get(f, "pn");
+                Assert.EndsWith("1", pn.Text);   // the dialled number fits the yellow box sized from spaces
+                Assert.True(TextRenderer.MeasureText(pn.Text, pn.Font).Width <= pn.Width, pn.Width + " px");
                 Click(Get(f, "phonebonh"));
             }
         }

@@ -168,7 +168,7 @@ namespace DorroDor
         {
             fb1.Text = txt.GetText(txt.PARAMETERSTR);
             fb1.Click += new EventHandler(fb1_Click);
-            fb1.Enabled = true;
+            fb1.Enabled = AutoTestData.AutomaticSetup.vmmode != 13;   // AutoParameter has no page for ESEL
             fb2.Text = txt.GetText(txt.DEVICEINFOSTR);
             fb2.Click += new EventHandler(fb2_Click);
             fb2.Enabled = true;
@@ -366,7 +366,8 @@ namespace DorroDor
 
         /// <summary>
         /// Report (dir_type 2): the parameter page and every ready result screen write their own
-        /// lines through docsetline and docresline and close themselves.
+        /// lines through docsetline and docresline; the result screens close themselves, the
+        /// parameter page is closed here.
         /// </summary>
         private void document()
         {
@@ -383,7 +384,7 @@ namespace DorroDor
             @var.document.ResultBorderVisible = false;
             @var.document.PrintCable = false;
             docresline(txt.GetText(txt.SYSTEMSTR), AutoTestData.AutomaticSetup.Systemname, " ", " ", " ", " ");
-            new AutoParameter();
+            if (AutoTestData.AutomaticSetup.vmmode != 13) new AutoParameter().Dispose();
             for (int i = 0; i < steps.Length; i++)
             {
                 bool ready, qual;
