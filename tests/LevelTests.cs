@@ -41,6 +41,7 @@ public class LevelTests : IDisposable
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("MEAS_LINE", null);
+        measinit(0, null);   // ends a measurement a screen left running, and drops its answers
         measinit(1, CalDir);
         var.Init_Variables();
         var.options = options;
