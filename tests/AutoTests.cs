@@ -15,18 +15,12 @@ public class AutoTests : IDisposable
     [DllImport("meas")]
     static extern void measinit(int flag, byte[] buf);
 
-    // The TI tests' bridge screens ask for the bridge calibration first while bcal.dat is missing.
-    const string Bcal = "/FlashDisk/CalData/bcal.dat";
-    readonly bool calMade = !File.Exists(Bcal);
-
-    public AutoTests()
-    {
-        if (calMade) File.WriteAllText(Bcal, "test");
-    }
+    // for the TI tests' bridge screens
+    readonly IDisposable cal = Robot.BridgeCalibrated();
 
     public void Dispose()
     {
-        if (calMade) File.Delete(Bcal);
+        cal.Dispose();
     }
 
     static AutoTests()

@@ -20,7 +20,7 @@ public class BridgeTests : IDisposable
     static extern void SendMeasNotify(IntPtr hwnd);
 
     static readonly byte[] CalDir = System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0");
-    const string Bcal = "/FlashDisk/CalData/bcal.dat";
+    const string Bcal = Robot.Bcal;
     readonly List<string> boxes = new List<string>();
     readonly Timer closer = new Timer();
 
@@ -32,7 +32,7 @@ public class BridgeTests : IDisposable
     }
 
     readonly var.tlcalstruct tlCal;
-    readonly bool calMade = !File.Exists(Bcal);
+    readonly IDisposable cal = Robot.BridgeCalibrated();
 
     public BridgeTests()
     {
@@ -42,7 +42,6 @@ public class BridgeTests : IDisposable
         var.TlCal = new var.tlcalstruct();
         var.dir_type = 1;
         measinit(1, CalDir);
-        if (calMade) File.WriteAllText(Bcal, "test");
         // Message boxes a screen opens modally are read and answered with their first button.
         closer.Interval = 50;
         closer.Tick += delegate
@@ -65,7 +64,7 @@ public class BridgeTests : IDisposable
         measinit(1, CalDir);
         var.Init_Variables();
         var.TlCal = tlCal;
-        if (calMade) File.Delete(Bcal);
+        cal.Dispose();
     }
 
     static string AllText(Control c)

@@ -41,6 +41,19 @@ static class Robot
         throw new MissingFieldException(name);
     }
 
+    public const string Bcal = "/FlashDisk/CalData/bcal.dat";
+
+    /// <summary>
+    /// The bridge calibration file in place (the bridge screens ask for the calibration first while it is
+    /// missing) until the result is disposed, which removes a file made here.
+    /// </summary>
+    public static IDisposable BridgeCalibrated()
+    {
+        bool made = !File.Exists(Bcal);
+        if (made) File.WriteAllText(Bcal, "test");
+        return new Undo { Act = delegate { if (made) File.Delete(Bcal); } };
+    }
+
     /// <summary>The stick taken out ("/USB HD" moved aside) until the result is disposed.</summary>
     public static IDisposable NoStick()
     {

@@ -17,9 +17,8 @@ using static Robot;
 public class StoreTests : IDisposable
 {
     const string Stick = "/USB HD";
-    const string Cal = "/FlashDisk/CalData/bcal.dat";
     static readonly string[] Kept = { "Result", "Setup", "Images", "Stp" };
-    readonly bool calMade;
+    readonly IDisposable cal;
     readonly string progDir;
     readonly var.tlcalstruct tlCal;
 
@@ -41,8 +40,7 @@ public class StoreTests : IDisposable
         progDir = var.ProgDir;
         var.ProgDir = "\\TALRIVIO35";
         // The bridge screens ask for the bridge calibration first while bcal.dat is missing.
-        calMade = !File.Exists(Cal);
-        if (calMade) File.WriteAllBytes(Cal, new byte[0]);
+        cal = Robot.BridgeCalibrated();
         foreach (string d in Kept.Select(App).Concat(new[] { Stick }))
             if (Directory.Exists(d)) Directory.Move(d, d + ".kept");
         Robot.Error = null;
@@ -55,7 +53,7 @@ public class StoreTests : IDisposable
             if (Directory.Exists(d)) Directory.Delete(d, true);
             if (Directory.Exists(d + ".kept")) Directory.Move(d + ".kept", d);
         }
-        if (calMade) File.Delete(Cal);
+        cal.Dispose();
         var.ProgDir = progDir;
         var.TlCal = tlCal;
         var.dir_type = 1;
