@@ -220,6 +220,39 @@ public class AutoTests : IDisposable
         }
     }
 
+    // Runs the test that setup's key enter opens, then opens the result screen of every step in turn:
+    // graphs gets each screen's name, with " graph" when it draws its graph. save: Result\<save>.res.
+    static CommonForm.automaticresstruct RunEveryStep(Func<Form> setup, string enter, List<string> graphs, string save = null)
+    {
+        CommonForm.automaticresstruct res = new CommonForm.automaticresstruct();
+        int next = 0;
+        var.measid = 0;
+        using (Form a = setup())
+        {
+            a.Show();
+            Drive(delegate { Key(a, enter).PerformClick(); }, delegate (Form f)
+            {
+                if (!(f is AutomaticTest))
+                {
+                    graphs.Add(f.GetType().Name + (f.Controls.Contains(MeasForm.gresb) ? " graph" : ""));
+                    Press(f, Key(f, "escbutton"));
+                    return false;
+                }
+                if (!AutoTestData.AutoResults.meas_ready) return false;
+                if (next == 0)
+                {
+                    res = AutoTestData.AutoResults;
+                    if (save != null) Assert.True((bool)saveres.Invoke(f, new object[] { save + ".res" }));
+                }
+                Control[] b = f.Controls.Find("st" + next++, true);
+                if (b.Length == 0) return true;
+                Press(f, (Button)b[0]);
+                return false;
+            });
+        }
+        return res;
+    }
+
     [Fact]
     public void VdslShdslAndSystemIndependentMasterTestsRunToTheirResultScreens()
     {
@@ -343,10 +376,12 @@ public class AutoTests : IDisposable
             using (MainM m = new MainM())
                 Assert.Empty(m.Controls.Find("pic12s", true));
             var.options.Selt = false;
-            // ADSL2+ single-ended (J22) and the TI SELT profiles (J98, J101): no slave check, no FEXT.
+            // ADSL2+ single-ended (J22) and the TI SELT profiles IT-VDSL 17 and SHDSL TC-PAM32 (J98, J101): no slave
+            // check, no FEXT, and the screen of every step draws its graph.
             CommonForm.automaticresstruct a = RunSetup(() => new AutoADSL(106), "adslsetb0", "st0", screens);
-            CommonForm.automaticresstruct v = RunSetup(() => new AutoVDSL(233), "vdslsetb0", "st1", screens);
-            CommonForm.automaticresstruct h = RunSetup(() => new AutoHDSL(237), "hdslsetb0", "st2", screens);
+            List<string> graphs = new List<string>();
+            CommonForm.automaticresstruct v = RunEveryStep(() => new AutoVDSL(232), "vdslsetb0", graphs, "autotest_selt");
+            CommonForm.automaticresstruct h = RunEveryStep(() => new AutoHDSL(238), "hdslsetb0", graphs);
             foreach (CommonForm.automaticresstruct r in new[] { a, v, h })
             {
                 Assert.True(r.meas_ready && r.loss_ready && r.noise_ready && r.imped_ready && r.next_ready);
@@ -354,9 +389,17 @@ public class AutoTests : IDisposable
             }
             // With the far end open, 1.2 km of pair (19 dB there and back at 142 kHz) looks like its own 80-160 ohm.
             Assert.InRange(a.ARImp_atC[0], 800, 1600);
-            Assert.Contains("ImpResult", screens);
+            Assert.True(graphs.Contains("ImpResult graph") && graphs.Contains("NextResult graph"), string.Join(",", graphs));
+            Assert.Empty(graphs.Where(n => !n.EndsWith(" graph")));
+            // The stored result's PDF and CSV reports build.
+            foreach (string ext in new[] { ".pdf", ".csv" })
+            {
+                var.setupdocument_load();
+                new TransferCommonMenu(false).CreateFile("autotest_selt" + ext);
+                Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "autotest_selt" + ext)), ext);
+            }
         }
-        finally { Line(); var.Init_Variables(); }
+        finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_selt.res")); var.Init_Variables(); }
     }
 
     class Receiver : CommonForm
@@ -592,7 +635,7 @@ public class AutoTests : IDisposable
 
     // The insulation steps wait 6 s for the line to charge before each reading; the test lets that
     // wait end at once.
-    static void FastCharge(object bridge)
+    internal static void FastCharge(object bridge)
     {
         if (bridge == null) return;
         Timer delay = (Timer)typeof(MeasForm).GetField("Delay", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bridge);

@@ -22,6 +22,7 @@ public class BridgeTests : IDisposable
     static readonly byte[] CalDir = System.Text.Encoding.ASCII.GetBytes("\\FlashDisk\\CalData\\\0");
     const string Bcal = Robot.Bcal;
     readonly List<string> boxes = new List<string>();
+    DialogResult answer = DialogResult.OK;
     readonly Timer closer = new Timer();
 
     static BridgeTests()
@@ -42,7 +43,8 @@ public class BridgeTests : IDisposable
         var.TlCal = new var.tlcalstruct();
         var.dir_type = 1;
         measinit(1, CalDir);
-        // Message boxes a screen opens modally are read and answered with their first button.
+        // Message boxes a screen opens modally are read and answered (with their first button unless
+        // a test sets answer).
         closer.Interval = 50;
         closer.Tick += delegate
         {
@@ -50,7 +52,7 @@ public class BridgeTests : IDisposable
                 if (f is MesBox && f.Visible)
                 {
                     boxes.Add(AllText(f));
-                    f.DialogResult = DialogResult.OK;
+                    f.DialogResult = answer;
                 }
         };
         closer.Start();
@@ -613,18 +615,39 @@ public class BridgeTests : IDisposable
         }
     }
 
+    /// <summary>Pre-measurements > Condition run to its end; check reads the screen.</summary>
+    void Condition(Action<PairCondi> check)
+    {
+        Robot.Error = null;
+        When<PairCondi>(f =>
+        {
+            Start(f);
+            Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 120000), AllText(f));
+            check(f);
+            f.DialogResult = DialogResult.Cancel;
+        });
+        using (DmmMenu m = new DmmMenu())
+        {
+            m.Show();
+            typeof(DmmMenu).GetMethod("bmbutton7_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { null, EventArgs.Empty });
+        }
+        if (Robot.Error != null) throw new Exception("in the condition screen", Robot.Error);
+    }
+
     [Fact]
     public void PairConditionMeasuresTheOpenAndTheJoinedPair()
     {
+        // A fresh start with no slave chosen (MainForm.loadSetup's loop mode): the slave is asked for first.
+        var.BridgeSlaveType = var.BrSlaveType.None;
+        var.LCmode = var.LCmodeType.Manual;
+        answer = DialogResult.Cancel;   // ECFL30S
+        Condition(f => Assert.Contains("| = 260.5 Ω |  | = 130.3 Ω |  | = 130.3 Ω |", AllText(f)));   // the stock line, no lead correction
+        Assert.Contains(txt.GetText(txt.SELECTSLAVESTR), Assert.Single(boxes));
+        Assert.Equal(var.BrSlaveType.Ecfl30S, var.BridgeSlaveType);
+        // With a slave chosen it starts at once.
         Line("slave = 1", "farend = open", "riso_be = 3", "r_a = 125", "r_b = 125");
-        var.measid = 117;
-        var.LCmode = var.LCmodeType.Automatic;
-        var.BridgeSlaveType = var.BrSlaveType.Ecfl30S;
-        using (PairCondi f = new PairCondi())
+        Condition(f =>
         {
-            f.Show();
-            Start(f);
-            Assert.True(Pump(() => !(bool)Get(f, "MeasRunning"), 120000), AllText(f));
             string shown = AllText(f);
             Assert.Contains("| = 250.0 Ω |  | = 125.0 Ω |  | = 125.0 Ω |", shown);   // loop joined by the far-end unit
             Assert.Contains("| = 3.000 MΩ |  | > 1 GΩ |  | = 3.000 MΩ |", shown);  // FbE before and after
@@ -633,7 +656,8 @@ public class BridgeTests : IDisposable
             // The unit is U+2126 OHM SIGN, which Tahoma has: Mono draws nothing in a label lower than its text.
             foreach (Label l in val.Where(x => x.Text != ""))
                 Assert.True(TextRenderer.MeasureText(l.Text, l.Font).Height <= l.Height, l.Text);
-        }
+        });
+        Assert.Single(boxes);
     }
 
     [Fact]

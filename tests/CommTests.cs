@@ -431,6 +431,12 @@ public class CommTests
         int measid = var.measid;
         int port = FreePort();
         WriteResult("web_res", FFiles.GetShortName(112), 0);
+        WriteResult("web_par", FFiles.GetShortName(104), 0);   // a setup has the same header
+        Directory.CreateDirectory(Path.Combine(var.AppPath, "Setup"));
+        File.Copy(Path.Combine(var.AppPath, "Result", "web_par.res"), Path.Combine(var.AppPath, "Setup", "web_par.stp"), true);
+        // The last data transfer took parameter sets from the stick.
+        DataTransferMenu.Direction = DataTransferMenu.FROM_PEN;
+        DirForm.FileIODevice = 0;
         using (new Settings(true))
         using (new Module("wifi.py", "COM1", "--http-port " + port))
         using (WebServer w = new WebServer())
@@ -452,12 +458,14 @@ public class CommTests
             string pdf = Browse("web_res.pdf", port);
             Assert.StartsWith("HTTP/1.1 200 OK\r\nContent-Type: application/pdf\r\n\r\n%PDF-", pdf);
             Assert.EndsWith("%%EOF\n", pdf);
+            Assert.Contains("web_par.stp", Browse("GET_PAR", port));   // the flash disk's sets, with no question on the unit
 
             w.StartStop.PerformClick();
             Assert.Equal(Const.LGREENBUTTONCOLOR, w.StartStop.BackColor);
             w.Esc();
         }
-        File.Delete(Path.Combine(var.AppPath, "Result", "web_res.res"));
+        foreach (string f in new[] { "Result/web_res.res", "Result/web_par.res", "Setup/web_par.stp" }) File.Delete(Path.Combine(var.AppPath, f));
+        DataTransferMenu.Direction = 0;
         var.measid = measid;
     }
 

@@ -681,7 +681,45 @@ public class SettingsTests
             Assert.Equal(var.PvType.Vper2, var.pvunit);
         }
         File.Delete(StpFile);
-        var.Init_Variables();
+        // Insulation per km against the limit of 1000 MΩ·km: the stock line passes, 0.5 MΩ on 1200 m fails.
+        DeviceStatus();
+        try
+        {
+            string shown = Insulation<TINewInstallMeas>("b1", new Dialogs().Then<TINewInstallStart>(n =>
+                { Press(BmAt(n, 198, 80)); Click(n, "fb1"); Click(n, "startstopButton"); Click(n, "escButton"); }));
+            Assert.Contains("| = 3.81 GΩ |  | Riso |", shown);
+            Assert.Contains("| = 4.571 GΩkm |  | Riso |", shown);   // 3.81 GΩ x 1.2 km
+            Assert.Contains("| Pass |", shown);
+            Assert.EndsWith("red: ", shown);
+            LineFile("riso_ab = 0.5", "riso_ae = 0.5", "riso_be = 0.5");
+            shown = Insulation<TINewInstallMeas>("b1", new Dialogs().Then<TINewInstallStart>(n =>
+                { Press(BmAt(n, 198, 80)); Click(n, "fb1"); Click(n, "startstopButton"); Click(n, "escButton"); }));
+            Assert.True(shown.Contains("| Fail |") && shown.Contains("red: = 0.000"), shown);
+        }
+        finally { DefaultLine(); var.Init_Variables(); }
+    }
+
+    // Insulation of the line in force on 1200 m, from the TI menu's key (b1: the new installation, b3: the
+    // quality test) through the menus to the measuring screen T: its texts, and those shown in red.
+    static string Insulation<T>(string key, Dialogs menus) where T : TI
+    {
+        string shown = null;
+        using (TIAllinOneMenu m = new TIAllinOneMenu())
+        using (Dialogs d = menus.Then<SimpleInput>(si => Enter(si, "1200"))
+            .Then<T>(q =>
+            {
+                Pump(() => { AutoTests.FastCharge(F(q, "qka")); return Text(q, "qualif") != ""; }, 60000);
+                shown = All(q) + " | red: " + string.Join(" ", ((Label[])F(q, "resVal")).Where(l => l != null && l.ForeColor == Const.REDTXTCOLOR).Select(l => l.Text));
+                Click(q, "escButton");
+            })
+            .Then<MesBox>(b => b.DialogResult = DialogResult.Cancel))   // save the result? No
+        {
+            m.Show();
+            Press(Named(m, key));
+            if (key == "b1") Click(m, "fb1");
+            Assert.Equal(0, d.Left);
+        }
+        return shown;
     }
 
     static string All(Control c) { return c.Text + " | " + string.Join(" | ", c.Controls.Cast<Control>().Where(x => x.Visible).Select(All)); }
@@ -750,6 +788,11 @@ public class SettingsTests
             DefaultLine();
             Run();
             Assert.Contains("| Pass |", shown);
+            // Insulation: 4.571 GΩkm passes the limit of 1000 MΩ·km.
+            shown = Insulation<TIQualityMeas>("b3", new Dialogs()
+                .Then<TIExtraordinaryMenu>(x => { Press(BmAt(x, 241, 78)); Click(x, "fb1"); })
+                .Then<TIQualityStart>(q => { Press(BmAt(q, 159, 85)); Click(q, "fb1"); Click(q, "startstopButton"); Click(q, "escButton"); }));
+            Assert.True(shown.Contains("| = 4.571 GΩkm |  | Riso |") && shown.Contains("| Pass |") && shown.EndsWith("red: "), shown);
         }
         finally { DefaultLine(); var.Init_Variables(); }
     }

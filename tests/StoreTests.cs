@@ -150,14 +150,19 @@ public class StoreTests : IDisposable
         }
     }
 
-    // A parameter set stored under its editor's id (164-169), which the store opens in form 111.
+    // A parameter set stored under its editor's id (164-169), which the store opens in form 111:
+    // an SHDSL set (ATU-C) of the SHDSL editor with its own rate and margin.
     class ParSet : AutomaticTest
     {
         public ParSet() : base(0) { }
         public void Save(string name)
         {
             new AutoTestData().Dispose();
-            var.measid = FFiles.ID_ADSLPAREDIT;
+            AutoTestData.AutomaticSetup.vmmode = 7;
+            AutoTestData.AutomaticSetup.RateDownVal = 1234;
+            AutoTestData.AutomaticSetup.MarginDown = 9;
+            AutoTestData.AutomaticSetup.Systemname = name;
+            var.measid = FFiles.ID_SHDSLPAREDIT;
             RefreshMSetup();
             Assert.True(SaveSetupBin("\\Setup", name + ".stp"));
         }
@@ -283,20 +288,38 @@ public class StoreTests : IDisposable
         Check();
         Assert.True(File.Exists(App("Stp/abiso.stp")));
         Assert.True(v250);
-        // A parameter set (id 164) opens the automatic test, whose form sets measid 111.
-        using (ParSet p = new ParSet()) p.Save("adslpar");
+        // A parameter set (id 166) opens the automatic test with its own values, whose form sets measid 111.
+        using (ParSet p = new ParSet()) p.Save("shdslpar");
+        AutoTestData.AutomaticSetup = default(automaticsetupstruct);   // as after a fresh start
+        var.setup_statusstr();
+        new GetStatusForm().Dispose();   // the device identity, read at start
+        string opened = null;
         using (MainM m = new MainM())
         {
             m.Show();
             When<StoreCommonMenu>(c =>
             {
-                Select(c, "adslpar");
+                Select(c, "shdslpar");
+                When<AutomaticTest>(a =>
+                {
+                    opened = Ctl(a, "HeadMenu").Text + " " + AutoTestData.AutomaticSetup.RateDownVal + " " + AutoTestData.AutomaticSetup.MarginDown;
+                    System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+                    t.Tick += delegate
+                    {
+                        if (!AutoTestData.AutoResults.meas_ready) return;
+                        t.Dispose();
+                        When<MesBox>(b => b.DialogResult = DialogResult.Cancel);   // save the result? No
+                        Press(a, "escButton");
+                    };
+                    t.Start();
+                });
                 Press(c, "startstopButton");
             });
             When<StoreMenu>(s => Press(s, "dirButton", 1));
             typeof(MainM).GetMethod("bmbutton9_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { null, EventArgs.Empty });
         }
         Check();
+        Assert.Equal("shdslpar 1234 9", opened);
         Assert.Equal(FFiles.ID_AUTOMATICTEST, var.measid);
     }
 

@@ -717,15 +717,15 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// Results 5..7 are divided by the cable length into 8..10. Example: 3000 over a length of
-        /// 1500 gives 2. The start screen only lets insulation and automatic begin with length &gt;
-        /// 0.
+        /// Results 5..7 (MΩ) times the cable length in metres give 8..10 in GΩ·km, as in the
+        /// quality test. Example: 3810 on a length of 1500 gives 5.715. The start screen only lets
+        /// insulation and automatic begin with length &gt; 0.
         /// </summary>
         protected override void IsoMeas()
         {
-            TI.BRMres.result[8] = TI.BRMres.result[5] / nmeas.length;
-            TI.BRMres.result[9] = TI.BRMres.result[6] / nmeas.length;
-            TI.BRMres.result[10] = TI.BRMres.result[7] / nmeas.length;
+            TI.BRMres.result[8] = TI.BRMres.result[5] / 1000000 * nmeas.length;
+            TI.BRMres.result[9] = TI.BRMres.result[6] / 1000000 * nmeas.length;
+            TI.BRMres.result[10] = TI.BRMres.result[7] / 1000000 * nmeas.length;
             displayISO2();
         }
 

@@ -40,6 +40,8 @@ namespace DorroDor
 
         public AutomaticTest()
         {
+            // A stored set is read under the id it was chosen with: 111, or its editor's (164-169).
+            string stp = FFiles.GetShortName(@var.measid) + ".stp";
             @var.measid = 111;
             Name = "AutomaticTest";
             helpButton.Visible = false;
@@ -51,7 +53,7 @@ namespace DorroDor
             {
                 new AutoTestData();
                 if (@var.dir_type == 1)
-                    abort = !loadsetup();
+                    abort = !loadsetup(stp);
                 else
                     abort = !loadResBin(@var.dir_filename + ".res");
                 if (!abort)
@@ -108,11 +110,11 @@ namespace DorroDor
             StartTest();
         }
 
-        private bool loadsetup()
+        private bool loadsetup(string stp)
         {
             automaticsetupstruct st;
-            int n = LoadCommon("\\Stp", FFiles.GetShortName(@var.measid) + ".stp", false);
-            if (n == 0 || FileIO.ReadStructFromFile<automaticsetupstruct>(out st, "\\Stp", FFiles.GetShortName(@var.measid) + ".stp", n) == 0)
+            int n = LoadCommon("\\Stp", stp, false);
+            if (n == 0 || FileIO.ReadStructFromFile<automaticsetupstruct>(out st, "\\Stp", stp, n) == 0)
                 return false;
             AutoTestData.AutomaticSetup = st;
             return true;
@@ -412,7 +414,7 @@ namespace DorroDor
             else if (vm == 13)
                 steps = new int[] { CONNECT, LOSS };
             else if (vm >= 100)
-                steps = new int[] { LOSS, NOISE, IMPED, RETLOSS, BALANCE, NEXT };
+                steps = new int[] { LOSS, NOISE, IMPED, BALANCE, NEXT };
             else
                 steps = new int[] { CONNECT, LOSS, NOISE, IMPED, RETLOSS, BALANCE, NEXT, FEXT };
         }

@@ -419,9 +419,9 @@ namespace DorroDor
                         break;
 
                     default:
-                        // Setups follow the transfer direction: direction 1 reads from USB, and
-                        // any other direction reads locally.
-                        if (DataTransferMenu.Direction == 1)
+                        // Setups are read from the device the list is of: 0 is the USB stick
+                        // (a transfer from it), 1 the flash disk.
+                        if (FileIODevice == 0)
                         {
                             @var.LoadFromUSB = true;
                         }

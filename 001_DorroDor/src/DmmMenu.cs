@@ -130,11 +130,11 @@ namespace DorroDor
 
         private void bmbutton7_Click(object sender, EventArgs e)
         {
-            // When no slave mode is set, the user is asked to pick one; the second check stops the
+            // In manual mode the user is asked to pick a slave; the second check stops the
             // test if the prompt set none.
-            if (var.LCmode == var.LCmodeType.None)
+            if (var.LCmode == var.LCmodeType.Manual)
                 WarningSelectSlave();
-            if (var.LCmode == var.LCmodeType.None)
+            if (var.LCmode == var.LCmodeType.Manual)
                 return;
 
             var.measid = 117;

@@ -348,7 +348,8 @@ namespace DorroDor
 			}
 			for (int i = 8; i < 11; i++)
 			{
-				if ((double) BRMres.result[i] < (double) TI.limit.miniso)
+				// GΩ·km against the limit in MΩ·km.
+				if ((double) BRMres.result[i] * 1000 < (double) TI.limit.miniso)
 				{
 					this.resVal[i].ForeColor = Const.REDTXTCOLOR;
 					BRMres.qualif = false;

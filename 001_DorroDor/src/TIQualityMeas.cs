@@ -58,9 +58,9 @@ namespace DorroDor
 
         protected override void IsoMeas()
         {
-            // Turns the raw readings into megaohm-kilometres by dividing by 1,000,000 and
-            // multiplying by the length in metres. Example: 5,000,000,000 ohms on 200 m gives 5000
-            // × 200 = 1,000,000. With a length of 0 the results are 0.
+            // Turns the readings (MΩ) into GΩ·km by dividing by 1,000,000 and multiplying by the
+            // length in metres. Example: 5000 MΩ on 200 m gives 1. With a length of 0 the results
+            // are 0.
             TI.BRMres.result[8] = TI.BRMres.result[5]/1000000 * qmeas.length;
             TI.BRMres.result[9] = TI.BRMres.result[6]/1000000 * qmeas.length;
             TI.BRMres.result[10] = TI.BRMres.result[7]/1000000 * qmeas.length;
