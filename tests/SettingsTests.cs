@@ -683,17 +683,17 @@ public class SettingsTests
         File.Delete(StpFile);
         // Insulation per km against the limit of 1000 MΩ·km: the stock line passes, 0.5 MΩ on 1200 m fails.
         DeviceStatus();
+        string NewInstallation() => Insulation<TINewInstallMeas>("b1", new Dialogs().Then<TINewInstallStart>(n =>
+            { Press(BmAt(n, 198, 80)); Click(n, "fb1"); Click(n, "startstopButton"); Click(n, "escButton"); }));
         try
         {
-            string shown = Insulation<TINewInstallMeas>("b1", new Dialogs().Then<TINewInstallStart>(n =>
-                { Press(BmAt(n, 198, 80)); Click(n, "fb1"); Click(n, "startstopButton"); Click(n, "escButton"); }));
+            string shown = NewInstallation();
             Assert.Contains("| = 3.81 GΩ |  | Riso |", shown);
             Assert.Contains("| = 4.571 GΩkm |  | Riso |", shown);   // 3.81 GΩ x 1.2 km
             Assert.Contains("| Pass |", shown);
             Assert.EndsWith("red: ", shown);
             LineFile("riso_ab = 0.5", "riso_ae = 0.5", "riso_be = 0.5");
-            shown = Insulation<TINewInstallMeas>("b1", new Dialogs().Then<TINewInstallStart>(n =>
-                { Press(BmAt(n, 198, 80)); Click(n, "fb1"); Click(n, "startstopButton"); Click(n, "escButton"); }));
+            shown = NewInstallation();
             Assert.True(shown.Contains("| Fail |") && shown.Contains("red: = 0.000"), shown);
         }
         finally { DefaultLine(); var.Init_Variables(); }
