@@ -391,13 +391,25 @@ public class AutoTests : IDisposable
             Assert.InRange(a.ARImp_atC[0], 800, 1600);
             Assert.True(graphs.Contains("ImpResult graph") && graphs.Contains("NextResult graph"), string.Join(",", graphs));
             Assert.Empty(graphs.Where(n => !n.EndsWith(" graph")));
-            // The stored result's PDF and CSV reports build.
-            foreach (string ext in new[] { ".pdf", ".csv" })
+            // The noise screen's list holds the noise measured at the central end.
+            string list = null;
+            Drive(delegate { using (NoiseResult n = new NoiseResult(1)) { n.Show(); Key(n, "fb2").PerformClick(); } }, delegate (Form f)
+            {
+                list = string.Join("|", f.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text));
+                return true;
+            });
+            Assert.StartsWith("-140.0|-140.0", list);
+            // The stored result's PDF and CSV reports build; the first after the live screens lists the
+            // setups, and the noise under the central end.
+            foreach (string ext in new[] { ".csv", ".pdf" })
             {
                 var.setupdocument_load();
                 new TransferCommonMenu(false).CreateFile("autotest_selt" + ext);
                 Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "autotest_selt" + ext)), ext);
             }
+            string csv = File.ReadAllText(Path.Combine(Path.GetTempPath(), "autotest_selt.csv"), System.Text.Encoding.Unicode);
+            Assert.Matches(@"---- Setups ----\s+System: \t \t\S+[^-]+Minimum rate", csv);
+            Assert.Matches(@"Noise\t \t \tAt central end\t[^-]+\t-140\.0\t", csv);
         }
         finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_selt.res")); var.Init_Variables(); }
     }

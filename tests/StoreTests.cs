@@ -463,6 +463,50 @@ public class StoreTests : IDisposable
 
     // ---- rules the jobs rest on
 
+    // A list holding a file that is not valid asks to delete it; after either answer each row opens,
+    // or sends to the stick, the set that it names.
+    [Fact]
+    public void RowsOfAListWithAnInvalidFileOpenTheSetsTheyName()
+    {
+        Directory.CreateDirectory(Stick);
+        using (Insulation i = NewInsulation())
+        {
+            i.SaveSetup("hvA");
+            File.WriteAllText(App("Setup/bad.stp"), "not a set");
+            i.SaveSetup("hvB");
+        }
+        string[] opened = new string[2];
+        for (int row = 0; row < 2; row++)
+            using (StoreMenu s = new StoreMenu(Const.NO_SPECIAL))
+            {
+                s.StoreMenuInit();
+                s.Show();
+                When<MesBox>(b => b.DialogResult = DialogResult.Cancel);   // delete it? No
+                When<StoreCommonMenu>(c =>
+                {
+                    Press(c, "dirButton", row);
+                    opened[row] = Ctl(c, "dirButton", row).Text;
+                    Press(c, "startstopButton");
+                });
+                Press(s, "dirButton", 1);
+                Press(s, "fb1");
+                Check();
+                Assert.Equal(opened[row], StoreMenu.filename);
+            }
+        Assert.Equal(new[] { "hvB", "hvA" }, opened);
+        When<MesBox>(b => b.DialogResult = DialogResult.OK);   // delete it? Yes
+        Transfer(5, null, c =>
+        {
+            Pump(1100);
+            Press(c, "dirButton", 1);
+            Press(c, "startstopButton");
+            Press(c, "escButton");
+        });
+        Assert.Equal(new[] { "hvA.stp" }, Directory.GetFiles(Usb("Setup")).Select(Path.GetFileName));
+        Assert.False(File.Exists(App("Setup/bad.stp")));
+    }
+
+
     [Fact]
     public void NoStickOrAnEmptyStickFolderLeavesNothingToTransfer()
     {

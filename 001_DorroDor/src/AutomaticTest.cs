@@ -386,6 +386,8 @@ namespace DorroDor
             @var.document.ResultBorderVisible = false;
             @var.document.PrintCable = false;
             docresline(txt.GetText(txt.SYSTEMSTR), AutoTestData.AutomaticSetup.Systemname, " ", " ", " ", " ");
+            // The parameter page writes its setup lines only in report mode.
+            AutoTestData.docmode = true;
             if (AutoTestData.AutomaticSetup.vmmode != 13) new AutoParameter().Dispose();
             for (int i = 0; i < steps.Length; i++)
             {

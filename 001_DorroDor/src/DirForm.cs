@@ -135,8 +135,7 @@ namespace DorroDor
 
         /// <summary>
         /// Shows page FilesPage, ten entries per page. The page start is (FilesPage-1)*10 counted
-        /// in Entry slots, so slots with a null Name still count toward page positions even though
-        /// they are skipped.
+        /// in Entry slots; setEntry leaves the slots with a null Name at the end.
         /// </summary>
         public void setDirButtons(bool flag)                                    // true: visible direction buttons || false: invisible direction buttons
         {
@@ -199,9 +198,9 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// Fills Entry so that Entry[i] always describes Files[i]. A file that fails the check in
-        /// getMeasMode_DateTime keeps its slot, with Name set to null, and the list display skips
-        /// it.
+        /// Fills Entry with the files that pass the check in getMeasMode_DateTime, packed at the
+        /// front in Files order, so that list rows and pages count listed entries only. The slots
+        /// left at the end have Name set to null, and the list display skips them.
         /// </summary>
         public void setEntry(int filetype)
         {
@@ -212,6 +211,11 @@ namespace DorroDor
             {
                 if (getMeasMode_DateTime(filetype, i))
                 {
+                    if (ptr != i)
+                    {
+                        Entry[ptr] = Entry[i];
+                        Entry[i].Name = null;
+                    }
                     Entry[ptr].Select = false;
                     ptr++;
                 }
@@ -579,11 +583,11 @@ namespace DorroDor
                 // Old1MeasStp2Struct.
                 case 1:
                     resPtr  = 0;
-                    size    = FileIO.ReadStructFromFile<MeasStp1Struct>(out meas1, dir, Path.GetFileNameWithoutExtension(Files[index].Name) + extension, resPtr, @var.LoadFromUSB);
+                    size    = FileIO.ReadStructFromFile<MeasStp1Struct>(out meas1, dir, Entry[index].Name + extension, resPtr, @var.LoadFromUSB);
                     if (size != 0)
                     {
                         resPtr  += size;
-                        size    = FileIO.ReadStructFromFile<Old1MeasStp2Struct>(out meas21, dir, Path.GetFileNameWithoutExtension(Files[index].Name) + extension, resPtr, @var.LoadFromUSB);
+                        size    = FileIO.ReadStructFromFile<Old1MeasStp2Struct>(out meas21, dir, Entry[index].Name + extension, resPtr, @var.LoadFromUSB);
                         if (size == 0)
                         {
                             // A file with no second struct is accepted only for the mode with

@@ -184,7 +184,16 @@ namespace DorroDor
                         case 0: col3 = CreateLabel1("col3", 14, txt.GetText(txt.NOISESTR) + " [" + txt.GetText(txt.DBMPERHZSTR) + "]", 0, 450, 50); break;
                         case 1: this.Name = txt.GetText(txt.NOISESTR)+ " " + txt.GetText(txt.ATCENTRALENDSTR);
                             HeadMenu.Text = txt.GetText(txt.NOISESTR) + " " + txt.GetText(txt.ATCENTRALENDSTR);
-                            col3 = CreateLabel1("col3", 14, txt.GetText(txt.NOISESTR) + " [" + txt.GetText(txt.DBMPERHZSTR) + "]  ", 0, 450, 50); break;
+                            col3 = CreateLabel1("col3", 14, txt.GetText(txt.NOISESTR) + " [" + txt.GetText(txt.DBMPERHZSTR) + "]  ", 0, 450, 50);
+                            // A test with no far end reports the central end alone.
+                            if (AutoTestData.docmode == true)
+                            {
+                                AutomaticTest.docresline(txt.GetText(txt.NOISESTR), " ", " ", txt.GetText(txt.ATCENTRALENDSTR), " ", " ");
+                                AutomaticTest.docresline(" ", " ", " ", " ", " ", " ");
+                                AutomaticTest.docresline(col1.Text, col2.Text, " ", col3.Text, " ", " ");
+                                AutomaticTest.docresline(" ", " ", " ", " ", " ", " ");
+                            }
+                            break;
                         // For mode 2 the title and HeadMenu are set before the report lines here.
                         // In most other types they are set after the report lines (see below), so
                         // that the generic title goes into the report.

@@ -749,9 +749,10 @@ namespace DorroDor
                 case 237:
                 case 238:
                 case 239:
-                    vj = 2;
-                    // fb2 lists the remote end results in these modes; fb5 lists the central end.
-                    new ListResult(AutoTestData.AutoResults.ARNoise_atR, num, vj, 2);
+                    // fb2 lists the remote end results in these modes, and the central end when the
+                    // test had no far end; fb5 lists the central end.
+                    vj = AutoTestData.AutoResults.slave_is_present ? 2 : 1;
+                    new ListResult(vj == 1 ? AutoTestData.AutoResults.ARNoise_atC : AutoTestData.AutoResults.ARNoise_atR, num, vj, 2);
                     Application.DoEvents();
                     break;
 
@@ -771,8 +772,8 @@ namespace DorroDor
                 case 134:
                 case 135:
                 case 233:
-                    vj = 2;
-                    new ListResult(AutoTestData.AutoResults.ARNoise_atR, num, vj, 2);
+                    vj = AutoTestData.AutoResults.slave_is_present ? 2 : 1;
+                    new ListResult(vj == 1 ? AutoTestData.AutoResults.ARNoise_atC : AutoTestData.AutoResults.ARNoise_atR, num, vj, 2);
                     Application.DoEvents();
                     break;
 

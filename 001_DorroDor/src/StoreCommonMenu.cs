@@ -7,8 +7,8 @@ using System.Data;
 namespace DorroDor
 {
     /// <summary>
-    /// Paged list of stored files for the current StoreMenu.filetype. Entry[i] corresponds to
-    /// Files[i].
+    /// Paged list of stored files for the current StoreMenu.filetype. Entry holds the listed
+    /// files, packed at the front.
     /// </summary>
     class StoreCommonMenu : DirForm
     {

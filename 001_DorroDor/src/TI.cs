@@ -296,7 +296,7 @@ namespace DorroDor
 				this.resVal[2].Text = displayohm(BRMres.result[2]);
 				this.resVal[3].Text = displayohm(BRMres.result[3]);
 				// The percentage shown is difference divided by loop, which is half of result 4,
-				// the value that is checked against the limit.
+				// the value that is checked against the limit (a whole percent).
 				this.resVal[4].Text = "= " + (BRMres.result[3] / BRMres.result[0]).ToString("P2");
 				// Below 100 the absolute difference (result 3) is checked against maxrdif1. At 100
 				// or more the relative value (result 4) is checked against maxrdif2.
@@ -309,7 +309,7 @@ namespace DorroDor
 						return;
 					}
 				}
-				else if ((double) BRMres.result[4] > (double) TI.limit.maxrdif2)
+				else if ((double) BRMres.result[4] > (double) TI.limit.maxrdif2 / 100.0)
 				{
 					this.resVal[4].ForeColor = Const.REDTXTCOLOR;
 					BRMres.qualif = false;
@@ -389,7 +389,7 @@ namespace DorroDor
 					return;
 				}
 			}
-			else if ((double) BRMres.result[15] > (double) (TI.limit.maxcdif2 / 100))
+			else if ((double) BRMres.result[15] > (double) TI.limit.maxcdif2 / 100.0)
 			{
 				this.resVal[15].ForeColor = Const.REDTXTCOLOR;
 				BRMres.qualif = false;
