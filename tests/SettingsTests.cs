@@ -788,21 +788,20 @@ public class SettingsTests
             DefaultLine();
             Run();
             Assert.Contains("| Pass |", shown);
+            // The quality test in the mode whose key is at x (159: insulation, 516: automatic), on 1200 m.
+            string Quality(int x) => Insulation<TIQualityMeas>("b3", new Dialogs()
+                .Then<TIExtraordinaryMenu>(e => { Press(BmAt(e, 241, 78)); Click(e, "fb1"); })
+                .Then<TIQualityStart>(q => { Press(BmAt(q, x, 85)); Click(q, "fb1"); Click(q, "startstopButton"); Click(q, "escButton"); }));
             // Insulation: 4.571 GΩkm passes the limit of 1000 MΩ·km.
-            shown = Insulation<TIQualityMeas>("b3", new Dialogs()
-                .Then<TIExtraordinaryMenu>(x => { Press(BmAt(x, 241, 78)); Click(x, "fb1"); })
-                .Then<TIQualityStart>(q => { Press(BmAt(q, 159, 85)); Click(q, "fb1"); Click(q, "startstopButton"); Click(q, "escButton"); }));
+            shown = Quality(159);
             Assert.True(shown.Contains("| = 4.571 GΩkm |  | Riso |") && shown.Contains("| Pass |") && shown.EndsWith("red: "), shown);
             // Automatic: ΔR and ΔC against their limits in whole percents. 200/260 Ω wires fail on ΔR, while a
             // ΔC of a fraction of a percent passes; 100/70 nF to earth fail on ΔC (Cm is over its 50 nF in both).
-            string Automatic() => Insulation<TIQualityMeas>("b3", new Dialogs()
-                .Then<TIExtraordinaryMenu>(x => { Press(BmAt(x, 241, 78)); Click(x, "fb1"); })
-                .Then<TIQualityStart>(q => { Press(BmAt(q, 516, 85)); Click(q, "fb1"); Click(q, "startstopButton"); Click(q, "escButton"); }));
             LineFile("r_a = 200", "r_b = 260", "c_be = 90.1");
-            shown = Automatic();
+            shown = Quality(516);
             Assert.True(shown.Contains("| = 13.05 % |  | ΔR |") && shown.EndsWith("red: = 13.05 % = 99 nF"), shown);
             LineFile("c_ae = 100", "c_be = 70");
-            shown = Automatic();
+            shown = Quality(516);
             Assert.True(shown.Contains("| = 0.20 % |  | ΔR |") && shown.EndsWith("red: = 95 nF = 10.8 %"), shown);
         }
         finally { DefaultLine(); var.Init_Variables(); }

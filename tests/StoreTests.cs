@@ -506,7 +506,6 @@ public class StoreTests : IDisposable
         Assert.False(File.Exists(App("Setup/bad.stp")));
     }
 
-
     [Fact]
     public void NoStickOrAnEmptyStickFolderLeavesNothingToTransfer()
     {
