@@ -380,8 +380,8 @@ public class AutoTests : IDisposable
             // check, no FEXT, and the screen of every step draws its graph.
             CommonForm.automaticresstruct a = RunSetup(() => new AutoADSL(106), "adslsetb0", "st0", screens);
             List<string> graphs = new List<string>();
-            CommonForm.automaticresstruct v = RunEveryStep(() => new AutoVDSL(232), "vdslsetb0", graphs, "autotest_selt");
-            CommonForm.automaticresstruct h = RunEveryStep(() => new AutoHDSL(238), "hdslsetb0", graphs);
+            CommonForm.automaticresstruct v = RunEveryStep(() => new AutoVDSL(232), "vdslsetb0", graphs);
+            CommonForm.automaticresstruct h = RunEveryStep(() => new AutoHDSL(238), "hdslsetb0", graphs, "autotest_selt");
             foreach (CommonForm.automaticresstruct r in new[] { a, v, h })
             {
                 Assert.True(r.meas_ready && r.loss_ready && r.noise_ready && r.imped_ready && r.next_ready);
@@ -399,8 +399,18 @@ public class AutoTests : IDisposable
                 return true;
             });
             Assert.StartsWith("-140.0|-140.0", list);
+            // The loss screen's list, from the list type the program starts with, runs over the graph's frequencies.
+            typeof(LossResult).GetField("reslstmode", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 21);
+            Drive(delegate { using (LossResult l = new LossResult(1)) { l.Show(); Key(l, "fb2").PerformClick(); } }, delegate (Form f)
+            {
+                list = string.Join("|", f.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[3].Text));
+                return true;
+            });
+            string first = string.Format("{0:0.000} {1:0.0}", AutoTestData.longn0 / 1000f, h.ARLoss[0] / 100f);
+            string last = string.Format("{0:0.000} {1:0.0}", (AutoTestData.longn0 + (AutoTestData.longnn - 1) * AutoTestData.longns) / 1000f, h.ARLoss[AutoTestData.longnn - 1] / 100f);
+            Assert.True(list.StartsWith(first + "|") && list.EndsWith("|" + last), list);
             // The stored result's PDF and CSV reports build; the first after the live screens lists the
-            // setups, and the noise under the central end.
+            // setups, the loss at the graph's frequencies and the noise under the central end.
             foreach (string ext in new[] { ".csv", ".pdf" })
             {
                 var.setupdocument_load();
@@ -408,8 +418,10 @@ public class AutoTests : IDisposable
                 Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "autotest_selt" + ext)), ext);
             }
             string csv = File.ReadAllText(Path.Combine(Path.GetTempPath(), "autotest_selt.csv"), System.Text.Encoding.Unicode);
-            Assert.Matches(@"---- Setups ----\s+System: \t \t\S+[^-]+Minimum rate", csv);
+            Assert.Matches(@"---- Setups ----\s+System: \t \tSHDSL\s+TC-PAM32[^-]+Line code", csv);
             Assert.Matches(@"Noise\t \t \tAt central end\t[^-]+\t-140\.0\t", csv);
+            Assert.Contains(first.Replace(" ", "\t \t \t"), csv);
+            Assert.Contains(last.Replace(" ", "\t \t \t"), csv);
         }
         finally { Line(); File.Delete(Path.Combine(var.AppPath, "Result", "autotest_selt.res")); var.Init_Variables(); }
     }

@@ -795,8 +795,12 @@ public class SettingsTests
             // Insulation: 4.571 GΩkm passes the limit of 1000 MΩ·km.
             shown = Quality(159);
             Assert.True(shown.Contains("| = 4.571 GΩkm |  | Riso |") && shown.Contains("| Pass |") && shown.EndsWith("red: "), shown);
-            // Automatic: ΔR and ΔC against their limits in whole percents. 200/260 Ω wires fail on ΔR, while a
-            // ΔC of a fraction of a percent passes; 100/70 nF to earth fail on ΔC (Cm is over its 50 nF in both).
+            // Automatic: ΔR and ΔC as their rows show them, against their limits in whole percents. 200/230 Ω
+            // wires pass on ΔR and 200/260 Ω fail, while a ΔC of a fraction of a percent passes; 100/70 nF to
+            // earth fail on ΔC (Cm is over its 50 nF in all).
+            LineFile("r_a = 200", "r_b = 230");
+            shown = Quality(516);
+            Assert.True(shown.Contains("| = 6.98 % |  | ΔR |") && shown.EndsWith("red: = 98 nF"), shown);
             LineFile("r_a = 200", "r_b = 260", "c_be = 90.1");
             shown = Quality(516);
             Assert.True(shown.Contains("| = 13.05 % |  | ΔR |") && shown.EndsWith("red: = 13.05 % = 99 nF"), shown);

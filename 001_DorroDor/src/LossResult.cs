@@ -318,6 +318,7 @@ namespace DorroDor
                     xndimenzio = CreateLabel1("xndim", 14, "", 1, 504, 354);//*2
                     xnvalmin = CreateLabel1("xnmin", 14, "", 0, 354, 354);//*2
                     xnvalmax = CreateLabel1("xnmax", 14, "", 2, 654, 354);//*2
+                    reslstmode = 1;
                     #endregion
                     
                 calcres:

@@ -295,11 +295,10 @@ namespace DorroDor
 				this.resVal[1].Text = displayohm(BRMres.result[1]);
 				this.resVal[2].Text = displayohm(BRMres.result[2]);
 				this.resVal[3].Text = displayohm(BRMres.result[3]);
-				// The percentage shown is difference divided by loop, which is half of result 4,
-				// the value that is checked against the limit (a whole percent).
+				// The percentage shown is difference divided by loop, which is half of result 4.
 				this.resVal[4].Text = "= " + (BRMres.result[3] / BRMres.result[0]).ToString("P2");
 				// Below 100 the absolute difference (result 3) is checked against maxrdif1. At 100
-				// or more the relative value (result 4) is checked against maxrdif2.
+				// or more the percentage shown is checked against maxrdif2 (a whole percent).
 				if ((double) BRMres.result[0] < 100.0)
 				{
 					if ((double) BRMres.result[3] > (double) TI.limit.maxrdif1)
@@ -309,7 +308,7 @@ namespace DorroDor
 						return;
 					}
 				}
-				else if ((double) BRMres.result[4] > (double) TI.limit.maxrdif2 / 100.0)
+				else if ((double) (BRMres.result[3] / BRMres.result[0]) > (double) TI.limit.maxrdif2 / 100.0)
 				{
 					this.resVal[4].ForeColor = Const.REDTXTCOLOR;
 					BRMres.qualif = false;
