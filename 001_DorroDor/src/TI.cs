@@ -296,7 +296,8 @@ namespace DorroDor
 				this.resVal[2].Text = displayohm(BRMres.result[2]);
 				this.resVal[3].Text = displayohm(BRMres.result[3]);
 				// The percentage shown is difference divided by loop, which is half of result 4.
-				this.resVal[4].Text = "= " + (BRMres.result[3] / BRMres.result[0]).ToString("P2");
+				float rdif = BRMres.result[3] / BRMres.result[0];
+				this.resVal[4].Text = "= " + rdif.ToString("P2");
 				// Below 100 the absolute difference (result 3) is checked against maxrdif1. At 100
 				// or more the percentage shown is checked against maxrdif2 (a whole percent).
 				if ((double) BRMres.result[0] < 100.0)
@@ -308,7 +309,7 @@ namespace DorroDor
 						return;
 					}
 				}
-				else if ((double) (BRMres.result[3] / BRMres.result[0]) > (double) TI.limit.maxrdif2 / 100.0)
+				else if ((double) rdif > (double) TI.limit.maxrdif2 / 100.0)
 				{
 					this.resVal[4].ForeColor = Const.REDTXTCOLOR;
 					BRMres.qualif = false;
