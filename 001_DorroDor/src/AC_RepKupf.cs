@@ -279,8 +279,8 @@ namespace DorroDor
 							// Loop resistance from the two readings, e.g. U 10 then 30 and I 0.001
 							// then 0.003 gives 20/0.002 = 10000.
 							@var.Faultres.rl = Math.Abs((U2-U1) / (Ia2-Ia1));
-							// Above 10000 the run is stopped and the screen reset, yet MeasStart
-							// below still runs and moves mstate on to 1.
+							// Above 10000 the run is stopped and the screen reset, and the
+							// sequence does not move on.
 							if (@var.Faultres.rl > 10000) 
 							{
 								StopMeas();
@@ -290,6 +290,7 @@ namespace DorroDor
 								FboardStop();
 								DisplayClear();
 								Start_AC_RepKupf();
+								return;
 							}
 						}
 
