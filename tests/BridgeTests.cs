@@ -480,13 +480,15 @@ public class BridgeTests : IDisposable
     [Fact]
     public void ActiveKupfmullerLocatesAFaultOnBothWires()
     {
-        Line("slave = 1", "farend = open", "length = 3000", "r_a = 300", "r_b = 300", "fault = earth_ab", "fault_pos = 2100", "fault_r = 0.5", "fault_rb = 2");
+        Line("slave = 1", "farend = open", "length = 3000", "r_a = 300", "r_b = 300", "fault = earth_ab", "fault_pos = 2100", "fault_r = 0.5", "fault_rb = 2", "dcv_ab = 3");
         var.measid = 147;
         var.LCmode = var.LCmodeType.Automatic;
         using (ADCKupfMeas f = new ADCKupfMeas())
         {
             RunActive(f, 60000);
             Assert.InRange(var.Faultres.LxL, 0.68f, 0.72f);   // 2100 m of 3000 m
+            // The first step reads the voltage between the wires.
+            Assert.InRange(var.Faultres.V_DCab, 2.9f, 3.1f);
         }
     }
 

@@ -94,8 +94,8 @@ internal class ADCKupfMeas : FaultMeasForm
 
     protected override void startstop_Click(object sender, EventArgs e)
     {
-        // These three checks are not exclusive. The first one moves mstate to 1, so the third
-        // check also runs in the same click.
+        // These three checks are exclusive. The first one moves mstate to 1, and only that branch
+        // runs in the same click.
         if (mstate == 0)
         {
             LCmodeLabel.Visible = false;
@@ -117,7 +117,7 @@ internal class ADCKupfMeas : FaultMeasForm
         }
         // Pressing during a run past step 1, except at the step-8 pause, stops the hardware, warns
         // about unsaved results and returns to state 0.
-        if (mstate > 1 && mstate != 8)
+        else if (mstate > 1 && mstate != 8)
         {
             StopMeas();
             SaveWarn();
@@ -126,7 +126,7 @@ internal class ADCKupfMeas : FaultMeasForm
             Start_A_Kupfmuller();
         }
         // Manual mode continues from the step-8 pause only through this button.
-        if ((mstate == 8 && var.LCmode == var.LCmodeType.Manual) || mstate == 1)
+        else if ((mstate == 8 && var.LCmode == var.LCmodeType.Manual) || mstate == 1)
         {
             MeasStart();
         }
