@@ -353,7 +353,11 @@ namespace DorroDor
 							// An overdrive during step 5 is reported only when the loop looks
 							// closed. A high rl is handled by the step 6 check instead.
 							if (var.Faultres.rl < 10000f && BridgeRes.status == 2)
+							{
 								OverdrWarning();
+								if (mstate==0)
+									return;
+							}
 						}
        					MeasStart();
        				}		
