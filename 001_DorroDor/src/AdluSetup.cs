@@ -339,13 +339,14 @@ namespace DorroDor
                 case 2://Szig.
                     iso.Visible = true;
                     
-                    // Insulation and automatic start with the polar 0 look (+ on top, in red).
+                    // Insulation and automatic show the polarity kept in newi.polar.
                     pola.Text = txt.GetText(txt.MINUSCHARSTR);
                     SetLabelSize(pola);
                     pola.ForeColor = Const.WHITETXTCOLOR;
                     polb.Text = txt.GetText(txt.PLUSCHARSTR);
                     SetLabelSize(polb);
                     polb.ForeColor = Const.REDTXTCOLOR;
+                    SetPolar();
 
                     fb1.Enabled = true;
                     fb2.Enabled = true;
@@ -376,6 +377,7 @@ namespace DorroDor
                     polb.Text = txt.GetText(txt.PLUSCHARSTR);
                     SetLabelSize(polb);
                     polb.ForeColor = Const.REDTXTCOLOR;
+                    SetPolar();
                     fb1.Enabled = true;
                     fb2.Enabled = true;
                     fb3.Enabled = true;
