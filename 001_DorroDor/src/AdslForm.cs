@@ -1266,7 +1266,7 @@ namespace DorroDor
             // When the next point is set, the upper bound is one below it, which keeps the order
             // when an inner point is changed. For example, with neighbours 10 and 20, the allowed
             // range is 11 to 19.
-            if (index < 10 && AutoTestData.t.freqresplim[0, index + 1] > 0)
+            if (index < 11 && AutoTestData.t.freqresplim[0, index + 1] > 0)
             {
                 maxi = AutoTestData.t.freqresplim[0, index + 1] - 1;
             }
@@ -2517,9 +2517,9 @@ namespace DorroDor
                 return;
             }
 
-            // The next-point check reads index + 1, so it is limited to rows below 10 to stay
+            // The next-point check reads index + 1, so it is limited to rows below 11 to stay
             // within the 12 points.
-            if (index < 10 && AutoTestData.t.uptxpsd[0, index + 1] > 0)
+            if (index < 11 && AutoTestData.t.uptxpsd[0, index + 1] > 0)
             {
 
                 maxi = AutoTestData.t.uptxpsd[0, index + 1] - 1;
@@ -2642,7 +2642,7 @@ namespace DorroDor
                 return;
             }
 
-            if (index < 10 && AutoTestData.t.downtxpsd[0, index + 1] > 0)
+            if (index < 11 && AutoTestData.t.downtxpsd[0, index + 1] > 0)
             {
                 maxi = AutoTestData.t.downtxpsd[0, index + 1] - 1;
             }
