@@ -689,6 +689,7 @@ namespace DorroDor
 			// The rate is not reset here, so RateDownVal keeps its value when switching between EC
 			// and FDD.
 			AutoMeasSet();
+			UPDPSet();
 		}
 		/* **********************************************************
 		 * ADLU beállítási beviteli lehetőség
@@ -1180,6 +1181,7 @@ namespace DorroDor
 			// minimum rate. The previous rate may not exist in the new list.
 			AutoMeasSet();
 			AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+			AutoTestData.AutomaticSetup.RateDownNum = 0;
 			rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
 			SetLabelSize(rd);
 			UPDPSet();
@@ -1256,6 +1258,7 @@ namespace DorroDor
 			// minimum rate.
 			AutoMeasSet();
 			AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+			AutoTestData.AutomaticSetup.RateDownNum = 0;
 			rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
 			SetLabelSize(rd);
 			UPDPSet();
@@ -1340,6 +1343,7 @@ namespace DorroDor
 			// minimum rate.
 			AutoMeasSet();
 			AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+			AutoTestData.AutomaticSetup.RateDownNum = 0;
 			rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
 			SetLabelSize(rd);
 			UPDPSet();
