@@ -884,7 +884,7 @@ namespace DorroDor
 				    AutoTestData.t.freqresplim[2,i] = 600;
 
 			    if(i != 0)
-				    AutoTestData.t.freqresplim[3,i] = (short)(10.0 * (a + b/(df[i-1] - c)));
+				    AutoTestData.t.freqresplim[3,i] = (short)(10.0 * (a + b/(df[i] - c)));
 		    }
 		}
 
