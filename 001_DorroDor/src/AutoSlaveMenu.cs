@@ -112,8 +112,8 @@ namespace DorroDor
 		
 		
 		/// <summary>
-		/// The switched mode (mode 2) sends no SendMeasNotify, unlike leased mode, so status
-		/// replies arrive only if a notify is already active.
+		/// The switched mode (mode 2) sends SendMeasNotify, like leased mode, so status
+		/// replies reach RespondToMessage.
 		/// </summary>
 		void b1_Click(object sender, EventArgs e)
 		{
@@ -125,6 +125,7 @@ namespace DorroDor
 			b0.Visible = false;
 			l2.Text = txt.GetText(txt.WAITINGSTR);
 			SetLabelSize(l2);
+			SendMeasNotify(MsgWin.Hwnd);
 		}
 
 		void fb1_Click(object sender, EventArgs e)
