@@ -1238,7 +1238,7 @@ namespace DorroDor
                 vdslsetb[AutoTestData.AutomaticSetup.RateDownNum + 38].BackColor = Const.LGREENBUTTONCOLOR;
                 // G.fast always rederives the downstream rate from the table. This overwrites any
                 // value set by the caller.
-                AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.gfreqlistl[AutoTestData.AutomaticSetup.gfastTDiv, 0, AutoTestData.AutomaticSetup.RateDownNum];
+                AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.gfreqlistl[AutoTestData.AutomaticSetup.gfastTDiv, AutoTestData.AutomaticSetup.vsetbuttonnum - 33, AutoTestData.AutomaticSetup.RateDownNum];
             }
             else
             {
@@ -1668,9 +1668,9 @@ namespace DorroDor
                     break;
             }
             AutoMeasSet();
-            // This must come after AutoMeasSet. RateDownNum is not reset here, so it may still
-            // point into the previous type's list.
+            // This must come after AutoMeasSet. RateDownNum goes back to the first entry with it.
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1728,6 +1728,7 @@ namespace DorroDor
             }
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1766,6 +1767,7 @@ namespace DorroDor
             }
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1793,6 +1795,7 @@ namespace DorroDor
             }
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1821,6 +1824,7 @@ namespace DorroDor
             }
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1848,6 +1852,7 @@ namespace DorroDor
             }
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
@@ -1921,8 +1926,8 @@ namespace DorroDor
             vdslsetb[AutoTestData.AutomaticSetup.RateDownNum + 38].BackColor = Const.LGREENBUTTONCOLOR;
             vdslsetb[AutoTestData.AutomaticSetup.gfastTDiv + 36].BackColor = Const.LGREENBUTTONCOLOR;
 
-            // The rate for the chosen profile is stored here, but AutoMeasSet runs straight after
-            // and rederives it from profile row 0.
+            // The rate for the chosen profile is stored here, and AutoMeasSet runs straight after
+            // and rederives it from the same profile row.
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.gfreqlistl[AutoTestData.AutomaticSetup.gfastTDiv, AutoTestData.AutomaticSetup.vsetbuttonnum - 33, AutoTestData.AutomaticSetup.RateDownNum];
             AutoMeasSet();
             UPDPSet();
@@ -1969,6 +1974,7 @@ namespace DorroDor
             vdslsetb[AutoTestData.AutomaticSetup.vsetbuttonnum].BackColor = Const.LGREENBUTTONCOLOR;
             AutoMeasSet();
             AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.stockvdslparstruct[AutoTestData.AutomaticSetup.AutoMeasType].minratedownlist[0];
+            AutoTestData.AutomaticSetup.RateDownNum = 0;
             rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.KBITPROSECSTR);
             SetLabelSize(rd);
             UPDPSet();
