@@ -663,12 +663,20 @@ namespace DorroDor
                     // Reads the digits after "Found ". For example, "Found 3\r\n" gives SumDevice
                     // = 3.
                     int index = BTData.IndexOf(Device_Found) + Device_Found.Length;
-                    while (Char.IsNumber(BTData[index]))
+                    // Waits until the count line is complete before reading it.
+                    while (BTData.IndexOf("\r\n", index) == -1 && Parrec("\r\n", 2000) != 0)
+                    {
+                    }
+                    while (index < BTData.Length && Char.IsNumber(BTData[index]))
                     {
                         DeviceNumber = DeviceNumber + BTData[index++];
                     }
-                    SumDevice = Int16.Parse(DeviceNumber);
-                    GetBTDeviceParams();
+                    if (DeviceNumber.Length != 0 && BTData.IndexOf("\r\n", index) != -1)
+                    {
+                        SumDevice = Int16.Parse(DeviceNumber);
+                        BTData = BTData.Substring(index);
+                        GetBTDeviceParams();
+                    }
                 }
             }
             StopCommandMode();
@@ -682,10 +690,11 @@ namespace DorroDor
         {
             string str1 = "Inquiry Done\r\n";
             BTDevice = new BTDEVICE[SumDevice];
-            // Cleared so the lines collected here start after the count line.
-            BTData = "";
-            if (Parrec(str1, 10000) == 0)
+            // Trimmed so the lines collected here start after the count line.
+            BTData = BTData.Substring(BTData.IndexOf("\r\n") + 2);
+            if (!BTData.Contains(str1) && Parrec(str1, 10000) == 0)
             {
+                SumDevice = 0;
                 return;
             }
             BTData = BTData.Substring(0, BTData.IndexOf(str1));
@@ -694,6 +703,7 @@ namespace DorroDor
                 int pos = BTData.IndexOf("\r\n");
                 if (pos == -1)
                 {
+                    SumDevice = Math.Min(SumDevice, i);
                     return;
                 }
                 BTDevice[i].InputString = BTData.Substring(0, pos);
