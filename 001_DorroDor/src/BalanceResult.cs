@@ -234,7 +234,7 @@ namespace DorroDor
 				{
 					AutoTestData.freqdiv = 8625;
 				}
-				// Here freq and step are scaled by freqdiv, so dividing by 8625 gives back the
+				// Here freq and step are scaled by freqdiv, so dividing by freqdiv gives back the
 				// tone number shown under the axis. For example, shortn0 = 6 gives a freq of 51750
 				// and an "n" label of 6.
 				freq = AutoTestData.shortn0 * AutoTestData.freqdiv;
@@ -243,17 +243,17 @@ namespace DorroDor
 				if (mode == 1)
 				{
 					xndimenzio = CreateLabel1("xndim", 14f, "(n)", 1, 354, 354);
-					xnvalmin = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 54, 354);
-					xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 654, 354);
+					xnvalmin = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 54, 354);
+					xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 654, 354);
 				}
 				if (mode == 2)
 				{
 					xndimenzio = CreateLabel1("xndim", 14f, "(n)", 1, 504, 354);
-					xnvalmin = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 354, 354);
-					xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 654, 354);
+					xnvalmin = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 354, 354);
+					xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 654, 354);
 					xndimenzio2 = CreateLabel1("xndim", 14f, "(n)", 1, 170, 354);
-					xnvalmin2 = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 20, 354);
-					xnvalmax2 = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 320, 354);
+					xnvalmin2 = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 20, 354);
+					xnvalmax2 = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 320, 354);
 				}
 				freqgraph = true;
 				break;
@@ -510,10 +510,9 @@ namespace DorroDor
 				windowmaxnx = maxnx - 1;
 				for (int i = 0; i < maxnx; i++)
 				{
-					// For vmmode 14 and 233, the first 300 columns are always read on the
-					// 300-column scale. In mode 1 the columns from 300 onward fall back to the
-					// 600-column scale.
-					if ((AutoTestData.AutomaticSetup.vmmode == 14 || AutoTestData.AutomaticSetup.vmmode == 233) && i < 300)
+					// For vmmode 14 and 233 in mode 2, the 300 columns are read on the
+					// 300-column scale. Mode 1 uses the 600-column scale.
+					if ((AutoTestData.AutomaticSetup.vmmode == 14 || AutoTestData.AutomaticSetup.vmmode == 233) && i < 300 && wmode == 2)
 					{
 						int idx = i * num / 300;
 						dat[i] = (short)(220 - AutoTestData.AutoResults.ARBalance_atC[idx] / 40);
@@ -690,26 +689,26 @@ namespace DorroDor
 		}
 
 		/// <summary>
-		/// Updates the cursor readout for pixel xcurpos. The frequency snaps to a scan point
-		/// through integer division. For example, with num = 35, windowmaxnx = 299 and xcurpos =
-		/// 150, 150 * 34 / 299 = 17, so the frequency is 200 + 17 * 100 = 1900.
+		/// Updates the cursor readout for pixel xcurpos. The frequency is that of the scan point
+		/// whose dB values are shown. For example, with num = 35, 300 columns and xcurpos = 150,
+		/// 150 * 35 / 300 = 17, so the frequency is 200 + 17 * 100 = 1900.
 		/// </summary>
 		private void setxcurpos()
 		{
-			float curfreq = freq + step * (xcurpos * (num - 1) / windowmaxnx);
-			// curn is the frequency in freqdiv units. In tone-number modes (freqdiv 8625) it is
-			// the n shown in brackets.
-			int curn = (int)(curfreq / (float)AutoTestData.freqdiv);
-			// The dB readout uses the same pixel-to-index mapping as the plot, so it matches the
-			// drawn curve rather than the snapped frequency.
+			// The dB readout and the frequency use the same pixel-to-index mapping as the plot, so
+			// both match the drawn curve.
 			int idx = xcurpos * num / 300;
 			if (wmode == 1)
 			{
 				idx = xcurpos * num / 600;
 			}
+			float curfreq = freq + step * idx;
+			// curn is the frequency in freqdiv units. In tone-number modes (freqdiv 8625) it is
+			// the n shown in brackets.
+			int curn = (int)(curfreq / (float)AutoTestData.freqdiv);
 			int vmmode = AutoTestData.AutomaticSetup.vmmode;
-			// This is a different remap from the one in the constructor. sysindmode 0 maps to 12
-			// and shows kHz; all others map to 4 or 14 and show MHz.
+			// This is a different remap from the one in the constructor. sysindmode 0 and 9 map
+			// to 12 and show kHz; all others map to 4 or 14 and show MHz.
 			if (AutoTestData.AutomaticSetup.vmmode == 11)
 			{
 				switch (AutoTestData.AutomaticSetup.sysindmode)
@@ -730,7 +729,7 @@ namespace DorroDor
 					vmmode = 14;
 					break;
 				case 9:
-					vmmode = 14;
+					vmmode = 12;
 					break;
 				case 10:
 				case 11:
@@ -1135,7 +1134,7 @@ namespace DorroDor
 			DrawCur(xcurpos, Const.GRAPHCURSORPEN);
 			// The second cursor is drawn whenever a second graph exists. That includes layouts
 			// where vmmode forced two ends even when modein is 1.
-			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
 			{
 				DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 			}
@@ -1150,7 +1149,7 @@ namespace DorroDor
 			}
 			setxcurpos();
 			DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
 			{
 				DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 			}
@@ -1187,7 +1186,7 @@ namespace DorroDor
 			// The readout and cursor are redrawn on every tick, even when no arrow is pressed.
 			setxcurpos();
 			DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+			if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
 			{
 				DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 			}
@@ -1227,7 +1226,7 @@ namespace DorroDor
 				xcurpos = e.X;
 				setxcurpos();
 				DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-				if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+				if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
 				{
 					DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 				}
@@ -1241,7 +1240,7 @@ namespace DorroDor
 				xcurpos = e.X;
 				setxcurpos();
 				DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-				if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+				if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
 				{
 					DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 				}
