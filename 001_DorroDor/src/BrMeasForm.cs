@@ -684,8 +684,8 @@ namespace DorroDor
 
         /// <summary>
         /// Averages len stored samples from index startp into BridgeRes and returns how many were
-        /// used. Samples with status above 2 are skipped; the statuses of the used samples are
-        /// OR-ed together, so a 2 in any of them survives (ShowRes uses it to show the warning
+        /// used. Samples with status above 2 are skipped; the highest status of the used samples is
+        /// kept, so a 2 in any of them survives (ShowRes uses it to show the warning
         /// icon). Returns 0, with BridgeRes left unchanged, when the range passes BRRESNUMMAX, and
         /// 0 with zeroed fields when no sample is usable.
         /// </summary>
@@ -713,7 +713,7 @@ namespace DorroDor
                     BridgeRes.b2 += BridgeResArray[i].b2;
                     BridgeRes.b3 += BridgeResArray[i].b3;
                     BridgeRes.c1 += BridgeResArray[i].c1;
-                    BridgeRes.status |= BridgeResArray[i].status;
+                    if (BridgeResArray[i].status > BridgeRes.status) BridgeRes.status = BridgeResArray[i].status;
                     okres++;
                 }
             }
