@@ -510,6 +510,18 @@ public class BridgeTests : IDisposable
             RunActive(f, 120000);
             Assert.InRange(var.Faultres.LxL, 0.48f, 0.52f);
         }
+        // A loop above 10000 ohm is refused and the run stays stopped.
+        Line("slave = 1", "farend = open", "r_a = 6000", "r_b = 6000");
+        var.measid = 152;
+        using (DC_RepKupf f = new DC_RepKupf())
+        {
+            f.Show();
+            Start(f);
+            Assert.True(Pump(() => boxes.Count > 0, 60000));
+            Assert.Contains(txt.GetText(txt.LOOPRES_HIGHSTR), boxes[0]);
+            Pump(() => false, 1000);
+            Assert.Equal(0, (int)Get(f, "mstate"));
+        }
     }
 
     [Fact]

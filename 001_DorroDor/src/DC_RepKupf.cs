@@ -366,8 +366,8 @@ namespace DorroDor
                             // U1) / (Ia2 - Ia1)|. For example, U 10 to 2 and I 0.02 to 0.004 gives
                             // 500. If both currents are equal, the result is infinite.
                             var.Faultres.rl = (float)System.Math.Abs((U2 - U1) / (Ia2 - Ia1));
-                            // Above 10000 the run is reset to idle, but MeasStart below still runs
-                            // and raises mstate from 0 to 1.
+                            // Above 10000 the run is reset to idle and MeasStart below is not
+                            // reached.
                             if (var.Faultres.rl > 10000f)
                             {
                                 StopMeas();
@@ -376,6 +376,7 @@ namespace DorroDor
                                 FboardStop();
                                 DisplayClear();
                                 Start_DC_RepKupf();
+                                return;
                             }
                         }
                         MeasStart();
@@ -459,9 +460,10 @@ namespace DorroDor
                                 RestTimer.Enabled = true;
                                 RestTimeLabel.Location = new Point(RestTimeLabel.Location.X, 400);
                                 startstopButton.BackColor = Const.REDBUTTONCOLOR;
-                                // This call and the unconditional MeasStart below both advance
-                                // mstate, so the confirmed path moves two steps, to 11.
+                                // This call advances mstate to 10 and the MeasStart below is
+                                // skipped, so the confirmed path moves one step.
                                 MeasStart();
+                                return;
 
                             }
                         }
