@@ -290,6 +290,7 @@ namespace DorroDor
 					polb.Text = txt.GetText (txt.PLUSCHARSTR);
 					SetLabelSize (polb);
 					polb.ForeColor =Const.REDTXTCOLOR;
+					SetPolar ();
 					iso.Visible=true;
 					fb2.Enabled=true;
 					fb5.Enabled=true;
@@ -310,6 +311,7 @@ namespace DorroDor
 					polb.Text = txt.GetText (txt.PLUSCHARSTR);
 					SetLabelSize (polb);
 					polb.ForeColor =Const.REDTXTCOLOR;
+					SetPolar ();
 					auto.Visible=true;
 					fb2.Enabled=true;
 					fb3.Enabled=true;
