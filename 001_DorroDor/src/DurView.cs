@@ -427,9 +427,6 @@ namespace DorroDor
             fb4.Text = " ";
             fb4.Click += new System.EventHandler(fb4_Click);
             fb4.Enabled = true;
-
-            timer1.Dispose();
-            this.DialogResult = DialogResult.Cancel;
         }
         /// <summary>
         /// In any category view, this opens the category picker modally, and the picker decides the
