@@ -46,7 +46,7 @@ namespace HPdf
         private static extern UInt32 HPDF_Image_GetBitsPerComponent(IntPtr image);
 
         [DllImport("hpdf.dll")]
-        private static extern void HPDF_Image_GetColorSpace(IntPtr image, byte[] result);
+        private static extern IntPtr HPDF_Image_GetColorSpace(IntPtr image);
 
         [DllImport("hpdf.dll")]
         private static extern UInt32 HPDF_Image_SetColorMask(IntPtr image, UInt32 rmin, UInt32 rmax, UInt32 gmin, UInt32 gmax, UInt32 bmin, UInt32 bmax);
@@ -77,13 +77,18 @@ namespace HPdf
         }
 
         /// <summary>
-        /// The native call writes into a fresh 128-byte buffer, and the whole buffer is returned,
+        /// The name returned by the native call is copied into a fresh 128-byte buffer, and the whole buffer is returned,
         /// unused tail bytes included.
         /// </summary>
         public byte[] GetColorSpace()
         {
             byte[] gs = new byte[128];
-            HPDF_Image_GetColorSpace(hobj, gs);
+            IntPtr ptr = HPDF_Image_GetColorSpace(hobj);
+            if (ptr != IntPtr.Zero)
+            {
+                byte[] name = System.Text.Encoding.ASCII.GetBytes(Marshal.PtrToStringAnsi(ptr));
+                Array.Copy(name, gs, Math.Min(name.Length, gs.Length));
+            }
             return gs;
         }
 
