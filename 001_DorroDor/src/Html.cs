@@ -15,6 +15,7 @@ namespace DorroDor
     private string desfile;
     private string filename_to_html;
     private FileStream fs;
+    private bool tableVisible;
 
     public Html()
     {
@@ -78,7 +79,7 @@ namespace DorroDor
       this.htmlstrsave("TR, TD {border: 1px solid black; line-height: normal}", 1, 0);
       // The noborder rule comes after the general TR, TD rule, so its zero border and 75% line
       // height override it.
-      this.htmlstrsave("TR.noborder, TD {border: 0; line-height: 75%}", 1, 0);
+      this.htmlstrsave("TR.noborder, TR.noborder TD {border: 0; line-height: 75%}", 1, 0);
       this.htmlstrsave("</style>", 1, 0);
       this.htmlstrsave("</HEAD>", 1, 0);
       this.htmlstrsave("<BODY>", 1, 0);
@@ -110,6 +111,7 @@ namespace DorroDor
 
     public void startTable(bool Visible)
     {
+      this.tableVisible = Visible;
       this.htmlstrsave("<P><CENTER>", 1, 0);
       // Visible selects the collapse class, which gives the table one-pixel borders. Without it,
       // rows fall back to the borderless style.
@@ -178,7 +180,7 @@ namespace DorroDor
       this.LoadGraphFile(picname);
       File.Delete(picname);
       this.EmptyLine(2);
-      this.startTable(this.Visible);
+      this.startTable(this.tableVisible);
     }
 
     /// <summary>
