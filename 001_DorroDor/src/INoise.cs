@@ -907,6 +907,8 @@ namespace DorroDor
                     resultarray[100] = a;
                     b = LRes.Res.index;
                     b = b / 1000;
+                    if (b > SzVar.g_duration)
+                        b = SzVar.g_duration;
                     resultarray[101] = b;
                     // Per-interval bin: b is elapsed seconds, c is seconds per bar, so b / c picks
                     // the bar (e.g. 600 s duration gives c = 10; at b = 125 the count goes into
