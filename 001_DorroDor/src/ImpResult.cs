@@ -238,27 +238,27 @@ namespace DorroDor
                     if (wvmmode != 28 && wvmmode != 29)
                         AutoTestData.freqdiv = 8625;
                     // freq, step and num come from the stored sweep start, step and count,
-                    // multiplied by freqdiv. The axis label below divides by 8625 again, so in
-                    // this group it shows shortn0 itself when freqdiv is 8625.
+                    // multiplied by freqdiv. The axis label below divides by freqdiv again, so
+                    // it shows shortn0 itself.
                     freq = AutoTestData.shortn0 * AutoTestData.freqdiv;
                     step = AutoTestData.shortns * AutoTestData.freqdiv;
                     num = (short)AutoTestData.shortnn;
                     if (mode == 1)
                     {
                         xndimenzio = CreateLabel1("xndim", 14f, "(n)", 1, 354, 354);
-                        xnvalmin = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 54, 354);
+                        xnvalmin = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 54, 354);
                         // The right-hand label is the last sample, freq + step*(num-1). Example:
                         // shortn0 = 2, shortns = 1, num = 10 give (2*8625 + 8625*9)/8625 = 11.
-                        xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 654, 354);
+                        xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 654, 354);
                     }
                     if (mode == 2)
                     {
                         xndimenzio = CreateLabel1("xndim", 14f, "(n)", 1, 504, 354);
-                        xnvalmin = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 354, 354);
-                        xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 654, 354);
+                        xnvalmin = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 354, 354);
+                        xnvalmax = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 654, 354);
                         xndimenzio2 = CreateLabel1("xndim", 14f, "(n)", 1, 170, 354);
-                        xnvalmin2 = CreateLabel1("xnmin", 14f, (freq / 8625).ToString(), 0, 20, 354);
-                        xnvalmax2 = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / 8625).ToString(), 2, 320, 354);
+                        xnvalmin2 = CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 20, 354);
+                        xnvalmax2 = CreateLabel1("xnmax", 14f, ((freq + step * (num - 1)) / AutoTestData.freqdiv).ToString(), 2, 320, 354);
                     }
                     shortgraph = true;
                     break;
@@ -324,10 +324,10 @@ namespace DorroDor
                 // 171, i = 299 in mode 2 gives j = 51129/300 = 170, the last sample.
                 for (i = 0; i < maxnx; i++)
                 {
-                    // For these measurement modes the first 300 columns always use the 300-column
-                    // mapping and fill both curves when mode is 2. The remaining columns, if any,
-                    // fall through to the general mapping below.
-                    if ((AutoTestData.AutomaticSetup.vmmode == 14 || AutoTestData.AutomaticSetup.vmmode == 20 || AutoTestData.AutomaticSetup.vmmode == 21 || AutoTestData.AutomaticSetup.vmmode == 233) && i < 300)
+                    // For these measurement modes in the two-plot layout the first 300 columns use
+                    // the 300-column mapping and fill both curves. Other layouts fall through to
+                    // the general mapping below.
+                    if ((AutoTestData.AutomaticSetup.vmmode == 14 || AutoTestData.AutomaticSetup.vmmode == 20 || AutoTestData.AutomaticSetup.vmmode == 21 || AutoTestData.AutomaticSetup.vmmode == 233) && i < 300 && mode == 2)
                     {
                         j = i * num / 300;
                         // Impedance is scaled to a pixel row as 210 - value/33, so a larger value
@@ -731,16 +731,15 @@ namespace DorroDor
         /// </summary>
         private void setxcurpos()
         {
-            // The integer division inside the brackets snaps the frequency to a whole sample.
-            // Example: xcurpos = 299, windowmaxnx = 299, num = 35 give 299*34/299 = 34, so f = 200
-            // + 100*34 = 3600.
-            float f = freq + step * (xcurpos * (num - 1) / windowmaxnx);
-            int cf = (int)(f / AutoTestData.freqdiv);
             // sspos uses the same column-to-sample mapping as the plot, so the label reads the
             // same sample that is drawn under the cursor.
             int sspos = xcurpos * num / 300;
             if (wmode == 1)
                 sspos = xcurpos * num / 600;
+            // The frequency is that of sample sspos, so it snaps to a whole sample. Example:
+            // xcurpos = 299, num = 35 in mode 2 give 299*35/300 = 34, so f = 200 + 100*34 = 3600.
+            float f = freq + step * sspos;
+            int cf = (int)(f / AutoTestData.freqdiv);
             int wvmmode = AutoTestData.AutomaticSetup.vmmode;
 
             // System mode 11 is remapped here to a label format: 12 shows kHz with both ends, 4
@@ -766,7 +765,7 @@ namespace DorroDor
                         wvmmode = 14;
                         break;
                     case 9:
-                        wvmmode = 14;
+                        wvmmode = 12;
                         break;
                     case 10:
                         wvmmode = 14;
@@ -1142,7 +1141,7 @@ namespace DorroDor
             setxcurpos();
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
             // The second cursor is redrawn only where a second plot exists.
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
         }
 
@@ -1153,7 +1152,7 @@ namespace DorroDor
                 xcurpos = windowmaxnx;
             setxcurpos();
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
         }
 
@@ -1185,7 +1184,7 @@ namespace DorroDor
             }
             setxcurpos();
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
         }
 
@@ -1226,7 +1225,7 @@ namespace DorroDor
                 xcurpos = (int)((float)e.X / xmode) * xmode;
                 setxcurpos();
                 DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                     DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
             }
         }
@@ -1242,7 +1241,7 @@ namespace DorroDor
                 xcurpos = (int)((float)e.X / xmode) * xmode;
                 setxcurpos();
                 DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                     DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
             }
         }
