@@ -1605,9 +1605,8 @@ namespace DorroDor
             phline(line, txt.GetText(txt.CAT_OVER_1MINSTR), LevelRes.Breakres.ac_1.ToString("0"));
             csvline(line, txt.GetText(txt.CAT_OVER_1MINSTR), LevelRes.Breakres.ac_1.ToString("0"));
             line++;
-            // The printed row shows the raw tick sum, while the CSV row shows the ratio used on
-            // screen.
-            phline(line, txt.GetText(txt.RELATIVE_DURATIONSTR), LevelRes.Breakres.breakstep.ToString("E2"));
+            // The printed row and the CSV row both show the ratio used on screen.
+            phline(line, txt.GetText(txt.RELATIVE_DURATIONSTR), ((float)LevelRes.Breakres.breakstep / (float)(LevelRes.Breakres.meastime * 5000)).ToString("E2"));
             csvline(line, txt.GetText(txt.RELATIVE_DURATIONSTR), ((float)LevelRes.Breakres.breakstep / (float)(LevelRes.Breakres.meastime * 5000)).ToString("E2"));
             line++;
             phline(line, txt.GetText(txt.ERRORED_SECONDSSTR), SecToString(LevelRes.Breakres.erroredsec));
