@@ -35,7 +35,7 @@ namespace DorroDor
                 tmm = 10;
             }
 
-            CreateLabel1("resatc", 14f, txt.GetText(txt.RECEIVERATMASTERSTR), 1, 450, 50);
+            CreateLabel1("resatc", 14f, txt.GetText(txt.RECEIVERATMASTERSTR), 1, tm + 100, 50);
             CreateLabel1("phase jitter", 14f, txt.GetText(txt.JITTERSTR) + ":", 0, tm, 100);
             // Jitter, frequency error and level are stored times 100. A value of 1234 shows as
             // 12.34 degrees, 12.3 Hz or 12.3 dBm. Frequency is stored unscaled.
@@ -50,7 +50,7 @@ namespace DorroDor
             // Both columns show the same configured impedance, not a measured one.
             CreateLabel1("impedanceval", 14f, ((float)(AutoTestData.t.vfimped)).ToString("0") + " " + txt.GetText(txt.OHMSTR), 0, tm + 40, 280);
 
-            CreateLabel1("resatr", 14f, txt.GetText(txt.RECEIVERATSLAVESTR), 1, 110, 50);
+            CreateLabel1("resatr", 14f, txt.GetText(txt.RECEIVERATSLAVESTR), 1, tmm + 100, 50);
             CreateLabel1("phase jitter", 14f, txt.GetText(txt.JITTERSTR) + ":", 0, tmm, 100);
             CreateLabel1("phase jitterval", 14f, ((float)AutoTestData.AutoResults.ARJitter_atR[0] / 100f).ToString("0.00") + " " + txt.GetText(txt.DEGREESTR), 0, tmm + 40, 120);
             CreateLabel1("freq err", 14f, txt.GetText(txt.FREQUENCY_ERRORSTR) + ":", 0, tmm, 140);
