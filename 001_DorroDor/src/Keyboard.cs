@@ -725,11 +725,11 @@ namespace DorroDor
         {
             int selectionStart;
             string input;
+            selectionStart = textBox.SelectionStart;
             if (textBox.SelectionLength != 0)
             {
-                textBox.Text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectedText.Length);
+                textBox.Text = textBox.Text.Remove(selectionStart, textBox.SelectedText.Length);
             }
-            selectionStart = textBox.SelectionStart;
             input = textBox.Text.Insert(selectionStart, ch);
             if (input.Length <= this.MaxLength)
             {
@@ -955,6 +955,10 @@ namespace DorroDor
         /// </summary>
         private void fb1_Click(object sender, EventArgs e)
         {
+            if (this.pendrivetimer != null)
+            {
+                this.pendrivetimer.Dispose();
+            }
             this.timer1.Dispose();
             this.DialogResult = DialogResult.Cancel;
         }
