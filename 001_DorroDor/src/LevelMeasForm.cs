@@ -294,8 +294,12 @@ namespace DorroDor
 			}
 			offset += read;
 			read = FileIO.ReadStructFromFile<LevelRes.levelsaveloadstruct>(out loaded, "\\Result", filenev, offset, @var.LoadFromUSB);
-			// The struct read is not checked on its own: on failure the next read starts at the
-			// same offset, and only its result decides success.
+			// The struct read is checked on its own, so a failed read stops the load before the
+			// break results are read.
+			if (read == 0)
+			{
+				return false;
+			}
 			offset += read;
 			read = FileIO.ReadStructFromFile<LevelRes.Breakresstruct>(out breakres, "\\Result", filenev, offset, @var.LoadFromUSB);
 			if (read == 0)
