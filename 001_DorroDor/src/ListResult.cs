@@ -867,6 +867,10 @@ namespace DorroDor
             
             SetLabelSize(col1);
             SetLabelSize(col2);
+            if (col3 == null)
+            {
+                col3 = CreateLabel1("col3", 14, " ", 0, 450, 50);
+            }
             col3.Visible = true;
             // col2 is included only when it is visible. Hidden columns are sent as a single space
             // so NumRes always receives three headings.
