@@ -409,6 +409,10 @@ public class AutoTests : IDisposable
             string first = string.Format("{0:0.000} {1:0.0}", AutoTestData.longn0 / 1000f, h.ARLoss[0] / 100f);
             string last = string.Format("{0:0.000} {1:0.0}", (AutoTestData.longn0 + (AutoTestData.longnn - 1) * AutoTestData.longns) / 1000f, h.ARLoss[AutoTestData.longnn - 1] / 100f);
             Assert.True(list.StartsWith(first + "|") && list.EndsWith("|" + last), list);
+            // A reference frequency that draws no calculated curve leaves the loss screen as it is.
+            AutoTestData.AutomaticSetup.motoresetup.fref = 40;
+            try { using (LossResult l = new LossResult(1)) l.Show(); }
+            finally { AutoTestData.AutomaticSetup.motoresetup.fref = 0; }
             // The stored result's PDF and CSV reports build; the first after the live screens lists the
             // setups, the loss at the graph's frequencies and the noise under the central end.
             foreach (string ext in new[] { ".csv", ".pdf" })

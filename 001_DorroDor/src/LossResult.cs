@@ -11,6 +11,7 @@ namespace DorroDor
         int CurDir = 1;
         short[]         motoreloss = new Int16[600];
         short[]         motoredat = new Int16[600];
+        short[]         motorelosspt = new Int16[600];
 
         short[] dat = new Int16[600];
         short[] dat2 = new Int16[600];
@@ -149,7 +150,7 @@ namespace DorroDor
                             freq = AutoTestData.AutomaticSetup.sysindfreq;
                             step = 0;
                             num = 1;
-                            return;
+                            break;
                         }
 
                     case 10:   //f2
@@ -383,11 +384,13 @@ namespace DorroDor
                                     eloss = AutoTestData.AutomaticSetup.motoresetup.A2 + AutoTestData.AutomaticSetup.motoresetup.B2 * Math.Sqrt(fmhz) + AutoTestData.AutomaticSetup.motoresetup.C2 * fmhz;
                                 break;
                         }
-                        // motoreloss holds the calculated loss in hundredths of a dB for the
-                        // readout and list, motoredat the same value in pixel rows on the 220
-                        // baseline. With no recognised fref, eloss stays 1 and gives 100 and 218.
+                        // motoreloss holds the calculated loss in hundredths of a dB per column
+                        // for the readout, motorelosspt per point for the list, motoredat the same
+                        // value in pixel rows on the 220 baseline. With no recognised fref, eloss
+                        // stays 1 and gives 100 and 218.
                         motoreloss[ax] = (Int16)(eloss * 100d);
                         motoredat[ax] = (Int16)(220d - eloss * 100d / 50d);
+                        motorelosspt[dg] = motoreloss[ax];
 			        }
 
                     // Only 12 limit entries are read even though the arrays hold 13; a -32768
@@ -1028,23 +1031,23 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// Updates the cursor readout for column xcurpos. a is the frequency in raw units, rounded
-        /// down to a whole point step by integer division; ax is that frequency divided by freqdiv.
-        /// th is the point index used for the loss values.
+        /// Updates the cursor readout for column xcurpos. th is the point index used for the loss
+        /// values; a is the frequency of point th in raw units; ax is that frequency divided by
+        /// freqdiv.
         /// </summary>
         void setxcurpos()
         {
             
             int th;
-            // Example: xcurpos 300, num 35, windowmaxnx 599 gives 300*34/599 = 17 in integer
-            // arithmetic, so a = freq + 17*step.
-            float a = freq + step * (xcurpos * (num - 1) / windowmaxnx);
-            int ax = (int)(a / AutoTestData.freqdiv);
     // th uses the same mapping as the plotting loop, so the readout matches the plotted column
-    // rather than a.
+    // and the frequency a below.
     th = (int)(xcurpos * num / 300f);
             if (wmode == 1)
             { th = (int)(xcurpos * num / 600f); }
+            // Example: xcurpos 300, num 35, wmode 1 gives 300*35/600 = 17 after truncation, so
+            // a = freq + 17*step.
+            float a = freq + step * th;
+            int ax = (int)(a / AutoTestData.freqdiv);
 
             // vmmode 11 is mapped to different mode numbers here than in the constructor, which
             // selects the readout format only.
@@ -1105,7 +1108,7 @@ namespace DorroDor
                         }
                     case 9:   //f05v2
                         {
-                            measmode = 14;
+                            measmode = 12;
                             break;
                         }
 
@@ -1166,9 +1169,9 @@ namespace DorroDor
                 case 235:    //mcoup-s
                 case 236:    //fcoup-s
 
-                        // With fref 0 no calculated value is shown, and curvarl2 is neither
-                        // written nor required.
-                        if (AutoTestData.AutomaticSetup.motoresetup.fref == 0)
+                        // Without a calculated curve no calculated value is shown, and curvarl2 is
+                        // neither written nor required.
+                        if (italymode == 0)
                         {
                             // a is in units of 2000 per MHz, so dividing by 2000000 yields MHz
                             // with three decimals. The bracket shows the frequency in freqdiv
@@ -1184,7 +1187,7 @@ namespace DorroDor
                             SetLabelSize(curvarl);
                             curvarl1.Text = ((float)(AutoTestData.AutoResults.ARLoss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl1);
-                            curvarl2.Text = ((float)(motoreloss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
+                            curvarl2.Text = ((float)(motoreloss[xcurpos] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl2);
 
                         }
@@ -1204,7 +1207,7 @@ namespace DorroDor
                 case 134:    // f0.5 v2
                 case 135:    // f1 v2
             case 233:    // f05 v2
-                    if (AutoTestData.AutomaticSetup.motoresetup.fref == 0)
+                    if (italymode == 0)
                         {
                             curvarl.Text = (a / 2000000).ToString("0.000") + txt.GetText(txt.MHZSTR) + " (" + (ax) + ") ";
                             SetLabelSize(curvarl);
@@ -1217,7 +1220,7 @@ namespace DorroDor
                             SetLabelSize(curvarl);
                             curvarl1.Text = ((float)(AutoTestData.AutoResults.ARLoss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl1);
-                            curvarl2.Text = ((float)(motoreloss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
+                            curvarl2.Text = ((float)(motoreloss[xcurpos] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl2);
 
                         }
@@ -1232,7 +1235,7 @@ namespace DorroDor
                 case 237:    // f0  V2
                 case 238:    // f0 master
                 case 239:    // 2    V2
-                        if (AutoTestData.AutomaticSetup.motoresetup.fref == 0)
+                        if (italymode == 0)
                         {
                             curvarl.Text = (a / 2000000).ToString("0.000") + txt.GetText(txt.MHZSTR);
                             SetLabelSize(curvarl);
@@ -1245,7 +1248,7 @@ namespace DorroDor
                             SetLabelSize(curvarl);
                             curvarl1.Text = ((float)(AutoTestData.AutoResults.ARLoss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl1);
-                            curvarl2.Text = ((float)(motoreloss[th] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
+                            curvarl2.Text = ((float)(motoreloss[xcurpos] / 100f)).ToString("0.0") + txt.GetText(txt.DBSTR);
                             SetLabelSize(curvarl2);
 
                         }
@@ -1318,8 +1321,8 @@ namespace DorroDor
             curvarl.Dispose();
 
             curvarl1.Dispose();
-			// vmmode 12 decides by button number; other modes fall back to wmode 2, where the
-			// second set of axis labels is expected to exist.
+			// vmmode 12 decides by button number; other modes fall back to wmode 2, where
+			// whichever of the second set of labels exist are released.
 			if(AutoTestData.AutomaticSetup.vmmode==12)
 			{
 			switch(AutoTestData.AutomaticSetup.vsetbuttonnum)
@@ -1340,12 +1343,12 @@ namespace DorroDor
 			}
             else if (wmode == 2)
             {
-                curvarl2.Dispose();
-                xndimenzio2.Dispose();
-                xnvalmin2.Dispose();
-                xnvalmax2.Dispose();
-                resatc.Dispose();
-                resatr.Dispose();
+                if (curvarl2 != null) curvarl2.Dispose();
+                if (xndimenzio2 != null) xndimenzio2.Dispose();
+                if (xnvalmin2 != null) xnvalmin2.Dispose();
+                if (xnvalmax2 != null) xnvalmax2.Dispose();
+                if (resatc != null) resatc.Dispose();
+                if (resatr != null) resatr.Dispose();
 				
             }
         }
@@ -1392,8 +1395,8 @@ namespace DorroDor
         }
 
         /// <summary>
-        /// vmmode 13 lists the calculated loss; otherwise the calculated curve values from
-        /// motoreloss are listed with list mode 1.
+        /// vmmode 13 lists the calculated loss; otherwise the calculated values per point from
+        /// motorelosspt are listed with list mode 1.
         /// </summary>
         private void fb4_Click(object sender, EventArgs e)
         {
@@ -1401,7 +1404,7 @@ namespace DorroDor
             if (AutoTestData.AutomaticSetup.vmmode == 13)
 
             new ListResult(AutoTestData.AutoResults.ARLossCalc, num, calcmode, reslstmode);
-            else new ListResult(motoreloss, num, calcmode,1);
+            else new ListResult(motorelosspt, num, calcmode,1);
         }
         
         /// <summary>
