@@ -1423,7 +1423,7 @@ namespace DorroDor
             int i = limitx1;
             int limitx = limitx2;
             if (limitx > gresb.Width) limitx = gresb.Width;
-            while (i < limitx2)
+            while (i < limitx)
             {
                 int i2;
                 int d1, d2;
@@ -1455,7 +1455,7 @@ namespace DorroDor
             int i = limitx1;
             int limitx = limitx2;
             if (limitx > gresb2.Width) limitx = gresb2.Width;
-            while (i < limitx2)
+            while (i < limitx)
             {
                 int i2;
                 int d1, d2;
@@ -1489,7 +1489,7 @@ namespace DorroDor
             int i = limitx1;
             int limitx = limitx2;
             if (limitx > gresb.Width) limitx = gresb.Width;
-            while (i < limitx2)
+            while (i < limitx)
             {
                 int i2;
                 int d1, d2;
@@ -1523,7 +1523,7 @@ namespace DorroDor
             int i = limitx1;
             int limitx = limitx2;
             if (limitx > gresb.Width) limitx = gresb.Width;
-            while (i < limitx2)
+            while (i < limitx)
             {
                 int i2;
                 int d1, d2, d3, d4;
