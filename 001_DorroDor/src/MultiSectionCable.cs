@@ -291,6 +291,13 @@ namespace DorroDor
 			// appended directly after the last one in use.
 			selsection=GetActNum();
 			cb_Click(cb[selsection],null);
+			if(mscbsarr[selsection].length==0)
+			{
+				cb[selsection].BackColor=Const.BUTTONCOLOR;
+				selsection=-1;
+				SetButtons();
+				return;
+			}
 				
 			// The new section takes the cable now in Cable.ActCable.
 			SetCabPar();
@@ -319,9 +326,9 @@ namespace DorroDor
 					DispValue(2,i+1);
 				}
 			
-				// The shifted copy stays in the selected row, so only the length taken from the
-				// scratch slot is written there and the old cable type is kept.
-				mscbsarr[selsection].length=mscbsarr[10].length;
+				// The selected row is overwritten with the scratch slot, which holds the chosen
+				// cable and the new length.
+				mscbsarr[selsection]=mscbsarr[10];
 				DispValue(1,selsection);
 				DispValue(2,selsection);
 				
