@@ -1357,7 +1357,7 @@ namespace DorroDor
 						this.LevelCmd.smode = 1;
 						break;
 					case 20000:
-						this.LevelCmd.freq = 200;
+						this.LevelCmd.freq = 400;
 						this.LevelCmd.step = 400;
 						this.LevelCmd.num = 100;
 						this.LevelCmd.smode = 1;
