@@ -261,19 +261,19 @@ namespace DorroDor
                     if (mode == 1)
                     {
                         this.xndimenzio = this.CreateLabel1("xndim", 14f, "(n)", 1, 0x162, 0x162);
-                        this.xnvalmin = this.CreateLabel1("xnmin", 14f, (freq / 0x21b1).ToString(), 0, 0x36, 0x162);
+                        this.xnvalmin = this.CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 0x36, 0x162);
                         // The last point's frequency is start + step*(num-1). With num = 1, this
                         // equals the start.
-                        this.xnvalmax = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / 0x21b1)).ToString(), 2, 0x28e, 0x162);
+                        this.xnvalmax = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / AutoTestData.freqdiv)).ToString(), 2, 0x28e, 0x162);
                     }
                     if (mode == 2)
                     {
                         this.xndimenzio = this.CreateLabel1("xndim", 14f, "(n)", 1, 0x1f8, 0x162);
-                        this.xnvalmin = this.CreateLabel1("xnmin", 14f, (freq / 0x21b1).ToString(), 0, 0x162, 0x162);
-                        this.xnvalmax = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / 0x21b1)).ToString(), 2, 0x28e, 0x162);
+                        this.xnvalmin = this.CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 0x162, 0x162);
+                        this.xnvalmax = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / AutoTestData.freqdiv)).ToString(), 2, 0x28e, 0x162);
                         this.xndimenzio2 = this.CreateLabel1("xndim", 14f, "(n)", 1, 170, 0x162);
-                        this.xnvalmin2 = this.CreateLabel1("xnmin", 14f, (freq / 0x21b1).ToString(), 0, 0x14, 0x162);
-                        this.xnvalmax2 = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / 0x21b1)).ToString(), 2, 320, 0x162);
+                        this.xnvalmin2 = this.CreateLabel1("xnmin", 14f, (freq / AutoTestData.freqdiv).ToString(), 0, 0x14, 0x162);
+                        this.xnvalmax2 = this.CreateLabel1("xnmax", 14f, (((freq + (step * (num - 1))) / AutoTestData.freqdiv)).ToString(), 2, 320, 0x162);
                     }
                 }
                 else
@@ -312,11 +312,11 @@ namespace DorroDor
                 int n = 0;
                 while (n < maxnx)
                 {
-                    // Modes 14 and 0xe9 map the first 300 columns with a 300-column scale
-                    // regardless of wmode.
+                    // Modes 14 and 0xe9 map the first 300 columns with a 300-column scale in
+                    // two-graph mode; one-graph mode uses the 600-column scale below.
                     if ((AutoTestData.AutomaticSetup.vmmode == 14) || (AutoTestData.AutomaticSetup.vmmode == 0xe9))
                     {
-                        if (n < 300)
+                        if ((n < 300) && (wmode == 2))
                         {
                             // Column to sample index. For example, num = 35 and n = 299 give
                             // 299*35/300 = 34, the last sample. With 600 columns and a 600 scale,
@@ -617,20 +617,20 @@ namespace DorroDor
 
         /// <summary>
         /// Updates the cursor readout for xcurpos. The frequency steps in whole sample intervals.
-        /// For example, windowmaxnx = 299, num = 35 and xcurpos = 150 give 150*34/299 = 17, so the
+        /// For example, two-graph mode, num = 35 and xcurpos = 150 give 150*35/300 = 17, so the
         /// frequency is freq + 17*step.
         /// </summary>
         private void setxcurpos()
         {
-            float freq = this.freq + (this.step * (xcurpos * (this.num - 1) / windowmaxnx));
-            int nvalue = (int)(freq / ((float)AutoTestData.freqdiv));
             // The level index uses the same column-to-sample scale as the curve filling, so the
-            // readout matches the drawn point.
+            // readout and the frequency match the drawn point.
             int index = xcurpos * this.num / 300;
             if (this.wmode == 1)
             {
                 index = xcurpos * this.num / 600;
             }
+            float freq = this.freq + (this.step * index);
+            int nvalue = (int)(freq / ((float)AutoTestData.freqdiv));
             int vmmode = AutoTestData.AutomaticSetup.vmmode;
             // This maps the system-mode variants onto the readout formats below. It differs from
             // the constructor's table. For example, sysindmode 0 reads out as mode 12 (kHz, both
@@ -658,7 +658,7 @@ namespace DorroDor
                         break;
 
                     case 9:
-                        vmmode = 14;
+                        vmmode = 12;
                         break;
 
                     case 10:
@@ -1033,7 +1033,7 @@ namespace DorroDor
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
             // The second cursor is drawn whenever a second graph can exist. This condition must
             // match the modes that build gresb2.
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
             {
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
             }
@@ -1048,7 +1048,7 @@ namespace DorroDor
             }
             this.setxcurpos();
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
             {
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
             }
@@ -1084,7 +1084,7 @@ namespace DorroDor
             // released button leaves the display consistent.
             this.setxcurpos();
             DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+            if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
             {
                 DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
             }
@@ -1125,7 +1125,7 @@ namespace DorroDor
                 xcurpos = e.X;
                 this.setxcurpos();
                 DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                 {
                     DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
                 }
@@ -1143,7 +1143,7 @@ namespace DorroDor
                 xcurpos = e.X;
                 this.setxcurpos();
                 DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && AutoTestData.AutomaticSetup.sysindmode == 0))
+                if (modein == 2 || AutoTestData.AutomaticSetup.vmmode == 12 || (AutoTestData.AutomaticSetup.vmmode == 11 && (AutoTestData.AutomaticSetup.sysindmode == 0 || AutoTestData.AutomaticSetup.sysindmode == 9)))
                 {
                     DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
                 }
