@@ -335,11 +335,13 @@ namespace DorroDor
                 }
                 else
                 {
-                    // For these modes only the first 300 columns are filled from the 300-column
-                    // mapping; columns from 300 onward fall to the branch below.
+                    // For these modes the first 300 columns are filled here, with the mapping of
+                    // the branch below: 300 columns in the two-end view, 600 in the single view.
                     if (((AutoTestData.AutomaticSetup.vmmode == 14) || (AutoTestData.AutomaticSetup.vmmode == 233)) && (i < 300))
                     {
                         j = (i * num) / 300; //compressing data
+                        if (wmode == 1)
+                            j = (i * num) / 600;
                         // Integer version of the scaling with a 2000 offset before the division.
                         // Example: -8600 gives (2000 - 8600) / -66 = 100, so the row is 130.
                         dat[i] = (short)(30 + (2000 + AutoTestData.AutoResults.ARNoise_atC[j]) / -66);
@@ -352,9 +354,9 @@ namespace DorroDor
                         if (wmode == 1)
                             j = (i * num) / 600;
                         dat[i] = (short)(30 + (2000 + AutoTestData.AutoResults.ARNoise_atC[j]) / -66);
-                        // The remote end array is filled only in the two-end view; in the single
-                        // view dat2 keeps its zeros.
-                        if (wmode == 2)
+                        // The remote end array is filled in the two-end view and in the system
+                        // indicator mode 0 view, where fb5 switches to it; otherwise dat2 keeps its zeros.
+                        if ((wmode == 2) || ((AutoTestData.AutomaticSetup.vmmode == 11) && (AutoTestData.AutomaticSetup.sysindmode == 0)))
                             dat2[i] = (short)(30 + (2000 + AutoTestData.AutoResults.ARNoise_atR[j]) / -66);
                     }
                 }
@@ -517,7 +519,7 @@ namespace DorroDor
                         break;
 
                     case 9:
-                        mod = 14;
+                        mod = 12;
                         break;
 
                     case 10:
