@@ -287,7 +287,7 @@ namespace DorroDor {
         private void setButtons() {
             // Paging buttons are used only when there are more rows than ROWPERPAGE; at the first
             // or last row the matching button is disabled.
-            if (this.RowNumber <= ROWPERPAGE) {
+            if (this.RowNumber <= ROWPERPAGE || this.listView == null) {
                 this.fb5.Enabled = false;
                 this.fb6.Enabled = false;
             } else {
