@@ -471,10 +471,13 @@ int	readsucc;
 	{
 		if (GetMeasRes(ref measresbuf) == 0) break;
 
-		GraafRes = this.ReadStruct<graafresstruct>(measresbuf);
+		graafresstruct reply = this.ReadStruct<graafresstruct>(measresbuf);
 
-		if ((GraafRes.res == 5) && (BridgeSlaveCmd.sn == GraafRes.sn))
+		if ((reply.res == 5) && (BridgeSlaveCmd.sn == reply.sn))
+		{
+			GraafRes = reply;
 			readsucc = 1;
+		}
 	}
 
 	return readsucc;
@@ -495,17 +498,21 @@ int readsucc;
 
     if (slavedevice == 2) // ecfl30s
     {
-      ECFLINFO = this.ReadStruct<ecfl30sinforesstruct>(measresbuf);
+      ecfl30sinforesstruct info = this.ReadStruct<ecfl30sinforesstruct>(measresbuf);
 
-      if ((this.ECFLINFO.res == 5) && (BridgeSlaveCmd.sn == this.ECFLINFO.sn))
+      if ((info.res == 5) && (BridgeSlaveCmd.sn == info.sn))
+      {
+        ECFLINFO = info;
         readsucc = 1;
+      }
     }
     else if (slavedevice == 3) // talrivio35/elq200
     {
-      BridgeSlaveRes = this.ReadStruct<bridgeslaveresstruct>(measresbuf);
+      bridgeslaveresstruct reply = this.ReadStruct<bridgeslaveresstruct>(measresbuf);
 
-      if ((BridgeSlaveRes.res == 5) && (BridgeSlaveCmd.sn == BridgeSlaveRes.sn))
+      if ((reply.res == 5) && (BridgeSlaveCmd.sn == reply.sn))
       {
+        BridgeSlaveRes = reply;
         // convert ushorts in BrSlaveRes.data to bytearray by one by one since the struct
         // is not in the ecfl30s format and need to do some conversion.
       int i;
@@ -562,6 +569,8 @@ protected void ShowResult()
 	// values stay.
 	if (GraafRes.flag == 1)
 	{
+		ValidRes = false;
+		ResultNotSaved = false;
 		WarningSlaveNotResp2();
 		return;
 	}
