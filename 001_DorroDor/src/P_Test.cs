@@ -197,6 +197,8 @@ namespace DorroDor
                 int ii;
                 for (ii = 0; ii < RESSIZE; ii++)
                     resVal[ii].Text = "";
+                mmin = 10000f;
+                mmax = -1f;
                 StartMeas();
             }
         }
@@ -212,7 +214,7 @@ namespace DorroDor
             {
                 resVal[0].Text = val.ToString(" 0.00 ");
                 // mmin starts at 10000 and mmax at -1, so the first reading sets both; they are
-                // never reset while the screen is open.
+                // reset each time Start/Stop starts the measurement again.
                 if (mmin > BridgeRes.a1)
                 {
                     mmin = BridgeRes.a1;
