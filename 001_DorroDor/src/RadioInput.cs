@@ -202,6 +202,8 @@ namespace DorroDor
             // options), is treated as a setup error. There is no "nothing selected" state.
             if (InputValue < 1 || InputValue > szam)
             {
+                fb6.Click -= new EventHandler(ok_Click);
+                fb6.Enabled = false;
                 progerror();
                 esc_Click(null, null);
                 return;
