@@ -139,7 +139,7 @@ namespace DorroDor
 			// whether any preset matched.
 			ratevalb = 30;
 			ratevalue = RateDownV;
-			ratednb = new Button[12];
+			ratednb = new Button[13];
 			for (i=0 ; stockvdslparstructi.minratedownlist[i] != 0; i ++)
 			{
 				ratednb[i] = new Button();
