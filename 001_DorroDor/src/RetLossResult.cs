@@ -641,6 +641,8 @@ namespace DorroDor
 		private void finishclass()
 		{
 			DrawXYGraphBoxdispose();
+			if (xndimenzio == null)
+				return;
 			xndimenzio.Dispose();
 			xnvalmin.Dispose();
 			xnvalmax.Dispose();
