@@ -151,7 +151,7 @@ namespace DorroDor
         }
         private void ListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ListBox.SelectedIndex >= 0)
+            if (ListBox.SelectedIndex >= 0 && Value != null)
             {
                 startstopButton.Enabled = true;
             }
