@@ -458,11 +458,12 @@ public class CommTests
             string pdf = Browse("web_res.pdf", port);
             Assert.StartsWith("HTTP/1.1 200 OK\r\nContent-Type: application/pdf\r\n\r\n%PDF-", pdf);
             Assert.EndsWith("%%EOF\n", pdf);
+            // Esc pressed while a page is sent stops the server and closes the screen once the page is out.
+            Label state = (Label)typeof(Server).GetField("label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w);
+            state.TextChanged += delegate { if (state.Text == txt.GetText(txt.BROWSERCONNECTEDSTR)) w.Esc(); };
             Assert.Contains("web_par.stp", Browse("GET_PAR", port));   // the flash disk's sets, with no question on the unit
-
-            w.StartStop.PerformClick();
             Assert.Equal(Const.LGREENBUTTONCOLOR, w.StartStop.BackColor);
-            w.Esc();
+            Assert.Equal(DialogResult.Cancel, w.DialogResult);
         }
         foreach (string f in new[] { "Result/web_res.res", "Result/web_par.res", "Setup/web_par.stp" }) File.Delete(Path.Combine(var.AppPath, f));
         DataTransferMenu.Direction = 0;

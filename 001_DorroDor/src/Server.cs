@@ -28,6 +28,7 @@ namespace DorroDor
         private bool ServerRun;
         private bool HttpRun;
         private bool StopClicked;
+        private bool EscClicked;
 
         private string actdirectory = "";
         private string actextension = "";
@@ -104,6 +105,12 @@ namespace DorroDor
 
         protected override void esc_Click(object sender, EventArgs e)
         {
+            if (HttpRun)
+            {
+                EscClicked = true;
+                return;
+            }
+
             if(ServerRun)
                 startstop_Click(null, null);
 
@@ -314,6 +321,12 @@ namespace DorroDor
             }
             else
                 servertimer.Enabled = true;
+
+            if (EscClicked)
+            {
+                EscClicked = false;
+                esc_Click(null, null);
+            }
         }
 
         private bool SendDataToClient(String data)
@@ -393,12 +406,12 @@ namespace DorroDor
 
             if (var.ActLang == var.LangType.Russian)
             {
-                if (!SendDataToClient("<meta http-equiv=\"content-type\" content=\"text/html; charset=windows-1251\">"))
+                if (!SendDataToClient("<meta http-equiv=\"content-type\" content=\"text/html; charset=utf-8\">"))
                     return false;
             }
             else
             {
-                if (!SendDataToClient("<meta http-equiv=\"content-type\" content=\"text/html; charset=windows-1252\">"))
+                if (!SendDataToClient("<meta http-equiv=\"content-type\" content=\"text/html; charset=utf-8\">"))
                     return false;
             }
 
@@ -858,7 +871,15 @@ namespace DorroDor
         @out:
             string[] filePaths = Directory.GetFiles(System.IO.Path.GetTempPath());
             foreach (string filePath in filePaths)
-                File.Delete(filePath);
+            {
+                try
+                {
+                    File.Delete(filePath);
+                }
+                catch
+                {
+                }
+            }
             filecontent = null;
             return true;
 
