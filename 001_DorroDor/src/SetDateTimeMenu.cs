@@ -8,13 +8,13 @@ namespace DorroDor
 {
     /// <summary>
     /// Date and time entry screen. Six buttons show the month, day, year, hour, minute and second
-    /// as text. Enter parses that text back into a SYSTEMTIME and passes it to SetSystemTime.
+    /// as text. Enter parses that text back into a SYSTEMTIME and passes it to SetLocalTime.
     /// </summary>
     class SetDateTimeMenu : MeasForm
     {
         /// <summary>
-        /// Passed by ref to the native SetSystemTime, so the field order and the 16-bit widths have
-        /// to stay as they are. Moving or resizing a field shifts every value after it. DayOfWeek
+        /// Passed by ref to the native SetLocalTime and SetSystemTime, so the field order and the
+        /// 16-bit widths have to stay as they are. Moving or resizing a field shifts every value after it. DayOfWeek
         /// and Milliseconds are left at zero by every caller here.
         /// </summary>
         public struct SYSTEMTIME
@@ -33,6 +33,8 @@ namespace DorroDor
         /// </summary>
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool SetSystemTime(ref SYSTEMTIME st);
+        [DllImport("coredll.dll", SetLastError = true)]
+        private static extern bool SetLocalTime(ref SYSTEMTIME st);
 
         Button MonthButton;
         Button DayButton;
@@ -214,19 +216,19 @@ namespace DorroDor
             st.Hour = short.Parse( HourButton.Text );
             st.Minute = short.Parse( MinuteButton.Text );
             st.Second =short.Parse( SecondButton.Text );
-            SetSystemTime(ref st);
+            SetLocalTime(ref st);
             this.timer1.Dispose();
             this.DialogResult = DialogResult.OK;
         }
         /// <summary>
-        /// Moves the clock forward to the time returned by getswversion(true), and only when the
-        /// current clock is earlier. A clock that is already later is left untouched.
+        /// Moves the clock forward to the time returned by getswversion(true), the build time in
+        /// UTC, and only when the current UTC clock is earlier. A clock that is already later is left untouched.
         /// </summary>
         public void setdatetime_from_compiledate( ) 
         {
             SYSTEMTIME st;
             string compile = MainForm.getswversion(true);
-            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
+            string now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm");
             // Ordinal string order equals time order here because both strings are fixed width and
             // zero padded, with the largest unit first. For example, "2023-05-01 09:30" sorts
             // before "2023-11-02 00:00".

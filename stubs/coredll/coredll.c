@@ -1,6 +1,6 @@
-/* Stand-in for coredll.dll, the Windows CE system library: PostMessage, RegFlushKey and
-   SetSystemTime. PostMessage hands the message to the sink that the managed MessageWindow
-   stand-in registers; the other two succeed without touching this machine. */
+/* Stand-in for coredll.dll, the Windows CE system library: PostMessage, RegFlushKey,
+   SetSystemTime and SetLocalTime. PostMessage hands the message to the sink that the managed
+   MessageWindow stand-in registers; the others succeed without touching this machine. */
 
 typedef struct { short Year, Month, DayOfWeek, Day, Hour, Minute, Second, Milliseconds; } SYSTEMTIME;
 
@@ -25,6 +25,11 @@ unsigned int RegFlushKey(unsigned int hkey)
 }
 
 int SetSystemTime(const SYSTEMTIME* st)
+{
+    return 1;
+}
+
+int SetLocalTime(const SYSTEMTIME* st)
 {
     return 1;
 }
