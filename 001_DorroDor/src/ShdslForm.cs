@@ -88,12 +88,13 @@ namespace DorroDor
 
         protected override void esc_Click(object sender, System.EventArgs e)
         {
-            // Escape restores the saved setup first. If the user then confirms the save query, the
-            // restored data is what gets saved.
-            AutoTestData.t = AutoTestData.editt;
+            // If the user confirms the save query, the current edits are saved. Otherwise escape
+            // restores the saved setup.
             //ha biztos mentés
             if (saveButton.Enabled && ParEdit.NotSaved && ParEdit.NotSavedQuery())
                 save_Click(null, null);
+            else
+                AutoTestData.t = AutoTestData.editt;
             ClickTimer.Dispose();
             timer1.Dispose();
             DialogResult = DialogResult.Cancel;
@@ -515,7 +516,7 @@ namespace DorroDor
         // These static fields bound the dialog's range. They are reset on every call, so the
         // limits from an earlier row do not carry over.
         SHDSLFMin = 1;
-        SHDSLFMax = 35300;
+        SHDSLFMax = short.MaxValue;
         // The range is limited by the neighbouring rows. A frequency can only be entered between
         // the previous row's frequency and the next row's frequency, which keeps the column in
         // ascending order.
