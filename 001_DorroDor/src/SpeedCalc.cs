@@ -466,25 +466,25 @@ namespace DorroDor
 				arg6 = " ";
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.ATTAINABLESTR);
-				arg2 = md1a.Text;
-				arg3 = md2a.Text;
-				arg4 = md3a.Text;
-				arg5 = bral.Text;
-				arg6 = bralerr.Text;
+				arg2 = RepText(md1a, true);
+				arg3 = RepText(md2a, noisemargintype >= 2);
+				arg4 = RepText(md3a, noisemargintype == 3);
+				arg5 = RepText(bral, true);
+				arg6 = RepText(bralerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.DEFAULTSTR);
-				arg2 = md1d.Text;
-				arg3 = md2d.Text;
-				arg4 = md3d.Text;
-				arg5 = brdl.Text;
-				arg6 = brdlerr.Text;
+				arg2 = RepText(md1d, true);
+				arg3 = RepText(md2d, noisemargintype >= 2);
+				arg4 = RepText(md3d, noisemargintype == 3);
+				arg5 = RepText(brdl, true);
+				arg6 = RepText(brdlerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.CURRENT1STR);
-				arg2 = md1.Text;
-				arg3 = md2.Text;
-				arg4 = md3.Text;
-				arg5 = brl.Text;
-				arg6 = brlerr.Text;
+				arg2 = RepText(md1, true);
+				arg3 = RepText(md2, noisemargintype >= 2);
+				arg4 = RepText(md3, noisemargintype == 3);
+				arg5 = RepText(brl, true);
+				arg6 = RepText(brlerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				AutomaticTest.docresline(" ", " ", " ", " ", " ", " ");
 				arg = txt.GetText(txt.UPSTR);
@@ -502,25 +502,25 @@ namespace DorroDor
 				arg6 = " ";
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.ATTAINABLESTR);
-				arg2 = mu0a.Text;
-				arg3 = mu1a.Text;
-				arg4 = mu2a.Text;
-				arg5 = braupl.Text;
-				arg6 = brauplerr.Text;
+				arg2 = RepText(mu0a, true);
+				arg3 = RepText(mu1a, noisemargintype >= 2);
+				arg4 = RepText(mu2a, noisemargintype == 3);
+				arg5 = RepText(braupl, true);
+				arg6 = RepText(brauplerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.DEFAULTSTR);
-				arg2 = mu0d.Text;
-				arg3 = mu1d.Text;
-				arg4 = mu2d.Text;
-				arg5 = brdupl.Text;
-				arg6 = brduplerr.Text;
+				arg2 = RepText(mu0d, true);
+				arg3 = RepText(mu1d, noisemargintype >= 2);
+				arg4 = RepText(mu2d, noisemargintype == 3);
+				arg5 = RepText(brdupl, true);
+				arg6 = RepText(brduplerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				arg = txt.GetText(txt.CURRENT1STR);
-				arg2 = mu0.Text;
-				arg3 = mu1.Text;
-				arg4 = mu2.Text;
-				arg5 = brupl.Text;
-				arg6 = bruplerr.Text;
+				arg2 = RepText(mu0, true);
+				arg3 = RepText(mu1, noisemargintype >= 2);
+				arg4 = RepText(mu2, noisemargintype == 3);
+				arg5 = RepText(brupl, true);
+				arg6 = RepText(bruplerr, true);
 				AutomaticTest.docresline(arg, arg2, arg3, arg4, arg5, arg6);
 				AutomaticTest.docresline(" ", " ", " ", " ", " ", " ");
 				// After closing, the labels are disposed and the escape handler runs as if the
@@ -758,6 +758,9 @@ namespace DorroDor
 				SetLabelSize(brdl);
 				// A "*" marks a rate below the required downstream rate. Equal to the required
 				// rate is not flagged.
+				brlerr.Text = " ";
+				bralerr.Text = " ";
+				brdlerr.Text = " ";
 				if (AutoTestData.AutomaticSetup.RateDownVal > brd)
 				{
 					brlerr.Text = "*";
@@ -784,6 +787,9 @@ namespace DorroDor
 				SetLabelSize(brdupl);
 				// The required upstream rate is cast to long so it can be compared with the long
 				// rates.
+				bruplerr.Text = " ";
+				brauplerr.Text = " ";
+				brduplerr.Text = " ";
 				if ((long)AutoTestData.AutomaticSetup.RateUpVal > bru)
 				{
 					bruplerr.Text = "*";
@@ -802,55 +808,66 @@ namespace DorroDor
 			}
 		}
 		/// <summary>
-		/// Disposes every label field. Each one must have been created, so this assumes the
-		/// constructor built both sections.
+		/// Disposes every label field. Labels of a section the constructor did not build are
+		/// skipped.
 		/// </summary>
 		private void finishclass()
 		{
-			mu0.Dispose();
-			md1.Dispose();
-			mu1.Dispose();
-			md2.Dispose();
-			mu2.Dispose();
-			md3.Dispose();
-			brl.Dispose();
-			brupl.Dispose();
-			brlerr.Dispose();
-			bruplerr.Dispose();
-			mu0d.Dispose();
-			md1d.Dispose();
-			mu1d.Dispose();
-			md2d.Dispose();
-			mu2d.Dispose();
-			md3d.Dispose();
-			brdl.Dispose();
-			brdupl.Dispose();
-			brdlerr.Dispose();
-			brduplerr.Dispose();
-			mu0a.Dispose();
-			md1a.Dispose();
-			mu1a.Dispose();
-			md2a.Dispose();
-			mu2a.Dispose();
-			md3a.Dispose();
-			bral.Dispose();
-			braupl.Dispose();
-			bralerr.Dispose();
-			brauplerr.Dispose();
-			mard1.Dispose();
-			mard2.Dispose();
-			mard3.Dispose();
-			maru0.Dispose();
-			maru1.Dispose();
-			maru2.Dispose();
-			dim1.Dispose();
-			dim2.Dispose();
-			dim3.Dispose();
-			dim4.Dispose();
-			dim5.Dispose();
-			dim6.Dispose();
-			brdim1.Dispose();
-			brdim2.Dispose();
+			DisposeLabel(mu0);
+			DisposeLabel(md1);
+			DisposeLabel(mu1);
+			DisposeLabel(md2);
+			DisposeLabel(mu2);
+			DisposeLabel(md3);
+			DisposeLabel(brl);
+			DisposeLabel(brupl);
+			DisposeLabel(brlerr);
+			DisposeLabel(bruplerr);
+			DisposeLabel(mu0d);
+			DisposeLabel(md1d);
+			DisposeLabel(mu1d);
+			DisposeLabel(md2d);
+			DisposeLabel(mu2d);
+			DisposeLabel(md3d);
+			DisposeLabel(brdl);
+			DisposeLabel(brdupl);
+			DisposeLabel(brdlerr);
+			DisposeLabel(brduplerr);
+			DisposeLabel(mu0a);
+			DisposeLabel(md1a);
+			DisposeLabel(mu1a);
+			DisposeLabel(md2a);
+			DisposeLabel(mu2a);
+			DisposeLabel(md3a);
+			DisposeLabel(bral);
+			DisposeLabel(braupl);
+			DisposeLabel(bralerr);
+			DisposeLabel(brauplerr);
+			DisposeLabel(mard1);
+			DisposeLabel(mard2);
+			DisposeLabel(mard3);
+			DisposeLabel(maru0);
+			DisposeLabel(maru1);
+			DisposeLabel(maru2);
+			DisposeLabel(dim1);
+			DisposeLabel(dim2);
+			DisposeLabel(dim3);
+			DisposeLabel(dim4);
+			DisposeLabel(dim5);
+			DisposeLabel(dim6);
+			DisposeLabel(brdim1);
+			DisposeLabel(brdim2);
+		}
+		private static void DisposeLabel(Label l)
+		{
+			if (l != null)
+			{
+				l.Dispose();
+			}
+		}
+		private static string RepText(Label l, bool shown)
+		{
+			return (l != null && shown) ? l.Text : " ";
 		}
 	}
 }
