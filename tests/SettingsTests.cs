@@ -176,6 +176,17 @@ public class SettingsTests
             Assert.Equal("PE 0.9mm", Cable.ActCable.name);
             Assert.Equal(2710f, Cable.ActCable.wresref20);
         }
+        // A list that ends with a blank line opens with its cables.
+        string app = var.AppPath, dir = Path.Combine(Path.GetTempPath(), "hset_str");
+        Directory.CreateDirectory(Path.Combine(dir, "Str"));
+        File.WriteAllBytes(Path.Combine(dir, "Str/scable0.txt"), File.ReadAllBytes(Path.Combine(app, "Str/scable0.txt")).Concat(new byte[] { 13, 10, 13, 10 }).ToArray());
+        var.AppPath = dir;
+        try
+        {
+            using (StandardCableSelection s = new StandardCableSelection())
+                Assert.Equal("A2YFg", ((Button[])F(s, "cb"))[2].Text);
+        }
+        finally { var.AppPath = app; }
     }
 
     [Fact]

@@ -271,6 +271,10 @@ namespace DorroDor
                     break;
                 }
                 strArray = strLine.Split(';');
+                if (strArray.Length < 9)
+                {
+                    continue;
+                }
 
 				cbsarr[i] = new Cable.CableDatStruct();
 				cbsarr[i].type = 0;
