@@ -668,6 +668,12 @@ namespace DorroDor
 				case 2:
 				{
 				loadResBin(var.dir_filename);
+				// A converted temporary copy is removed once it has been read.
+				if (StoreMenu.filename_is_temp)
+				{
+					System.IO.File.Delete((var.LoadFromUSB ? "\\USB HD" + var.ProgDir : var.AppPath) + "\\Result\\" + var.dir_filename);
+					StoreMenu.filename_is_temp = false;
+				}
 				// The file's levels are copied into sprefdata in hundredths of a dB, the same unit
 				// ViewResult divides by 100 when reading it back.
 				for(i = 0;i<501 ;i++) LevelMeasForm.sprefdata[i] = (int)(resultarray[i]*100);

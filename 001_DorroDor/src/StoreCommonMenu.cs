@@ -419,6 +419,7 @@ namespace DorroDor
                     else
                     {
                         this.DialogResult = DialogResult.OK;
+                        return;
                     }
                     break;
                 // Setup returns straight away and skips the deselect-and-cleanup below, leaving

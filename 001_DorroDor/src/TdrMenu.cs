@@ -394,6 +394,12 @@ namespace DorroDor
             TdrMeas o2 = new TdrMeas();
             o2.ShowDialog();
             o2 = null;
+            // A converted temporary copy is removed once the screen has read it.
+            if (StoreMenu.filename_is_temp)
+            {
+                System.IO.File.Delete((var.LoadFromUSB ? "\\USB HD" + var.ProgDir : var.AppPath) + "\\Result\\" + var.dir_filename);
+                StoreMenu.filename_is_temp = false;
+            }
         }
 
         private void tdrcommon(var.TDRMeasType i)
