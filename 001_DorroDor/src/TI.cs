@@ -855,9 +855,8 @@ namespace DorroDor
 					for (j = lasst; j <= st; j++)
 					{
 						toldatd[j * xmode] = imptoldatd[i];
-						// The inner fill always writes 9 extra entries whatever xmode is, so with
-						// xmode 2 it runs into the next point's slots.
-						for (int q = 1; q < 10; q++)
+						// The inner fill writes the remaining xmode - 1 entries of the point.
+						for (int q = 1; q < xmode; q++)
 							toldatd[j * xmode + q] = imptoldatd[i];
 					}
 					lasst = st;
