@@ -37,6 +37,9 @@ namespace DorroDor
             // The two end points are never restored and always start at 0 (undefined).
             repti.pnta = 0;
             repti.pntb = 0;
+            // The exchange and element labels start undefined, so their entry flags start at 0 too.
+            repti.cent = 0;
+            repti.elem = 0;
 
             this.CreateTxtButton("b0", DorroDor.txt.AOASTR, 70, 50, 260, 33,  new System.EventHandler(this.b0_Click));
             this.AOLButton = this.CreateTxtButton("b1", DorroDor.txt.AOLSTR, 70, 86, 260, 33, new System.EventHandler(this.b1_Click));
