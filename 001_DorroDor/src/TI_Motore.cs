@@ -883,7 +883,7 @@ namespace DorroDor
             // FREQUENZA  4 MHz
 
             motore.db5 = (5800 * motore.length0 + 4200 * motore.length1 + 3800 * motore.length2 + 2900 * motore.length3 +
-                14800 * motore.length4 + 3300 * motore.length5 + 4800 * motore.length6 + 4200 * motore.length7 + 3000 * motore.length8 +
+                4800 * motore.length4 + 3300 * motore.length5 + 4800 * motore.length6 + 4200 * motore.length7 + 3000 * motore.length8 +
                 2600 * motore.length9 + 4800 * motore.length10) / 1000;
 
 
