@@ -630,7 +630,7 @@ namespace DorroDor
 						var.document.CsvResultStr[k+5, 2] = (l1res[k] / 64).ToString("d");
 						if(var.TDRSetup.TDRMeasMode == var.TDRMeasType.L1andL2)
 						{
-							var.document.CsvResultStr[k+5, 3] = (lminres[k] / 64).ToString("d");
+							var.document.CsvResultStr[k+5, 3] = (l2res[k] / 64).ToString("d");
 						}
 						if(var.TDRSetup.TDRMeasMode == var.TDRMeasType.L1Long || var.TDRSetup.TDRMeasMode == var.TDRMeasType.L2Long)
 						{
