@@ -332,7 +332,9 @@ public class TdrTests : IDisposable
             Press(c, "dirButton", row);
             Press(c, "startstopButton");
         }));
-        Assert.True(File.Exists(Path.Combine(var.AppPath, "Stp/tdrset.stp")), "saved back under Stp (as the menu does)");
+        // Saved back as the working setup under Stp, which the menu's other entries share.
+        Assert.False(File.Exists(Path.Combine(var.AppPath, "Stp/tdrset.stp")));
+        Job("bmb1", f => Assert.Equal("6400 m", Text(f, "rangeLabel")));
     }
 
     // ---- the rules the jobs rest on

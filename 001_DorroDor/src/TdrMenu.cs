@@ -441,6 +441,7 @@ namespace DorroDor
         private void bmbutton12_Click(object sender, EventArgs e)
         {
             var.measid = 158;
+            string stpname = FFiles.GetShortName((int)var.measid) + ".stp";
 
             // StoreMenu(2) runs its own dialog inside the constructor and reports the choice in
             // the static fields res and filename.
@@ -454,7 +455,7 @@ namespace DorroDor
 
             int num = 0;
             int err;
-            // The setup is read from \Setup but saved back to \Stp under the same name.
+            // The setup is read from \Setup but saved back to the shared setup file in \Stp.
             err = mf.LoadCommon("\\Setup", filename, false);
             if (err != 0)
             {
@@ -472,10 +473,10 @@ namespace DorroDor
             o.ShowDialog();
             o = null;
 
-            if (mf.SaveCommon("\\Stp", filename, false) != 0)
+            if (mf.SaveCommon("\\Stp", stpname, false) != 0)
             {
                 BVar.OffDisable = 1;
-                FileIO.WriteStructToFile<var.tdrsetupstruct>(var.TDRSetup, "\\Stp", filename, 1);
+                FileIO.WriteStructToFile<var.tdrsetupstruct>(var.TDRSetup, "\\Stp", stpname, 1);
                 BVar.OffDisable = 0;
             }
         }
