@@ -11,6 +11,7 @@ namespace DorroDor
     {
         bool dialmodeb = true;
         bool onhookb = true;
+        bool offhookdialled = false;
         Button[] phonesimb;
         BmButton phoneboffh;
         BmButton phonebonh;
@@ -356,6 +357,7 @@ namespace DorroDor
                 phonebonh.Visible = true;
                 phoneboffh.Visible = false;
                 onhookb= false;
+                offhookdialled = false;
                 TelCmd.size = (short)Marshal.SizeOf(TelCmd);
                 TelCmd.cmd = 10;
                 TelCmd.func = 1;
@@ -548,6 +550,8 @@ namespace DorroDor
                     if (TelSimRes.Res.sn == 2)
                     {
                         offhookmeasres();
+                        if (offhookdialled) continue;
+                        offhookdialled = true;
                         // The first off-hook result triggers func 2 and func 3 with data0 1, then
                         // a func 12 step with data0 2000, and only then dials the whole stored
                         // number. The stored digits are therefore dialled after that delay step
