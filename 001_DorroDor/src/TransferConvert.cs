@@ -111,7 +111,11 @@ namespace DorroDor
         private static void Change_Color(string png_filename)
         {
             int X, Y, i;
-            Bitmap bmp = new Bitmap(png_filename);
+            Bitmap bmp;
+            using (Bitmap src = new Bitmap(png_filename))
+            {
+                bmp = new Bitmap(src);
+            }
             int W = bmp.Width;
             int H = bmp.Height;
 
@@ -190,6 +194,7 @@ namespace DorroDor
             // frame colour.
             CreateFrame(bmp, Color.Silver);
             bmp.Save(png_filename, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Dispose();
         }
 
 
@@ -224,6 +229,7 @@ namespace DorroDor
             rawdata = new byte[bytes];
             Marshal.Copy(ptr, rawdata, 0, bytes);
             bm.UnlockBits(bmpData);
+            bm.Dispose();
             Change_RGB(ref rawdata);
             using (fs = new FileStream(raw_filename, FileMode.Create))
             {
