@@ -370,6 +370,11 @@ namespace DorroDor
 			// This must run after the vmmode switch. Its UDClear disables fb2 and hides upbo,
 			// undoing what the switch set up unless AutoMeasType enables them again.
 			AutoMeasSet();
+			if (AutoTestData.AutomaticSetup.vmmode == 15)
+			{
+				rd.Text = AutoTestData.AutomaticSetup.RateDownVal.ToString("00") + txt.GetText(txt.MBITPROSECSTR);
+				SetLabelSize(rd);
+			}
 			UPDPSet();
 			// dir_type 0 makes the screen view-only. Type 1 prepares a fresh master run and clears
 			// every result flag. Type 2 captures the screen for the report and closes right away.
@@ -726,7 +731,7 @@ namespace DorroDor
 				}
 				// In mode 15 the downstream rate always comes from the frequency list, which
 				// overrides the value saved earlier.
-				AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.gfreqlistl[AutoTestData.AutomaticSetup.gfastTDiv, 0, AutoTestData.AutomaticSetup.RateDownNum];
+				AutoTestData.AutomaticSetup.RateDownVal = AutoTestData.gfreqlistl[AutoTestData.AutomaticSetup.gfastTDiv, AutoTestData.AutomaticSetup.vsetbuttonnum - 33, AutoTestData.AutomaticSetup.RateDownNum];
 			}
 			else
 			{
