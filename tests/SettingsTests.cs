@@ -276,6 +276,28 @@ public class SettingsTests
             Assert.Empty(Directory.GetFiles(CabDir, "*.ucab"));
             Assert.Contains(d.Seen, f => f is MesBox && f.Controls.Cast<Control>().Any(c => c.Text == txt.GetText(txt.CABLENAMEEMPTYSTR)));
         }
+        // A set renamed to a taken name, the overwrite refused and the editor left, stays on disk.
+        using (new CableState())
+        {
+            foreach (string n in new[] { "A", "B" })
+            {
+                Cable.ActCable.name = n;
+                FileIO.WriteStructToFile<Cable.CableDatStruct>(Cable.ActCable, @"\Cables\", n + ".ucab");
+            }
+            using (UserCableSelection u = new UserCableSelection())
+            using (Dialogs d = new Dialogs()
+                .Then<CableDatShow>(c => { Click(c, "NameButton"); Click(c, "fb6"); })
+                .Then<Keyboard>(k => Keys(k, "B"))
+                .Then<MesBox>(m => m.DialogResult = DialogResult.Cancel)
+                .Then<CableDatShow>(c => Click(c, "escButton")))
+            {
+                u.Show();
+                ((Button[])F(u, "cb")).First(b => b.Text == "A").PerformClick();
+                Click(u, "fb2");
+                Assert.Equal(0, d.Left);
+                Assert.True(File.Exists(CabDir + "A.ucab"));
+            }
+        }
     }
 
     [Fact]

@@ -261,7 +261,7 @@ namespace DorroDor
 					// A refused overwrite returns false and reopens the editor, so the user can
 					// pick another name.
 					if (WriteUCableData(ucbsarr[selecteducablenum].name)) {
-						Load_and_Disp(selecteducablenum);
+						Load_and_Disp(0);
 						fm5ok = true;
 						break;
 					}
@@ -402,15 +402,9 @@ namespace DorroDor
 				Directory.CreateDirectory(path);
 			}
 			
-			// The old file is deleted before the existence check, so a file kept under the same
-			// name does not prompt for an overwrite.
-			if (editable_usercablename != "") {
-				//User hat Kabel ueberschrieben:
-				System.IO.File.Delete(path + editable_usercablename + ".ucab");
-				editable_usercablename = "";
-			}
-			
-			if (File.Exists(path + filename + ".ucab")) {
+			// The old file is deleted only after the existence check, and a file kept under the
+			// same name does not prompt for an overwrite.
+			if (File.Exists(path + filename + ".ucab") && string.Compare(filename, editable_usercablename, true) != 0) {
 				MesBox MB = new MesBox(txt.GetText(txt.QUERY_QSTR), txt.GetText(txt.CABLEEXISTSTR), Const.BGCOLOR,
 				                       txt.GetText(txt.YESSTR), txt.GetText(txt.NOSTR));
 				DialogResult result2 = MB.ShowDialog();
@@ -422,6 +416,11 @@ namespace DorroDor
 				fb2.Enabled = false;
 				fb3.Enabled = false;
 				fb4.Enabled = false;
+			}
+			if (editable_usercablename != "") {
+				//User hat Kabel ueberschrieben:
+				System.IO.File.Delete(path + editable_usercablename + ".ucab");
+				editable_usercablename = "";
 			}
 			// OffDisable is set for the duration of the write and cleared right after it.
 			BVar.OffDisable = 1;
