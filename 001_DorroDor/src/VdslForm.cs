@@ -1669,9 +1669,9 @@ namespace DorroDor
             if (index == 0) frmin = 1;
             else frmin = AutoTestData.t.freqresplim[0, index - 1] + 1;
             if (frmin > 8191) return;
-            // The next-row limit is looked at only up to row 10. A next row that is not set
+            // The next-row limit is looked at up to row 11. A next row that is not set
             // (-32768) fails the "> 0" test and leaves the upper limit at 8191.
-            if (index < 10)
+            if (index < 11)
             {
                 if (AutoTestData.t.freqresplim[0, index + 1] > 0) frmax = AutoTestData.t.freqresplim[0, index + 1] - 1;
             }
@@ -2982,7 +2982,7 @@ namespace DorroDor
             if (index == 0) frmin = 1;
             else frmin = AutoTestData.t.uptxpsd[0,index - 1] + 1;
             if (frmin > 8191) return;
-            if (index < 10)
+            if (index < 11)
             {
                 if (AutoTestData.t.uptxpsd[0,index + 1] > 0) frmax = AutoTestData.t.uptxpsd[0,index + 1] - 1;
             }
@@ -3084,7 +3084,7 @@ namespace DorroDor
             if (index == 0) frmin = 1;
             else frmin = AutoTestData.t.downtxpsd[0,index - 1] + 1;
             if (frmin > 8191) return;
-            if (index < 10)
+            if (index < 11)
             {
                 if (AutoTestData.t.downtxpsd[0,index + 1] > 0) frmax = AutoTestData.t.downtxpsd[0,index + 1] - 1;
             }
