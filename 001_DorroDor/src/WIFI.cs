@@ -242,6 +242,7 @@ namespace DorroDor
             if (pw != null)
             {
                 pw.Visible = false;
+                pw.Dispose();
                 pw = null;
                 Application.DoEvents();
             }
