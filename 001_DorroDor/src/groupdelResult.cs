@@ -295,8 +295,8 @@ namespace DorroDor
         private void setxcurpos()
         {
             // The integer division makes the cursor frequency snap to whole steps. For example,
-            // column 150 gives 150*34/299 = 17, and 200 + 100*17 = 1900.
-            float x = freq + step * ((xcurpos) * (num - 1) / windowmaxnx);
+            // column 150 gives sample 17, and 200 + 100*17 = 1900.
+            float x;
             // This is the sample index for the readout, using the same mapping as the plot. At
             // column 150 it gives 17, which reads index 57 of the stored results.
             int xc_fp = (xcurpos) * num / 600;
@@ -304,6 +304,7 @@ namespace DorroDor
             {
                 xc_fp = (xcurpos) * num / 300;
             }
+            x = freq + step * xc_fp;
             {
                 if (AutoTestData.AutomaticSetup.vmmode == 12)
                 {
@@ -323,13 +324,16 @@ namespace DorroDor
         /// </summary>
         void finishclass()
         {
-            DrawXYGraphBoxdispose();
-            xndimenzio.Dispose();
-            xnvalmin.Dispose();
-            xnvalmax.Dispose();
-            curconstl.Dispose();
-            curvarl.Dispose();
-            curvarl1.Dispose();
+            if (xndimenzio != null)
+            {
+                DrawXYGraphBoxdispose();
+                xndimenzio.Dispose();
+                xnvalmin.Dispose();
+                xnvalmax.Dispose();
+                curconstl.Dispose();
+                curvarl.Dispose();
+                curvarl1.Dispose();
+            }
             if (AutoTestData.AutomaticSetup.vmmode == 12 || wmode == 2)
             {
                 curvarl2.Dispose();
