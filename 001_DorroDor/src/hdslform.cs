@@ -97,14 +97,15 @@ namespace DorroDor
 		}
 
 		/// <summary>
-		/// t is set back to the reference held at FormInit before the not-saved query, so a save
-		/// made from here writes that object.
+		/// A save confirmed at the not-saved query writes the edits; otherwise t is set back to
+		/// the copy held at FormInit.
 		/// </summary>
 		protected override void esc_Click(object sender, System.EventArgs e)
 		{
-			AutoTestData.t = AutoTestData.editt;
 			if (saveButton.Enabled && ParEdit.NotSaved && ParEdit.NotSavedQuery())
 				save_Click(null, null);
+			else
+				AutoTestData.t = AutoTestData.editt;
 
 			// Both timers are disposed before the dialog closes, so no tick can reach a form that
 			// is being torn down.
@@ -1132,16 +1133,17 @@ namespace DorroDor
 				true, 
 				false, 
 				0, 
-				AutoTestData.t.maxfreq,
+				AutoTestData.t.maxfreq == Integer.quietnessvalue ? 9999 : AutoTestData.t.maxfreq,
 				0);
-			// Unlike the other system limits, a frequency edit does not call savecheck, so setting
-			// the last missing frequency does not enable Save until another limit is edited.
+			// Like the other system limits, a frequency edit calls savecheck, so setting the last
+			// missing frequency enables Save.
 			DialogResult res = datainput.ShowDialog();
 			datainput = null;
 			if (res == DialogResult.OK) 
 				AutoTestData.t.minfreq = (short)var.SimpleInputInt;
 			
 			WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.minfreq.ToString(), ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
+			savecheck();
 		}
 
 		void MAXFREQ_Edit()
@@ -1154,7 +1156,7 @@ namespace DorroDor
 				txt.GetText(txt.KHZSTR), 
 				true, 
 				false, 
-				AutoTestData.t.minfreq, 
+				AutoTestData.t.minfreq == Integer.quietnessvalue ? 0 : AutoTestData.t.minfreq, 
 				9999,
 				0);
 			DialogResult res = datainput.ShowDialog();
@@ -1163,6 +1165,7 @@ namespace DorroDor
 				AutoTestData.t.maxfreq = (short)var.SimpleInputInt;
 			
 			WriteTxtToBmp(null, ref ParEdit.bitmap, AutoTestData.t.maxfreq.ToString(), ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
+			savecheck();
 		}
 	}
 }
