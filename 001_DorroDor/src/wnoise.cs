@@ -408,6 +408,12 @@ namespace DorroDor
                 case 9:
                     var.document.SetupStr[4, 1] = txt.GetText(txt.NONESTR);
                     break;
+                case 10:
+                    var.document.SetupStr[4, 1] = txt.GetText(txt.GFAST_106STR);
+                    break;
+                case 11:
+                    var.document.SetupStr[4, 1] = txt.GetText(txt.GFAST_212STR);
+                    break;
             }
 
 
