@@ -24,6 +24,8 @@ public class UpgradeTests : IDisposable
         File.WriteAllText(stick + "/DorroDor/UPGT/B.TXT", "new b");
         File.WriteAllText(stick + "/DorroDor/UPGT/SUB/C.TXT", "new c");
         File.WriteAllText(stick + "/DorroDor/X.TXT", "new x");
+        Directory.CreateDirectory(stick + "/DorroDor/UPGT/NEW");
+        File.WriteAllText(stick + "/DorroDor/UPGT/NEW/D.TXT", "new d");
         string exe = Flash + "DorroDor/DorroDor.exe";
         if (File.Exists(exe)) { saved = exe + ".upgtest"; File.Copy(exe, saved, true); }
         Directory.CreateDirectory(Flash + "DorroDor/UPGT");
@@ -77,10 +79,12 @@ public class UpgradeTests : IDisposable
         File.WriteAllText(Flash + "DorroDor/UPGT/A.TXT", "old a");
         Directory.CreateDirectory(Flash + "DorroDor/UPGT/GONE");
         Upgrade("[DEVICE]\r\n tal35 \r\n[DEL_FILES]\r\nDorroDor\\UPGT\\OLD.TXT\r\n[DEL_FOLDERS]\r\nDorroDor\\UPGT\\GONE\r\n"
-            + "[COPY_FILES]\r\nDorroDor\\X.TXT\r\n[copy_folders]\r\nDorroDor\\UPGT\r\n", "?TAL35,0");
+            + "[COPY_FILES]\r\nDorroDor\\X.TXT\r\nDorroDor\\UPGT\\NEW\\D.TXT\r\n[copy_folders]\r\nDorroDor\\UPGT\r\n", "?TAL35,0");
         Assert.False(File.Exists(Flash + "DorroDor/UPGT/OLD.TXT"));
         Assert.False(Directory.Exists(Flash + "DorroDor/UPGT/GONE"));
         Assert.Equal("new x", File.ReadAllText(Flash + "DorroDor/X.TXT"));
+        // A listed file goes into its folder, made on flash when missing.
+        Assert.Equal("new d", File.ReadAllText(Flash + "DorroDor/UPGT/NEW/D.TXT"));
         Assert.Equal("new a", File.ReadAllText(Flash + "DorroDor/UPGT/A.TXT"));
         Assert.Equal("new b", File.ReadAllText(Flash + "DorroDor/UPGT/B.TXT"));
         // A copied folder takes only the files directly in it.

@@ -67,6 +67,8 @@ public class MainForm : Form
 			if(args.Length==0)
 			{
 				error();
+				start_program();
+				return;
 			}
 			
 			string argstring=args[0];
@@ -340,6 +342,10 @@ public class MainForm : Form
 						fileInfo.Attributes = FileAttributes.Normal;
 					}
 					
+					if(!Directory.Exists(Path.GetDirectoryName(desname)))
+					{
+						Directory.CreateDirectory(Path.GetDirectoryName(desname));
+					}
 					File.Copy(souname,desname,true);
 					FileInfo fileInfosou = new FileInfo(souname);
 					sumaktfilesize+=fileInfosou.Length;
@@ -804,7 +810,7 @@ public class MainForm : Form
 
 		public static void setProgressBar2()
 		{
-			ProgressBar.Value=(int)(MainForm.sumaktfilesize/1000);
+			ProgressBar.Value=(int)Math.Min(MainForm.sumaktfilesize/1000,(long)ProgressBar.Maximum);
 				
 		}
 
