@@ -59,9 +59,10 @@ namespace DorroDor
 
         protected override void esc_Click(object sender, EventArgs e)
         {
-            AutoTestData.t = AutoTestData.editt;
             if (saveButton.Enabled && ParEdit.NotSaved && ParEdit.NotSavedQuery())
                 save_Click(null, null);
+            else
+                AutoTestData.t = AutoTestData.editt;
             ClickTimer.Dispose();
             timer1.Dispose();
             DialogResult = DialogResult.Cancel;
