@@ -147,14 +147,15 @@ namespace DorroDor
 
 
         /// <summary>
-        /// Assigns the edit space back, offers to save only when saving is enabled and there are
-        /// unsaved changes, then disposes both timers before closing.
+        /// Offers to save only when saving is enabled and there are unsaved changes; without a
+        /// save the edit space is assigned back. Both timers are disposed before closing.
         /// </summary>
         protected override void esc_Click(object sender, EventArgs e)  //ESC Clicked
         {
-            AutoTestData.t = AutoTestData.editt; // Szerkesztesi ter lemasolasa
             if (saveButton.Enabled && ParEdit.NotSaved && ParEdit.NotSavedQuery())
                 save_Click(null, null);
+            else
+                AutoTestData.t = AutoTestData.editt; // Szerkesztesi ter lemasolasa
             ClickTimer.Dispose();
             timer1.Dispose();
 
@@ -1145,9 +1146,9 @@ namespace DorroDor
                 VFFMin = 1;
             else
                 VFFMin = AutoTestData.t.vffreqresplim[0, index - 1];
-            // The index < 10 test keeps index + 1 inside the table. The upper bound comes from the
+            // The index < 11 test keeps index + 1 inside the table. The upper bound comes from the
             // next row only when that row holds a frequency, and otherwise stays at 3600.
-            if (index < 10 && (AutoTestData.t.vffreqresplim[0, index + 1] > 0))
+            if (index < 11 && (AutoTestData.t.vffreqresplim[0, index + 1] > 0))
                 VFFMax = AutoTestData.t.vffreqresplim[0, index + 1];
 
             // frekvencia szerkesztese
