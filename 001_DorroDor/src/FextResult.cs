@@ -229,20 +229,20 @@ namespace DorroDor
 				 if (mode==1)
 				{
 				xndimenzio=CreateLabel1("xndim",14.0f,"(n)",1,354,354);
-				xnvalmin=CreateLabel1("xnmin",14.0f,(freq/8625).ToString(),0,54,354);
-				xnvalmax=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/8625).ToString(),2,654,354);
+				xnvalmin=CreateLabel1("xnmin",14.0f,(freq/AutoTestData.freqdiv).ToString(),0,54,354);
+				xnvalmax=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/AutoTestData.freqdiv).ToString(),2,654,354);
 				}
 				else
 					if (mode==2)
 				{
 					
 				xndimenzio=CreateLabel1("xndim",14.0f,"(n)",1,504,354);
-				xnvalmin=CreateLabel1("xnmin",14.0f,(freq/8625).ToString(),0,354,354);
-				xnvalmax=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/8625).ToString(),2,654,354);
+				xnvalmin=CreateLabel1("xnmin",14.0f,(freq/AutoTestData.freqdiv).ToString(),0,354,354);
+				xnvalmax=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/AutoTestData.freqdiv).ToString(),2,654,354);
 
     			xndimenzio2=CreateLabel1("xndim",14.0f,"(n)",1,170,354);
-				xnvalmin2=CreateLabel1("xnmin",14.0f,(freq/8625).ToString(),0,20,354);
-				xnvalmax2=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/8625).ToString(),2,320,354);
+				xnvalmin2=CreateLabel1("xnmin",14.0f,(freq/AutoTestData.freqdiv).ToString(),0,20,354);
+				xnvalmax2=CreateLabel1("xnmax",14.0f,((freq+step*(num-1))/AutoTestData.freqdiv).ToString(),2,320,354);
 				}
 				break;
 			 case 7: // 1 pair cat.7 100-as impedancia
@@ -455,9 +455,9 @@ namespace DorroDor
   			for (int n=0;n<maxnx;n++)
     		{
     		int idx=(n*num/300);
-			// For these two modes, the first 300 pixels always use the 300-pixel index spacing,
-			// even in single-graph mode. Only pixels 300 and above use the 600-pixel spacing.
-			if ((AutoTestData.AutomaticSetup.vmmode==14 || AutoTestData.AutomaticSetup.vmmode==233) && n<300)
+			// For these two modes in two-graph mode, the 300 pixels use the 300-pixel index
+			// spacing. Single-graph mode uses the 600-pixel spacing.
+			if ((AutoTestData.AutomaticSetup.vmmode==14 || AutoTestData.AutomaticSetup.vmmode==233) && n<300 && wmode==2)
 			{
    			dat[n]=(short)(220-AutoTestData.AutoResults.ARFext_atC[idx]/40);
   			if (mode==2) dat2[n]=(short)(220-AutoTestData.AutoResults.ARFext_atR[idx]/40);
@@ -664,16 +664,16 @@ namespace DorroDor
 		private void setxcurpos()
 		{
 
-    		// Cursor frequency: the pixel position is scaled onto the sweep index range 0..num-1
-    		// with integer division, so the readout steps in whole sweep points. Example: num=171,
-    		// windowmaxnx=599, xcurpos=300 gives index 300*170/599 = 85, so f = freq + 85*step.
-    		float f=freq+step*(xcurpos*(num-1)/windowmaxnx);
-    		int fr=(int)(f/AutoTestData.freqdiv);
     		// Sample index for the dB readout. In two-graph mode each graph is 300 pixels wide, so
     		// xcurpos*num/300 spans the whole sweep; in single-graph mode the width is 600.
     		// Example: num=35, xcurpos=299 gives index 34, the last sample.
     		int x=(int)(xcurpos*(num)/300);
 			if (wmode==1) x=(int)(xcurpos*(num)/600);
+    		// Cursor frequency: the frequency of sample x, so the readout steps in whole sweep
+    		// points. Example: num=171, single-graph mode, xcurpos=300 gives index 300*171/600 =
+    		// 85, so f = freq + 85*step.
+    		float f=freq+step*x;
+    		int fr=(int)(f/AutoTestData.freqdiv);
 			int idx=AutoTestData.AutomaticSetup.vmmode;
 			bool showres=false;
    			if (AutoTestData.AutomaticSetup.vmmode==11)
@@ -696,7 +696,7 @@ namespace DorroDor
 					idx=14;
 		               break;
                case 9:// line rf
-					idx=14;
+					idx=12;
 		               break;
                case 10:
                case 11:
@@ -1144,10 +1144,10 @@ namespace DorroDor
   			setxcurpos();
     		DrawCur(xcurpos,Const.GRAPHCURSORPEN);
 			// The second cursor is redrawn whenever a second graph is shown: when opened in mode
-			// 2, for vmmode 12, and for vmmode 11 with sysindmode 0.
+			// 2, for vmmode 12, and for vmmode 11 with sysindmode 0 or 9.
 			if (modein==2 | AutoTestData.AutomaticSetup.vmmode==12 |
 						 (AutoTestData.AutomaticSetup.vmmode==11 &
-					      AutoTestData.AutomaticSetup.sysindmode==0))
+					      (AutoTestData.AutomaticSetup.sysindmode==0 | AutoTestData.AutomaticSetup.sysindmode==9)))
     		{
     		DrawCur2(xcurpos,Const.GRAPHCURSORPEN);
     		}
@@ -1163,7 +1163,7 @@ namespace DorroDor
     	DrawCur(xcurpos,Const.GRAPHCURSORPEN);
     	if (modein==2 | AutoTestData.AutomaticSetup.vmmode==12 |
 						 (AutoTestData.AutomaticSetup.vmmode==11 &
-					      AutoTestData.AutomaticSetup.sysindmode==0))    		{
+					      (AutoTestData.AutomaticSetup.sysindmode==0 | AutoTestData.AutomaticSetup.sysindmode==9)))    		{
     		DrawCur2(xcurpos,Const.GRAPHCURSORPEN);
     		}
    		}
@@ -1192,7 +1192,7 @@ namespace DorroDor
     		DrawCur(xcurpos,Const.GRAPHCURSORPEN);
     		if (modein==2 | AutoTestData.AutomaticSetup.vmmode==12 |
 						 (AutoTestData.AutomaticSetup.vmmode==11 &
-					      AutoTestData.AutomaticSetup.sysindmode==0))    		
+					      (AutoTestData.AutomaticSetup.sysindmode==0 | AutoTestData.AutomaticSetup.sysindmode==9)))    		
 				{
     			DrawCur2(xcurpos,Const.GRAPHCURSORPEN);
     			}
@@ -1231,7 +1231,7 @@ namespace DorroDor
     		DrawCur(xcurpos,Const.GRAPHCURSORPEN);
     		if (modein==2 | AutoTestData.AutomaticSetup.vmmode==12 |
 						 (AutoTestData.AutomaticSetup.vmmode==11 &
-					      AutoTestData.AutomaticSetup.sysindmode==0))    		{
+					      (AutoTestData.AutomaticSetup.sysindmode==0 | AutoTestData.AutomaticSetup.sysindmode==9)))    		{
     		DrawCur2(xcurpos,Const.GRAPHCURSORPEN);
     		}
 
@@ -1249,7 +1249,7 @@ namespace DorroDor
     		DrawCur(xcurpos,Const.GRAPHCURSORPEN);
     		if (modein==2 | AutoTestData.AutomaticSetup.vmmode==12 |
 						 (AutoTestData.AutomaticSetup.vmmode==11 &
-					      AutoTestData.AutomaticSetup.sysindmode==0))    		{
+					      (AutoTestData.AutomaticSetup.sysindmode==0 | AutoTestData.AutomaticSetup.sysindmode==9)))    		{
     		DrawCur2(xcurpos,Const.GRAPHCURSORPEN);
     		}
 
