@@ -35,7 +35,7 @@ namespace DorroDor
                 tm = 350;
                 tm1 = 10;
             }
-            CreateLabel1("resatc", 14f, txt.GetText(txt.RECEIVERATMASTERSTR), 1, 450, 50);
+            CreateLabel1("resatc", 14f, txt.GetText(txt.RECEIVERATMASTERSTR), 1, tm + 100, 50);
             CreateLabel1("amplitude hit", 14f, txt.GetText(txt.AMPLITUDEHITSTR) + ":", 0, tm, 80);
             // Index 0 holds the reference level and indexes 1 to 4 hold the counts, so the labels
             // do not follow array order.
@@ -67,7 +67,7 @@ namespace DorroDor
             // The duration is shown as a fixed 15 minutes, not read from the settings.
             CreateLabel1("duration val", 14f, 15.ToString("0") + " " + txt.GetText(txt.MINSTR), 0, tm3 + 40 + 350, 400);
 
-            CreateLabel1("resatr", 14f, txt.GetText(txt.RECEIVERATSLAVESTR), 1, 110, 50);
+            CreateLabel1("resatr", 14f, txt.GetText(txt.RECEIVERATSLAVESTR), 1, tm1 + 100, 50);
 
             CreateLabel1("amplitude hit", 14f, txt.GetText(txt.AMPLITUDEHITSTR) + ":", 0, tm1, 80);
             CreateLabel1("amplitude hitval", 14f, AutoTestData.AutoResults.AREvent_atR[1].ToString("0"), 0, tm1 + 40, 100);
