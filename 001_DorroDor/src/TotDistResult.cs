@@ -304,9 +304,6 @@ namespace DorroDor
 		/// </summary>
 		private void setxcurpos()
 		{
-			// The integer division snaps the cursor to whole 20 Hz steps. For example, xcurpos 300
-			// gives 300 * 170 / 599 = 85, so 200 + 20 * 85 = 1900 Hz, shown as "1.900".
-			float curfreq = freq + step * (xcurpos * (num - 1) / windowmaxnx);
 			// Sample index under the cursor, using the same column-to-sample mapping as the plot
 			// loop in the constructor.
 			int num2 = xcurpos * num / 600;
@@ -314,6 +311,9 @@ namespace DorroDor
 			{
 				num2 = xcurpos * num / 300;
 			}
+			// The frequency is that of sample num2, so it snaps to whole 20 Hz steps. For example,
+			// xcurpos 300 gives 300 * 171 / 600 = 85, so 200 + 20 * 85 = 1900 Hz, shown as "1.900".
+			float curfreq = freq + step * num2;
 			if (AutoTestData.AutomaticSetup.vmmode == 12)
 			{
 				curvarl.Text = (curfreq / 1000f).ToString("0.000") + txt.GetText(txt.KHZSTR);
