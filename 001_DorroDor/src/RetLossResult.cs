@@ -510,15 +510,15 @@ namespace DorroDor
 			float k, kf;
 			int markermode = AutoTestData.AutomaticSetup.vmmode;
 
-			// The integer division picks the sample below the cursor. With num = 100, windowmaxnx
-			// = 599 and xcurpos = 300, it gives sample 49.
-			kf = freq + step * ((xcurpos * (num - 1)) / windowmaxnx);
-			j = (int)(kf / AutoTestData.freqdiv);
 			// This index uses the same column-to-sample mapping as the graph data, so the dB shown
 			// matches the plotted point.
 			k = (xcurpos * num) / 300;
 			if (wmode == 1)
 				k = (xcurpos * num) / 600;
+			// The frequency is that of sample k. The integer division picks the sample below the
+			// cursor. With num = 100, the single-graph layout and xcurpos = 300, it gives sample 50.
+			kf = freq + step * (int)k;
+			j = (int)(kf / AutoTestData.freqdiv);
 			if (AutoTestData.AutomaticSetup.vmmode == (int)VarModes.SysIndLinMenu)
 				switch (AutoTestData.AutomaticSetup.sysindmode)
 				{
