@@ -49,11 +49,11 @@ namespace DorroDor
             fb6.Enabled = false;
 
             // Function keys click
-            ((Control)fb2).Click += new EventHandler(fb2_Click);
-            ((Control)fb3).Click += new EventHandler(fb3_Click);
-            ((Control)fb4).Click += new EventHandler(fb4_Click);
-            ((Control)fb5).Click += new EventHandler(fb5_Click);
-            ((Control)fb6).Click += new EventHandler(fb6_Click);
+            fb2.Click += new EventHandler(fb2_Click);
+            fb3.Click += new EventHandler(fb3_Click);
+            fb4.Click += new EventHandler(fb4_Click);
+            fb5.Click += new EventHandler(fb5_Click);
+            fb6.Click += new EventHandler(fb6_Click);
 
             // Called before the timer is created, so no click can be processed while the form is
             // still being built.
@@ -257,7 +257,7 @@ namespace DorroDor
                 // The name of the picture box tells which page was clicked: cp cable, sp system,
                 // mo more, up and dn PSD masks. Each page rebuilds the picture box under its own
                 // name.
-                if (ParEdit.picturebox != null && ((Control)ParEdit.picturebox).Name == "cp")
+                if (ParEdit.picturebox != null && ParEdit.picturebox.Name == "cp")
                 {
                     // SearchName turns the click position into ParEdit.ClickedItem and a screen
                     // position. The Feldolg methods then split that code into field and row.
@@ -265,25 +265,25 @@ namespace DorroDor
                     Feldolg_Cable();
                 }
 
-                if (ParEdit.picturebox != null && ((Control)ParEdit.picturebox).Name == "sp")
+                if (ParEdit.picturebox != null && ParEdit.picturebox.Name == "sp")
                 {
                     SearchName_Syspar();
                     Feldolg_Syspar();
                 }
 
-                if (ParEdit.picturebox != null && ((Control)ParEdit.picturebox).Name == "mo")
+                if (ParEdit.picturebox != null && ParEdit.picturebox.Name == "mo")
                 {
                     SearchName_More();
                     Feldolg_More();
                 }
 
-                if (ParEdit.picturebox != null && ((Control)ParEdit.picturebox).Name == "up")
+                if (ParEdit.picturebox != null && ParEdit.picturebox.Name == "up")
                 {
                     SearchName_Up();
                     Feldolg_Up();
                 }
 
-                if (ParEdit.picturebox != null && ((Control)ParEdit.picturebox).Name == "dn")
+                if (ParEdit.picturebox != null && ParEdit.picturebox.Name == "dn")
                 {
                     SearchName_Dn();
                     Feldolg_Dn();
@@ -296,7 +296,7 @@ namespace DorroDor
             // are handled separately from the main page.
             if (ParEdit.ClickExist1)
             {
-                if (ParEdit.picturebox1 != null && ((Control)ParEdit.picturebox1).Name == "mo1")
+                if (ParEdit.picturebox1 != null && ParEdit.picturebox1.Name == "mo1")
                 {
                     SearchName_More1();
                     Feldolg_More1();
@@ -306,7 +306,7 @@ namespace DorroDor
 
             if (ParEdit.ClickExist2)
             {
-                if (ParEdit.picturebox2 != null && ((Control)ParEdit.picturebox2).Name == "mo2")
+                if (ParEdit.picturebox2 != null && ParEdit.picturebox2.Name == "mo2")
                 {
                     SearchName_More2();
                     Feldolg_More2();
@@ -419,7 +419,7 @@ namespace DorroDor
                 default:
                     return;
             }
-            ((Control)ParEdit.picturebox).Refresh();
+            ParEdit.picturebox.Refresh();
         }
 
         // ------------------------------------------------------------------
@@ -451,7 +451,7 @@ namespace DorroDor
                     MARGIN_Edit(w2);
                     break;
             }
-            ((Control)ParEdit.picturebox).Refresh();
+            ParEdit.picturebox.Refresh();
         }
 
         // ------------------------------------------------------------------
@@ -463,7 +463,7 @@ namespace DorroDor
             if (w1 == 0x60)
             {
                 DPBO_Edit();
-                ((Control)ParEdit.picturebox).Refresh();
+                ParEdit.picturebox.Refresh();
             }
         }
 
@@ -476,7 +476,7 @@ namespace DorroDor
             if (w1 == 0x70)
             {
                 ESEL_Edit();
-                ((Control)ParEdit.picturebox1).Refresh();
+                ParEdit.picturebox1.Refresh();
             }
         }
 
@@ -489,7 +489,7 @@ namespace DorroDor
             if (w1 == 0x80)
             {
                 MUS_Edit();
-                ((Control)ParEdit.picturebox2).Refresh();
+                ParEdit.picturebox2.Refresh();
             }
         }
 
@@ -519,7 +519,7 @@ namespace DorroDor
                 default:
                     return;
             }
-            ((Control)ParEdit.picturebox).Refresh();
+            ParEdit.picturebox.Refresh();
         }
 
         // ------------------------------------------------------------------
@@ -547,7 +547,7 @@ namespace DorroDor
                 default:
                     return;
             }
-            ((Control)ParEdit.picturebox).Refresh();
+            ParEdit.picturebox.Refresh();
         }
 
         //------------------------------------------------------------------
@@ -718,7 +718,7 @@ namespace DorroDor
             // painted onto the image, not placed as controls.
             ParEdit.picturebox = CreatePicFromFile("sp", @"paredit\syspar_a.bmp", 140, 100);
             ParEdit.picturebox.Visible = true;
-            ((Control)ParEdit.picturebox).MouseDown += ParEdit.picture_MouseDown;
+            ParEdit.picturebox.MouseDown += ParEdit.picture_MouseDown;
             ParEdit.bitmap = (Bitmap)ParEdit.picturebox.Image;
 
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.UPSTR), 252, -1, 1, Const.KISZEL_COLORWHITE);
@@ -740,29 +740,29 @@ namespace DorroDor
             // The More page holds the DPBO settings, which are offered only for ADSL2+.
             if (ParEdit.EditSystem == ParEdit.EditType.Adsl2p)
             {
-                ((Control)fb2).Enabled = true;
+                fb2.Enabled = true;
             }
             else
             {
-                ((Control)fb2).Enabled = false;
+                fb2.Enabled = false;
             }
-            ((Control)fb3).Enabled = false;
-            ((Control)fb4).Enabled = true;
-            ((Control)fb5).Enabled = true;
-            ((Control)fb6).Enabled = true;
+            fb3.Enabled = false;
+            fb4.Enabled = true;
+            fb5.Enabled = true;
+            fb6.Enabled = true;
             if (ParEdit.EditSystem == ParEdit.EditType.Adsl2p)
             {
-                ((Control)fb2).Text = txt.GetText(txt.MORESTR);
+                fb2.Text = txt.GetText(txt.MORESTR);
             }
             else
             {
-                ((Control)fb2).Text = "";
+                fb2.Text = "";
             }
-            ((Control)fb3).Text = "";
-            ((Control)fb4).Text = txt.GetText(txt.CABLESTR);
-            ((Control)fb5).Text = txt.GetText(txt.PSDUPSTR);
-            ((Control)fb6).Text = txt.GetText(txt.PSDDNSTR);
-            ((Control)HeadMenu).Text = txt.GetText(txt.SYSPARAMETERSSTR);
+            fb3.Text = "";
+            fb4.Text = txt.GetText(txt.CABLESTR);
+            fb5.Text = txt.GetText(txt.PSDUPSTR);
+            fb6.Text = txt.GetText(txt.PSDDNSTR);
+            HeadMenu.Text = txt.GetText(txt.SYSPARAMETERSSTR);
 
             // Each value is drawn only when it is set, so unset fields stay blank on the template.
             if (AutoTestData.AutomaticSetup.RateUpVal != -32768)
@@ -857,29 +857,29 @@ namespace DorroDor
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.OFF_STR),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                ((Control)ParEdit.picturebox1).Visible = false;
-                ((Control)ParEdit.picturebox2).Visible = false;
+                ParEdit.picturebox1.Visible = false;
+                ParEdit.picturebox2.Visible = false;
             }
 
             if (AutoTestData.AutomaticSetup.dpbob)
             {
-                ((Control)ParEdit.picturebox1).Visible = true;
+                ParEdit.picturebox1.Visible = true;
                 ParEdit.GetPosition(AdslData.adsl_more1_struct, AdslData.ESEL);
                 WriteTxtToBmp(null, ref ParEdit.bitmap1, AutoTestData.AutomaticSetup.eselvar.ToString("0"),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
                 if (AutoTestData.AutomaticSetup.eselvar != 0)
                 {
-                    ((Control)ParEdit.picturebox2).Visible = true;
+                    ParEdit.picturebox2.Visible = true;
                 }
                 else
                 {
-                    ((Control)ParEdit.picturebox2).Visible = false;
+                    ParEdit.picturebox2.Visible = false;
                 }
             }
             else
             {
-                ((Control)ParEdit.picturebox1).Visible = false;
-                ((Control)ParEdit.picturebox2).Visible = false;
+                ParEdit.picturebox1.Visible = false;
+                ParEdit.picturebox2.Visible = false;
             }
 
             // This test must match the one in MUS_Edit, so a panel that is shown can also be
@@ -889,14 +889,14 @@ namespace DorroDor
                 AutoTestData.AutomaticSetup.eselvar != 0 &&
                 AutoTestData.AutomaticSetup.musvar != -32768)
             {
-                ((Control)ParEdit.picturebox2).Visible = true;
+                ParEdit.picturebox2.Visible = true;
                 ParEdit.GetPosition(AdslData.adsl_more2_struct, AdslData.MUS);
                 WriteTxtToBmp(null, ref ParEdit.bitmap2, AutoTestData.AutomaticSetup.musvar.ToString("0"),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
             }
             else
             {
-                ((Control)ParEdit.picturebox2).Visible = false;
+                ParEdit.picturebox2.Visible = false;
             }
         }
 
@@ -907,13 +907,13 @@ namespace DorroDor
             // The two lower ones reuse the same template image.
             ParEdit.picturebox = CreatePicFromFile("mo", @"paredit\more_av.bmp", 140, 100);
             ParEdit.picturebox.Visible = true;
-            ((Control)ParEdit.picturebox).MouseDown += ParEdit.picture_MouseDown;
+            ParEdit.picturebox.MouseDown += ParEdit.picture_MouseDown;
             ParEdit.bitmap = (Bitmap)ParEdit.picturebox.Image;
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.DPBOSTR), 4, -1, 0, Const.KISZEL_COLORWHITE);
 
             ParEdit.picturebox1 = CreatePicFromFile("mo1", @"paredit\more1_av.bmp", 140, 125);
             ParEdit.picturebox1.Visible = true;
-            ((Control)ParEdit.picturebox1).MouseDown += ParEdit.picture1_MouseDown;
+            ParEdit.picturebox1.MouseDown += ParEdit.picture1_MouseDown;
             ParEdit.bitmap1 = (Bitmap)ParEdit.picturebox1.Image;
             WriteTxtToBmp(null, ref ParEdit.bitmap1, txt.GetText(txt.ESELSTR), 4, -1, 0, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap1, txt.GetText(txt.DBSTR), 396, -1, 1, Const.KISZEL_COLORWHITE);
@@ -923,26 +923,26 @@ namespace DorroDor
 
             ParEdit.picturebox2 = CreatePicFromFile("mo2", @"paredit\more1_av.bmp", 140, 150);
             ParEdit.picturebox2.Visible = true;
-            ((Control)ParEdit.picturebox2).MouseDown += ParEdit.picture2_MouseDown;
+            ParEdit.picturebox2.MouseDown += ParEdit.picture2_MouseDown;
             ParEdit.bitmap2 = (Bitmap)ParEdit.picturebox2.Image;
             WriteTxtToBmp(null, ref ParEdit.bitmap2, txt.GetText(txt.MUSSTR), 4, -1, 0, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap2, txt.GetText(txt.DBMPERHZSTR), 396, -1, 1, Const.KISZEL_COLORWHITE);
             ParEdit.picturebox2.Visible = false;
 
-            ((Control)fb2).Enabled = false;
-            ((Control)fb3).Enabled = true;
-            ((Control)fb4).Enabled = true;
-            ((Control)fb5).Enabled = true;
-            ((Control)fb6).Enabled = true;
-            ((Control)fb2).Text = "";
-            ((Control)fb3).Text = txt.GetText(txt.SYSTEMSTR);
-            ((Control)fb4).Text = txt.GetText(txt.CABLESTR);
-            ((Control)fb5).Text = txt.GetText(txt.PSDUPSTR);
-            ((Control)fb6).Text = txt.GetText(txt.PSDDNSTR);
-            ((Control)HeadMenu).Text = txt.GetText(txt.MORESTR);
+            fb2.Enabled = false;
+            fb3.Enabled = true;
+            fb4.Enabled = true;
+            fb5.Enabled = true;
+            fb6.Enabled = true;
+            fb2.Text = "";
+            fb3.Text = txt.GetText(txt.SYSTEMSTR);
+            fb4.Text = txt.GetText(txt.CABLESTR);
+            fb5.Text = txt.GetText(txt.PSDUPSTR);
+            fb6.Text = txt.GetText(txt.PSDDNSTR);
+            HeadMenu.Text = txt.GetText(txt.MORESTR);
 
-            ((Control)ParEdit.picturebox1).Visible = false;
-            ((Control)ParEdit.picturebox2).Visible = false;
+            ParEdit.picturebox1.Visible = false;
+            ParEdit.picturebox2.Visible = false;
             moreparview();
         }
 
@@ -1036,7 +1036,7 @@ namespace DorroDor
             // columns.
             ParEdit.picturebox = CreatePicFromFile("cp", @"paredit\cablepar_av.bmp", 15, 44);
             ParEdit.picturebox.Visible = true;
-            ((Control)ParEdit.picturebox).MouseDown += ParEdit.picture_MouseDown;
+            ParEdit.picturebox.MouseDown += ParEdit.picture_MouseDown;
             ParEdit.bitmap = (Bitmap)ParEdit.picturebox.Image;
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.NSTR), 30, 23, 1, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.KHZSTR), 96, 23, 1, Const.KISZEL_COLORWHITE);
@@ -1069,17 +1069,17 @@ namespace DorroDor
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.IMPEDANCESTR), 276, 368, 1, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.OHMSTR), 456, 368, 1, Const.KISZEL_COLORWHITE);
 
-            ((Control)fb2).Enabled = false;
-            ((Control)fb3).Enabled = true;
-            ((Control)fb4).Enabled = true;
-            ((Control)fb5).Enabled = true;
-            ((Control)fb6).Enabled = true;
-            ((Control)fb2).Text = "";
-            ((Control)fb3).Text = txt.GetText(txt.SYSTEMSTR);
-            ((Control)fb4).Text = "";
-            ((Control)fb5).Text = txt.GetText(txt.PSDUPSTR);
-            ((Control)fb6).Text = txt.GetText(txt.PSDDNSTR);
-            ((Control)HeadMenu).Text = txt.GetText(txt.CABLEPARAMETERSTR);
+            fb2.Enabled = false;
+            fb3.Enabled = true;
+            fb4.Enabled = true;
+            fb5.Enabled = true;
+            fb6.Enabled = true;
+            fb2.Text = "";
+            fb3.Text = txt.GetText(txt.SYSTEMSTR);
+            fb4.Text = "";
+            fb5.Text = txt.GetText(txt.PSDUPSTR);
+            fb6.Text = txt.GetText(txt.PSDDNSTR);
+            HeadMenu.Text = txt.GetText(txt.CABLEPARAMETERSTR);
 
             cableparview();
         }
@@ -1089,7 +1089,7 @@ namespace DorroDor
         {
             ParEdit.picturebox = CreatePicFromFile("up", @"paredit\psd_up_dn_a.bmp", 290, 50);
             ParEdit.picturebox.Visible = true;
-            ((Control)ParEdit.picturebox).MouseDown += ParEdit.picture_MouseDown;
+            ParEdit.picturebox.MouseDown += ParEdit.picture_MouseDown;
             ParEdit.bitmap = (Bitmap)ParEdit.picturebox.Image;
 
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.FREQENCYSTR), 71, -1, 1, Const.KISZEL_COLORWHITE);
@@ -1098,17 +1098,17 @@ namespace DorroDor
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.KHZSTR), 108, 23, 1, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.DBMPERHZSTR), 180, 23, 1, Const.KISZEL_COLORWHITE);
 
-            ((Control)fb2).Enabled = false;
-            ((Control)fb3).Enabled = true;
-            ((Control)fb4).Enabled = true;
-            ((Control)fb5).Enabled = false;
-            ((Control)fb6).Enabled = true;
-            ((Control)fb2).Text = "";
-            ((Control)fb3).Text = txt.GetText(txt.SYSTEMSTR);
-            ((Control)fb4).Text = txt.GetText(txt.CABLESTR);
-            ((Control)fb5).Text = "";
-            ((Control)fb6).Text = txt.GetText(txt.PSDDNSTR);
-            ((Control)HeadMenu).Text = txt.GetText(txt.UPSTREAMTXPSDSTR);
+            fb2.Enabled = false;
+            fb3.Enabled = true;
+            fb4.Enabled = true;
+            fb5.Enabled = false;
+            fb6.Enabled = true;
+            fb2.Text = "";
+            fb3.Text = txt.GetText(txt.SYSTEMSTR);
+            fb4.Text = txt.GetText(txt.CABLESTR);
+            fb5.Text = "";
+            fb6.Text = txt.GetText(txt.PSDDNSTR);
+            HeadMenu.Text = txt.GetText(txt.UPSTREAMTXPSDSTR);
 
             for (int i = 0; i < 12; i++)
             {
@@ -1138,7 +1138,7 @@ namespace DorroDor
         {
             ParEdit.picturebox = CreatePicFromFile("dn", @"paredit\psd_up_dn_a.bmp", 290, 50);
             ParEdit.picturebox.Visible = true;
-            ((Control)ParEdit.picturebox).MouseDown += ParEdit.picture_MouseDown;
+            ParEdit.picturebox.MouseDown += ParEdit.picture_MouseDown;
             ParEdit.bitmap = (Bitmap)ParEdit.picturebox.Image;
 
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.FREQENCYSTR), 71, -1, 1, Const.KISZEL_COLORWHITE);
@@ -1147,17 +1147,17 @@ namespace DorroDor
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.KHZSTR), 108, 23, 1, Const.KISZEL_COLORWHITE);
             WriteTxtToBmp(null, ref ParEdit.bitmap, txt.GetText(txt.DBMPERHZSTR), 180, 23, 1, Const.KISZEL_COLORWHITE);
 
-            ((Control)fb2).Enabled = false;
-            ((Control)fb3).Enabled = true;
-            ((Control)fb4).Enabled = true;
-            ((Control)fb5).Enabled = true;
-            ((Control)fb6).Enabled = false;
-            ((Control)fb2).Text = "";
-            ((Control)fb3).Text = txt.GetText(txt.SYSTEMSTR);
-            ((Control)fb4).Text = txt.GetText(txt.CABLESTR);
-            ((Control)fb5).Text = txt.GetText(txt.PSDUPSTR);
-            ((Control)fb6).Text = "";
-            ((Control)HeadMenu).Text = txt.GetText(txt.DOWNSTREAMTXPSDSTR);
+            fb2.Enabled = false;
+            fb3.Enabled = true;
+            fb4.Enabled = true;
+            fb5.Enabled = true;
+            fb6.Enabled = false;
+            fb2.Text = "";
+            fb3.Text = txt.GetText(txt.SYSTEMSTR);
+            fb4.Text = txt.GetText(txt.CABLESTR);
+            fb5.Text = txt.GetText(txt.PSDUPSTR);
+            fb6.Text = "";
+            HeadMenu.Text = txt.GetText(txt.DOWNSTREAMTXPSDSTR);
 
             for (int i = 0; i < 12; i++)
             {
@@ -2292,7 +2292,7 @@ namespace DorroDor
                 ParEdit.GetPosition(AdslData.adsl_more1_struct, AdslData.ESEL);
                 WriteTxtToBmp(null, ref ParEdit.bitmap1, AutoTestData.AutomaticSetup.eselvar.ToString("0"),
                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-                ((Control)ParEdit.picturebox1).Visible = true;
+                ParEdit.picturebox1.Visible = true;
                 return;
             }
             ParEdit.GetPosition(AdslData.adsl_more_struct, AdslData.DPBO);
@@ -2301,8 +2301,8 @@ namespace DorroDor
             ParEdit.GetPosition(AdslData.adsl_more1_struct, AdslData.ESEL);
             WriteTxtToBmp(null, ref ParEdit.bitmap1, AutoTestData.AutomaticSetup.eselvar.ToString("0"),
                ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-            ((Control)ParEdit.picturebox1).Visible = false;
-            ((Control)ParEdit.picturebox2).Visible = false;
+            ParEdit.picturebox1.Visible = false;
+            ParEdit.picturebox2.Visible = false;
         }
 
         // ------------------------------------------------------------------
@@ -2328,14 +2328,14 @@ namespace DorroDor
                 // moreparview uses.
                 if (AutoTestData.AutomaticSetup.eselvar != 0)
                 {
-                    ((Control)ParEdit.picturebox2).Visible = true;
+                    ParEdit.picturebox2.Visible = true;
                     ParEdit.GetPosition(AdslData.adsl_more2_struct, AdslData.MUS);
                     WriteTxtToBmp(null, ref ParEdit.bitmap2, AutoTestData.AutomaticSetup.musvar.ToString("0"),
                        ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
                 }
                 else
                 {
-                    ((Control)ParEdit.picturebox2).Visible = false;
+                    ParEdit.picturebox2.Visible = false;
                 }
             }
         }

@@ -437,12 +437,12 @@ namespace DorroDor
 							// The graph box is drawn twice, once before and once after the
 							// tolerance line. The numeric flag passed each time differs, so the
 							// order of these calls matters for layering.
-							DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, ((Control)gresb).Width);
+							DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, gresb.Width);
 							DrawXYGraphBox(354, 89, maxnx - 1, 240, txt.GetText(txt.KHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 1, 0);
 							DrawGraph(dat, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 							DrawCur(xcurpos, Const.GRAPHCURSORPEN);
 							DrawXYGraphBox(20, 89, maxnx - 1, 240, txt.GetText(txt.KHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 102, 0);
-							DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, ((Control)gresb2).Width);
+							DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, gresb2.Width);
 							DrawXYGraphBox(20, 89, maxnx - 1, 240, txt.GetText(txt.KHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 101, 0);
 							DrawGraph2(dat2, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 							DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
@@ -454,18 +454,18 @@ namespace DorroDor
 						xnvalmin2 = CreateLabel1("xnmin", 14f, "", 0, 20, 354);
 						xnvalmax2 = CreateLabel1("xnmax", 14f, "", 2, 320, 354);
 						curconstl = CreateLabel1("curconst", 14f, txt.GetText(txt.CURSORSTR) + ":", 2, 300, 378);
-						((Control)curconstl).ForeColor = Const.KISZEL_COLORRED;
+						curconstl.ForeColor = Const.KISZEL_COLORRED;
 						curvarl = CreateLabel1("curvar", 14f, " ", 0, 302, 378);
 						curvarl1 = CreateLabel1("curvar1", 14f, " ", 0, 504, 402);
 						curvarl2 = CreateLabel1("curvar2", 14f, " ", 2, 170, 402);
-						((Control)curvarl).ForeColor = Const.KISZEL_COLORRED;
-						((Control)curvarl1).ForeColor = Const.KISZEL_COLORRED;
-						((Control)curvarl2).ForeColor = Const.KISZEL_COLORRED;
+						curvarl.ForeColor = Const.KISZEL_COLORRED;
+						curvarl1.ForeColor = Const.KISZEL_COLORRED;
+						curvarl2.ForeColor = Const.KISZEL_COLORRED;
 						// This must run after the cursor labels exist, because setxcurpos writes
 						// into them.
 						setxcurpos();
-						((Control)gresb).MouseDown += gresb_MouseDown;
-						((Control)gresb2).MouseDown += gresb2_MouseDown;
+						gresb.MouseDown += gresb_MouseDown;
+						gresb2.MouseDown += gresb2_MouseDown;
 					}
 					break;
 				}
@@ -608,20 +608,20 @@ namespace DorroDor
 				if (mode == 1)
 				{
 					DrawXYGraphBox(54, 89, windowmaxnx, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 2, 0);
-					DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, ((Control)gresb).Width);
+					DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, gresb.Width);
 					DrawXYGraphBox(54, 89, windowmaxnx, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 1, 0);
 					DrawGraph(dat, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 					curconstl = CreateLabel1("curconst", 14f, txt.GetText(txt.CURSORSTR) + ":", 2, 237, 384);
-					((Control)curconstl).ForeColor = Const.KISZEL_COLORRED;
+					curconstl.ForeColor = Const.KISZEL_COLORRED;
 					curvarl = CreateLabel1("curvar", 14f, " ", 0, 239, 384);
 					curvarl1 = CreateLabel1("curvar1", 14f, " ", 0, 420, 384);
-					((Control)curvarl).ForeColor = Const.KISZEL_COLORRED;
-					((Control)curvarl1).ForeColor = Const.KISZEL_COLORRED;
+					curvarl.ForeColor = Const.KISZEL_COLORRED;
+					curvarl1.ForeColor = Const.KISZEL_COLORRED;
 					setxcurpos();
 					// In mode 1 the cursor is drawn only after setxcurpos, so the readout and the
 					// line start out at the same position.
 					DrawCur(xcurpos, Const.GRAPHCURSORPEN);
-					((Control)gresb).MouseDown += gresb_MouseDown;
+					gresb.MouseDown += gresb_MouseDown;
 				}
 				if (mode == 2)
 				{
@@ -637,29 +637,29 @@ namespace DorroDor
 					else
 					{
 						DrawXYGraphBox(354, 89, windowmaxnx - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 2, 0);
-						DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, ((Control)gresb).Width);
+						DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, gresb.Width);
 						DrawXYGraphBox(354, 89, windowmaxnx - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 1, 0);
 						DrawGraph(dat, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 						DrawCur(xcurpos, Const.GRAPHCURSORPEN);
 						DrawXYGraphBox(20, 89, windowmaxnx - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 102, 0);
-						DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, ((Control)gresb2).Width);
+						DrawToler(toldatd, Const.GRAPHTOLERPEN, true, false, 0, gresb2.Width);
 						DrawXYGraphBox(20, 89, windowmaxnx - 1, 240, txt.GetText(txt.MHZSTR), txt.GetText(txt.DBSTR), minx, maxx, miny, maxy, 5, 101, 0);
 						DrawGraph2(dat2, Const.GRAPHRESULTPEN, true, 0, maxnx - 1);
 						DrawCur2(xcurpos, Const.GRAPHCURSORPEN);
 					}
 					curconstl = CreateLabel1("curconst", 14f, txt.GetText(txt.CURSORSTR) + ":", 2, 300, 378);
-					((Control)curconstl).ForeColor = Const.KISZEL_COLORRED;
+					curconstl.ForeColor = Const.KISZEL_COLORRED;
 					curvarl = CreateLabel1("curvar", 14f, " ", 0, 302, 378);
 					curvarl1 = CreateLabel1("curvar1", 14f, " ", 0, 504, 402);
 					curvarl2 = CreateLabel1("curvar2", 14f, " ", 2, 170, 402);
-					((Control)curvarl).ForeColor = Const.KISZEL_COLORRED;
-					((Control)curvarl1).ForeColor = Const.KISZEL_COLORRED;
-					((Control)curvarl2).ForeColor = Const.KISZEL_COLORRED;
+					curvarl.ForeColor = Const.KISZEL_COLORRED;
+					curvarl1.ForeColor = Const.KISZEL_COLORRED;
+					curvarl2.ForeColor = Const.KISZEL_COLORRED;
 					resatc = CreateLabel1("resatc", 14f, txt.GetText(txt.ATCENTRALENDSTR), 1, 505, 60);
 					resatr = CreateLabel1("resatr", 14f, txt.GetText(txt.ATREMOTEENDSTR), 1, 170, 60);
 					setxcurpos();
-					((Control)gresb).MouseDown += gresb_MouseDown;
-					((Control)gresb2).MouseDown += gresb2_MouseDown;
+					gresb.MouseDown += gresb_MouseDown;
+					gresb2.MouseDown += gresb2_MouseDown;
 				}
 			}
 			// Report capture: the screen is shown and pumped so it paints before docPrintSzkrin

@@ -139,7 +139,7 @@ namespace DorroDor
                 // Grafikon kirajzolása
                 drawboxrange();
                 // Doboz ráadása a grafikonra
-                ((Control)gresb).MouseDown += new MouseEventHandler(Cgresb_MouseDown);
+                gresb.MouseDown += new MouseEventHandler(Cgresb_MouseDown);
                 ShowCursor();              // cursor megjelenik
                 parameter_kiir();          // paraméterek kiíratása
             }
@@ -162,7 +162,7 @@ namespace DorroDor
                 // Grafikon kirajzolása
                 drawboxrange();
                 // Doboz ráadása a grafikonra
-                ((Control)gresb).MouseDown += new MouseEventHandler(Cgresb_MouseDown);
+                gresb.MouseDown += new MouseEventHandler(Cgresb_MouseDown);
                 ShowCursor();              // cursor megjelenik
             }
 
@@ -488,7 +488,7 @@ namespace DorroDor
             DrawXYGraphBoxdispose();       // Grafikon dipóz
             DelCursor();               // Cursor törlés
             drawboxrange();            // Grafikon kirajzolása a requencia és level szerint
-            ((Control)gresb).MouseDown += new MouseEventHandler(Cgresb_MouseDown);
+            gresb.MouseDown += new MouseEventHandler(Cgresb_MouseDown);
             ShowCursor();              // cursor megjelenik
 
             if ((MRD == 0) && (!Resultready))
@@ -518,7 +518,7 @@ namespace DorroDor
                 DrawXYGraphBoxdispose();       // Grafikon dipóz
                 DelCursor();               // Cursor törlés
                 drawboxrange();            // Grafikon kirajzolása a requencia és level szerint
-                ((Control)gresb).MouseDown += new MouseEventHandler(Cgresb_MouseDown);
+                gresb.MouseDown += new MouseEventHandler(Cgresb_MouseDown);
                 ShowCursor();              // cursor megjelenik
 
             }
@@ -536,7 +536,7 @@ namespace DorroDor
                 DrawXYGraphBoxdispose();       // Grafikon dipóz
                 DelCursor();               // Cursor törlés
                 drawboxrange();            // Grafikon kirajzolása a requencia és level szerint
-                ((Control)gresb).MouseDown += new MouseEventHandler(Cgresb_MouseDown);
+                gresb.MouseDown += new MouseEventHandler(Cgresb_MouseDown);
                 ShowCursor();              // cursor megjelenik
                 parameter_kiir();          // paraméterek kiiratása
             }

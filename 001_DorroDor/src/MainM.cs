@@ -20,38 +20,38 @@ public class MainM : CommonForm
 
 	public MainM()
 	{
-		((Form)this).Name = "MainMenu";
+		this.Name = "MainMenu";
 		// Loads the button images before any CreateBmButton call below indexes bmbimglist.Images.
 		MainForm.LoadBMBImages();
-		((Control)HeadMenu).Text = txt.GetText(txt.MAINMENUSTR);
-		((Control)fb1).Enabled = true;
-		((Control)fb2).Enabled = true;
-		((Control)fb3).Enabled = true;
-		((Control)fb4).Enabled = false;
-		((Control)fb5).Enabled = true;
-		((Control)fb6).Enabled = false;
-		((Control)fb2).Text = txt.GetText(txt.HELPSTR);
-		((Control)fb3).Text = txt.GetText(txt.STATUSSTR);
-		((Control)fb5).Text = txt.GetText(txt.CALIBRATIONSTR);
-		((Control)fb1).Click += fb1_Click;
-		((Control)fb2).Click += fb2_Click;
-		((Control)fb3).Click += fb3_Click;
-		((Control)fb5).Click += fb5_Click;
+		HeadMenu.Text = txt.GetText(txt.MAINMENUSTR);
+		fb1.Enabled = true;
+		fb2.Enabled = true;
+		fb3.Enabled = true;
+		fb4.Enabled = false;
+		fb5.Enabled = true;
+		fb6.Enabled = false;
+		fb2.Text = txt.GetText(txt.HELPSTR);
+		fb3.Text = txt.GetText(txt.STATUSSTR);
+		fb5.Text = txt.GetText(txt.CALIBRATIONSTR);
+		fb1.Click += fb1_Click;
+		fb2.Click += fb2_Click;
+		fb3.Click += fb3_Click;
+		fb5.Click += fb5_Click;
 		SetLight();
 		// The G.fast/normal mode toggle on fb6 is shown only when GEPKONYV is 1. Its caption names
 		// the mode that a press switches to.
 		if (@var.GEPKONYV == 1)
 		{
-			((Control)fb6).Enabled = true;
+			fb6.Enabled = true;
 			if (!@var.options.GFast)
 			{
-				((Control)fb6).Text = txt.GetText(txt.GFASTSTR);
+				fb6.Text = txt.GetText(txt.GFASTSTR);
 			}
 			else
 			{
-				((Control)fb6).Text = txt.GetText(txt.NORMALSTR);
+				fb6.Text = txt.GetText(txt.NORMALSTR);
 			}
-			((Control)fb6).Click += fb6_Click;
+			fb6.Click += fb6_Click;
 		}
 		// In G.fast mode the manual group has no SELT button, and the automatic group gets master
 		// and slave labels. The manual buttons move right to x=104 and x=266.
@@ -78,7 +78,7 @@ public class MainM : CommonForm
 			{
 				CreatePicFromFile("pic6s", "bmbs\\bmb6s.bmp", 266, 80);
 				Label endToEndLabel = CreateLabel("l4", 14f, txt.ENDTOENDSTR, 1, 319, 138);
-				((Control)endToEndLabel).ForeColor = Const.LGRAYLINECOLOR;
+				endToEndLabel.ForeColor = Const.LGRAYLINECOLOR;
 			}
 		}
 		// The normal layout puts four buttons in the top row: manual single-end, end-to-end, SELT,
@@ -105,7 +105,7 @@ public class MainM : CommonForm
 			{
 				CreatePicFromFile("pic6s", "bmbs\\bmb6s.bmp", 188, 80);
 				Label endToEndLabel = CreateLabel("l4", 14f, txt.ENDTOENDSTR, 1, 236, 138);
-				((Control)endToEndLabel).ForeColor = Const.LGRAYLINECOLOR;
+				endToEndLabel.ForeColor = Const.LGRAYLINECOLOR;
 			}
 			if (@var.options.Selt)
 			{
@@ -116,7 +116,7 @@ public class MainM : CommonForm
 			{
 				CreatePicFromFile("pic12s", "bmbs\\bmb13s.bmp", 349, 80);
 				Label singleEndLabel = CreateLabel("l5", 14f, txt.SINGLEENDSTR, 1, 399, 138);
-				((Control)singleEndLabel).ForeColor = Const.LGRAYLINECOLOR;
+				singleEndLabel.ForeColor = Const.LGRAYLINECOLOR;
 			}
 		}
 		// The bottom row (store, data transfer, settings, cables) is always present, whatever the
@@ -139,10 +139,10 @@ public class MainM : CommonForm
 			if (!@var.options.GFast)
 			{
 				Label faultLocationLabel = CreateLabel("l7", 14f, txt.FAULTLOCATIONSTR, 1, 399, 182);
-				((Control)faultLocationLabel).ForeColor = Const.LGRAYLINECOLOR;
+				faultLocationLabel.ForeColor = Const.LGRAYLINECOLOR;
 				CreatePicFromFile("pic11s", "bmbs\\bmb11s.bmp", 266, 217);
 				Label tdrLabel = CreateLabel("l9", 14f, txt.TDRSTR, 1, 319, 275);
-				((Control)tdrLabel).ForeColor = Const.LGRAYLINECOLOR;
+				tdrLabel.ForeColor = Const.LGRAYLINECOLOR;
 			}
 			else
 			{
@@ -154,11 +154,11 @@ public class MainM : CommonForm
 			CreatePicFromFile("pic2s", "bmbs\\bmb2s.bmp", 428, 217);
 			CreatePicFromFile("pic3s", "bmbs\\bmb3s.bmp", 590, 217);
 			Label preMeasurementsLabel = CreateLabel("l8", 14f, txt.PREMEASUREMENTSSTR, 1, 158, 275);
-			((Control)preMeasurementsLabel).ForeColor = Const.LGRAYLINECOLOR;
+			preMeasurementsLabel.ForeColor = Const.LGRAYLINECOLOR;
 			Label activeBridgeLabel = CreateLabel("l10", 14f, txt.ACTIVEBRIDGESTR, 1, 480, 275);
-			((Control)activeBridgeLabel).ForeColor = Const.LGRAYLINECOLOR;
+			activeBridgeLabel.ForeColor = Const.LGRAYLINECOLOR;
 			Label passiveBridgeLabel = CreateLabel("l11", 14f, txt.PASSIVEBRIDGESTR, 1, 641, 275);
-			((Control)passiveBridgeLabel).ForeColor = Const.LGRAYLINECOLOR;
+			passiveBridgeLabel.ForeColor = Const.LGRAYLINECOLOR;
 		}
 		// Active bridge without passive bridge enables DMM, TDR and the active bridge, and leaves
 		// the passive bridge greyed.
@@ -173,7 +173,7 @@ public class MainM : CommonForm
 			CreateLabel("l9", 14f, txt.TDRSTR, 1, 319, 275);
 			CreateLabel("l10", 14f, txt.ACTIVEBRIDGESTR, 1, 480, 275);
 			Label passiveBridgeLabel = CreateLabel("l11", 14f, txt.PASSIVEBRIDGESTR, 1, 641, 275);
-			((Control)passiveBridgeLabel).ForeColor = Const.LGRAYLINECOLOR;
+			passiveBridgeLabel.ForeColor = Const.LGRAYLINECOLOR;
 		}
 		// These three option cases are mutually exclusive, so exactly one fault-location row is
 		// built.
@@ -222,7 +222,7 @@ public class MainM : CommonForm
 		{
 			((System.ComponentModel.Component)fb1timer).Dispose();
 			((System.ComponentModel.Component)timer1).Dispose();
-			((Form)this).DialogResult = DialogResult.Cancel;
+			this.DialogResult = DialogResult.Cancel;
 		}
 	}
 
@@ -239,7 +239,7 @@ public class MainM : CommonForm
 	private void fb2_Click(object sender, EventArgs e)
 	{
 		HelpMenu helpMenu = new HelpMenu();
-		((Form)helpMenu).ShowDialog();
+		helpMenu.ShowDialog();
 		helpMenu = null;
 	}
 
@@ -247,14 +247,14 @@ public class MainM : CommonForm
 	{
 		StatusForm statusForm = new StatusForm();
 		statusForm.StatusFormInit();
-		((Form)statusForm).ShowDialog();
+		statusForm.ShowDialog();
 		statusForm = null;
 	}
 
 	private void fb5_Click(object sender, EventArgs e)
 	{
 		Calibration calibration = new Calibration();
-		((Form)calibration).ShowDialog();
+		calibration.ShowDialog();
 		calibration = null;
 	}
 
@@ -265,27 +265,27 @@ public class MainM : CommonForm
 	{
 		@var.options.GFast = !@var.options.GFast;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Retry;
+		this.DialogResult = DialogResult.Retry;
 	}
 
 	private void bmbutton0_Click(object sender, EventArgs e)
 	{
 		ManSingleEndMenu manSingleEndMenu = new ManSingleEndMenu();
-		((Form)manSingleEndMenu).ShowDialog();
+		manSingleEndMenu.ShowDialog();
 		manSingleEndMenu = null;
 	}
 
 	private void bmbutton1_Click(object sender, EventArgs e)
 	{
 		ManEndEndMenu manEndEndMenu = new ManEndEndMenu();
-		((Form)manEndEndMenu).ShowDialog();
+		manEndEndMenu.ShowDialog();
 		manEndEndMenu = null;
 	}
 
 	private void bmbutton2_Click(object sender, EventArgs e)
 	{
 		AutoSingleEndMenu autoSingleEndMenu = new AutoSingleEndMenu(false);
-		((Form)autoSingleEndMenu).ShowDialog();
+		autoSingleEndMenu.ShowDialog();
 		autoSingleEndMenu = null;
 	}
 
@@ -294,13 +294,13 @@ public class MainM : CommonForm
 		if (@var.options.GFast)
 		{
 			GFastAutoMasterMenu gFastAutoMasterMenu = new GFastAutoMasterMenu(false);
-			((Form)gFastAutoMasterMenu).ShowDialog();
+			gFastAutoMasterMenu.ShowDialog();
 			gFastAutoMasterMenu = null;
 		}
 		else
 		{
 			AutoMasterMenu autoMasterMenu = new AutoMasterMenu();
-			((Form)autoMasterMenu).ShowDialog();
+			autoMasterMenu.ShowDialog();
 			autoMasterMenu = null;
 		}
 	}
@@ -313,13 +313,13 @@ public class MainM : CommonForm
 		if (!@var.options.GFast)
 		{
 			AutoSlaveMenu autoSlaveMenu = new AutoSlaveMenu();
-			((Form)autoSlaveMenu).ShowDialog();
+			autoSlaveMenu.ShowDialog();
 			autoSlaveMenu = null;
 		}
 		else
 		{
 			AutoSlaveMenu autoSlaveMenu2 = new AutoSlaveMenu(1);
-			((Form)autoSlaveMenu2).ShowDialog();
+			autoSlaveMenu2.ShowDialog();
 			autoSlaveMenu2 = null;
 		}
 	}
@@ -327,28 +327,28 @@ public class MainM : CommonForm
 	private void bmbutton5_Click(object sender, EventArgs e)
 	{
 		DmmMenu dmmMenu = new DmmMenu();
-		((Form)dmmMenu).ShowDialog();
+		dmmMenu.ShowDialog();
 		dmmMenu = null;
 	}
 
 	private void bmbutton6_Click(object sender, EventArgs e)
 	{
 		TdrMenu tdrMenu = new TdrMenu(true);
-		((Form)tdrMenu).ShowDialog();
+		tdrMenu.ShowDialog();
 		tdrMenu = null;
 	}
 
 	private void bmbutton7_Click(object sender, EventArgs e)
 	{
 		ActiveBridgeMenu activeBridgeMenu = new ActiveBridgeMenu();
-		((Form)activeBridgeMenu).ShowDialog();
+		activeBridgeMenu.ShowDialog();
 		activeBridgeMenu = null;
 	}
 
 	private void bmbutton8_Click(object sender, EventArgs e)
 	{
 		PassiveBridgeMenu passiveBridgeMenu = new PassiveBridgeMenu();
-		((Form)passiveBridgeMenu).ShowDialog();
+		passiveBridgeMenu.ShowDialog();
 		passiveBridgeMenu = null;
 	}
 
@@ -358,7 +358,7 @@ public class MainM : CommonForm
 		// the measurement-mode name, and the matching measurement form is opened.
 		StoreMenu storeMenu = new StoreMenu(0);
 		storeMenu.StoreMenuInit();
-		if (((Form)storeMenu).ShowDialog() == DialogResult.OK)
+		if (storeMenu.ShowDialog() == DialogResult.OK)
 		{
 			string filename = StoreMenu.filename;
 			string text = StoreMenu.measmode;
@@ -406,7 +406,7 @@ public class MainM : CommonForm
 	{
 		DataTransferMenu dataTransferMenu = new DataTransferMenu();
 		dataTransferMenu.UsbMenuInit();
-		((Form)dataTransferMenu).ShowDialog();
+		dataTransferMenu.ShowDialog();
 		dataTransferMenu = null;
 	}
 
@@ -416,21 +416,21 @@ public class MainM : CommonForm
 		@var.measid = 2;
 		GenSetMenu genSetMenu = new GenSetMenu();
 		genSetMenu.GenSetMenuInit();
-		DialogResult dialogResult = ((Form)genSetMenu).ShowDialog();
+		DialogResult dialogResult = genSetMenu.ShowDialog();
 		genSetMenu = null;
 		// A Retry from the settings menu is passed on, so the caller rebuilds the main menu with
 		// the new settings.
 		if (dialogResult == DialogResult.Retry)
 		{
 			((System.ComponentModel.Component)timer1).Dispose();
-			((Form)this).DialogResult = DialogResult.Retry;
+			this.DialogResult = DialogResult.Retry;
 		}
 	}
 
 	private void bmbutton12_Click(object sender, EventArgs e)
 	{
 		CableLibrary cableLibrary = new CableLibrary(0);
-		((Form)cableLibrary).ShowDialog();
+		cableLibrary.ShowDialog();
 		cableLibrary = null;
 	}
 }

@@ -18,16 +18,16 @@ internal class TINextMenu : CommonForm
 
 	public TINextMenu()
 	{
-		((Control)this).Name = "TINextMenu";
-		((Control)HeadMenu).Text = txt.GetText(txt.SYSTEMSSTR);
-		((Control)fb1).Enabled = true;
-		((Control)fb2).Enabled = false;
-		((Control)fb3).Enabled = false;
-		((Control)fb4).Enabled = false;
-		((Control)fb5).Enabled = false;
-		((Control)fb6).Enabled = false;
-		((Control)fb1).Text = txt.GetText(txt.ESCSTR);
-		((Control)fb1).Click += fb1_Click;
+		this.Name = "TINextMenu";
+		HeadMenu.Text = txt.GetText(txt.SYSTEMSSTR);
+		fb1.Enabled = true;
+		fb2.Enabled = false;
+		fb3.Enabled = false;
+		fb4.Enabled = false;
+		fb5.Enabled = false;
+		fb6.Enabled = false;
+		fb1.Text = txt.GetText(txt.ESCSTR);
+		fb1.Click += fb1_Click;
 		// The left column holds the DSL systems. The gaps in y (180, 285) separate the system
 		// groups visually.
 		CreateTxtButton("b0", txt.ITVDSL35STR, 92, 75, 148, 32, b18_Click);
@@ -72,7 +72,7 @@ internal class TINextMenu : CommonForm
 	private void fb1_Click(object sender, EventArgs e)
 	{
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b0_Click(object sender, EventArgs e)
@@ -88,119 +88,119 @@ internal class TINextMenu : CommonForm
 	{
 		system = 1;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b2_Click(object sender, EventArgs e)
 	{
 		system = 2;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b3_Click(object sender, EventArgs e)
 	{
 		system = 3;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b4_Click(object sender, EventArgs e)
 	{
 		system = 4;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b5_Click(object sender, EventArgs e)
 	{
 		system = 5;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b6_Click(object sender, EventArgs e)
 	{
 		system = 6;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b7_Click(object sender, EventArgs e)
 	{
 		system = 7;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b8_Click(object sender, EventArgs e)
 	{
 		system = 8;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b9_Click(object sender, EventArgs e)
 	{
 		system = 9;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b10_Click(object sender, EventArgs e)
 	{
 		system = 10;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b11_Click(object sender, EventArgs e)
 	{
 		system = 11;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b12_Click(object sender, EventArgs e)
 	{
 		system = 12;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b13_Click(object sender, EventArgs e)
 	{
 		system = 13;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b14_Click(object sender, EventArgs e)
 	{
 		system = 14;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b15_Click(object sender, EventArgs e)
 	{
 		system = 15;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b16_Click(object sender, EventArgs e)
 	{
 		system = 16;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b17_Click(object sender, EventArgs e)
 	{
 		system = 17;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	/// <summary>
@@ -211,35 +211,35 @@ internal class TINextMenu : CommonForm
 	{
 		system = 267;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b19_Click(object sender, EventArgs e)
 	{
 		system = 266;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b20_Click(object sender, EventArgs e)
 	{
 		system = 264;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b21_Click(object sender, EventArgs e)
 	{
 		system = 268;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b22_Click(object sender, EventArgs e)
 	{
 		system = 269;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	/// <summary>
@@ -249,13 +249,13 @@ internal class TINextMenu : CommonForm
 	{
 		system = 18;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 
 	private void b24_Click(object sender, EventArgs e)
 	{
 		system = 19;
 		((System.ComponentModel.Component)timer1).Dispose();
-		((Form)this).DialogResult = DialogResult.Cancel;
+		this.DialogResult = DialogResult.Cancel;
 	}
 }
