@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using DorroDor;
 using Xunit;
 
-// The automatic line tests (J22-J27, J98, J101): setup screen, AutomaticTest run against the
+// The automatic line tests: setup screen, AutomaticTest run against the
 // device stand-in's master/slave answers (cmd 11), result screens, save and reopen.
 public class AutoTests : IDisposable
 {
@@ -376,7 +376,7 @@ public class AutoTests : IDisposable
             using (MainM m = new MainM())
                 Assert.Empty(m.Controls.Find("pic12s", true));
             var.options.Selt = false;
-            // ADSL2+ single-ended (J22) and the TI SELT profiles IT-VDSL 17 and SHDSL TC-PAM32 (J98, J101): no slave
+            // ADSL2+ single-ended and the TI SELT profiles IT-VDSL 17 and SHDSL TC-PAM32: no slave
             // check, no FEXT, and the screen of every step draws its graph.
             CommonForm.automaticresstruct a = RunSetup(() => new AutoADSL(106), "adslsetb0", "st0", screens);
             List<string> graphs = new List<string>();
@@ -496,7 +496,7 @@ public class AutoTests : IDisposable
             Line(ShortLine);
             CommonForm.automaticresstruct first = RunAdsl2Plus(screens, null, "st1", "autotest_set");
             Assert.True(File.Exists(set));
-            // The store menu copies the chosen set to Stp and opens the test (J26b).
+            // The store menu copies the chosen set to Stp and opens the test.
             Directory.CreateDirectory(Path.GetDirectoryName(stp));
             File.Copy(set, stp, true);
             var.Init_Variables();
@@ -898,7 +898,7 @@ public class AutoTests : IDisposable
         foreach (char c in digits) Press(f, Key(f, c.ToString()));
     }
 
-    // The parameter editor (J26c): a new set cannot be saved before its system values are set;
+    // The parameter editor: a new set cannot be saved before its system values are set;
     // a stock set opened for modifying takes a new minimum downstream rate (the entry refuses a rate
     // outside 1..999999 kbit/s), is saved under a name, and the stored set then judges the line by it.
     [Fact]

@@ -11,7 +11,7 @@ using DorroDor;
 using Xunit;
 using static Robot;
 
-// Store (J65-J67a) and data transfer (J68-J71): stored results, setups and print-screens, copies
+// Store and data transfer: stored results, setups and print-screens, copies
 // to and from the stick ("\USB HD" is /USB HD) and the PDF/HTML/CSV reports. The results are
 // written by the bridge screens' own save code with values set here.
 public class StoreTests : IDisposable
@@ -245,7 +245,7 @@ public class StoreTests : IDisposable
     // ---- one test per job
 
     [Fact]
-    public void StoredResultReopensInItsOwnScreen() // J65
+    public void StoredResultReopensInItsOwnScreen()
     {
         SaveBridge("loopA", 123.4f);
         string shown = null;
@@ -269,7 +269,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void StoredSetupStartsItsJobWithThatSetup() // J66
+    public void StoredSetupStartsItsJobWithThatSetup()
     {
         using (Insulation i = NewInsulation()) i.SaveSetup("hv250");
         bool v250 = false;
@@ -324,7 +324,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void PrintScreenIsTakenListedAndViewed() // J67
+    public void PrintScreenIsTakenListedAndViewed()
     {
         Size seen = Size.Empty;
         using (StoreMenu s = new StoreMenu(Const.NO_SPECIAL))
@@ -349,7 +349,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void StoredResultsAreDeletedOneOrAll() // J67a
+    public void StoredResultsAreDeletedOneOrAll()
     {
         SaveBridge("loopA", 10f);
         SaveBridge("loopB", 20f);
@@ -379,7 +379,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void ResultsOfTwoJobsExportToPdfHtmlCsvOnTheStick() // J68
+    public void ResultsOfTwoJobsExportToPdfHtmlCsvOnTheStick()
     {
         Directory.CreateDirectory(Stick);
         SaveBridge("loopA", 123.4f);
@@ -411,7 +411,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void ReportAskedForByTheWebServerHoldsTheResult() // J73
+    public void ReportAskedForByTheWebServerHoldsTheResult()
     {
         SaveBridge("loopW", 123.4f);
         var.doctype = default(var.DocType);
@@ -422,7 +422,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void ResultCopiedToTheStickAndBackReopens() // J69
+    public void ResultCopiedToTheStickAndBackReopens()
     {
         Directory.CreateDirectory(Stick);
         SaveBridge("loopA", 77.7f);
@@ -440,7 +440,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void SetupsGoToTheStickAndComeBack() // J70
+    public void SetupsGoToTheStickAndComeBack()
     {
         Directory.CreateDirectory(Stick);
         using (Insulation i = NewInsulation()) i.SaveSetup("hv250");
@@ -452,7 +452,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void PrintScreensGoToTheStick() // J71
+    public void PrintScreensGoToTheStick()
     {
         Directory.CreateDirectory(Stick);
         Directory.CreateDirectory(App("Images"));

@@ -11,7 +11,7 @@ using DorroDor;
 using Xunit;
 using static Robot;
 
-// TDR (J36-J40a), each job started from the TDR menu against the device stand-in, whose traces
+// TDR, each job started from the TDR menu against the device stand-in, whose traces
 // come from a line file written here (MEAS_LINE). Velocity 0.67 on the screen and on the line.
 public class TdrTests : IDisposable
 {
@@ -138,7 +138,7 @@ public class TdrTests : IDisposable
     // ---- one test per job
 
     [Fact]
-    public void J36_L1AndL2TracesShowEchoAndCursorReadsItsDistance()
+    public void L1AndL2TracesShowEchoAndCursorReadsItsDistance()
     {
         Line("length = 850", "farend = open", "tdr_faults =", "l2_faults = 300 short");
         Job("bmb1", f =>
@@ -170,7 +170,7 @@ public class TdrTests : IDisposable
     }
 
     [Fact]
-    public void J37_LongTimeTraceKeepsTheBandOfAChangingWetJoint()
+    public void LongTimeTraceKeepsTheBandOfAChangingWetJoint()
     {
         Line("length = 850", "farend = open", "tdr_faults = 420 wet", "tdr_sweeps = 8");
         Job("bmb9", f =>
@@ -187,7 +187,7 @@ public class TdrTests : IDisposable
     }
 
     [Fact]
-    public void J38_TwoPairsOverlayDifferenceAndCrosstalk()
+    public void TwoPairsOverlayDifferenceAndCrosstalk()
     {
         Line("length = 850", "farend = open", "tdr_faults = 500 short", "l2_faults =", "xtalk = -40");
         Job("bmb2", f =>
@@ -217,7 +217,7 @@ public class TdrTests : IDisposable
     }
 
     [Fact]
-    public void J39_StoredTraceReopensAndComparesWithANewOne()
+    public void StoredTraceReopensAndComparesWithANewOne()
     {
         Line("length = 850", "farend = open", "tdr_faults =");
         short[] stored = null;
@@ -269,7 +269,7 @@ public class TdrTests : IDisposable
     }
 
     [Fact]
-    public void J40_AutomaticTdrNamesEachFaultDistance()
+    public void AutomaticTdrNamesEachFaultDistance()
     {
         Line("length = 850", "farend = open", "tdr_faults = 420 wet");
         Job("bmb4", f =>
@@ -304,7 +304,7 @@ public class TdrTests : IDisposable
     }
 
     [Fact]
-    public void J40a_StoredSetupRunsWithItsSettingsAndIsKeptUnderStp()
+    public void StoredSetupRunsWithItsSettingsAndIsKeptUnderStp()
     {
         Line("length = 850", "farend = open", "tdr_faults =");
         // A setup saved from the L1 screen at 6400 m (as its Save > Setup does after the name is
