@@ -898,6 +898,45 @@ public class AutoTests : IDisposable
         foreach (char c in digits) Press(f, Key(f, c.ToString()));
     }
 
+    // The voice-frequency editor's cable page: a tap on a limit cell edits that limit's own row of
+    // the table that the result screens judge by (balance row 1 stands for row 0 while no second
+    // frequency is set).
+    [Fact]
+    public void VoiceFrequencyCableCellsEditTheirOwnLimits()
+    {
+        // x, y of the cell on the page and the limit row: loss max, impedance min and max, balance,
+        // NEXT and FEXT.
+        int[,] cells = { { 131, 80, 2 }, { 195, 80, 3 }, { 260, 80, 4 }, { 390, 103, 6 }, { 455, 80, 7 }, { 518, 80, 8 } };
+        short[,] lim = null;
+        int n = 0;
+        bool asked = false;
+        try
+        {
+            var.Init_Variables();
+            using (AutoMasterMenu m = new AutoMasterMenu())
+            {
+                m.Show();
+                Drive(delegate { Key(m, "fb3").PerformClick(); }, delegate (Form f)
+                {
+                    if (f is ParEdmenu && n == 0) { Press(f, Key(f, "b4")); Press(f, Key(f, "b1vo")); n = 1; }
+                    else if (f is VFForm && n == 1) { Press(f, Key(f, "fb4")); n = 2; }
+                    else if (f is VFForm && n < 8 && !asked)
+                    {
+                        ParEdit.picture_MouseDown(ParEdit.picturebox, new MouseEventArgs(MouseButtons.Left, 1, cells[n - 2, 0], cells[n - 2, 1], 0));
+                        asked = true;
+                    }
+                    else if (f is SimpleInput && asked) { Press(f, Key(f, "fb3")); Digits(f, "60"); Press(f, Key(f, "fb6")); asked = false; n++; }
+                    else if (f is VFForm && n == 8) { lim = (short[,])AutoTestData.t.vffreqresplim.Clone(); return true; }
+                    return false;
+                }, 20);
+            }
+            for (int i = 0; i < 6; i++)
+                Assert.True(600 == lim[cells[i, 2], 0], "row " + cells[i, 2] + ": " + lim[cells[i, 2], 0]);
+            Assert.Equal(-32768, lim[1, 0]);   // loss min was not touched
+        }
+        finally { AutoTestData.pareditmode = 0; var.Init_Variables(); }
+    }
+
     // The parameter editor: a new set cannot be saved before its system values are set;
     // a stock set opened for modifying takes a new minimum downstream rate (the entry refuses a rate
     // outside 1..999999 kbit/s), is saved under a name, and the stored set then judges the line by it.

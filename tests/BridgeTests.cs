@@ -361,6 +361,7 @@ public class BridgeTests : IDisposable
     {
         f.Show();
         Start(f);
+        Assert.Equal(1, (int)Get(f, "mstate"));   // one press starts the first step only
         Button enter = (Button)Get(f, "EnterButton");
         int last = -1;
         Assert.True(Pump(() =>

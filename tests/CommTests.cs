@@ -518,6 +518,28 @@ public class CommTests
             }
             Assert.Equal("1.00", spgm.getversion().TrimEnd('\0'));
 
+            // Sent by FTP as a report with no stick in: a spectrogram gets no report, and no copy
+            // of its viewer to a stick is offered.
+            DataTransferMenu.DocType = 0;
+            DataTransferMenu.Direction = 2;
+            DataTransferMenu.PdfType = true;
+            using (Robot.NoStick())
+            using (Driver d = new Driver())
+            using (TransferCommonMenu t = new TransferCommonMenu(true))
+            {
+                d.Ok<BigMesBox>();
+                t.TransferCommonMenuInit();
+                t.Show();
+                Application.DoEvents();
+                for (int i = 0; i < t.Files.Length; i++) t.Entry[i].Select = t.Entry[i].Name == "spgm_t";
+                Button go = Get<Button>(t, "startstopButton"), esc = Get<Button>(t, "escButton");
+                go.Enabled = true;
+                go.PerformClick();
+                Assert.True(Pump(() => esc.Enabled, 20000));
+                Assert.Equal(1, d.Left);
+                Assert.False(Directory.Exists("/USB HD"));
+            }
+
             var.dir_type = 0;
             var.dir_filename = "spgm_t";
             var.LoadFromUSB = false;
@@ -534,6 +556,8 @@ public class CommTests
         finally
         {
             var.options.Spectrogram = false;
+            DataTransferMenu.PdfType = false;
+            DataTransferMenu.Direction = 0;
             var.ResFile = resfile;
             var.SaveToUSB = usb;
             var.dir_type = 1;

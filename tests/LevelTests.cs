@@ -266,6 +266,16 @@ public class LevelTests : IDisposable
             Assert.InRange(LevelMeasForm.sfrmin + LevelMeasForm.sstep * top, 1020 - LevelMeasForm.sstep, 1020 + LevelMeasForm.sstep);
             Assert.InRange(r[top], -13.0, -10.0);
             Stop(f);
+            // After a sliding-average run the scale key only redraws: the last sweep is not added again.
+            SzVar.g_spektmode = 3;
+            Measure(f);
+            Assert.True(Pump(() => f.resultarray[0] > -160, 3000), "no sweep");
+            Stop(f);
+            double[] kept = (double[])f.resultarray.Clone();
+            Press(f, "fb6");
+            Press(f, "fb6");
+            SzVar.g_spektmode = 0;
+            Assert.Equal(kept, f.resultarray);
         }
     }
 

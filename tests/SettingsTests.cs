@@ -260,6 +260,42 @@ public class SettingsTests
     }
 
     [Fact]
+    public void CableEditorKeepsTheVelocityOnEscAndTheEnteredResistanceOverATemperatureChange()
+    {
+        var.PvType unit = var.pvunit;
+        using (new CableState())
+        using (Dialogs d = new Dialogs()
+            .Then<SimpleInput>(si => Click(si, "fb1"))        // Esc
+            .Then<SimpleInput>(si => Click(si, "fb6"))        // Enter on the value shown
+            .Then<SimpleInput>(si => Enter(si, "15000"))
+            .Then<SimpleInput>(si => Enter(si, "300")))
+        {
+            var.pvunit = var.PvType.VOP;
+            Cable.MeasuredCable.ActTemp = 200f;
+            Cable.ActCable.vper2 = 930;   // 62.0 %
+            try
+            {
+                using (CableDatShow c = new CableDatShow(Cable.ActCable, true, true, false))
+                {
+                    c.Show();
+                    Click(c, "PvButton");
+                    Click(c, "PvButton");
+                    Assert.Equal(2, d.Left);
+                    Assert.Equal(930f, c.CableStruct.vper2);
+                    Assert.StartsWith("62.0 ", Text(c, "PvLabel"));
+                    // A resistance typed in and then a new temperature: the typed value is carried over.
+                    Click(c, "WireResistanceButton");
+                    Click(c, "TemperatureButton");
+                    Assert.Equal(0, d.Left);
+                    float wres = Cable.CalculateResvsTemp(Cable.InvCalculateResvsTemp(15000f, 200f, Cable.MaterialType.Cu), 300f, Cable.MaterialType.Cu);
+                    Assert.StartsWith((wres / 100).ToString("F2") + " ", Text(c, "ResistanceLabel"));
+                }
+            }
+            finally { var.pvunit = unit; }
+        }
+    }
+
+    [Fact]
     public void UserCableWithEmptyNameIsRefusedAndNothingWritten()
     {
         using (new CableState())

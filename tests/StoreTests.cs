@@ -382,11 +382,13 @@ public class StoreTests : IDisposable
     public void ResultsOfTwoJobsExportToPdfHtmlCsvOnTheStick()
     {
         Directory.CreateDirectory(Stick);
+        Cable.SetDefaultActCable();   // A2YFg, saved with the result
         SaveBridge("loopA", 123.4f);
         using (Insulation i = NewInsulation()) i.Save("isoB");
         // isoB.pdf is on the stick already: renamed to isoC at the "File exists" prompt, it is copied under that name.
         Directory.CreateDirectory(Usb("Result/Pdf"));
         File.WriteAllText(Usb("Result/Pdf/isoB.pdf"), "old");
+        var.pvunit = var.PvType.VOP;   // the cable's velocity is printed as a percentage
         Transfer(3, Formats("fb3", "fb4", "fb5"), c =>
         {
             Press(c, "fb1");
@@ -401,6 +403,7 @@ public class StoreTests : IDisposable
         Assert.Contains("Resistance 2-wire", pdf);
         Assert.Contains("RL                  = 123.4 Ω", pdf);
         Assert.Contains("loopA.pdf", pdf);
+        Assert.Contains("62.0 %", pdf);   // vper2 93.0 m/µs of 150
         string html = File.ReadAllText(Usb("Result/Html/loopA.html"));
         Assert.Contains(">= 123.4 Ω</TD>", html);
         Assert.Equal(new Size(800, 480), HtmlPicture(html).Size);
@@ -462,6 +465,60 @@ public class StoreTests : IDisposable
     }
 
     // ---- rules the jobs rest on
+
+    // Setups sent to the stick: a copy that fails is reported even when a later one succeeds.
+    [Fact]
+    public void SetupCopyThatFailsIsReportedWhenALaterOneSucceeds()
+    {
+        Directory.CreateDirectory(Stick);
+        using (Insulation i = NewInsulation()) { i.SaveSetup("hvA"); i.SaveSetup("hvB"); }
+        string error = null;
+        Transfer(5, null, c =>
+        {
+            Press(c, "fb1");
+            Pump(1100);
+            // The first listed setup is gone from flash since the list was read: its copy fails.
+            File.Delete(App("Setup/" + c.Entry[0].Name + ".stp"));
+            When<MesBox>(b => { error = Texts(b); b.DialogResult = DialogResult.OK; });
+            Press(c, "startstopButton");
+            Press(c, "escButton");
+        });
+        Assert.Contains(txt.GetText(txt.TRANSFERERRORSTR), error);
+    }
+
+    // A PDF report: two pictures share a page that has one footer, and a table that follows a
+    // full page of lines starts at the top of the next page.
+    [Fact]
+    public void PdfPicturePageHasOneFooterAndATableAfterAFullPageStartsAtItsTop()
+    {
+        string tmp = Path.GetTempPath(), file = tmp + "hpdf.pdf", page = txt.GetText(txt.PAGESTR);
+        try
+        {
+            for (int i = 1; i <= 2; i++) using (Bitmap b = new Bitmap(800, 480)) b.Save(tmp + i.ToString("00") + ".png");
+            Pdf p = new Pdf();
+            p.OpenPrint(file);
+            p.Graph();
+            p.ClosePrint();
+            string s = PdfText(file);
+            Assert.Contains(page + " 2", s);
+            Assert.DoesNotContain(page + " 3", s);
+
+            p = new Pdf();
+            p.OpenPrint(file);
+            for (int i = 0; i < 99; i++) p.PrintOneLine("line " + i);
+            string[,] t = { { "first", "1" }, { "second", "2" } };
+            p.CreateTable(ref t, false, 0, true);
+            p.ClosePrint();
+            string[] pages = PdfText(file).Split('\f');
+            Assert.Equal(3, pages.Length);   // two pages, then what follows the last form feed
+            Assert.Contains("second", pages[1]);
+        }
+        finally
+        {
+            File.Delete(file);
+            if (Directory.Exists(tmp + "already")) Directory.Delete(tmp + "already", true);
+        }
+    }
 
     // A list holding a file that is not valid asks to delete it; after either answer each row opens,
     // or sends to the stick, the set that it names.

@@ -385,8 +385,8 @@ namespace DorroDor
        					{
 							Ia2=BridgeRes.a2;
       						Ib2=BridgeRes.a3;
-      						// The wire drawing more current is treated as the healthy one. LxL is
-      						// twice the faulty wire's share of the total current change, so equal
+      						// The wire drawing more current is treated as the faulty one. LxL is
+      						// twice the other wire's share of the total current change, so equal
       						// shares give LxL = 1.
       						if (Ia2 > Ib2)
       						{

@@ -230,8 +230,10 @@ namespace DorroDor
 			if (ret == DialogResult.OK)
 			{
 				// Sets the global temperature and re-derives the resistance from the reference, so
-				// the resistance follows the new temperature. The labels below are refreshed even
-				// on cancel and then show unchanged values.
+				// the resistance follows the new temperature. The reference is first taken from the
+				// resistance shown, which the user may have entered. The labels below are refreshed
+				// even on cancel and then show unchanged values.
+				cbs.wresref20 = Cable.InvCalculateResvsTemp(cbs.wres, Cable.MeasuredCable.ActTemp, cbs.material);
 				Cable.MeasuredCable.ActTemp = var.SimpleInputInt;
 				cbs.wres = Cable.CalculateResvsTemp(cbs.wresref20, Cable.MeasuredCable.ActTemp, cbs.material);
 			}
@@ -319,9 +321,11 @@ namespace DorroDor
 				case var.PvType.VOP:
 
 					// The percentage is entered in tenths: 300..999 is 30.0 to 99.9 %.
+					var.SimpleInputInt = (int)(cbs.vper2 / 1.5f + 0.5f);
 					si = new SimpleInput(txt.GetText(txt.VELOFPROPSTR), txt.GetText(txt.VOPSTR),
 					txt.GetText(txt.PERCENTSTR), true, true, 300, 999, 1);
-					si.ShowDialog();
+					if (si.ShowDialog() != DialogResult.OK)
+						return;
 					si = null;
 
 					// The label shows the entered percentage before scaling. vper2 then stores it
@@ -372,7 +376,8 @@ namespace DorroDor
 
 		/// <summary>
 		/// The entered value is the resistance at the current temperature, in hundredths of Ω/km
-		/// (100..99999 is 1.00 to 999.99). wresref20 is updated from it only on Save in fb6_Click.
+		/// (100..99999 is 1.00 to 999.99). wresref20 is updated from it on Save in fb6_Click and
+		/// before a temperature change.
 		/// </summary>
 		private void WireResistanceButton_Click(object sender, System.EventArgs e)
 		{

@@ -476,12 +476,13 @@ namespace DorroDor
                         {
                             size    = FileIO.ReadStructFromFile<MeasStp2Struct>(out meas2, dir, Entry[index].Name + extension, resPtr, @var.LoadFromUSB);
                             // MeasStp2Struct could not be read, so the entry is marked for
-                            // conversion. The tick count gives a temporary name for the converted
-                            // copy, and that copy must not clash with an existing file.
+                            // conversion. The tick count plus the index gives a temporary name for
+                            // the converted copy, and that copy must not clash with an existing file
+                            // or another entry's copy made within the same clock tick.
                             if (size == 0)
                             {
                                 Entry[index].Valid          = 1;
-                                Entry[index].RandomFileName = string.Format("{0}", DateTime.Now.Ticks);
+                                Entry[index].RandomFileName = string.Format("{0}", DateTime.Now.Ticks + index);
                             }
                             else
                             {
@@ -496,7 +497,7 @@ namespace DorroDor
                                     // This file is still listed, but notvalidentry will only offer
                                     // to delete it.
                                     Entry[index].Valid = 2;
-                                    Entry[index].RandomFileName = string.Format("{0}", DateTime.Now.Ticks);
+                                    Entry[index].RandomFileName = string.Format("{0}", DateTime.Now.Ticks + index);
                                     Entry[index].SwVer = meas2.swver;
                                 }
                             }

@@ -147,7 +147,7 @@ namespace DorroDor
             }
             // Aborting rebuilds the screen through StartAcKupfmuller, which resets mstate to 0 and
             // clears ValidRes.
-            if((mstate > 1) & (mstate != 8))
+            else if((mstate > 1) & (mstate != 8))
             {
                 StopMeas();
                 SaveWarn();
@@ -158,7 +158,7 @@ namespace DorroDor
             }
             // In manual mode step 8 has no automatic advance, so the operator confirms the far end
             // here with start/stop.
-            if(((mstate == 8) & (var.LCmode == var.LCmodeType.Manual)) || (mstate == 1))
+            else if(((mstate == 8) & (var.LCmode == var.LCmodeType.Manual)) || (mstate == 1))
             {
                 MeasStart();
             }

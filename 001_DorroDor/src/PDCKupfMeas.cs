@@ -166,7 +166,7 @@ namespace DorroDor
 
 			// Any running step other than the manual short-join wait at 8 aborts: the measurement
 			// stops, the save warning runs and the screen restarts from step 0.
-			if((mstate>1)&(mstate!=8)) 
+			else if((mstate>1)&(mstate!=8)) 
 			{
 				StopMeas();
 				SaveWarn();
@@ -179,7 +179,7 @@ namespace DorroDor
 			// Step 1 is also re-entered here so a second press while the first loop measurement is
 			// pending advances it; in manual mode step 8 waits for this press after the far end is
 			// shorted.
-			if((mstate==8)&(var.LCmode==var.LCmodeType.Manual)
+			else if((mstate==8)&(var.LCmode==var.LCmodeType.Manual)
 				||(mstate==1))
 			{
 				MeasStart();

@@ -216,6 +216,7 @@ namespace DorroDor
                 MyPdfPage.SetFontAndSize(MyPdfFont, (float)PDFFONTSIZE);
 
                 ActLineNumber = 0;
+                ActLineNumber_to_ActYCoord();
                 RowPerPage = PdfHeight / PDFFONTSIZE - TOPMARGO / PDFFONTSIZE - BOTTOMMARGO / PDFFONTSIZE - 1;
                 Mode = EMPTYMODE;
 
@@ -584,8 +585,6 @@ namespace DorroDor
                 LoadGraphFile(Path.GetTempPath() + rgFiles[i].Name);
              
             }
-            if (ActGraphNumber == 0)
-                PageNumber();
         }
 
         private void LoadGraphFile(string png_filename)
@@ -611,7 +610,7 @@ namespace DorroDor
             height = (int)(((float)(width) * MyBitmap.Height) / MyBitmap.Width);
             MyPdfPage.DrawImage(graphimage, x,  y, width, height);
             File.Delete(raw_filename);
-            MyBitmap = null;
+            MyBitmap.Dispose();
             TransferCommonMenu.picprinted(png_filename);
         }
 
@@ -635,7 +634,7 @@ namespace DorroDor
             height = (int)(((float)(width) * MyBitmap.Height) / MyBitmap.Width);
             MyPdfPage.DrawImage(graphimage, x, y, width, height);
             File.Delete(raw_filename);
-            MyBitmap = null;
+            MyBitmap.Dispose();
         }
 
         private void Insert_Pic(string str)
@@ -649,6 +648,7 @@ namespace DorroDor
             Bitmap MyBitmap = new Bitmap(png_filename);
             int width = PdfWidth - 2 * LEFTMARGO;
             png_height= (int)(((float)(width) * MyBitmap.Height) / MyBitmap.Width);
+            MyBitmap.Dispose();
             // When the picture, together with a margin of four rows, does not fit below the
             // current position, the page is closed and the picture is placed at the top half of a
             // new page.

@@ -1011,7 +1011,7 @@ namespace DorroDor
             DrawXYGraphBoxdispose();
             drawboxrange(1);
             MeasForm.gresb.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Cgresb_MouseDown);
-            ViewResult();
+            ViewResult(true);
             this.DrawResultCursor();
 
         }
@@ -1224,7 +1224,7 @@ namespace DorroDor
 		/// Converts the latest raw sweep to dBm, applies the display mode, updates the max label
 		/// and draws the trace (plus the reference when g_spekttplmode is not 0).
 		/// </summary>
-		private void ViewResult()
+		private void ViewResult(bool redraw = false)
 		{
 			short i;
 			double res,resdBm;
@@ -1266,7 +1266,8 @@ namespace DorroDor
 			    }
             }
 
-            if (MRD==0)
+            // A redraw shows the last result again without adding the last sweep once more.
+            if (MRD==0 && !redraw)
             {
                     switch (SzVar.g_spektmode)
 			    {

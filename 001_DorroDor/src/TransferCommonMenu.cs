@@ -567,11 +567,11 @@ namespace DorroDor
                                                 // destfile holds each format's report, under the
                                                 // name chosen for it at the "File exists" prompt.
                                                 if (DataTransferMenu.PdfType && destfile[0]!="")
-                                                    result = CopyFile(Path.GetFileName(destfile[0]));
+                                                    result &= CopyFile(Path.GetFileName(destfile[0]));
                                                 if (DataTransferMenu.HtmlType && destfile[1] != "")
-                                                    result = CopyFile(Path.GetFileName(destfile[1]));
+                                                    result &= CopyFile(Path.GetFileName(destfile[1]));
                                                 if (DataTransferMenu.CsvType && destfile[2] != "")
-                                                    result = CopyFile(Path.GetFileName(destfile[2]));
+                                                    result &= CopyFile(Path.GetFileName(destfile[2]));
 
                                                 BVar.OffDisable = 0;
                                             }
@@ -633,7 +633,7 @@ namespace DorroDor
                     }
                 }
             }
-            if (spgminthere)
+            if (spgminthere && @var.Check_Pendrive())
             {
                 string usbfolder = "\\USB HD" + @var.ProgDir + "\\Spectrogram";
                 string exesou = @var.AppPath + "\\Spectrogram\\spgmview.exe";
@@ -814,7 +814,7 @@ namespace DorroDor
                     destination_filename = Check_Get_Destination_Filename(Entry[i].Name, desdirectory, extension);
                     if (destination_filename != null)
                     {
-                        success = FileCopy(soufile, destination_filename, desdirectory, extension);
+                        success &= FileCopy(soufile, destination_filename, desdirectory, extension);
                     }
                 }
             }
@@ -1340,9 +1340,9 @@ namespace DorroDor
                             break;
                         case @var.PvType.VOP:
                             cablestr[2, 0] = txt.GetText(txt.VOPSTR);          //2_2
-                            // Same stored value shown as a percentage by dividing by 1.5. Example:
-                            // 150 prints "100.0".
-                            cablestr[2, 1] = ((float)ResultWithCable.Saved_ActCable.vper2 / 1.5f).ToString("F1") + " " + txt.GetText(txt.PERCENTSTR);
+                            // Same stored value shown as a percentage by dividing by 15 (tenths, then
+                            // 1.5). Example: 1005 prints "67.0".
+                            cablestr[2, 1] = ((float)ResultWithCable.Saved_ActCable.vper2 / 15f).ToString("F1") + " " + txt.GetText(txt.PERCENTSTR);
                             break;
                     }
                     cablestr[3, 0] = txt.GetText(txt.WIREMATERIALSTR);         //2_3

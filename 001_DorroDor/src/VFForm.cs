@@ -1231,21 +1231,21 @@ namespace DorroDor
             ParEdit.GetPosition(VFData.VF_cable_struct, VFData.LOSS_MAX[index]);		// Meg kell hatarozni az irasi poziciot
 
             // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
-            if (AutoTestData.t.vffreqresplim[1, index] != NO_LIMIT)
+            if (AutoTestData.t.vffreqresplim[2, index] != NO_LIMIT)
             {
-                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[1, index] / 100.0f);
+                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[2, index] / 100.0f);
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                     ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[1, index] / 10;
+                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[2, index] / 10;
                 SimpleInput SI = new SimpleInput(txt.GetText(txt.LOSSSTR), txt.GetText(txt.MAXIMUMSTR),
                     txt.GetText(txt.DBSTR), true, true, 0, 900, 1, NO_LIMIT);
                 DialogResult res = SI.ShowDialog();
                 if (res == DialogResult.OK)
                 {
                     if (@var.SimpleInputInt == NO_LIMIT)
-                        AutoTestData.t.vffreqresplim[1, index] = NO_LIMIT;
+                        AutoTestData.t.vffreqresplim[2, index] = NO_LIMIT;
                     else
-                        AutoTestData.t.vffreqresplim[1, index] = (short)(@var.SimpleInputInt * 10);
+                        AutoTestData.t.vffreqresplim[2, index] = (short)(@var.SimpleInputInt * 10);
                 }
                 SI = null;
             }
@@ -1257,16 +1257,16 @@ namespace DorroDor
                 if (res == DialogResult.OK)
                 {
                     if (@var.SimpleInputInt == NO_LIMIT)
-                        AutoTestData.t.vffreqresplim[1, index] = NO_LIMIT;
+                        AutoTestData.t.vffreqresplim[2, index] = NO_LIMIT;
                     else
-                        AutoTestData.t.vffreqresplim[1, index] = (short)(@var.SimpleInputInt * 10);
+                        AutoTestData.t.vffreqresplim[2, index] = (short)(@var.SimpleInputInt * 10);
                 }
                 SI = null;
             }
             // Visszairas
-            if (AutoTestData.t.vffreqresplim[1, index] != NO_LIMIT)
+            if (AutoTestData.t.vffreqresplim[2, index] != NO_LIMIT)
             {
-                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[1, index] / 100.0f);
+                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[2, index] / 100.0f);
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                 ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
             }
@@ -1281,61 +1281,9 @@ namespace DorroDor
             ParEdit.GetPosition(VFData.VF_cable_struct, VFData.IMP_MIN[index]);		// Meg kell hatarozni az irasi poziciot
 
             // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
-            if (AutoTestData.t.vffreqresplim[2, index] != NO_LIMIT)
-            {
-                tmpstr = String.Format("{0}", AutoTestData.t.vffreqresplim[2, index] / 10);
-                WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
-                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-            }
-
-            if (AutoTestData.t.vffreqresplim[2, index] != NO_LIMIT)
-            {
-                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[2, index] / 10;
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MINIMUMSTR),
-                    txt.GetText(txt.OHMSTR), true, true, 0, 3000, 0, NO_LIMIT);
-
-                SIres = SI.ShowDialog();
-                SI = null;
-            }
-            else
-            {
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MINIMUMSTR),
-                    txt.GetText(txt.OHMSTR), true, false, 0, 3000, 0, NO_LIMIT);
-                SIres = SI.ShowDialog();
-                SI = null;
-            }
-            if (SIres == DialogResult.OK)
-            {
-                if (@var.SimpleInputInt == NO_LIMIT)
-                    AutoTestData.t.vffreqresplim[2, index] = NO_LIMIT;
-                else
-                    AutoTestData.t.vffreqresplim[2, index] = (short)(@var.SimpleInputInt * 10);
-            }
-
-            // Visszairas
-            if (AutoTestData.t.vffreqresplim[2, index] != NO_LIMIT)
-            {
-                tmpstr = String.Format("{0}", AutoTestData.t.vffreqresplim[2, index] / 10);
-                WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
-                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-            }
-        }
-
-        /// <summary>
-        /// Automatikus Teszt: VF Impedance maximum szerkesztese
-        /// </summary>
-        private void IMP_MAX_Edit(int index)
-        {
-            index = getmaxindex(index);
-            ParEdit.GetPosition(VFData.VF_cable_struct, VFData.IMP_MAX[index]);		// Meg kell hatarozni az irasi poziciot
-
-            // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
             if (AutoTestData.t.vffreqresplim[3, index] != NO_LIMIT)
             {
-                // The impedance here is drawn rounded, with (x+5)/10, so 6004 gives 600 and 6005
-                // gives 601. The erase and the redraw must use the same formula, or old pixels
-                // remain.
-                tmpstr = String.Format("{0}", (int)((AutoTestData.t.vffreqresplim[3, index] + 5) / 10.0f));
+                tmpstr = String.Format("{0}", AutoTestData.t.vffreqresplim[3, index] / 10);
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                     ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
             }
@@ -1343,7 +1291,7 @@ namespace DorroDor
             if (AutoTestData.t.vffreqresplim[3, index] != NO_LIMIT)
             {
                 @var.SimpleInputInt = AutoTestData.t.vffreqresplim[3, index] / 10;
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MAXIMUMSTR),
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MINIMUMSTR),
                     txt.GetText(txt.OHMSTR), true, true, 0, 3000, 0, NO_LIMIT);
 
                 SIres = SI.ShowDialog();
@@ -1351,7 +1299,7 @@ namespace DorroDor
             }
             else
             {
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MAXIMUMSTR),
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MINIMUMSTR),
                     txt.GetText(txt.OHMSTR), true, false, 0, 3000, 0, NO_LIMIT);
                 SIres = SI.ShowDialog();
                 SI = null;
@@ -1367,7 +1315,59 @@ namespace DorroDor
             // Visszairas
             if (AutoTestData.t.vffreqresplim[3, index] != NO_LIMIT)
             {
-                tmpstr = String.Format("{0}", (int)((AutoTestData.t.vffreqresplim[3, index] + 5) / 10.0f));
+                tmpstr = String.Format("{0}", AutoTestData.t.vffreqresplim[3, index] / 10);
+                WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
+                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
+            }
+        }
+
+        /// <summary>
+        /// Automatikus Teszt: VF Impedance maximum szerkesztese
+        /// </summary>
+        private void IMP_MAX_Edit(int index)
+        {
+            index = getmaxindex(index);
+            ParEdit.GetPosition(VFData.VF_cable_struct, VFData.IMP_MAX[index]);		// Meg kell hatarozni az irasi poziciot
+
+            // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
+            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            {
+                // The impedance here is drawn rounded, with (x+5)/10, so 6004 gives 600 and 6005
+                // gives 601. The erase and the redraw must use the same formula, or old pixels
+                // remain.
+                tmpstr = String.Format("{0}", (int)((AutoTestData.t.vffreqresplim[4, index] + 5) / 10.0f));
+                WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
+                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
+            }
+
+            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            {
+                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[4, index] / 10;
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MAXIMUMSTR),
+                    txt.GetText(txt.OHMSTR), true, true, 0, 3000, 0, NO_LIMIT);
+
+                SIres = SI.ShowDialog();
+                SI = null;
+            }
+            else
+            {
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.IMPEDANCESTR), txt.GetText(txt.MAXIMUMSTR),
+                    txt.GetText(txt.OHMSTR), true, false, 0, 3000, 0, NO_LIMIT);
+                SIres = SI.ShowDialog();
+                SI = null;
+            }
+            if (SIres == DialogResult.OK)
+            {
+                if (@var.SimpleInputInt == NO_LIMIT)
+                    AutoTestData.t.vffreqresplim[4, index] = NO_LIMIT;
+                else
+                    AutoTestData.t.vffreqresplim[4, index] = (short)(@var.SimpleInputInt * 10);
+            }
+
+            // Visszairas
+            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            {
+                tmpstr = String.Format("{0}", (int)((AutoTestData.t.vffreqresplim[4, index] + 5) / 10.0f));
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                     ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
             }
@@ -1384,16 +1384,16 @@ namespace DorroDor
             ParEdit.GetPosition(VFData.VF_cable_struct, VFData.BAL_MIN[index]);		// Meg kell hatarozni az irasi poziciot
 
             // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
-            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
             {
-                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[4, index] / 100.0f);
+                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[6, index] / 100.0f);
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                     ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
             }
 
-            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
             {
-                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[4, index] / 10;
+                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[6, index] / 10;
                 SimpleInput SI = new SimpleInput(txt.GetText(txt.LCLSTR), txt.GetText(txt.MINIMUMSTR),
                     txt.GetText(txt.DBSTR), true, true, 0, 900, 1, NO_LIMIT);
 
@@ -1410,15 +1410,15 @@ namespace DorroDor
             if (SIres == DialogResult.OK)
             {
                 if (@var.SimpleInputInt == NO_LIMIT)
-                    AutoTestData.t.vffreqresplim[4, index] = NO_LIMIT;
+                    AutoTestData.t.vffreqresplim[6, index] = NO_LIMIT;
                 else
-                    AutoTestData.t.vffreqresplim[4, index] = (short)(@var.SimpleInputInt * 10);
+                    AutoTestData.t.vffreqresplim[6, index] = (short)(@var.SimpleInputInt * 10);
             }
 
             // Visszairas
-            if (AutoTestData.t.vffreqresplim[4, index] != NO_LIMIT)
+            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
             {
-                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[4, index] / 100.0f);
+                tmpstr = String.Format("{0:0.0}", AutoTestData.t.vffreqresplim[6, index] / 100.0f);
                 WriteTxtToBmp(null, ref ParEdit.bitmap, tmpstr,
                     ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
             }
@@ -1480,53 +1480,6 @@ namespace DorroDor
             ParEdit.GetPosition(VFData.VF_cable_struct, VFData.NEXT_MIN[index]);		// Meg kell hatarozni az irasi poziciot
 
             // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
-            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
-            {
-                WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[6, index] / 100.0f).ToString("0.0"),
-                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
-            }
-
-            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
-            {
-                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[6, index] / 10;
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.NEXTSTR), txt.GetText(txt.MINIMUMSTR),
-                    txt.GetText(txt.DBSTR), true, true, 0, 900, 1, NO_LIMIT);
-
-                SIres = SI.ShowDialog();
-                SI = null;
-            }
-            else
-            {
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.NEXTSTR), txt.GetText(txt.MINIMUMSTR),
-                    txt.GetText(txt.DBSTR), true, false, 0, 900, 1, NO_LIMIT);
-                SIres = SI.ShowDialog();
-                SI = null;
-            }
-            if (SIres == DialogResult.OK)
-            {
-                if (@var.SimpleInputInt == NO_LIMIT)
-                    AutoTestData.t.vffreqresplim[6, index] = NO_LIMIT;
-                else
-                    AutoTestData.t.vffreqresplim[6, index] = (short)(@var.SimpleInputInt * 10);
-            }
-
-            // Visszairas
-            if (AutoTestData.t.vffreqresplim[6, index] != NO_LIMIT)
-            {
-                WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[6, index] / 100.0f).ToString("0.0"),
-                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
-            }
-        }
-
-        /// <summary>
-        /// Automatikus Teszt: VF FEXT minimum szerkesztese
-        /// </summary>
-        private void FEXT_MIN_Edit(int index)
-        {
-            index = getmaxindex(index);
-            ParEdit.GetPosition(VFData.VF_cable_struct, VFData.FEXT_MIN[index]);		// Meg kell hatarozni az irasi poziciot
-
-            // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
             if (AutoTestData.t.vffreqresplim[7, index] != NO_LIMIT)
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[7, index] / 100.0f).ToString("0.0"),
@@ -1536,7 +1489,7 @@ namespace DorroDor
             if (AutoTestData.t.vffreqresplim[7, index] != NO_LIMIT)
             {
                 @var.SimpleInputInt = AutoTestData.t.vffreqresplim[7, index] / 10;
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.FEXTSTR), txt.GetText(txt.MINIMUMSTR),
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.NEXTSTR), txt.GetText(txt.MINIMUMSTR),
                     txt.GetText(txt.DBSTR), true, true, 0, 900, 1, NO_LIMIT);
 
                 SIres = SI.ShowDialog();
@@ -1544,7 +1497,7 @@ namespace DorroDor
             }
             else
             {
-                SimpleInput SI = new SimpleInput(txt.GetText(txt.FEXTSTR), txt.GetText(txt.MINIMUMSTR),
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.NEXTSTR), txt.GetText(txt.MINIMUMSTR),
                     txt.GetText(txt.DBSTR), true, false, 0, 900, 1, NO_LIMIT);
                 SIres = SI.ShowDialog();
                 SI = null;
@@ -1561,6 +1514,53 @@ namespace DorroDor
             if (AutoTestData.t.vffreqresplim[7, index] != NO_LIMIT)
             {
                 WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[7, index] / 100.0f).ToString("0.0"),
+                    ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
+            }
+        }
+
+        /// <summary>
+        /// Automatikus Teszt: VF FEXT minimum szerkesztese
+        /// </summary>
+        private void FEXT_MIN_Edit(int index)
+        {
+            index = getmaxindex(index);
+            ParEdit.GetPosition(VFData.VF_cable_struct, VFData.FEXT_MIN[index]);		// Meg kell hatarozni az irasi poziciot
+
+            // A szerkesztes elott  torolni kell a szerkesztendo adatokat:  VT's:
+            if (AutoTestData.t.vffreqresplim[8, index] != NO_LIMIT)
+            {
+                WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[8, index] / 100.0f).ToString("0.0"),
+                    ParEdit.XPos, ParEdit.YPos, 1, Const.BGCOLOR);
+            }
+
+            if (AutoTestData.t.vffreqresplim[8, index] != NO_LIMIT)
+            {
+                @var.SimpleInputInt = AutoTestData.t.vffreqresplim[8, index] / 10;
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.FEXTSTR), txt.GetText(txt.MINIMUMSTR),
+                    txt.GetText(txt.DBSTR), true, true, 0, 900, 1, NO_LIMIT);
+
+                SIres = SI.ShowDialog();
+                SI = null;
+            }
+            else
+            {
+                SimpleInput SI = new SimpleInput(txt.GetText(txt.FEXTSTR), txt.GetText(txt.MINIMUMSTR),
+                    txt.GetText(txt.DBSTR), true, false, 0, 900, 1, NO_LIMIT);
+                SIres = SI.ShowDialog();
+                SI = null;
+            }
+            if (SIres == DialogResult.OK)
+            {
+                if (@var.SimpleInputInt == NO_LIMIT)
+                    AutoTestData.t.vffreqresplim[8, index] = NO_LIMIT;
+                else
+                    AutoTestData.t.vffreqresplim[8, index] = (short)(@var.SimpleInputInt * 10);
+            }
+
+            // Visszairas
+            if (AutoTestData.t.vffreqresplim[8, index] != NO_LIMIT)
+            {
+                WriteTxtToBmp(null, ref ParEdit.bitmap, (AutoTestData.t.vffreqresplim[8, index] / 100.0f).ToString("0.0"),
                     ParEdit.XPos, ParEdit.YPos, 1, Const.KISZEL_COLORWHITE);
             }
         }
