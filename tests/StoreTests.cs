@@ -494,6 +494,7 @@ public class StoreTests : IDisposable
         string tmp = Path.GetTempPath(), file = tmp + "hpdf.pdf", page = txt.GetText(txt.PAGESTR);
         try
         {
+            foreach (string f in Directory.GetFiles(tmp, "*.png")) File.Delete(f);
             for (int i = 1; i <= 2; i++) using (Bitmap b = new Bitmap(800, 480)) b.Save(tmp + i.ToString("00") + ".png");
             Pdf p = new Pdf();
             p.OpenPrint(file);
